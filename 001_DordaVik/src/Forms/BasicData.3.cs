@@ -1,0 +1,134 @@
+using Newtonsoft.Json.Linq;
+using DordaVik.Business;
+using DordaVik.REST;
+using DordaVik.REST.Base;
+using SunnyUI;
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using DordaVik.Helper;
+using DordaVik.Common;
+using static DordaVik.Forms.CommonListForms;
+using static DordaVik.Forms.MedicalImport;
+
+namespace DordaVik.Forms
+{
+    public partial class BasicData : Form
+    {
+      
+        private void SFDLToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            // Runs only while the mapped-entries view is selected; with any other view a prompt is
+            // shown and nothing is queried or updated.
+            if (rbMaped.Checked && rbMaped.Checked)
+            {
+                // The grid source must be a DataTable; column 12 of each row holds the insurance
+                // catalogue code that is looked up.
+                System.Data.DataTable dt = (System.Data.DataTable)dgvHISDirectory.DataSource;
+                if (dt == null || dt.Rows.Count < 1)
+                {
+                    MessageBox.Show("表中无数据，请检查！");
+                    return;
+                }
+                string directoryType = "";
+                // Selector index 0, 1 and 2 become HisType "1", "2" and "3"; with no matching
+                // selection HisType stays empty.
+                if (rbgDirecType_C.SelectedIndex == 0)
+                {
+                    directoryType = "1";
+                }
+                else if (rbgDirecType_C.SelectedIndex == 1)
+                {
+                    directoryType = "2";
+                }
+                else if (rbgDirecType_C.SelectedIndex == 2)
+                {
+                    directoryType = "3";
+                }
+                //查询医保中心目录
+                dynamic ret = new JObject();
+                ret.query_date = "";
+                ret.hilist_code = "";
+                ret.insu_admdvs = "";
+                ret.begndate = "";
+                ret.hilist_name = "";
+                ret.wubi = "";
+                ret.pinyin = "";
+                ret.med_chrgitm_type = "";
+                ret.chrgitm_lv = "";
+                ret.lmt_used_flag = "";
+                ret.list_type = "";
+                ret.med_use_flag = "";
+                ret.matn_used_flag = "";
+                ret.hilist_use_type = "";
+                ret.lmt_cpnd_type = "";
+                ret.vali_flag = "";
+                // Only this field and the paging values are fixed; every other filter is sent
+                // empty, so the lookup narrows on the code alone.
+                ret.updt_time = "2021-01-01";
+                ret.page_num = 1;
+                ret.page_size = 50;
+                dynamic input = new JObject();
+                dynamic APPdir = new JObject();//医保中心目录
+                APPdir.Code = "";
+                APPdir.Name = "";
+                APPdir.HisType = directoryType;
+                APPdir.ChargeItemLevel = "";
+                // One call to service 1312 per grid row, so the run takes as many round trips as
+                // there are rows.
+                for (int i = 0; i < dt.Rows.Count; i++)
+                {
+                    ret.hilist_code = dt.Rows[i][12].ToString();
+                    if (directoryType == "3")
+                    {
+                        // Type "3" codes are cut to their first 20 characters before the lookup; a
+                        // code shorter than 20 characters throws here.
+                        ret.hilist_code = dt.Rows[i][12].ToString().Substring(0,20);
+                    }
+                    input.data = ret;
+                    JObject data = invoker.invokeCenterService("1312", JObject.Parse(JsonHelper.setCenterInpar("1312", input.ToString())));
+                    string msg;
+                    // A nonzero result skips the row without any message, and the run still ends
+                    // with the completion notice.
+                    if (JsonHelper.parseCenterReturnJson(data, out msg) == 0)
+                    {
+                        System.Data.DataTable dataSource = data["output"]["data"].ToObject<System.Data.DataTable>();
+                        for (int j = 0; j < dataSource.Rows.Count; j++)
+                        {
+                            // Only listings without an end date are written; if several qualify,
+                            // each one triggers its own update.
+                            if (string.IsNullOrEmpty(Convert.ToString(dataSource.Rows[j]["enddate"])))
+                            {
+                                APPdir.Code = dataSource.Rows[j]["hilist_code"].ToString();
+                                APPdir.Name = dataSource.Rows[j]["hilist_name"].ToString();
+                                APPdir.ChargeItemLevel = dataSource.Rows[j]["chrgitm_lv"].ToString();
+                                // A level other than 01, 02 or 03 leaves the level name unchanged
+                                // from the previous update, since the same object is reused across
+                                // rows.
+                                if (APPdir.ChargeItemLevel == "01")
+                                {
+                                    APPdir.ChargeItemLevelName = "甲类";
+                                }
+                                else if (APPdir.ChargeItemLevel == "02")
+                                {
+                                    APPdir.ChargeItemLevelName = "乙类";
+                                }
+                                else if (APPdir.ChargeItemLevel == "03")
+                                {
+                                    APPdir.ChargeItemLevelName = "丙类";
+                                }
+                                JObject updateMsg = mIS.UpdateDirectoryBySelf(APPdir);
+                            }
+                        }
+                    }
+                }
+                MessageBox.Show("更新完成！");
+            }
+            else
+            {
+                MessageBox.Show("请选择已对照进行更新");
+            }
+        }
+    }
+}

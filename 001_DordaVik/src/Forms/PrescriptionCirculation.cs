@@ -1,0 +1,465 @@
+using Newtonsoft.Json.Linq;
+using DordaVik.Business;
+using DordaVik.FormSetter;
+using DordaVik.Helper;
+using DordaVik.Variables;
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows;
+using System.Windows.Forms;
+
+namespace DordaVik.Forms
+{
+    public partial class PrescriptionCirculation : Form
+    {
+        /// <summary>
+        /// 电子处方信息查询
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void btn_InsuQuery_Click(object sender, EventArgs e)
+        {
+            // The four result grids are cleared first, so a failed or refused query never leaves
+            // the previous prescription's details showing.
+            dgv_Main_tb.DataSource = null; 
+            dgv_DetlList_tb.DataSource = null;
+            dgv_Otpinfo_tb.DataSource = null;
+            dgv_DiseList_tb.DataSource = null;
+            // The 7105 query reads its keys (HiRxno, MdtrtId, PatnName, Certno) from the selected
+            // pre-check row. Without that grid bound there is nothing to query.
+            if (dgv_PresPreChekInfo.DataSource == null) {
+
+                MessageBox.Show("请先查询电子处方预核验信息！");
+                return;
+
+            }
+            // CurrentRow is read without a null check. If the pre-check grid is bound but has no
+            // selected row, this line throws.
+            int selectIndex =dgv_PresPreChekInfo.CurrentRow.Index;
+            DataTable dt = (DataTable)dgv_PresPreChekInfo.DataSource;
+            string _Result;
+            JObject jo2 = new JObject();
+
+            jo2.Add("fixmedinsCode", Global.inf.hospitalNO); //定点医药机构编码
+            jo2.Add("hiRxno", dt.Rows[selectIndex]["HiRxno"].ToString());
+            jo2.Add("mdtrtId", dt.Rows[selectIndex]["MdtrtId"].ToString());
+            // ecToken is sent as an empty string rather than left out of the request.
+            jo2.Add("ecToken", "");
+            jo2.Add("psnName", dt.Rows[selectIndex]["PatnName"].ToString());
+            // The certificate type is always sent as "01", whatever the selected row holds.
+            jo2.Add("psnCertType", "01");
+            jo2.Add("certno", dt.Rows[selectIndex]["Certno"].ToString());
+            JObject joInpar = new JObject();
+            joInpar.Add("data", jo2);
+            JObject outParams = invoker.invokeCenterService("7105", JsonHelper.setCenterInpar("7105", (joInpar)));
+            int ret = JsonHelper.parseCenterRtnValue(outParams, out _Result);
+            if (ret != 0)
+            {
+                MessageBox.Show("【7105】电子处方信息查询失败" + _Result);
+                return;
+            }
+
+            /********新增医生信息区***********/
+            JArray jsonDataList = new JArray();
+            // output.rxOtpinfo comes back as a single object; it is wrapped in a one-element array
+            // because ToObject(typeof(DataTable)) needs an array of rows.
+            jsonDataList.Add(JObject.Parse(JsonHelper.getDestValue(outParams, "output.rxOtpinfo")));
+            JObject joInfo = new JObject();
+            joInfo.Add("rxOtpinfoList", jsonDataList);
+            /******************************/
+            JObject jo_dataInfo = new JObject();
+            jo_dataInfo.Add("fixmedinsCode", JsonHelper.getDestValue(outParams, "output.fixmedinsCode"));
+            jo_dataInfo.Add("fixmedinsName", JsonHelper.getDestValue(outParams, "output.fixmedinsName"));
+            jo_dataInfo.Add("hiRxno", JsonHelper.getDestValue(outParams, "output.hiRxno"));
+            jo_dataInfo.Add("longRxFlag", JsonHelper.getDestValue(outParams, "output.longRxFlag"));
+            jo_dataInfo.Add("prscTime", JsonHelper.getDestValue(outParams, "output.prscTime"));
+            jo_dataInfo.Add("rxStasCodg", JsonHelper.getDestValue(outParams, "output.rxStasCodg"));
+            jo_dataInfo.Add("rxStasName", JsonHelper.getDestValue(outParams, "output.rxStasName"));
+            jo_dataInfo.Add("rxTypeCode", JsonHelper.getDestValue(outParams, "output.rxTypeCode"));
+            jo_dataInfo.Add("rxTypeName", JsonHelper.getDestValue(outParams, "output.rxTypeName"));
+            jo_dataInfo.Add("rxUsedStasCodg", JsonHelper.getDestValue(outParams, "output.rxUsedStasCodg"));
+            jo_dataInfo.Add("rxUsedStasName", JsonHelper.getDestValue(outParams, "output.rxUsedStasName"));
+            jo_dataInfo.Add("valiDays", JsonHelper.getDestValue(outParams, "output.valiDays"));
+            jo_dataInfo.Add("valiEndTime", JsonHelper.getDestValue(outParams, "output.valiEndTime"));
+            JArray jsonDataList_Info = new JArray();
+            jsonDataList_Info.Add(jo_dataInfo);
+            outParams.Add("rxDataList", jsonDataList_Info);
+            // The summary row is built from output.* and attached as rxDataList so it can turn
+            // into a one-row DataTable, matching how the other grids are bound.
+            DataTable dt1 = (DataTable)outParams["rxDataList"].ToObject(typeof(DataTable));
+            DataTable dt2 = (DataTable)outParams["output"]["rxDetlList"].ToObject(typeof(DataTable));
+            DataTable dt3 = (DataTable)joInfo["rxOtpinfoList"].ToObject(typeof(DataTable));
+            DataTable dt4 = (DataTable)outParams["output"]["rxDiseList"].ToObject(typeof(DataTable));
+            dgv_Main_tb.DataSource = dt1;
+            dgv_DetlList_tb.DataSource = dt2;
+            dgv_Otpinfo_tb.DataSource = dt3;
+            dgv_DiseList_tb.DataSource = dt4;
+        }
+        /// <summary>
+        ///  插入电子处方流转信息
+        /// </summary>
+        /// <param name="JoInput"></param>
+        /// <param name="JoRtn"></param>
+        /// <param name="OutMsg"></param>
+        /// <returns></returns>
+        public int insertPresCirUploadRecord(JObject JoInput, JObject JoRtn, out string OutMsg)
+        {
+
+            string _rtnstr = "";
+            try
+            {
+                JObject jo1 = new JObject();
+                jo1.Add("Hospital_Dr", Global.inf.hospitalDr);
+                jo1.Add("Interface_Dr", Global.inf.interfaceDr);
+                jo1.Add("MdtrtID", Global.pat.mdtrtID);
+                jo1.Add("Adm_Dr", Global.pat.adm_Dr);
+                jo1.Add("HiRxno", JsonHelper.getDestValue(JoRtn, "output.hiRxno"));
+                // This stores the returned hiRxno in a form field as well as in the record, so
+                // later steps on this form can use it.
+                hiRxno = JsonHelper.getDestValue(JoRtn, "output.hiRxno");
+                
+                jo1.Add("PatnName", JsonHelper.getDestValue(JoInput, "patnName"));
+                jo1.Add("RxTraceCode", JsonHelper.getDestValue(JoInput, "rxTraceCode"));
+
+                jo1.Add("PsnCertType", JsonHelper.getDestValue(JoInput, "psnCertType"));
+                jo1.Add("Certno", JsonHelper.getDestValue(JoInput, "certno"));
+                jo1.Add("FixmedinsName", JsonHelper.getDestValue(JoInput, "fixmedinsName"));
+                jo1.Add("FixmedinsCode", JsonHelper.getDestValue(JoInput, "fixmedinsCode"));
+                jo1.Add("DrCode", JsonHelper.getDestValue(JoInput, "drCode"));
+                jo1.Add("PrscDrName", JsonHelper.getDestValue(JoInput, "prscDrName"));
+                jo1.Add("PharDeptName", JsonHelper.getDestValue(JoInput, "pharDeptName"));
+                jo1.Add("PharDeptCode", JsonHelper.getDestValue(JoInput, "pharDeptCode"));
+                jo1.Add("PharCode", JsonHelper.getDestValue(JoInput, "pharCode"));
+                jo1.Add("PharName", JsonHelper.getDestValue(JoInput, "pharName"));
+                jo1.Add("PharChkTime", JsonHelper.getDestValue(JoInput, "pharChkTime"));
+                jo1.Add("RxFile", JsonHelper.getDestValue(JoInput, "rxFile"));
+                jo1.Add("SignDigest", JsonHelper.getDestValue(JoInput, "signDigest"));
+                jo1.Add("Extras", JsonHelper.getDestValue(JoInput, "extras"));
+                jo1.Add("RxStasCodg", JsonHelper.getDestValue(JoRtn, "output.rxStasCodg"));
+                jo1.Add("RxStasName", JsonHelper.getDestValue(JoRtn, "output.rxStasName"));
+                // The record is always written with Upload "Y". This method is only reached with
+                // the result of an upload call.
+                jo1.Add("Upload", "Y");
+                jo1.Add("OccurTime", System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+                jo1.Add("UpdateUserID", Global.user.ID);
+                // presNo is a form field and must already hold the HIS prescription number when
+                // this method runs.
+                jo1.Add("HospRxno", presNo); //HIS处方号
+                JObject joInput = JsonHelper.setIrisInpar("09010098", jo1);
+                JObject joRtn = invoker.invokeInsuService(joInput.ToString(), "插入电子处方上传信息");
+                int ret = JsonHelper.parseIrisRtnValue(joRtn, out _rtnstr);
+                // A non-zero code from the service is returned as -1 with the service message. On
+                // success OutMsg holds the whole service response as JSON.
+                if (ret != 0)
+                {
+                    OutMsg = _rtnstr;
+                    return -1;
+                }
+                OutMsg = joRtn.ToString();
+                return 0;
+
+            }
+            catch (Exception ex)
+            {
+                OutMsg = "插入电子处方上传信息：" + ex.Message;
+                return -1;
+            }
+
+        }
+        private void PrescriptionCirculation_Shown(object sender, EventArgs e)
+        {
+            GridViewSetter gridViewSetter = new GridViewSetter();
+            gridViewSetter.SetHeaderTextOfHISRegister(dgv_HISRegInfo);
+            gridViewSetter.SetHeaderTextOfHISPrescFee(dgv_PrescriptionInfo);
+            gridViewSetter.SetHeaderTextOfPresUploadInfo(dgv_Master);
+            gridViewSetter.SetHeaderTextOfPresUploadProcessInfo(dgv_PresUploadInfo);
+            gridViewSetter.SetHeaderTextOfPresPresAuditResults(dgv_PresAuditResults);
+            gridViewSetter.SetHeaderTextOfPresPresCheckInfo(dgv_PresPreChekInfo);
+            gridViewSetter.SetHeaderTextOfPresDataInfo(dgv_Main_tb);
+            gridViewSetter.SetHeaderTextOfPresDetlListInfo(dgv_DetlList_tb);
+            gridViewSetter.SetHeaderTextOfPresOtpinfoInfo(dgv_Otpinfo_tb);
+            gridViewSetter.SetHeaderTextOfPresDiseListInfo(dgv_DiseList_tb);
+            gridViewSetter.DatagridviewColumnWidthAdaptation(dgv_HISRegInfo);
+            gridViewSetter.DatagridviewColumnWidthAdaptation(dgv_PrescriptionInfo);
+            gridViewSetter.DatagridviewColumnWidthAdaptation(dgv_Master);
+            gridViewSetter.DatagridviewColumnWidthAdaptation(dgv_PresUploadInfo);
+            gridViewSetter.DatagridviewColumnWidthAdaptation(dgv_PresAuditResults);
+            gridViewSetter.DatagridviewColumnWidthAdaptation(dgv_PresPreChekInfo);
+            gridViewSetter.DatagridviewColumnWidthAdaptation(dgv_Main_tb);
+            gridViewSetter.DatagridviewColumnWidthAdaptation(dgv_DetlList_tb);
+            gridViewSetter.DatagridviewColumnWidthAdaptation(dgv_Otpinfo_tb);
+            gridViewSetter.DatagridviewColumnWidthAdaptation(dgv_DiseList_tb);
+            // The visit-registration window defaults to today from 00:00:00 to 23:59:59.
+            // GetInsuRegIDFromHIS reads these two boxes.
+            dtST.Text = System.DateTime.Now.ToString("yyyy-MM-dd 00:00:00");
+            dtED.Text = System.DateTime.Now.ToString("yyyy-MM-dd 23:59:59");
+
+            // The other three query ranges start on the first day of the current month, for
+            // example 2024-05-01 00:00:00 up to today at 23:59:59.
+            dt_St.Text = System.DateTime.Now.ToString("yyyy-MM-01 00:00:00");
+            dt_Et.Text = System.DateTime.Now.ToString("yyyy-MM-dd 23:59:59");
+
+            dt_ST_Process.Text = System.DateTime.Now.ToString("yyyy-MM-01 00:00:00");
+            dt_ET_Process.Text = System.DateTime.Now.ToString("yyyy-MM-dd 23:59:59");
+
+
+            dt_ST_PPC.Text = System.DateTime.Now.ToString("yyyy-MM-01 00:00:00");
+            dt_ET_PPC.Text = System.DateTime.Now.ToString("yyyy-MM-dd 23:59:59");
+
+            // This is the placeholder certificate number shown when the form opens.
+            tb_CertNo.Text = "000000000000000000";
+            rg_type.SelectedIndex = 0;
+            // The doctor drop-down is filled from every hospital user; the empty filter asks for
+            // no restriction.
+            JObject joData = hIS.GetHosUserInfo("");
+            DataTable dt = (DataTable)joData["result"]["rows"].ToObject(typeof(DataTable));
+            SetDBLKCombox(ref cbx_DocInfo, dt);
+
+        }
+
+        private void dgv_PrescriptionInfo_CellContentClick(object sender, DataGridViewCellEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// 处方流转医保挂号医保就诊接口组合并返回实际的医保挂号号  读卡  就诊信息上传  医保挂号   门诊就诊信息上传
+        /// </summary>
+        /// <param name="MdtrtIDNew">医保挂号号</param>
+        /// <param name="OutMsg"></param>
+        /// <returns></returns>
+        public int GetPresCirInsuRegID(out string MdtrtIDNew, out string OutMsg)
+        {
+            MdtrtIDNew = "";
+            string _rtnValue = "";
+            // This flag is set before the card is read and is never reset here, so later code sees
+            // it set even when reading fails.
+            Global.pat.bPresCirul = true;
+            if (GetPersonInfo(ref _rtnValue) != 0)
+            {
+                OutMsg = "读卡失败：" + _rtnValue;
+                return -1;
+            }
+            // _rtnValue carries the card-read result into registration. The two steps must run in
+            // this order.
+            if (MedInsuRegisterAndVisitUpload(_rtnValue,out MdtrtIDNew, out OutMsg) != 0)
+            {
+                OutMsg = "医保挂号和医保就诊信息上传失败：" + OutMsg;
+                return -1;
+            }
+
+            return 0;
+        }
+
+
+        /// <summary>
+        /// 撤销医保挂号
+        /// </summary>
+        /// <param name="PsnNo"></param>
+        /// <param name="MdtrtID"></param>
+        /// <param name="IptotpNo"></param>
+        /// <param name="OutMsg"></param>
+        /// <returns></returns>
+        public int CancelInsuReg(string PsnNo,string MdtrtID,string IptotpNo, out string OutMsg)
+        {
+            // Only empty strings are rejected. A null argument passes this check and goes on to
+            // the 2202 call.
+            if (PsnNo == ""|| MdtrtID==""|| IptotpNo=="")
+            {
+                OutMsg = "撤销医保挂号PsnNo或MdtrtID或IptotpNo入参不能为空";
+                return -1;
+            }
+            JObject jo = new JObject();
+            jo.Add("psn_no", PsnNo);
+            jo.Add("mdtrt_id", MdtrtID); 
+            jo.Add("ipt_otp_no", IptotpNo);
+            JObject joInpar = new JObject();
+            joInpar.Add("data", jo);
+            JObject josigninRegisterRtn = invoker.invokeCenterService("2202", JsonHelper.setCenterInpar("2202", joInpar.ToString()));
+            // On success the centre's message is replaced with a fixed success text.
+            int ret = JsonHelper.parseCenterRtnValue(josigninRegisterRtn, out OutMsg);
+            if (ret != 0)
+            {
+                OutMsg = "取消医保挂号失败：" + OutMsg;
+                return -1;
+            }
+            OutMsg = "取消挂号成功";
+            return 0;
+
+        }
+
+        /// <summary>
+        /// 根据HIS系统AdmID和挂号科室和部门查询医保挂号信息获取最新的MdtrtID
+        /// </summary>
+        public int GetInsuRegIDFromHIS(string AdmID, string AdmDoc, string AdmLoc, out string MdtrtID, out string OutMsg)
+        {
+            MdtrtID = "";
+            OutMsg = "";
+            if (AdmID == "" || AdmDoc == "" || AdmLoc == "")
+            {
+                OutMsg = "获取HIS历史医保挂号信息AdmID或AdmDoc或AdmLoc入参不能为空";
+                return -1;
+            }
+            // Every value is run through SqlQuote because the statement is built as a string. The
+            // date bounds come from dtST/dtED on screen, not from parameters, so the search
+            // follows whatever range the user has set.
+            string sql = " SELECT Top 1 * FROM  BS_MedInsuRegisterInfo " +
+                       " WHERE Type=3 And RegState=1 and  OccurTime> '" + SqlQuote(dtST.Text) + "'" +
+                       " And OccurTime<'" + SqlQuote(dtED.Text) + "'" +
+                       " AND CertificateType='01' " +
+                       " and PersonalNO='" + SqlQuote(Global.pat.psn_no) + "'" +
+                       " and Hospital_Dr='" + SqlQuote(Global.inf.hospitalDr.ToString()) + "'" +
+                       " and Adm_Dr='" + SqlQuote(AdmID) + "'" +
+                       " And AdmInDepName='" + SqlQuote(AdmLoc) + "'" +
+                       " And ChiefPhyDocName='" + SqlQuote(AdmDoc) + "'" +
+                       " Order By OccurTime DESC ";
+            JObject joData = new JObject();
+            joData.Add("sqlStr", sql);
+            JArray jaPar = new JArray();
+            jaPar.Add(joData);
+            JObject joInpar = new JObject();
+            joInpar.Add("params", jaPar);
+            joInpar.Add("code", "09010062");
+            DordaVik.Helper.InvokeHelper invokeHelper = new DordaVik.Helper.InvokeHelper();
+            JObject joResult = invokeHelper.invokeInsuService(joInpar.ToString(), "查询门诊挂号");
+            try
+            {
+                // An empty result is told apart by its serialized text "[]". A missing "result" or
+                // "data" node throws and is reported through the catch.
+                if (joResult["result"]["data"].ToString() == "[]"){
+
+                    OutMsg = "查询结果为空";
+                    return -1;
+                }
+                DataTable dt = (DataTable)joResult["result"]["data"].ToObject(typeof(DataTable));
+                MdtrtID = dt.Rows[0]["InsuRegID"].ToString();
+
+                return 0;
+            }
+            catch (Exception ex)
+            {
+                MdtrtID = "";
+                OutMsg = "查询获取HIS历史医保挂号信息异常：" + ex.Message;
+                return -1;
+
+            }
+
+
+
+        }
+
+        /// <summary>
+        /// Doubling single quotes keeps a value inside its SQL string literal. Null becomes an
+        /// empty string, for example O'Neil becomes O''Neil.
+        /// </summary>
+        private static string SqlQuote(string value)
+        {
+            return value == null ? "" : value.Replace("'", "''");
+        }
+
+        #region Base64
+        /// <summary>
+        /// Base64加密
+        /// </summary>
+        /// <param name="str"></param>
+        /// <returns></returns>
+        public static string Base64Encrypt(string str)
+        {
+            // Text is always handled as UTF-8, so Base64Decrypt only reverses strings that were
+            // encoded the same way.
+            byte[] bytes = Encoding.UTF8.GetBytes(str);
+            return Convert.ToBase64String(bytes);
+        }
+        
+        /// <summary>
+        /// Base64解密
+        /// </summary>
+        /// <param name="str"></param>
+        /// <returns></returns>
+        public static string Base64Decrypt(string str)
+        {
+            // Input that is not valid Base64 throws FormatException; this method does not catch
+            // it.
+            byte[] bytes = Convert.FromBase64String(str);
+            return Encoding.UTF8.GetString(bytes);
+        }
+
+        
+        /// <summary>
+        /// 文档转换成Base64字符串
+        /// </summary>
+        /// <param name="fileName">文件全名</param>
+        public string DocumentToBase64Str(string fileName)
+        {
+            // FileMode.Open throws if the file does not exist. The stream is closed only on
+            // success, because there is no try/finally.
+            FileStream fs = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+           
+            byte[] btFile = new byte[fs.Length];
+            // A single Read call is relied on to fill the whole buffer; its return count is not
+            // checked.
+            fs.Read(btFile, 0, btFile.Length);
+            
+            string strBase64 = Convert.ToBase64String(btFile);
+           
+            fs.Close();
+            return strBase64;
+        }
+
+        
+        /// <summary>
+        /// 将Base64转换成文件并保存
+        /// </summary>
+        /// <param name="base64String">文件二进制字符串</param>
+        /// <param name="fileFullPath">待保存文件的文件夹路径</param>
+        /// <param name="fileName">待保存文件的文件名</param>
+        /// <returns>操作状态， true, false</returns>
+        public bool Base64StringToFile(string base64String, string fileFullPath, string fileName)
+        {
+            bool result = false;
+            try
+            {
+                //判断文件夹是否存在，不存在则新建
+                if (!System.IO.Directory.Exists(fileFullPath))
+                {
+                    System.IO.Directory.CreateDirectory(fileFullPath);
+                }
+
+                // Invalid Base64 lands in the catch below. The user then gets a message box and
+                // the method returns false.
+                byte[] btFile = Convert.FromBase64String(base64String);
+                System.IO.MemoryStream fileStream = new System.IO.MemoryStream(btFile);
+
+                //以流的形式写入文件
+                System.IO.FileStream stream = new System.IO.FileStream(fileFullPath + @"\" + fileName, System.IO.FileMode.Create, System.IO.FileAccess.Write);
+
+                // The MemoryStream only wraps btFile, so ToArray gives the same bytes back.
+                byte[] data = fileStream.ToArray();
+                stream.Write(data, 0, data.Length);
+                stream.Close();
+
+                result = true;
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Base64字符串转文件并保存异常" + ex.Message);
+            }
+            return result;
+        }
+
+        #endregion
+
+        protected override void Dispose(bool disposing)
+        {
+            // components is the designer container. The null check covers forms that created no
+            // designer components.
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using DordaVik.Comm;
+using DordaVik.SqlLiteHelper;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Windows.Forms;
+
+namespace DordaVik.Forms
+{
+    public partial class SettlementChecklist : Form
+    {
+    }
+}
