@@ -50,6 +50,12 @@ namespace FastReportFrom
         {
             Config.DesignerSettings.CustomSaveDialog += new OpenSaveDialogEventHandler(DesignerSettings_CustomSaveDialog);
             Config.DesignerSettings.CustomSaveReport += new OpenSaveReportEventHandler(DesignerSettings_CustomSaveReport);
+            //窗体关闭时注销,避免一次保存被历次打开的设计器重复提交
+            FormClosed += (s, e) =>
+            {
+                Config.DesignerSettings.CustomSaveDialog -= DesignerSettings_CustomSaveDialog;
+                Config.DesignerSettings.CustomSaveReport -= DesignerSettings_CustomSaveReport;
+            };
         }
         [STAThread]
         private void DesignForm_Load(object sender, EventArgs e)

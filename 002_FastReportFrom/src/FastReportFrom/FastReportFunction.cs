@@ -201,6 +201,7 @@ namespace FastReportFrom
             sTmp = sTmp.Replace("零亿零万", "亿");
             sTmp = sTmp.Replace("零万零圆", "万圆");
             sTmp = sTmp.Replace("零亿", "亿");
+            sTmp = sTmp.Replace("亿零万", "亿零");
             sTmp = sTmp.Replace("零万", "万");
             sTmp = sTmp.Replace("零圆", "圆");
             sTmp = sTmp.Replace("零零", "零");

@@ -6,6 +6,11 @@ namespace FastReportFrom
 {
     public partial class Form1 : Form
     {
+        /// <summary>
+        /// 空模板:示例数据不带模板,设计和预览都从空白报表开始
+        /// </summary>
+        const string EmptyTemplate = "{\"params\":[{\"reportTemplateDate\":{\"reportTemplate\":{\"printer\":\"\",\"reportTemplate\":\"\",\"templateID\":\"\"}}}]}";
+
         public Form1()
         {
             InitializeComponent();
@@ -74,8 +79,9 @@ namespace FastReportFrom
                 });
             inParams.Add("params", dataSubAry1);
             inParams.Add("params2", dataSubAryG);
-            // The designer receives the JSON text, not the JObject.
-            DesignForm dg = new DesignForm(inParams.ToString());
+            // The sample is the designer's data; the template starts empty.
+            DesignForm dg = new DesignForm(EmptyTemplate);
+            dg.dataResultObj = inParams;
             dg.Show();
         }
 
@@ -137,7 +143,8 @@ namespace FastReportFrom
                 });
             inParams.Add("params", dataSubAry1);
             inParams.Add("params2", dataSubAryG);
-            PreviewForm pf = new PreviewForm(inParams.ToString());
+            PreviewForm pf = new PreviewForm(EmptyTemplate);
+            pf.dataResultObj = inParams;
             // Show is modeless, so several previews can be open at once.
             pf.Show();
         }

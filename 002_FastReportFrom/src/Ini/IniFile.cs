@@ -33,6 +33,10 @@ namespace Ini
                 path = @"C://ProgramData//LORBEVEL//LORBEVELService//plugins//ReadYBCard//INSUConfigure.ini";
             }
         }
+        public IniFile(string path)
+        {
+            this.path = path;
+        }
         /// <summary>
         /// 写ini文件
         /// </summary>

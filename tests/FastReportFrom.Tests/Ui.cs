@@ -1,0 +1,49 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace FastReportFrom.Tests
+{
+    /// <summary>Runs window code on an STA thread and answers the windows the code opens.</summary>
+    static class Ui
+    {
+        public static void RunSta(Action action)
+        {
+            Exception error = null;
+            var thread = new Thread(() => { try { action(); } catch (Exception ex) { error = ex; } });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(thread.Join(TimeSpan.FromMinutes(2)), "window code did not finish");
+            if (error != null) throw new Exception(error.Message, error);
+        }
+
+        /// <summary>Waits for an open form whose type name is <paramref name="typeName"/>; runs <paramref name="act"/> on its thread.</summary>
+        public static bool OnForm(string typeName, Action<Form> act, int timeoutMs = 20000)
+        {
+            for (int waited = 0; waited < timeoutMs; waited += 100)
+            {
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == typeName && f.IsHandleCreated && f.Visible);
+                if (form != null)
+                {
+                    form.Invoke(new Action(() => act(form)));
+                    return true;
+                }
+                Thread.Sleep(100);
+            }
+            return false;
+        }
+
+        /// <summary>Closes a message box, returning its text ("" when none came).</summary>
+        public static string CloseMessageBox(int timeoutMs = 10000)
+        {
+            string text = "";
+            OnForm("MessageBoxForm", f => { text = string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)) + " " + f.Text; f.Close(); }, timeoutMs);
+            return text;
+        }
+
+        public static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(owner);
+    }
+}
