@@ -64,7 +64,7 @@ namespace DordaVik
             Global.curEvt.path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
             ComputerInfo cInfo = new ComputerInfo();
-            Global.curEvt.mac = cInfo.GetMAC();
+            Global.curEvt.mac = FastReportFrom.FastReportDll.GetMacAddress();
             Global.curEvt.ip = cInfo.GetIP();
             Global.pat.insuplc_admdvs = "";
         }

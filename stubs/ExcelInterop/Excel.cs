@@ -50,7 +50,7 @@ namespace Microsoft.Office.Interop.Excel
             int cols = sheet.cells.Keys.Select(k => k.Item2).DefaultIfEmpty(0).Max();
             var data = Enumerable.Range(1, rows).Select(r => Enumerable.Range(1, cols)
                 .ToDictionary(c => c.ToString(), c => sheet.cells.TryGetValue(System.Tuple.Create(r, c), out object v) ? v : null));
-            MiniExcel.SaveAs(Filename, data.ToList(), printHeader: false,
+            MiniExcel.SaveAs(Filename, data.ToList(), printHeader: false, excelType: ExcelType.XLSX,
                 configuration: new OpenXmlConfiguration { FastMode = true, EnableAutoWidth = sheet.autoFit, AutoFilter = false, FreezeRowCount = 0 }, overwriteFile: true);
         }
     }

@@ -28,18 +28,18 @@ namespace DordaVik.Business
             // The same INSUConfigure.ini under the current environment path feeds the HIS, INSU
             // and local settings. Only the section name differs.
             string strIniFilePath = DordaVik.Variables.Global.curEvt.path + "\\INSUConfigure.ini";
-            IniFile iniFile = new IniFile(strIniFilePath);
-            con.ip = iniFile.ReadValue("HIS", "ip");
-            con.url = iniFile.ReadValue("HIS", "url");
-            con.authorization = iniFile.ReadValue("HIS", "authorization");
+            Ini.IniFile iniFile = new Ini.IniFile(strIniFilePath);
+            con.ip = iniFile.IniReadValue("HIS", "ip");
+            con.url = iniFile.IniReadValue("HIS", "url");
+            con.authorization = iniFile.IniReadValue("HIS", "authorization");
         }
         public void getInsuConfingue(out DordaVik.Variables.IrisConfigue con)
         {
             string strIniFilePath = DordaVik.Variables.Global.curEvt.path + "\\INSUConfigure.ini";
-            IniFile iniFile = new IniFile(strIniFilePath);
-            con.ip = iniFile.ReadValue("INSU", "ip");
-            con.url = iniFile.ReadValue("INSU", "url");
-            con.authorization = iniFile.ReadValue("INSU", "authorization");
+            Ini.IniFile iniFile = new Ini.IniFile(strIniFilePath);
+            con.ip = iniFile.IniReadValue("INSU", "ip");
+            con.url = iniFile.IniReadValue("INSU", "url");
+            con.authorization = iniFile.IniReadValue("INSU", "authorization");
         }
         /// <summary>
         /// 获取Session信息
@@ -205,7 +205,6 @@ namespace DordaVik.Business
             JObject joinsu = new JObject();
 
             ChooseCard frmCard = new ChooseCard();
-            CardReader_HN dll = new CardReader_HN();
             try
             {
                 JObject joins = new JObject();                
@@ -1736,10 +1735,10 @@ namespace DordaVik.Business
         {
             //获取配置
             string strIniFilePath = DordaVik.Variables.Global.curEvt.path + "\\INSUConfigure.ini";
-            IniFile iniFile = new IniFile(strIniFilePath);
+            Ini.IniFile iniFile = new Ini.IniFile(strIniFilePath);
             // Analysis is switched on only when the value is exactly "1". A missing key or any
             // other value leaves it off.
-            DordaVik.Variables.Global.curEvt.ext.isOpenAnalysis = iniFile.ReadValue("PreAndInProcessAnalysis", "isOpenAnalysis") == "1";
+            DordaVik.Variables.Global.curEvt.ext.isOpenAnalysis = iniFile.IniReadValue("PreAndInProcessAnalysis", "isOpenAnalysis") == "1";
         }
 
         /// <summary>

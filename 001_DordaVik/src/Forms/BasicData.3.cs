@@ -1,16 +1,11 @@
 using Newtonsoft.Json.Linq;
 using DordaVik.Business;
-using DordaVik.REST;
-using DordaVik.REST.Base;
-using SunnyUI;
 using System;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using DordaVik.Helper;
 using DordaVik.Common;
-using static DordaVik.Forms.CommonListForms;
-using static DordaVik.Forms.MedicalImport;
 
 namespace DordaVik.Forms
 {

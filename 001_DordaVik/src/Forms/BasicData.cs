@@ -6,22 +6,46 @@ using System.Windows.Forms;
 
 using DordaVik;
 using DordaVik.Helper;
-using DordaVik.DBUtility;
 using DordaVik.FormSetter;
-using DordaVik.MIInterface;
 using DordaVik.Variables;
 
 using System.IO.Compression;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using GMUtilCore;
-using SunnyUI;
 
 namespace DordaVik.Forms
 {
     public partial class BasicData : Form
     {
+        DordaVik.Business.HisIrisServices hIS = new DordaVik.Business.HisIrisServices();
+
+        DordaVik.Business.MIIrisServices mIS = new DordaVik.Business.MIIrisServices();
+
+        InvokeHelper invoker = new InvokeHelper();
+
+        /// <summary>
+        /// 最近一次查询出的HIS目录（导出用）
+        /// </summary>
+        DataTable dtExport;
+
+        public BasicData()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// 查询HIS目录（分页控件的当前页，每页50条）
+        /// </summary>
+        private void btnQueryHISDirectory_Click(object sender, System.EventArgs e)
+        {
+            string errMsg;
+            if (queryHISDirectory(pgHISDirect.ActivePage, 50, out errMsg) != 0)
+            {
+                MessageBox.Show(errMsg);
+            }
+        }
+
         /// <summary>
         /// Loads one page of the hospital's own catalogue into the grid, then sets the pager and
         /// the export table from it. Returns 0 on success and -1 on the first failed call, with

@@ -10,12 +10,8 @@ using System.Drawing;
 using System.Net.Http;
 using System.Threading;
 using System.Windows.Forms;
-using static DordaVik.Forms.SetlSelectRec;
 using static DordaVik.Helper.JsonHelper;
-using static DordaVik.Helper.LogHelper;
 using Newtonsoft.Json;
-using SelectRecord = DordaVik.Forms.Model.SelectRecord;
-using DordaVik.Model;
 
 using Excel = Microsoft.Office.Interop.Excel;
 namespace DordaVik.Forms

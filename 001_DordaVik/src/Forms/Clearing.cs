@@ -11,6 +11,31 @@ namespace DordaVik.Forms
     public partial class Clearing : Form
     {
         /// <summary>
+        /// 导出的明细TXT文件名（不含扩展名）
+        /// </summary>
+        private string txtName;
+
+        /// <summary>
+        /// 导出的明细TXT所在目录
+        /// </summary>
+        private string txtPath;
+
+        /// <summary>
+        /// 明细TXT压缩后的ZIP文件路径
+        /// </summary>
+        private string finalAchPath;
+
+        /// <summary>
+        /// 【9102】文件下载的返回
+        /// </summary>
+        private JObject jo9102Rtn;
+
+        public Clearing()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
         /// Returns 0 when the centre reports the summary matches, or -1 with the reason in error.
         /// </summary>
         private int Check_Single(out string error)

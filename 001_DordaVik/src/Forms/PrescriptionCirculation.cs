@@ -15,6 +15,136 @@ namespace DordaVik.Forms
 {
     public partial class PrescriptionCirculation : Form
     {
+        HisIrisServices hIS = new HisIrisServices();
+
+        InvokeHelper invoker = new InvokeHelper();
+
+        /// <summary>
+        /// HIS处方号
+        /// </summary>
+        string presNo;
+
+        /// <summary>
+        /// 医保处方编号（处方上传返回）
+        /// </summary>
+        string hiRxno;
+
+        /// <param name="PresNo">HIS处方号</param>
+        public PrescriptionCirculation(string PresNo)
+        {
+            InitializeComponent();
+            presNo = PresNo;
+        }
+
+        /// <summary>
+        /// 下拉框绑定数据源（Code为值，Name为显示）
+        /// </summary>
+        private void SetDBLKCombox(ref ComboBox cbx, DataTable dt)
+        {
+            cbx.DataSource = dt;
+            cbx.DisplayMember = "Name";
+            cbx.ValueMember = "Code";
+        }
+
+        /// <summary>
+        /// 读卡：读卡、选择参保信息、设置患者全局信息并核对HIS姓名
+        /// </summary>
+        /// <param name="OutParam">成功时为选中参保信息后的读卡信息，失败时为错误信息</param>
+        /// <returns>0 成功，-1 失败</returns>
+        public int GetPersonInfo(ref string OutParam)
+        {
+            HisMainBusiness hBus = new HisMainBusiness();
+            string cardInfo;
+            string errMsg;
+            if (hBus.readCard(out cardInfo) != 0)
+            {
+                OutParam = cardInfo;
+                return -1;
+            }
+            if (hBus.showPatInfo(cardInfo, out cardInfo) != 0)
+            {
+                OutParam = cardInfo;
+                return -1;
+            }
+            if (hBus.setGlobalPatAfaterShowPatInfo(cardInfo, out errMsg) != 0)
+            {
+                OutParam = errMsg;
+                return -1;
+            }
+            if (hBus.checkName(Global.pat.name, out errMsg) != 0)
+            {
+                OutParam = errMsg;
+                return -1;
+            }
+            OutParam = cardInfo;
+            return 0;
+        }
+
+        /// <summary>
+        /// 医保挂号【2201】并上传门诊就诊信息【2203】
+        /// </summary>
+        /// <param name="PatInfo">读卡信息（GetPersonInfo 的返回）</param>
+        /// <param name="mdtrtId">医保就诊ID</param>
+        /// <param name="msg">错误信息</param>
+        /// <returns>0 成功，-1 失败</returns>
+        public int MedInsuRegisterAndVisitUpload(string PatInfo, out string mdtrtId, out string msg)
+        {
+            mdtrtId = "";
+            HisMainBusiness hBus = new HisMainBusiness();
+            MIIrisServices mIS = new MIIrisServices();
+            string regInfo;
+            if (hBus.showOutPatRegisterForm(out regInfo) != 0)
+            {
+                msg = "显示登记面板：" + regInfo;
+                return -1;
+            }
+            JObject joRegisterForm = JObject.Parse(regInfo);
+            JObject joRegisterData = JObject.Parse(JsonHelper.setCenterInpar("2201", JObject.Parse(JsonHelper.getDestProperty(joRegisterForm, "data"))));
+            JObject joRegisterData_Plain = JObject.Parse(JsonHelper.setCenterInpar_plain("2201", JObject.Parse(JsonHelper.getDestProperty(joRegisterForm, "data"))));
+            JObject rgData = new JObject();
+            rgData.Add("mdtrtinfo", JObject.Parse(JsonHelper.getDestValue(joRegisterForm, "mdtrtinfo")));
+            rgData.Add("diseinfo", JArray.Parse(JsonHelper.getDestValue(joRegisterForm, "diseinfo")));
+
+            JObject joOutPar = invoker.invokeCenterService("2201", joRegisterData);
+            if (JsonHelper.parseCenterRtnValue(joOutPar, out msg) != 0)
+            {
+                msg = "【2201】医保挂号：" + msg;
+                return -1;
+            }
+            Global.pat.mdtrtID = JsonHelper.getDestValue(joOutPar, "output.data.mdtrt_id");
+            mdtrtId = Global.pat.mdtrtID;
+
+            if (hBus.insertPatCurInsuInfo(PatInfo, out msg) != 0)
+            {
+                if (DialogResult.Yes != MessageBox.Show(msg, " 是否继续？ ", MessageBoxButtons.YesNo))
+                {
+                    msg = "插入患者本次就诊用的参保信息：" + msg;
+                    return -1;
+                }
+            }
+
+            rgData["mdtrtinfo"]["mdtrt_id"] = Global.pat.mdtrtID;
+            JObject rgDetail = JObject.Parse(JsonHelper.setCenterInpar_plain("2203", rgData));
+            rgData = JObject.Parse(JsonHelper.setCenterInpar("2203", rgData));
+            joOutPar.Add("validflag", 1);
+            joOutPar.Add("regstate", 1);
+            joOutPar.Add("type", 3);//1登记、2预结算、3结算、4挂号、5费用上传、6审核
+            if (mIS.saveOutpatRegisterInfo(joRegisterData_Plain, joOutPar, rgDetail, out msg) != 0)
+            {
+                msg = "中心挂号成功但医保平台保存失败：" + msg;
+                return -1;
+            }
+
+            JObject joVisitRtn = invoker.invokeCenterService("2203", rgData);
+            if (JsonHelper.parseCenterRtnValue(joVisitRtn, out msg) != 0)
+            {
+                msg = "【2203】门诊就诊信息上传：" + msg;
+                return -1;
+            }
+            msg = "";
+            return 0;
+        }
+
         /// <summary>
         /// 电子处方信息查询
         /// </summary>

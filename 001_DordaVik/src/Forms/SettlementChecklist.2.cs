@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using FenvoRix;
 using Newtonsoft.Json.Linq;
 using DordaVik.Business;
 using DordaVik.Helper;
@@ -104,20 +103,20 @@ namespace DordaVik.Forms
 
                 // The totals are turned into upper-case written amounts for the printed form. The
                 // signed numeric copies are computed separately further down.
-                string Sumamt = FastReport.FastReportFunction.MoneyToUpper(JsonHelper.getDestValue(ret1, "result.data.settlement[0].Sumamt").ToString());
-                string HealthInsurancePay = FastReport.FastReportFunction.MoneyToUpper(JsonHelper.getDestValue(ret1, "result.data.settlement[0].HealthInsurancePay").ToString());
-                string ActualPayDeductible = FastReport.FastReportFunction.MoneyToUpper(JsonHelper.getDestValue(ret1, "result.data.settlement[0].ActualPayDeductible").ToString());
-                string PersonCashPay = FastReport.FastReportFunction.MoneyToUpper(JsonHelper.getDestValue(ret1, "result.data.settlement[0].PersonCashPay").ToString());
-                string AccountPaySumamt = FastReport.FastReportFunction.MoneyToUpper(JsonHelper.getDestValue(ret1, "result.data.settlement[0].AccountPaySumamt").ToString());
-                string FundPaySumamt = FastReport.FastReportFunction.MoneyToUpper(JsonHelper.getDestValue(ret1, "result.data.settlement[0].FundPaySumamt").ToString());
-                string LargeExpensesSupplementPay = FastReport.FastReportFunction.MoneyToUpper(JsonHelper.getDestValue(ret1, "result.data.settlement[0].LargeExpensesSupplementPay").ToString());
-                string SeriousIllnessPay = FastReport.FastReportFunction.MoneyToUpper(JsonHelper.getDestValue(ret1, "result.data.settlement[0].SeriousIllnessPay").ToString());
-                string CivilserviceAllowancePay = FastReport.FastReportFunction.MoneyToUpper(JsonHelper.getDestValue(ret1, "result.data.settlement[0].CivilserviceAllowancePay").ToString());
-                string MedicalAssistPay = FastReport.FastReportFunction.MoneyToUpper(JsonHelper.getDestValue(ret1, "result.data.settlement[0].MedicalAssistPay").ToString());
-                string OtherPay = FastReport.FastReportFunction.MoneyToUpper(JsonHelper.getDestValue(ret1, "result.data.settlement[0].OtherPay").ToString());
-                string HospitalPartAmount = FastReport.FastReportFunction.MoneyToUpper(JsonHelper.getDestValue(ret1, "result.data.settlement[0].HospitalPartAmount").ToString());
-                string AccountMutualAidAmount = FastReport.FastReportFunction.MoneyToUpper(JsonHelper.getDestValue(ret1, "result.data.settlement[0].AccountMutualAidAmount").ToString());
-                string InPolicyRangeAmount = FastReport.FastReportFunction.MoneyToUpper(JsonHelper.getDestValue(ret1, "result.data.settlement[0].InPolicyRangeAmount").ToString());
+                string Sumamt = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(ret1, "result.data.settlement[0].Sumamt").ToString()).ToString();
+                string HealthInsurancePay = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(ret1, "result.data.settlement[0].HealthInsurancePay").ToString()).ToString();
+                string ActualPayDeductible = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(ret1, "result.data.settlement[0].ActualPayDeductible").ToString()).ToString();
+                string PersonCashPay = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(ret1, "result.data.settlement[0].PersonCashPay").ToString()).ToString();
+                string AccountPaySumamt = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(ret1, "result.data.settlement[0].AccountPaySumamt").ToString()).ToString();
+                string FundPaySumamt = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(ret1, "result.data.settlement[0].FundPaySumamt").ToString()).ToString();
+                string LargeExpensesSupplementPay = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(ret1, "result.data.settlement[0].LargeExpensesSupplementPay").ToString()).ToString();
+                string SeriousIllnessPay = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(ret1, "result.data.settlement[0].SeriousIllnessPay").ToString()).ToString();
+                string CivilserviceAllowancePay = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(ret1, "result.data.settlement[0].CivilserviceAllowancePay").ToString()).ToString();
+                string MedicalAssistPay = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(ret1, "result.data.settlement[0].MedicalAssistPay").ToString()).ToString();
+                string OtherPay = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(ret1, "result.data.settlement[0].OtherPay").ToString()).ToString();
+                string HospitalPartAmount = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(ret1, "result.data.settlement[0].HospitalPartAmount").ToString()).ToString();
+                string AccountMutualAidAmount = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(ret1, "result.data.settlement[0].AccountMutualAidAmount").ToString()).ToString();
+                string InPolicyRangeAmount = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(ret1, "result.data.settlement[0].InPolicyRangeAmount").ToString()).ToString();
 
                 // Balance is the account balance after this settlement, so the amount before it is
                 // Balance - AccountPaySumamt + AccountMutualAidAmount. For example, with Balance

@@ -173,23 +173,23 @@ namespace DordaVik.Forms
 
                 // Only the Sumamt wording is built from the signed value. The other Chinese-word
                 // amounts below are built from the raw strings in the response.
-                string Sumamt_ChineseUpperCase = FastReportFunction.MoneyToUpper(LSumamt.ToString());
-                string HealthInsurancePay_ChineseUpperCase = FastReportFunction.MoneyToUpper(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].HealthInsurancePay").ToString());
-                string ActualPayDeductible_ChineseUpperCase = FastReportFunction.MoneyToUpper(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].ActualPayDeductible").ToString());
-                string PersonCashPay_ChineseUpperCase = FastReportFunction.MoneyToUpper(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].PersonCashPay").ToString());
-                string AccountPaySumamt_ChineseUpperCase = FastReportFunction.MoneyToUpper(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].AccountPaySumamt").ToString());
-                string FundPaySumamt_ChineseUpperCase = FastReportFunction.MoneyToUpper(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].FundPaySumamt").ToString());
-                string LargeExpensesSupplementPay_ChineseUpperCase = FastReportFunction.MoneyToUpper(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].LargeExpensesSupplementPay").ToString());
-                string SeriousIllnessPay_ChineseUpperCase = FastReportFunction.MoneyToUpper(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].SeriousIllnessPay").ToString());
-                string CivilserviceAllowancePay_ChineseUpperCase = FastReportFunction.MoneyToUpper(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].CivilserviceAllowancePay").ToString());
-                string MedicalAssistPay_ChineseUpperCase = FastReportFunction.MoneyToUpper(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].MedicalAssistPay").ToString());
-                string OtherPay_ChineseUpperCase = FastReportFunction.MoneyToUpper(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].OtherPay").ToString());
-                string HospitalPartAmount_ChineseUpperCase = FastReportFunction.MoneyToUpper(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].HospitalPartAmount").ToString());
-                string AccountMutualAidAmount_ChineseUpperCase = FastReportFunction.MoneyToUpper(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].AccountMutualAidAmount").ToString());
+                string Sumamt_ChineseUpperCase = FastReportFrom.FastReportFunction.moneyToChinese(LSumamt.ToString()).ToString();
+                string HealthInsurancePay_ChineseUpperCase = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].HealthInsurancePay").ToString()).ToString();
+                string ActualPayDeductible_ChineseUpperCase = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].ActualPayDeductible").ToString()).ToString();
+                string PersonCashPay_ChineseUpperCase = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].PersonCashPay").ToString()).ToString();
+                string AccountPaySumamt_ChineseUpperCase = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].AccountPaySumamt").ToString()).ToString();
+                string FundPaySumamt_ChineseUpperCase = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].FundPaySumamt").ToString()).ToString();
+                string LargeExpensesSupplementPay_ChineseUpperCase = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].LargeExpensesSupplementPay").ToString()).ToString();
+                string SeriousIllnessPay_ChineseUpperCase = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].SeriousIllnessPay").ToString()).ToString();
+                string CivilserviceAllowancePay_ChineseUpperCase = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].CivilserviceAllowancePay").ToString()).ToString();
+                string MedicalAssistPay_ChineseUpperCase = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].MedicalAssistPay").ToString()).ToString();
+                string OtherPay_ChineseUpperCase = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].OtherPay").ToString()).ToString();
+                string HospitalPartAmount_ChineseUpperCase = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].HospitalPartAmount").ToString()).ToString();
+                string AccountMutualAidAmount_ChineseUpperCase = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].AccountMutualAidAmount").ToString()).ToString();
 
 
 
-                string InPolicyRangeAmount_ChineseUpperCase = FastReportFunction.MoneyToUpper(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].InPolicyRangeAmount").ToString());
+                string InPolicyRangeAmount_ChineseUpperCase = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].InPolicyRangeAmount").ToString()).ToString();
                 // One object carries every derived value for the report. It is wrapped in a
                 // one-element array so the report can bind it like the other data sources.
                 JObject ChinessSummatItem = new JObject();

@@ -6,10 +6,8 @@ using System.Security.Cryptography;
 
 using System.Management;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.TrackBar;
-using SunnyUI;
 using DordaVik.Helper;
 using Newtonsoft.Json.Linq;
-using static DordaVik.Helper.Encrypt;
 using DordaVik.Variables;
 using static System.Collections.Specialized.BitVector32;
 

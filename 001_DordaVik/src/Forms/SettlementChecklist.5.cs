@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using DordaVik.Helper;
-using DordaVik.Interface;
 using DordaVik.Variables;
 using Sunny.UI;
 using System;

@@ -1,7 +1,5 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using DordaVik.Comm;
-using DordaVik.SqlLiteHelper;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Windows.Forms;

@@ -1,9 +1,7 @@
 using Newtonsoft.Json.Linq;
 using DordaVik.Business;
-using DordaVik.Control;
 using DordaVik.FormSetter;
 using DordaVik.Helper;
-using DordaVik.Properties;
 using DordaVik.Variables;
 using Sunny.UI;
 using System;

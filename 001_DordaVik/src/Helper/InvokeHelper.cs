@@ -59,10 +59,10 @@ namespace DordaVik.Helper
             // 通过链接COM 进行服务请求
             try
             {
-                Type type = Type.GetTypeFromProgID("yinhai.yh_hb_sctr");
+                object obj = Microsoft.VisualBasic.Interaction.CreateObject(progID);
+                Type type = obj.GetType();
                 if (type != null)
                 {
-                    object obj = Activator.CreateInstance(type);
                     try
                     {
                         if (obj != null)
@@ -89,7 +89,7 @@ namespace DordaVik.Helper
                     }
                     finally
                     {
-                        if (obj != null)
+                        if (obj != null && Marshal.IsComObject(obj))
                         {
                             Marshal.ReleaseComObject(obj);
                         }
@@ -536,9 +536,9 @@ namespace DordaVik.Helper
                 }
                 EncryptHelper encrypt = new EncryptHelper();
                 if (funNO == "6201")
-                    Global.inf.mobilePayURL = "http:\\\\10.87.82.238:8080";
+                    Global.inf.mobilePayURL = "http://10.87.82.238:8080";
                 else
-                    Global.inf.mobilePayURL = "http:\\\\10.87.80.251:8080";
+                    Global.inf.mobilePayURL = "http://10.87.80.251:8080";
                 string inpar = JsonHelper.setMPCenterInpar(funNO, joInput);
                 Global.curEvt.URL = Global.inf.mobilePayURL + one;//这个 选择全局的URL
                 Global.inf.centerURL = Global.curEvt.URL;//这个复制给全局的centerURL

@@ -2,7 +2,6 @@ using System;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using DordaVik.Variables;
-using DordaVik.Model;
 
 namespace DordaVik.Helper
 {

@@ -2,8 +2,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 using DordaVik.Variables;
-using DordaVik.YB;
-using SunnyUI;
 using System;
 
 

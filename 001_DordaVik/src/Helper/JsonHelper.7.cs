@@ -2,7 +2,6 @@ using System;
 using SM2Crypto.Lib;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using PTControl;
 
 namespace DordaVik.Helper
 {

@@ -166,7 +166,7 @@ namespace DordaVik.Helper
         /// <param name="errorMessage">错误信息</param>
         /// <param name="joResult">额外信息</param>
         /// <returns></returns>
-        public static JObject setIrisReturnValue(int errorCode, string errorMessage, JObject joResult)
+        public static JObject setIrisReturnValue(int errorCode, string errorMessage, JObject joResult = null)
         {
             try
             {

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using DordaVik.Request;
 using DordaVik.Variables;
 using static DordaVik.Variables.Global;
 using System;

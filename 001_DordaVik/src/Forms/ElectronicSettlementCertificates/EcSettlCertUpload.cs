@@ -1,4 +1,3 @@
-using PTControl;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -81,7 +80,7 @@ namespace DordaVik.Forms.ElectronicSettlementCertificates
             // table in its original row order. With no current row this throws.
             int selectRowIndex=dgvEcSettlCertList.CurrentRow.Index;
             //1、获取4901入参
-            ElectronicSettlementCertificate.UploadEcSettlCertIn upIn = new ElectronicSettlementCertificate.UploadEcSettlCertIn();
+            Entity.BaseLine.ElectronicSettlementCertificate.UploadEcSettlCertIn upIn = new Entity.BaseLine.ElectronicSettlementCertificate.UploadEcSettlCertIn();
             JObject jsonIn = new JObject();
             jsonIn.Add("InvNo", dtEcSettlCertList.Rows[selectRowIndex]["InvNo"].ToString());
             jsonIn.Add("PrintPaymentInvDr", dtEcSettlCertList.Rows[selectRowIndex]["PrintPaymentInvDr"].ToString());
@@ -215,7 +214,7 @@ namespace DordaVik.Forms.ElectronicSettlementCertificates
         {
             int selectRowIndex = dgvEcSettlCertList.CurrentRow.Index;
             //1、获取4901入参
-            ElectronicSettlementCertificate.UploadEcSettlCertIn upIn = new ElectronicSettlementCertificate.UploadEcSettlCertIn();
+            Entity.BaseLine.ElectronicSettlementCertificate.UploadEcSettlCertIn upIn = new Entity.BaseLine.ElectronicSettlementCertificate.UploadEcSettlCertIn();
             JObject jsonIn = new JObject();
             jsonIn.Add("InvNo", dtEcSettlCertList.Rows[selectRowIndex]["InvNo"].ToString());
             jsonIn.Add("PrintPaymentInvDr", dtEcSettlCertList.Rows[selectRowIndex]["PrintPaymentInvDr"].ToString());

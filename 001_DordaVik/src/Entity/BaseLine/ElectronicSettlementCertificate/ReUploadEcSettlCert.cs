@@ -1,4 +1,3 @@
-using DordaVik.Entity.BaseLine.CentralBasedQuery;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

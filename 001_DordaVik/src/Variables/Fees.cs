@@ -1,0 +1,9 @@
+namespace DordaVik.Variables
+{
+    /// <summary>
+    /// 费用信息
+    /// </summary>
+    public struct Fees
+    {
+    }
+}
