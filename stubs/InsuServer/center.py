@@ -7,6 +7,7 @@ import io
 import json
 import os
 import re
+import sqlite3
 import zipfile
 
 from core import Fail
@@ -39,11 +40,11 @@ class Call:
         d = self.inp.get("data")
         self.data = d if isinstance(d, dict) else {}
 
-    def issue(self, kind, area=None):
+    def issue(self, area=None):
         """An id the centre hands out: admin area + date + running number (setl_id's prefix
         tells the insured area)."""
         area = str(area or self.env.get("insuplc_admdvs") or "420100")[:6]
-        return "%s%s%06d" % (area, datetime.date.today().strftime("%Y%m%d"), self.st.next_no(kind))
+        return "%s%s%06d" % (area, datetime.date.today().strftime("%Y%m%d"), self.st.next_no("centre_id"))
 
 
 def serve(srv, body, headers):
@@ -67,6 +68,8 @@ def call(srv, infno, env):
         out, code, msg = f(c), 0, ""
     except Fail as e:
         out, code, msg = None, -1, str(e)
+    except sqlite3.Error as e:
+        out, code, msg = None, -1, "中心数据错误：%s" % e
     reply = {"infcode": code, "inf_refmsgid": env.get("msgid", ""), "refmsg_time": now(),
              "respond_time": now(), "err_msg": msg, "output": out if code == 0 else None,
              "warn_msg": None, "cainfo": None, "signtype": None}
@@ -83,19 +86,11 @@ def call(srv, infno, env):
 @fn("9001")
 def sign_in(c):
     s = c.inp.get("signIn") or {}
-    no = c.issue("sign_no", "9001")
+    no = c.issue("9001")
     c.st.insert("center_sign", {"sign_no": no, "opter_no": str(s.get("opter_no", c.env.get("opter", ""))),
                                 "mac": s.get("mac", ""), "ip": s.get("ip", ""), "sign_time": now(),
                                 "fixmedins_code": c.env.get("fixmedins_code", ""), "valid": 1})
     return {"signinoutb": {"sign_time": now(), "sign_no": no}}
-
-
-@fn("9002")
-def sign_out(c):
-    s = c.inp.get("signOut") or {}
-    if not c.st.update("center_sign", {"valid": 0}, "sign_no=? AND valid=1", (str(s.get("sign_no", "")),)):
-        raise Fail("签到流水号不存在或已签退")
-    return {"signoutoutb": {"sign_time": now()}}
 
 
 def age(brdy):
@@ -147,7 +142,7 @@ def new_visit(c, info, kind):
     if insutype not in [i["insutype"] for i in p["insuinfo"]]:
         raise Fail("人员[%s]无险种[%s]的参保信息" % (p["psn_no"], insutype))
     area = info.get("insuplc_admdvs") or c.env.get("insuplc_admdvs")
-    mdtrt_id = c.issue("mdtrt_id", area)
+    mdtrt_id = c.issue(area)
     c.st.insert("center_mdtrt", {
         "mdtrt_id": mdtrt_id, "psn_no": p["psn_no"], "psn_name": p["psn_name"], "certno": p["certno"],
         "insutype": insutype, "med_type": str(info.get("med_type", "")), "kind": kind,
@@ -184,10 +179,10 @@ def ipt_register(c):
     return {"result": {"mdtrt_id": mdtrt_id, "psn_no": p["psn_no"], "ipt_otp_no": info.get("ipt_no", "")}}
 
 
-@fn("2203", "2403")
+@fn("2203")
 def visit_info(c):
-    """就诊信息上传 / 入院信息变更: the visit takes the sent medical type and diagnosis."""
-    info = c.inp.get("mdtrtinfo") or c.inp.get("adminfo") or c.data
+    """就诊信息上传: the visit takes the sent medical type and diagnosis."""
+    info = c.inp.get("mdtrtinfo") or {}
     v = visit(c, info.get("mdtrt_id"))
     keep = {k: info[k] for k in ("med_type", "dise_codg", "dise_name", "begntime") if info.get(k)}
     if keep:
@@ -340,7 +335,7 @@ def settle(c, kind, final):
         detail.append({"fund_pay_type": "320100", "inscp_scp_amt": inscp, "crt_payb_lmt_amt": 0.0,
                        "fund_payamt": cvl, "fund_pay_type_name": "公务员医疗补助资金", "setl_proc_info": ""})
     if final:
-        info["setl_id"] = c.issue("setl_id", v["insuplc_admdvs"])
+        info["setl_id"] = c.issue(v["insuplc_admdvs"])
         c.st.insert("center_setl", dict(info, valid=1, refd_flag=0, init_setl_id="", kind=kind))
         c.st.update("center_fee", {"setl_id": info["setl_id"]}, "mdtrt_id=? AND valid=1 AND setl_id=''", (v["mdtrt_id"],))
         c.st.update("center_acct", {"balc": info["balc"]}, "psn_no=? AND insutype=?", (p["psn_no"], insutype))
@@ -391,7 +386,7 @@ def refund(c, s):
     new = {k: v for k, v in s.items() if k != "ID"}
     new.update({k: money(-float(s[k] or 0)) for k in AMOUNTS})
     balc = money(balance(c, s["psn_no"], s["insutype"], 0) + float(s["acct_pay"] or 0))
-    new.update(setl_id=c.issue("setl_id", s["clr_optins"]), init_setl_id=s["setl_id"], setl_time=now(),
+    new.update(setl_id=c.issue(s["clr_optins"]), init_setl_id=s["setl_id"], setl_time=now(),
                balc=balc, refd_flag=1, medins_setl_id=c.env.get("msgid", ""))
     c.st.insert("center_setl", new)
     c.st.update("center_setl", {"refd_flag": 1}, "setl_id=?", (s["setl_id"],))
@@ -687,7 +682,7 @@ def clearing_revoke(c):
 @fn("4901", "4905")
 def ecert_upload(c):
     d = c.data
-    no = c.issue("ecert", "4901")
+    no = c.issue("4901")
     c.st.insert("center_ecert", dict({k: v for k, v in d.items() if k != "ftfileCompac"},
                                      upld_no=no, stas="1", time=now()))
     return {"upldBchno": d.get("upldBchno", ""), "elecSetlCertNo": d.get("elecSetlCertNo", ""),
@@ -705,8 +700,46 @@ def ecert_status(c):
             "retRslt": "1", "upldNo": r["upld_no"]}
 
 
+# 3501 stocktaking sets the count; 3502 change (odd inv_chg_type in, even out), 3503/3504 purchase
+# and its return, 3505/3506 sale and its return move it; 3507 deletes the records of a batch number.
+STOCK = {"3501": ("invinfo", "inv_cnt", 0), "3502": ("invinfo", "cnt", None), "3503": ("purcinfo", "purc_retn_cnt", 1),
+         "3504": ("purcinfo", "purc_retn_cnt", -1), "3505": ("selinfo", "sel_retn_cnt", -1), "3506": ("selinfo", "sel_retn_cnt", 1)}
+
+
+def stock_move(c, table, infno, inp):
+    """The stock ledger of the city platform (table jxc_stock) and of the centre's "A" functions
+    (center_stock): one row per record with its change of the item's count."""
+    no4 = infno[:4]
+    if no4 == "3507":
+        recs = inp.get("goodDetail") or [inp.get("data") or {}]
+        n = sum(c.st.update(table, {"valid": 0}, "fixmedins_bchno=? AND valid=1", (str(r.get("fixmedins_bchno", "")),))
+                for r in recs)
+        if not n:
+            raise Fail("未找到批次号对应的进销存信息")
+        return {"retRslt": "1", "msgRslt": "删除%d条" % n}
+    if no4 not in STOCK:
+        c.st.insert(table + "_other", {"infno": infno, "input": inp, "time": now()})
+        return {"retRslt": "1", "msgRslt": "成功"}
+    key, cnt_key, sign = STOCK[no4]
+    recs = inp.get(key + "Detail") or [inp.get(key) or {}]
+    out = []
+    for r in recs:
+        code, bch = str(r.get("med_list_codg", "")), str(r.get("fixmedins_bchno", ""))
+        if not code:
+            raise Fail("med_list_codg不能为空")
+        if bch and c.st.one("SELECT 1 FROM %s WHERE infno=? AND fixmedins_bchno=? AND valid=1" % table, (infno, bch)):
+            raise Fail("批次号[%s]已上传" % bch)
+        have = c.st.one("SELECT ifnull(sum(delta),0) n FROM %s WHERE med_list_codg=? AND valid=1" % table, (code,))
+        have = float(have["n"]) if have else 0.0
+        cnt = float(r.get(cnt_key) or 0)
+        s = sign if sign is not None else (1 if int(r.get("inv_chg_type") or 1) % 2 else -1)
+        delta = cnt - have if s == 0 else s * cnt
+        c.st.insert(table, {"infno": infno, "med_list_codg": code, "fixmedins_bchno": bch, "delta": delta,
+                            "record": r, "valid": 1, "time": now()})
+        out.append({"med_list_codg": code, "fixmedins_bchno": bch, "inv_cnt": have + delta})
+    return {"retRslt": "1", "msgRslt": "成功", "stock": out}
+
+
 @fn("3501A", "3502A", "3503A", "3504A", "3505A", "3506A", "3507A")
 def stock_report(c):
-    no = c.issue("stock", c.infno[:4])
-    c.st.insert("center_stock", {"infno": c.infno, "no": no, "input": c.inp, "time": now()})
-    return {"retRslt": "1", "msgRslt": "成功", "no": no}
+    return stock_move(c, "center_stock", c.infno, c.inp)

@@ -36,7 +36,8 @@ class Store:
             if not cols:
                 self.db.execute('CREATE TABLE "%s" (ID INTEGER PRIMARY KEY AUTOINCREMENT)' % table)
                 cols = {"id": "ID"}
-            row = {k: v for k, v in row.items() if k.lower() != "id"}
+            # one value per column (SQLite names ignore case; a later key wins), no ID of the caller's
+            row = {k: v for k, v in {k.lower(): (k, v) for k, v in row.items()}.values() if k.lower() != "id"}
             for k, v in row.items():
                 if k.lower() not in cols:
                     kind = "NUMERIC" if isinstance(v, (int, float)) and not isinstance(v, bool) else "TEXT"
@@ -93,8 +94,7 @@ def plain(v):
 
 
 def tsql_to_sqlite(sql):
-    """TOP n -> LIMIT n, left(x,n) -> substr(x,1,n), Convert(NUMERIC(p,s),x) -> round(x,s),
-    isnull -> ifnull, getdate() -> datetime('now','localtime')."""
+    """TOP n -> LIMIT n, left(x,n) -> substr(x,1,n), Convert(NUMERIC(p,s),x) -> round(x,s)."""
     limit = None
     m = re.search(r"\bselect\s+top\s+(\d+)\s", sql, re.I)
     if m:
@@ -102,15 +102,13 @@ def tsql_to_sqlite(sql):
         sql = sql[:m.start()] + "SELECT " + sql[m.end():]
     sql = re.sub(r"\bleft\s*\(", "substr_left(", sql, flags=re.I)
     sql = re.sub(r"\bConvert\s*\(\s*NUMERIC\s*\(\s*\d+\s*,\s*(\d+)\s*\)\s*,", r"round_to(\1,", sql, flags=re.I)
-    sql = re.sub(r"\bisnull\s*\(", "ifnull(", sql, flags=re.I)
-    sql = re.sub(r"\bgetdate\s*\(\s*\)", "datetime('now','localtime')", sql, flags=re.I)
     sql = sql.strip().rstrip(";")
     return sql + (" LIMIT " + limit if limit else "")
 
 
 class Req:
     """One platform/HIS request: code, params[0] (p), the whole params, the session."""
-    def __init__(self, srv, body, headers=None):
+    def __init__(self, srv, body):
         self.srv, self.st, self.seed = srv, srv.store, srv.seed
         self.body = body
         self.code = str(body.get("code", ""))
@@ -118,7 +116,10 @@ class Req:
         p = self.params[0] if isinstance(self.params, list) and self.params else self.params
         self.p = p if isinstance(p, dict) else {}
         self.session = body.get("session")
-        self.headers = headers or {}
+
+    def sess(self, key):
+        s = self.session[0] if isinstance(self.session, list) and self.session else self.session
+        return s.get(key, "") if isinstance(s, dict) else ""
 
     def need(self, *names):
         for n in names:
@@ -127,9 +128,9 @@ class Req:
         return [self.p[n] for n in names]
 
 
-def iris_reply(srv, table, body, headers):
+def iris_reply(srv, table, body):
     """HIS/platform envelope: {errorCode, errorMessage, result}."""
-    req = Req(srv, body, headers)
+    req = Req(srv, body)
     fn = table.get(req.code)
     try:
         if fn is None:
@@ -137,6 +138,8 @@ def iris_reply(srv, table, body, headers):
         out = fn(req)
     except Fail as e:
         return {"errorCode": str(e.code), "errorMessage": str(e), "result": ""}
+    except sqlite3.Error as e:
+        return {"errorCode": "-1", "errorMessage": "SQL执行错误：%s" % e, "result": ""}
     if isinstance(out, Env):
         return dict({"errorCode": "0", "errorMessage": ""}, **out)
     return {"errorCode": "0", "errorMessage": "", "result": out if out is not None else ""}

@@ -9,7 +9,7 @@ One HTTP server on 127.0.0.1 (port from server.ini [server] port, or env INSU_SE
                 (infno header); without that header it is the centre's HTTP address (9102 file download)
   any request with an absolute URI (as the http_proxy): the fixed addresses, answered here by path.
 Nothing is forwarded anywhere. What it is sent is kept in SQLite; answers are computed from that
-and from seed.json.  Usage: python3 server.py [--reset]
+and from seed.json.  Usage: python3 server.py [--reset]   (--reset: start from an empty database)
 """
 import configparser
 import json
@@ -22,6 +22,7 @@ from urllib.parse import urlsplit
 
 HERE = os.path.dirname(os.path.abspath(__file__))
 sys.path.insert(0, HERE)
+sys.dont_write_bytecode = True
 from core import Store, iris_reply  # noqa: E402
 import his, insu, center, fixed  # noqa: E402  (each module holds its dispatch table)
 
@@ -61,7 +62,7 @@ class Handler(BaseHTTPRequestHandler):
     srv = None
 
     def log_message(self, fmt, *args):
-        sys.stderr.write("%s %s\n" % (self.command, fmt % args))
+        sys.stderr.write(fmt % args + "\n")
 
     def body(self):
         n = int(self.headers.get("Content-Length") or 0)
@@ -80,8 +81,9 @@ class Handler(BaseHTTPRequestHandler):
         raw = self.body()
         url = urlsplit(self.path)
         try:
-            if url.scheme:                              # as the http_proxy: a fixed address
-                status, data, ctype = fixed.serve(self.srv, method, url, raw, self.headers)
+            if url.scheme and (url.hostname, url.port) not in (("127.0.0.1", self.srv.port), ("localhost", self.srv.port)):
+                # as the http_proxy: a fixed address
+                status, data, ctype = fixed.serve(self.srv, method, url, raw)
                 return self.send(status, data, ctype)
             first = url.path.strip("/").split("/")[0].lower() or "his"
             if first not in SERVICES:
@@ -92,7 +94,7 @@ class Handler(BaseHTTPRequestHandler):
             body = json.loads(raw.decode("utf-8-sig") or "{}")
             if first == "center":
                 return self.send(*center.serve(self.srv, body, self.headers))
-            return self.send(200, iris_reply(self.srv, SERVICES[first].CODES, body, self.headers))
+            return self.send(200, iris_reply(self.srv, SERVICES[first].CODES, body))
         except Exception as e:                          # a bug or unreadable input: say so
             traceback.print_exc()
             return self.send(500, {"errorCode": "-1", "errorMessage": "%s: %s" % (type(e).__name__, e)})

@@ -39,7 +39,13 @@ namespace FastReportFrom.Tests
         public static string CloseMessageBox(int timeoutMs = 10000)
         {
             string text = "";
-            OnForm("MessageBoxForm", f => { text = string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)) + " " + f.Text; f.Close(); }, timeoutMs);
+            OnForm("MessageBoxForm", f =>
+            {
+                // Mono's message box draws its text; it keeps it in msgbox_text.
+                var message = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+                text = (message?.GetValue(f) as string) ?? f.Text;
+                f.Close();
+            }, timeoutMs);
             return text;
         }
 

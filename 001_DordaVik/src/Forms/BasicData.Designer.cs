@@ -115,11 +115,11 @@ namespace DordaVik.Forms
             this.pnlMappingCond.Controls.Add(this.btnExport);
             this.pnlMappingCond.Dock = System.Windows.Forms.DockStyle.Top;
             this.pnlMappingCond.Name = "pnlMappingCond";
-            this.pnlMappingCond.Size = new System.Drawing.Size(1119, 96);
+            this.pnlMappingCond.Size = new System.Drawing.Size(1135, 96);
             // rbgDirecType_C
             this.rbgDirecType_C.Location = new System.Drawing.Point(6, 6);
             this.rbgDirecType_C.Name = "rbgDirecType_C";
-            this.rbgDirecType_C.Size = new System.Drawing.Size(220, 50);
+            this.rbgDirecType_C.Size = new System.Drawing.Size(236, 50);
             this.rbgDirecType_C.Text = "目录类别";
             this.rbgDirecType_C.Items.AddRange(new object[] {
                         "药品",
@@ -131,7 +131,7 @@ namespace DordaVik.Forms
             this.gbMapState.Controls.Add(this.rbAll);
             this.gbMapState.Controls.Add(this.rbMaped);
             this.gbMapState.Controls.Add(this.rbNoMaped);
-            this.gbMapState.Location = new System.Drawing.Point(232, 6);
+            this.gbMapState.Location = new System.Drawing.Point(248, 6);
             this.gbMapState.Name = "gbMapState";
             this.gbMapState.Size = new System.Drawing.Size(220, 50);
             this.gbMapState.Text = "对照状态";
@@ -153,39 +153,39 @@ namespace DordaVik.Forms
             this.rbNoMaped.Text = "未对照";
             this.rbNoMaped.CheckedChanged += new System.EventHandler(this.rbNoMaped_CheckedChanged);
             // lblHISDirectoryFilter
-            this.lblHISDirectoryFilter.Location = new System.Drawing.Point(458, 6);
+            this.lblHISDirectoryFilter.Location = new System.Drawing.Point(474, 6);
             this.lblHISDirectoryFilter.Name = "lblHISDirectoryFilter";
             this.lblHISDirectoryFilter.Size = new System.Drawing.Size(79, 23);
             this.lblHISDirectoryFilter.Text = "HIS目录检索";
             this.lblHISDirectoryFilter.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // tbHISDirectoryFilter
-            this.tbHISDirectoryFilter.Location = new System.Drawing.Point(543, 6);
+            this.tbHISDirectoryFilter.Location = new System.Drawing.Point(559, 6);
             this.tbHISDirectoryFilter.Name = "tbHISDirectoryFilter";
             this.tbHISDirectoryFilter.Size = new System.Drawing.Size(120, 23);
             // lblTextBox1
-            this.lblTextBox1.Location = new System.Drawing.Point(669, 6);
+            this.lblTextBox1.Location = new System.Drawing.Point(685, 6);
             this.lblTextBox1.Name = "lblTextBox1";
             this.lblTextBox1.Size = new System.Drawing.Size(58, 23);
             this.lblTextBox1.Text = "其他条件";
             this.lblTextBox1.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // uiTextBox1
-            this.uiTextBox1.Location = new System.Drawing.Point(733, 6);
+            this.uiTextBox1.Location = new System.Drawing.Point(749, 6);
             this.uiTextBox1.Name = "uiTextBox1";
             this.uiTextBox1.Size = new System.Drawing.Size(120, 23);
             // btnQueryHISDirectory
-            this.btnQueryHISDirectory.Location = new System.Drawing.Point(859, 6);
+            this.btnQueryHISDirectory.Location = new System.Drawing.Point(875, 6);
             this.btnQueryHISDirectory.Name = "btnQueryHISDirectory";
             this.btnQueryHISDirectory.Size = new System.Drawing.Size(80, 28);
             this.btnQueryHISDirectory.Text = "查询";
             this.btnQueryHISDirectory.Click += new System.EventHandler(this.btnQueryHISDirectory_Click);
             // btnUpShip
-            this.btnUpShip.Location = new System.Drawing.Point(945, 6);
+            this.btnUpShip.Location = new System.Drawing.Point(961, 6);
             this.btnUpShip.Name = "btnUpShip";
             this.btnUpShip.Size = new System.Drawing.Size(80, 28);
             this.btnUpShip.Text = "全部上传";
             this.btnUpShip.Click += new System.EventHandler(this.btnUpShip_Click);
             // btnCancelUpShip
-            this.btnCancelUpShip.Location = new System.Drawing.Point(1031, 6);
+            this.btnCancelUpShip.Location = new System.Drawing.Point(1047, 6);
             this.btnCancelUpShip.Name = "btnCancelUpShip";
             this.btnCancelUpShip.Size = new System.Drawing.Size(80, 28);
             this.btnCancelUpShip.Text = "全部撤销";

@@ -224,7 +224,7 @@ namespace DordaVik.Forms
             this.gbConditionSet.Controls.Add(this.btnBatchCheck);
             this.gbConditionSet.Dock = System.Windows.Forms.DockStyle.Top;
             this.gbConditionSet.Name = "gbConditionSet";
-            this.gbConditionSet.Size = new System.Drawing.Size(1054, 144);
+            this.gbConditionSet.Size = new System.Drawing.Size(1184, 144);
             this.gbConditionSet.Text = "对账条件";
             this.gbConditionSet.Click += new System.EventHandler(this.gbConditionSet_Click);
             // lblInterface
@@ -321,7 +321,7 @@ namespace DordaVik.Forms
             // cbgGroupSet
             this.cbgGroupSet.Location = new System.Drawing.Point(616, 54);
             this.cbgGroupSet.Name = "cbgGroupSet";
-            this.cbgGroupSet.Size = new System.Drawing.Size(430, 50);
+            this.cbgGroupSet.Size = new System.Drawing.Size(560, 50);
             this.cbgGroupSet.Text = "汇总分组";
             this.cbgGroupSet.Items.AddRange(new object[] {
                         "接口",
@@ -433,56 +433,56 @@ namespace DordaVik.Forms
             this.pnlClearingCond.Controls.Add(this.btnPatchClr);
             this.pnlClearingCond.Dock = System.Windows.Forms.DockStyle.Top;
             this.pnlClearingCond.Name = "pnlClearingCond";
-            this.pnlClearingCond.Size = new System.Drawing.Size(1050, 125);
+            this.pnlClearingCond.Size = new System.Drawing.Size(1078, 125);
             // rg_ClearType
             this.rg_ClearType.Location = new System.Drawing.Point(6, 6);
             this.rg_ClearType.Name = "rg_ClearType";
-            this.rg_ClearType.Size = new System.Drawing.Size(200, 50);
+            this.rg_ClearType.Size = new System.Drawing.Size(228, 50);
             this.rg_ClearType.Text = "清算方式";
             this.rg_ClearType.Items.AddRange(new object[] {
                         "本地清算",
                         "异地清算"});
             this.rg_ClearType.SelectedIndex = 0;
             // lblInterface_2
-            this.lblInterface_2.Location = new System.Drawing.Point(212, 6);
+            this.lblInterface_2.Location = new System.Drawing.Point(240, 6);
             this.lblInterface_2.Name = "lblInterface_2";
             this.lblInterface_2.Size = new System.Drawing.Size(32, 23);
             this.lblInterface_2.Text = "接口";
             this.lblInterface_2.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // cbInterface_2
-            this.cbInterface_2.Location = new System.Drawing.Point(250, 6);
+            this.cbInterface_2.Location = new System.Drawing.Point(278, 6);
             this.cbInterface_2.Name = "cbInterface_2";
             this.cbInterface_2.Size = new System.Drawing.Size(140, 23);
             // lblST_2
-            this.lblST_2.Location = new System.Drawing.Point(396, 6);
+            this.lblST_2.Location = new System.Drawing.Point(424, 6);
             this.lblST_2.Name = "lblST_2";
             this.lblST_2.Size = new System.Drawing.Size(58, 23);
             this.lblST_2.Text = "开始时间";
             this.lblST_2.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // dpST_2
-            this.dpST_2.Location = new System.Drawing.Point(460, 6);
+            this.dpST_2.Location = new System.Drawing.Point(488, 6);
             this.dpST_2.Name = "dpST_2";
             this.dpST_2.Size = new System.Drawing.Size(170, 23);
             this.dpST_2.DateFormat = "yyyy-MM-dd HH:mm:ss";
             // lblED_2
-            this.lblED_2.Location = new System.Drawing.Point(636, 6);
+            this.lblED_2.Location = new System.Drawing.Point(664, 6);
             this.lblED_2.Name = "lblED_2";
             this.lblED_2.Size = new System.Drawing.Size(58, 23);
             this.lblED_2.Text = "结束时间";
             this.lblED_2.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // dpED_2
-            this.dpED_2.Location = new System.Drawing.Point(700, 6);
+            this.dpED_2.Location = new System.Drawing.Point(728, 6);
             this.dpED_2.Name = "dpED_2";
             this.dpED_2.Size = new System.Drawing.Size(170, 23);
             this.dpED_2.DateFormat = "yyyy-MM-dd HH:mm:ss";
             // btnReduceMonth
-            this.btnReduceMonth.Location = new System.Drawing.Point(876, 6);
+            this.btnReduceMonth.Location = new System.Drawing.Point(904, 6);
             this.btnReduceMonth.Name = "btnReduceMonth";
             this.btnReduceMonth.Size = new System.Drawing.Size(80, 28);
             this.btnReduceMonth.Text = "上一月";
             this.btnReduceMonth.Click += new System.EventHandler(this.btnReduceMonth_Click);
             // btnAddMonth
-            this.btnAddMonth.Location = new System.Drawing.Point(962, 6);
+            this.btnAddMonth.Location = new System.Drawing.Point(990, 6);
             this.btnAddMonth.Name = "btnAddMonth";
             this.btnAddMonth.Size = new System.Drawing.Size(80, 28);
             this.btnAddMonth.Text = "下一月";
@@ -594,65 +594,65 @@ namespace DordaVik.Forms
             this.pnlClearingRecCond.Controls.Add(this.btnCancleClearing);
             this.pnlClearingRecCond.Dock = System.Windows.Forms.DockStyle.Top;
             this.pnlClearingRecCond.Name = "pnlClearingRecCond";
-            this.pnlClearingRecCond.Size = new System.Drawing.Size(1144, 96);
+            this.pnlClearingRecCond.Size = new System.Drawing.Size(964, 96);
             // rg_querType
             this.rg_querType.Location = new System.Drawing.Point(6, 6);
             this.rg_querType.Name = "rg_querType";
-            this.rg_querType.Size = new System.Drawing.Size(200, 50);
+            this.rg_querType.Size = new System.Drawing.Size(228, 50);
             this.rg_querType.Text = "清算方式";
             this.rg_querType.Items.AddRange(new object[] {
                         "本地清算",
                         "异地清算"});
             this.rg_querType.SelectedIndex = 0;
             // lblInterface_3
-            this.lblInterface_3.Location = new System.Drawing.Point(212, 6);
+            this.lblInterface_3.Location = new System.Drawing.Point(240, 6);
             this.lblInterface_3.Name = "lblInterface_3";
             this.lblInterface_3.Size = new System.Drawing.Size(32, 23);
             this.lblInterface_3.Text = "接口";
             this.lblInterface_3.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // cbInterface_3
-            this.cbInterface_3.Location = new System.Drawing.Point(250, 6);
+            this.cbInterface_3.Location = new System.Drawing.Point(278, 6);
             this.cbInterface_3.Name = "cbInterface_3";
             this.cbInterface_3.Size = new System.Drawing.Size(140, 23);
             // rbgTimeWay
-            this.rbgTimeWay.Location = new System.Drawing.Point(396, 6);
+            this.rbgTimeWay.Location = new System.Drawing.Point(424, 6);
             this.rbgTimeWay.Name = "rbgTimeWay";
-            this.rbgTimeWay.Size = new System.Drawing.Size(260, 50);
+            this.rbgTimeWay.Size = new System.Drawing.Size(292, 50);
             this.rbgTimeWay.Text = "时间方式";
             this.rbgTimeWay.Items.AddRange(new object[] {
                         "按发生时间",
                         "按清算起止日期"});
             this.rbgTimeWay.SelectedIndex = 0;
             // lblST_3
-            this.lblST_3.Location = new System.Drawing.Point(662, 6);
+            this.lblST_3.Location = new System.Drawing.Point(722, 6);
             this.lblST_3.Name = "lblST_3";
             this.lblST_3.Size = new System.Drawing.Size(58, 23);
             this.lblST_3.Text = "开始时间";
             this.lblST_3.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // dpST_3
-            this.dpST_3.Location = new System.Drawing.Point(726, 6);
+            this.dpST_3.Location = new System.Drawing.Point(786, 6);
             this.dpST_3.Name = "dpST_3";
             this.dpST_3.Size = new System.Drawing.Size(170, 23);
             this.dpST_3.DateFormat = "yyyy-MM-dd HH:mm:ss";
             // lblED_3
-            this.lblED_3.Location = new System.Drawing.Point(902, 6);
+            this.lblED_3.Location = new System.Drawing.Point(6, 62);
             this.lblED_3.Name = "lblED_3";
             this.lblED_3.Size = new System.Drawing.Size(58, 23);
             this.lblED_3.Text = "结束时间";
             this.lblED_3.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // dpED_3
-            this.dpED_3.Location = new System.Drawing.Point(966, 6);
+            this.dpED_3.Location = new System.Drawing.Point(70, 62);
             this.dpED_3.Name = "dpED_3";
             this.dpED_3.Size = new System.Drawing.Size(170, 23);
             this.dpED_3.DateFormat = "yyyy-MM-dd HH:mm:ss";
             // lblValid_3
-            this.lblValid_3.Location = new System.Drawing.Point(6, 62);
+            this.lblValid_3.Location = new System.Drawing.Point(246, 62);
             this.lblValid_3.Name = "lblValid_3";
             this.lblValid_3.Size = new System.Drawing.Size(58, 23);
             this.lblValid_3.Text = "有效标志";
             this.lblValid_3.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // cbValid_3
-            this.cbValid_3.Location = new System.Drawing.Point(70, 62);
+            this.cbValid_3.Location = new System.Drawing.Point(310, 62);
             this.cbValid_3.Name = "cbValid_3";
             this.cbValid_3.Size = new System.Drawing.Size(140, 23);
             this.cbValid_3.Items.AddRange(new object[] {
@@ -662,13 +662,13 @@ namespace DordaVik.Forms
             this.cbValid_3.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbValid_3.SelectedIndex = 0;
             // btnQueryClearing
-            this.btnQueryClearing.Location = new System.Drawing.Point(216, 62);
+            this.btnQueryClearing.Location = new System.Drawing.Point(456, 62);
             this.btnQueryClearing.Name = "btnQueryClearing";
             this.btnQueryClearing.Size = new System.Drawing.Size(80, 28);
             this.btnQueryClearing.Text = "查询";
             this.btnQueryClearing.Click += new System.EventHandler(this.btnQueryClearing_Click);
             // btnCancleClearing
-            this.btnCancleClearing.Location = new System.Drawing.Point(302, 62);
+            this.btnCancleClearing.Location = new System.Drawing.Point(542, 62);
             this.btnCancleClearing.Name = "btnCancleClearing";
             this.btnCancleClearing.Size = new System.Drawing.Size(80, 28);
             this.btnCancleClearing.Text = "撤销清算";
@@ -811,131 +811,131 @@ namespace DordaVik.Forms
             this.pnlSetlQueryCond.Controls.Add(this.uiButton5);
             this.pnlSetlQueryCond.Dock = System.Windows.Forms.DockStyle.Top;
             this.pnlSetlQueryCond.Name = "pnlSetlQueryCond";
-            this.pnlSetlQueryCond.Size = new System.Drawing.Size(1186, 96);
+            this.pnlSetlQueryCond.Size = new System.Drawing.Size(1130, 130);
             // chbg_BusinessType
             this.chbg_BusinessType.Location = new System.Drawing.Point(6, 6);
             this.chbg_BusinessType.Name = "chbg_BusinessType";
-            this.chbg_BusinessType.Size = new System.Drawing.Size(330, 50);
+            this.chbg_BusinessType.Size = new System.Drawing.Size(388, 50);
             this.chbg_BusinessType.Text = "交易";
             this.chbg_BusinessType.Items.AddRange(new object[] {
                         "5262 按时间段查询",
                         "5267 非税收优惠查询"});
             this.chbg_BusinessType.ValueChanged += new Sunny.UI.CheckBoxGroupValueChangedEventHandler(this.chbg_BusinessType_ValueChanged);
             // Chk_RefdSetlFlag
-            this.Chk_RefdSetlFlag.Location = new System.Drawing.Point(342, 6);
+            this.Chk_RefdSetlFlag.Location = new System.Drawing.Point(400, 6);
             this.Chk_RefdSetlFlag.Name = "Chk_RefdSetlFlag";
             this.Chk_RefdSetlFlag.Size = new System.Drawing.Size(108, 24);
             this.Chk_RefdSetlFlag.Text = "退费结算标志";
             // lblST_Q
-            this.lblST_Q.Location = new System.Drawing.Point(456, 6);
+            this.lblST_Q.Location = new System.Drawing.Point(514, 6);
             this.lblST_Q.Name = "lblST_Q";
             this.lblST_Q.Size = new System.Drawing.Size(58, 23);
             this.lblST_Q.Text = "开始时间";
             this.lblST_Q.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.lblST_Q.ForeColor = System.Drawing.Color.Red;
             // dt_ST
-            this.dt_ST.Location = new System.Drawing.Point(520, 6);
+            this.dt_ST.Location = new System.Drawing.Point(578, 6);
             this.dt_ST.Name = "dt_ST";
             this.dt_ST.Size = new System.Drawing.Size(170, 23);
             this.dt_ST.DateFormat = "yyyy-MM-dd HH:mm:ss";
             // lblED_Q
-            this.lblED_Q.Location = new System.Drawing.Point(696, 6);
+            this.lblED_Q.Location = new System.Drawing.Point(754, 6);
             this.lblED_Q.Name = "lblED_Q";
             this.lblED_Q.Size = new System.Drawing.Size(58, 23);
             this.lblED_Q.Text = "结束时间";
             this.lblED_Q.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.lblED_Q.ForeColor = System.Drawing.Color.Red;
             // dt_ET
-            this.dt_ET.Location = new System.Drawing.Point(760, 6);
+            this.dt_ET.Location = new System.Drawing.Point(818, 6);
             this.dt_ET.Name = "dt_ET";
             this.dt_ET.Size = new System.Drawing.Size(170, 23);
             this.dt_ET.DateFormat = "yyyy-MM-dd HH:mm:ss";
             // lblYllb
-            this.lblYllb.Location = new System.Drawing.Point(936, 6);
+            this.lblYllb.Location = new System.Drawing.Point(6, 62);
             this.lblYllb.Name = "lblYllb";
             this.lblYllb.Size = new System.Drawing.Size(58, 23);
             this.lblYllb.Text = "医疗类别";
             this.lblYllb.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // cbxYllb
-            this.cbxYllb.Location = new System.Drawing.Point(1000, 6);
+            this.cbxYllb.Location = new System.Drawing.Point(70, 62);
             this.cbxYllb.Name = "cbxYllb";
             this.cbxYllb.Size = new System.Drawing.Size(140, 23);
             // lblPageNum
-            this.lblPageNum.Location = new System.Drawing.Point(6, 62);
+            this.lblPageNum.Location = new System.Drawing.Point(216, 62);
             this.lblPageNum.Name = "lblPageNum";
             this.lblPageNum.Size = new System.Drawing.Size(32, 23);
             this.lblPageNum.Text = "页码";
             this.lblPageNum.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.lblPageNum.ForeColor = System.Drawing.Color.Red;
             // tb_PageNum
-            this.tb_PageNum.Location = new System.Drawing.Point(44, 62);
+            this.tb_PageNum.Location = new System.Drawing.Point(254, 62);
             this.tb_PageNum.Name = "tb_PageNum";
             this.tb_PageNum.Size = new System.Drawing.Size(60, 23);
             this.tb_PageNum.Text = "1";
             // lblPageSize
-            this.lblPageSize.Location = new System.Drawing.Point(110, 62);
+            this.lblPageSize.Location = new System.Drawing.Point(320, 62);
             this.lblPageSize.Name = "lblPageSize";
             this.lblPageSize.Size = new System.Drawing.Size(58, 23);
             this.lblPageSize.Text = "每页条数";
             this.lblPageSize.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.lblPageSize.ForeColor = System.Drawing.Color.Red;
             // tb_PageSize
-            this.tb_PageSize.Location = new System.Drawing.Point(174, 62);
+            this.tb_PageSize.Location = new System.Drawing.Point(384, 62);
             this.tb_PageSize.Name = "tb_PageSize";
             this.tb_PageSize.Size = new System.Drawing.Size(60, 23);
             this.tb_PageSize.Text = "100";
             // lblPsnNo
-            this.lblPsnNo.Location = new System.Drawing.Point(240, 62);
+            this.lblPsnNo.Location = new System.Drawing.Point(450, 62);
             this.lblPsnNo.Name = "lblPsnNo";
             this.lblPsnNo.Size = new System.Drawing.Size(58, 23);
             this.lblPsnNo.Text = "人员编号";
             this.lblPsnNo.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // tb_PsnNo
-            this.tb_PsnNo.Location = new System.Drawing.Point(304, 62);
+            this.tb_PsnNo.Location = new System.Drawing.Point(514, 62);
             this.tb_PsnNo.Name = "tb_PsnNo";
             this.tb_PsnNo.Size = new System.Drawing.Size(120, 23);
             // lblCertno
-            this.lblCertno.Location = new System.Drawing.Point(430, 62);
+            this.lblCertno.Location = new System.Drawing.Point(640, 62);
             this.lblCertno.Name = "lblCertno";
             this.lblCertno.Size = new System.Drawing.Size(58, 23);
             this.lblCertno.Text = "证件号码";
             this.lblCertno.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // tb_Certno
-            this.tb_Certno.Location = new System.Drawing.Point(494, 62);
+            this.tb_Certno.Location = new System.Drawing.Point(704, 62);
             this.tb_Certno.Name = "tb_Certno";
             this.tb_Certno.Size = new System.Drawing.Size(160, 23);
             // uiButton6
-            this.uiButton6.Location = new System.Drawing.Point(660, 62);
+            this.uiButton6.Location = new System.Drawing.Point(870, 62);
             this.uiButton6.Name = "uiButton6";
             this.uiButton6.Size = new System.Drawing.Size(80, 28);
             this.uiButton6.Text = "中心查询";
             this.uiButton6.Click += new System.EventHandler(this.uiButton6_Click);
             // uiButton8
-            this.uiButton8.Location = new System.Drawing.Point(746, 62);
+            this.uiButton8.Location = new System.Drawing.Point(956, 62);
             this.uiButton8.Name = "uiButton8";
             this.uiButton8.Size = new System.Drawing.Size(80, 28);
             this.uiButton8.Text = "本地查询";
             this.uiButton8.Click += new System.EventHandler(this.uiButton8_Click);
             // Bdhisyb
-            this.Bdhisyb.Location = new System.Drawing.Point(832, 62);
+            this.Bdhisyb.Location = new System.Drawing.Point(1042, 62);
             this.Bdhisyb.Name = "Bdhisyb";
             this.Bdhisyb.Size = new System.Drawing.Size(80, 28);
             this.Bdhisyb.Text = "比对";
             this.Bdhisyb.Click += new System.EventHandler(this.Bdhisyb_Click);
             // uiButton10
-            this.uiButton10.Location = new System.Drawing.Point(918, 62);
+            this.uiButton10.Location = new System.Drawing.Point(6, 96);
             this.uiButton10.Name = "uiButton10";
             this.uiButton10.Size = new System.Drawing.Size(83, 28);
             this.uiButton10.Text = "导出Excel";
             this.uiButton10.Click += new System.EventHandler(this.uiButton10_Click);
             // uiButton9
-            this.uiButton9.Location = new System.Drawing.Point(1007, 62);
+            this.uiButton9.Location = new System.Drawing.Point(95, 96);
             this.uiButton9.Name = "uiButton9";
             this.uiButton9.Size = new System.Drawing.Size(80, 28);
             this.uiButton9.Text = "签到";
             this.uiButton9.Click += new System.EventHandler(this.uiButton9_Click);
             // uiButton5
-            this.uiButton5.Location = new System.Drawing.Point(1093, 62);
+            this.uiButton5.Location = new System.Drawing.Point(181, 96);
             this.uiButton5.Name = "uiButton5";
             this.uiButton5.Size = new System.Drawing.Size(85, 28);
             this.uiButton5.Text = "uiButton5";

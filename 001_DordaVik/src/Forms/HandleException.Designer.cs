@@ -270,7 +270,7 @@ namespace DordaVik.Forms
             this.uiPanel2.Controls.Add(this.btCancleSettl);
             this.uiPanel2.Dock = System.Windows.Forms.DockStyle.Top;
             this.uiPanel2.Name = "uiPanel2";
-            this.uiPanel2.Size = new System.Drawing.Size(992, 118);
+            this.uiPanel2.Size = new System.Drawing.Size(1008, 118);
             // gbExactLocate
             this.gbExactLocate.Controls.Add(this.tbName);
             this.gbExactLocate.Controls.Add(this.tbPatSettlID);
@@ -311,7 +311,7 @@ namespace DordaVik.Forms
             // rbgAdmType
             this.rbgAdmType.Location = new System.Drawing.Point(764, 6);
             this.rbgAdmType.Name = "rbgAdmType";
-            this.rbgAdmType.Size = new System.Drawing.Size(220, 50);
+            this.rbgAdmType.Size = new System.Drawing.Size(236, 50);
             this.rbgAdmType.Text = "就诊类型";
             this.rbgAdmType.Items.AddRange(new object[] {
                         "全部",
@@ -320,26 +320,26 @@ namespace DordaVik.Forms
             // rbgBillType
             this.rbgBillType.Location = new System.Drawing.Point(6, 62);
             this.rbgBillType.Name = "rbgBillType";
-            this.rbgBillType.Size = new System.Drawing.Size(220, 50);
+            this.rbgBillType.Size = new System.Drawing.Size(236, 50);
             this.rbgBillType.Text = "单据类型";
             this.rbgBillType.Items.AddRange(new object[] {
                         "全部",
                         "收费",
                         "退费"});
             // btnQuerySettleRec
-            this.btnQuerySettleRec.Location = new System.Drawing.Point(232, 62);
+            this.btnQuerySettleRec.Location = new System.Drawing.Point(248, 62);
             this.btnQuerySettleRec.Name = "btnQuerySettleRec";
             this.btnQuerySettleRec.Size = new System.Drawing.Size(80, 28);
             this.btnQuerySettleRec.Text = "查询";
             this.btnQuerySettleRec.Click += new System.EventHandler(this.btnQuerySettleRec_Click);
             // btnReverseBySettl
-            this.btnReverseBySettl.Location = new System.Drawing.Point(318, 62);
+            this.btnReverseBySettl.Location = new System.Drawing.Point(334, 62);
             this.btnReverseBySettl.Name = "btnReverseBySettl";
             this.btnReverseBySettl.Size = new System.Drawing.Size(80, 28);
             this.btnReverseBySettl.Text = "冲正";
             this.btnReverseBySettl.Click += new System.EventHandler(this.btnReverseBySettl_Click);
             // btCancleSettl
-            this.btCancleSettl.Location = new System.Drawing.Point(404, 62);
+            this.btCancleSettl.Location = new System.Drawing.Point(420, 62);
             this.btCancleSettl.Name = "btCancleSettl";
             this.btCancleSettl.Size = new System.Drawing.Size(100, 28);
             this.btCancleSettl.Text = "取消住院结算";

@@ -294,49 +294,49 @@ namespace DordaVik.Forms
             this.pnlPreCheckCond.Controls.Add(this.btn_InsuQuery);
             this.pnlPreCheckCond.Dock = System.Windows.Forms.DockStyle.Top;
             this.pnlPreCheckCond.Name = "pnlPreCheckCond";
-            this.pnlPreCheckCond.Size = new System.Drawing.Size(1130, 62);
+            this.pnlPreCheckCond.Size = new System.Drawing.Size(1138, 62);
             // rg_type
             this.rg_type.Location = new System.Drawing.Point(6, 6);
             this.rg_type.Name = "rg_type";
-            this.rg_type.Size = new System.Drawing.Size(220, 50);
+            this.rg_type.Size = new System.Drawing.Size(228, 50);
             this.rg_type.Text = "查询方式";
             this.rg_type.Items.AddRange(new object[] {
                         "按时间",
                         "按证件号码"});
             // lbldt_ST_PPC
-            this.lbldt_ST_PPC.Location = new System.Drawing.Point(232, 6);
+            this.lbldt_ST_PPC.Location = new System.Drawing.Point(240, 6);
             this.lbldt_ST_PPC.Name = "lbldt_ST_PPC";
             this.lbldt_ST_PPC.Size = new System.Drawing.Size(58, 23);
             this.lbldt_ST_PPC.Text = "开始时间";
             this.lbldt_ST_PPC.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // dt_ST_PPC
-            this.dt_ST_PPC.Location = new System.Drawing.Point(296, 6);
+            this.dt_ST_PPC.Location = new System.Drawing.Point(304, 6);
             this.dt_ST_PPC.Name = "dt_ST_PPC";
             this.dt_ST_PPC.Size = new System.Drawing.Size(170, 23);
             this.dt_ST_PPC.DateFormat = "yyyy-MM-dd HH:mm:ss";
             // lbldt_ET_PPC
-            this.lbldt_ET_PPC.Location = new System.Drawing.Point(472, 6);
+            this.lbldt_ET_PPC.Location = new System.Drawing.Point(480, 6);
             this.lbldt_ET_PPC.Name = "lbldt_ET_PPC";
             this.lbldt_ET_PPC.Size = new System.Drawing.Size(58, 23);
             this.lbldt_ET_PPC.Text = "结束时间";
             this.lbldt_ET_PPC.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // dt_ET_PPC
-            this.dt_ET_PPC.Location = new System.Drawing.Point(536, 6);
+            this.dt_ET_PPC.Location = new System.Drawing.Point(544, 6);
             this.dt_ET_PPC.Name = "dt_ET_PPC";
             this.dt_ET_PPC.Size = new System.Drawing.Size(170, 23);
             this.dt_ET_PPC.DateFormat = "yyyy-MM-dd HH:mm:ss";
             // lblCertNo
-            this.lblCertNo.Location = new System.Drawing.Point(712, 6);
+            this.lblCertNo.Location = new System.Drawing.Point(720, 6);
             this.lblCertNo.Name = "lblCertNo";
             this.lblCertNo.Size = new System.Drawing.Size(58, 23);
             this.lblCertNo.Text = "证件号码";
             this.lblCertNo.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // tb_CertNo
-            this.tb_CertNo.Location = new System.Drawing.Point(776, 6);
+            this.tb_CertNo.Location = new System.Drawing.Point(784, 6);
             this.tb_CertNo.Name = "tb_CertNo";
             this.tb_CertNo.Size = new System.Drawing.Size(160, 23);
             // btn_InsuQuery
-            this.btn_InsuQuery.Location = new System.Drawing.Point(942, 6);
+            this.btn_InsuQuery.Location = new System.Drawing.Point(950, 6);
             this.btn_InsuQuery.Name = "btn_InsuQuery";
             this.btn_InsuQuery.Size = new System.Drawing.Size(180, 28);
             this.btn_InsuQuery.Text = "电子处方信息查询【7105】";

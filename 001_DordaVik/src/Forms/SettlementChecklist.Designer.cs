@@ -109,42 +109,42 @@ namespace DordaVik.Forms
             // rbgAdmType
             this.rbgAdmType.Location = new System.Drawing.Point(6, 61);
             this.rbgAdmType.Name = "rbgAdmType";
-            this.rbgAdmType.Size = new System.Drawing.Size(220, 50);
+            this.rbgAdmType.Size = new System.Drawing.Size(236, 50);
             this.rbgAdmType.Text = "就诊类型";
             this.rbgAdmType.Items.AddRange(new object[] {
                         "全部",
                         "住院",
                         "门诊"});
             // rbgBillType
-            this.rbgBillType.Location = new System.Drawing.Point(232, 61);
+            this.rbgBillType.Location = new System.Drawing.Point(248, 61);
             this.rbgBillType.Name = "rbgBillType";
-            this.rbgBillType.Size = new System.Drawing.Size(220, 50);
+            this.rbgBillType.Size = new System.Drawing.Size(236, 50);
             this.rbgBillType.Text = "单据类型";
             this.rbgBillType.Items.AddRange(new object[] {
                         "全部",
                         "结算",
                         "退费"});
             // btnQuery
-            this.btnQuery.Location = new System.Drawing.Point(458, 61);
+            this.btnQuery.Location = new System.Drawing.Point(490, 61);
             this.btnQuery.Name = "btnQuery";
             this.btnQuery.Size = new System.Drawing.Size(80, 28);
             this.btnQuery.Text = "查询";
             this.btnQuery.Click += new System.EventHandler(this.btnQuery_Click);
             this.btnQuery.Click += new System.EventHandler(this.btnQuery_Click_1);
             // btnPrint
-            this.btnPrint.Location = new System.Drawing.Point(544, 61);
+            this.btnPrint.Location = new System.Drawing.Point(576, 61);
             this.btnPrint.Name = "btnPrint";
             this.btnPrint.Size = new System.Drawing.Size(80, 28);
             this.btnPrint.Text = "打印";
             this.btnPrint.Click += new System.EventHandler(this.btnPrint_Click);
             // btnDesign
-            this.btnDesign.Location = new System.Drawing.Point(630, 61);
+            this.btnDesign.Location = new System.Drawing.Point(662, 61);
             this.btnDesign.Name = "btnDesign";
             this.btnDesign.Size = new System.Drawing.Size(80, 28);
             this.btnDesign.Text = "设计";
             this.btnDesign.Click += new System.EventHandler(this.btnDesign_Click);
             // btnClose
-            this.btnClose.Location = new System.Drawing.Point(716, 61);
+            this.btnClose.Location = new System.Drawing.Point(748, 61);
             this.btnClose.Name = "btnClose";
             this.btnClose.Size = new System.Drawing.Size(80, 28);
             this.btnClose.Text = "关闭";

@@ -1,0 +1,92 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using FastReport.Design.StandardDesigner;
+using FastReport.Preview;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace FastReportFrom.Tests
+{
+    /// <summary>FastReportDll.FastReport against the stand-in HIS service (tests/run.sh starts it).</summary>
+    public class FastReportDllTests
+    {
+        static JObject Call(string designFlag, string fastReportCode, JToken dataResult, JToken dataParams, string pdfName = "")
+        {
+            var input = new JObject {
+                { "params", new JArray { new JObject {
+                    { "designFlag", designFlag }, { "logFlag", "N" }, { "pdfName", pdfName },
+                    { "reportparams", new JObject {
+                        { "params", new JArray { new JObject { { "fastReportCode", fastReportCode }, { "hospID", "H1" }, { "printCode", fastReportCode }, { "templateID", "" } } } },
+                        { "code", "01040306" } } },
+                    { "dataResult", dataResult }, { "dataParams", dataParams },
+                    { "dataURL", new JObject { { "dataIP", "http://127.0.0.1:18080" }, { "urlAddress", "his" }, { "authorization", "t" } } } } } },
+                { "session", new JArray() } };
+            return JObject.Parse(new FastReportDll().FastReport(input.ToString()));
+        }
+
+        static JObject Settlement(string setlId) =>
+            new JObject { { "SettlementInfo", new JArray { new JObject { { "setl_id", setlId }, { "amt", 12.5 } } } } };
+
+        [Fact]
+        public void Pdf_ExportsTheDataAndReturnsItAsBase64()
+        {
+            JObject reply = Call("PDF", "T_PDF", Settlement("S-77"), "", "t.pdf");
+
+            Assert.Equal("0", (string)reply["errorCode"]);
+            string pdf = Encoding.ASCII.GetString(Convert.FromBase64String((string)reply["base64Str"]));
+            Assert.StartsWith("%PDF", pdf);
+            Assert.Contains("S-77", pdf);
+        }
+
+        [Fact]
+        public void Print_FetchesTheDataWithDataParamsAndPrints()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "printer-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("FASTREPORT_PRINTER_DIR", dir);
+            var dataParams = new JObject { { "code", "01040308" },
+                { "params", new JArray { new JObject { { "Templates", "SELECT fastReportCode FROM print_template" } } } } };
+
+            JObject reply = Call("N", "T_PRINT", "", dataParams);
+
+            Assert.Equal("0", (string)reply["errorCode"]);
+            string printed = File.ReadAllText(Directory.GetFiles(dir).Single());
+            Assert.Contains("[Templates]", printed);
+            Assert.Contains("T_PRINT", printed);
+        }
+
+        [Fact]
+        public void Design_SavesTheTemplateOnceToTheHisService()
+        {
+            string[] saved = new string[2];
+            for (int round = 0; round < 2; round++)
+            {
+                int r = round;
+                var user = new Thread(() =>
+                {
+                    Ui.OnForm("DesignForm", f =>
+                    {
+                        var designer = Ui.Field<DesignerControl>(f, "designerControl1");
+                        designer.TemplateText = "<Report Text=\"Saved " + r + "\"/>";
+                        f.BeginInvoke(new Action(designer.SaveReport));
+                    });
+                    saved[r] = Ui.CloseMessageBox();
+                    // A designer opened before must not save again.
+                    if (Ui.CloseMessageBox(1500) != "") saved[r] += " (twice)";
+                    Ui.OnForm("DesignForm", f => f.Close());
+                });
+                user.Start();
+                JObject reply = Call("Y", "T_DESIGN", Settlement("S-1"), "");
+                user.Join();
+                Assert.Equal("0", (string)reply["errorCode"]);
+            }
+
+            Assert.Contains("保存成功", saved[0]);
+            Assert.Equal(saved[0], saved[1]);
+            string pdf = Encoding.ASCII.GetString(Convert.FromBase64String((string)Call("PDF", "T_DESIGN", Settlement("S-1"), "", "d.pdf")["base64Str"]));
+            Assert.Contains("Saved 1", pdf);
+        }
+    }
+}
