@@ -6,6 +6,7 @@ using System.Threading;
 using FastReport.Design.StandardDesigner;
 using FastReport.Preview;
 using Newtonsoft.Json.Linq;
+using TestSupport;
 using Xunit;
 
 namespace FastReportFrom.Tests

@@ -2,6 +2,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using FastReport.Design.StandardDesigner;
 using FastReport.Preview;
+using TestSupport;
 using Xunit;
 
 namespace FastReportFrom.Tests

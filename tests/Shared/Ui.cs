@@ -4,10 +4,10 @@ using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
-namespace FastReportFrom.Tests
+namespace TestSupport
 {
-    /// <summary>Runs window code on an STA thread and answers the windows the code opens.</summary>
-    static class Ui
+    /// <summary>Runs window code on an STA thread and answers the windows the code opens (shared by the test projects).</summary>
+    public static class Ui
     {
         public static void RunSta(Action action)
         {
