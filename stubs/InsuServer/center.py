@@ -495,7 +495,8 @@ def reconcile_totals(c):
 @fn("3202")
 def reconcile_details(c):
     """明细对账: the uploaded file (file_qury_no) holds the hospital's rows, tab separated
-    (setl_id first, then amounts); the result file lists each settlement with its result."""
+    (setl_id, mdtrt_id, psn_no, medfee_sumamt, ...); the result file (result.txt in the zip)
+    lists each settlement with its result."""
     d = c.data
     f = c.st.one("SELECT * FROM center_file WHERE file_qury_no=?", (str(d.get("file_qury_no", "")),))
     if f is None:
@@ -510,12 +511,12 @@ def reconcile_details(c):
     lines = []
     for r in setl_rows(c, d):
         h = hosp.get(r["setl_id"])
-        rslt = "0" if h and len(h) > 2 and money(h[2]) == money(r["medfee_sumamt"]) else "1"
+        rslt = "0" if h and len(h) > 3 and money(h[3]) == money(r["medfee_sumamt"]) else "1"
         lines.append("\t".join(str(x) for x in (r["psn_no"], r["mdtrt_id"], r["setl_id"], r["medins_setl_id"], rslt,
                                                  r["refd_flag"], "" if rslt == "0" else "医药机构无此结算或金额不符",
                                                  r["medfee_sumamt"], r["fund_pay_sumamt"], r["acct_pay"])))
-    name = "stmt%s" % c.st.next_no("stmt")
-    return {"fileinfo": save_file(c, name + ".zip", {name + ".txt": "\n".join(lines)})}
+    name = "stmt%s%s" % (datetime.datetime.now().strftime("%Y%m%d%H%M%S"), c.st.next_no("stmt"))
+    return {"fileinfo": save_file(c, name + ".zip", {"result.txt": "\n".join(lines)})}
 
 
 @fn("S3501")
@@ -667,15 +668,74 @@ def clearing_apply(c):
     if not appy:
         raise Fail("清算申请ID(MON_SETL_APPY_ID)不能为空")
     c.st.insert("center_clearing", {"appy_id": appy, "fixmedins_no": tag(xml, "FIXMEDINS_NO"),
-                                    "medfee_sumamt": tag(xml, "MEDFEE_SUMAMT"), "xml": xml, "valid": 1, "time": now()})
-    return {"clr_appy_evt_id": appy}
+                                    "medfee_sumamt": tag(xml, "MEDFEE_SUMAMT"), "xml": xml, "valid": 1, "time": now(),
+                                    "msgid": str(c.env.get("msgid", ""))})
+    return {"clr_appy_evt_id": str(c.env.get("msgid", ""))}
 
 
 @fn("1618")
 def clearing_revoke(c):
-    appy = tag(str(c.env.get("input", "")), "MON_SETL_APPY_ID")
-    if not c.st.update("center_clearing", {"valid": 0}, "appy_id=? AND valid=1", (appy,)):
-        raise Fail("清算申请[%s]不存在或已撤销" % appy)
+    """By the XML's MON_SETL_APPY_ID, or by JSON data.clr_appy_evt_id (the 1608 message id)."""
+    text = str(c.env.get("input", ""))
+    if text.lstrip().startswith("{"):
+        evt = str((json.loads(text).get("data") or {}).get("clr_appy_evt_id", ""))
+        n = c.st.update("center_clearing", {"valid": 0}, "msgid=? AND valid=1", (evt,))
+    else:
+        evt = tag(text, "MON_SETL_APPY_ID")
+        n = c.st.update("center_clearing", {"valid": 0}, "appy_id=? AND valid=1", (evt,))
+    if not n:
+        raise Fail("清算申请[%s]不存在或已撤销" % evt)
+    return {}
+
+
+def clr_group(r):
+    """One clearing group of a 3202a/3204a clrdata row: organ, insurance/medical/clearing type and
+    the period (yyyyMMdd)."""
+    g = {k: str(r.get(k) or "") for k in ("setl_optins", "insutype", "med_type", "clr_type")}
+    for k in ("stmt_begndate", "stmt_enddate"):
+        v = str(r.get(k) or "")
+        if not re.fullmatch(r"\d{8}", v):
+            raise Fail("%s[%s]格式应为yyyyMMdd" % (k, v))
+        g[k] = v
+    return g
+
+
+def clrdata(c):
+    rows = c.inp.get("clrdata")
+    if not isinstance(rows, list) or not rows:
+        raise Fail("清算信息clrdata(数组)不能为空")
+    return rows
+
+
+@fn("3202a")
+def clearing_apply_local(c):
+    """本地清算申请: each group's fund and account amounts must equal the centre's settlements of
+    that group in the period; the application is kept."""
+    out = []
+    for r in clrdata(c):
+        g = clr_group(r)
+        day = lambda v: "%s-%s-%s" % (v[:4], v[4:6], v[6:])
+        rows = setl_rows(c, dict(g, stmt_begndate=day(g["stmt_begndate"]), stmt_enddate=day(g["stmt_enddate"])))
+        fund, acct = money(sum(s["fund_pay_sumamt"] for s in rows)), money(sum(s["acct_pay"] for s in rows))
+        if (money(r.get("fund_pay_sumamt")), money(r.get("acct_pay"))) != (fund, acct):
+            raise Fail("清算金额与中心结算不符：中心基金支付%s，个人账户支付%s" % (fund, acct))
+        if c.st.one("SELECT 1 FROM center_clr WHERE setl_optins=? AND insutype=? AND med_type=? AND clr_type=? AND "
+                    "stmt_begndate=? AND stmt_enddate=? AND valid=1", tuple(g.values())):
+            raise Fail("该分类本期已申请清算")
+        evt = c.issue(g["setl_optins"])
+        c.st.insert("center_clr", dict(g, clr_appy_evt_id=evt, fund_pay_sumamt=fund, acct_pay=acct, setl_cnt=len(rows),
+                                       valid=1, time=now()))
+        out.append(dict(g, clr_appy_evt_id=evt, fund_pay_sumamt=fund, acct_pay=acct, setl_cnt=len(rows)))
+    return {"clrdata": out}
+
+
+@fn("3204a")
+def clearing_revoke_local(c):
+    for r in clrdata(c):
+        g = clr_group(r)
+        if not c.st.update("center_clr", {"valid": 0}, "setl_optins=? AND insutype=? AND med_type=? AND clr_type=? AND "
+                           "stmt_begndate=? AND stmt_enddate=? AND valid=1", tuple(g.values())):
+            raise Fail("清算申请[%s %s-%s]不存在或已撤销" % (g["setl_optins"], g["stmt_begndate"], g["stmt_enddate"]))
     return {}
 
 

@@ -64,7 +64,7 @@ namespace DordaVik.Forms
                 }
                 if (Global.inf.interfaceDr==1)
                 {
-                    str += " and (InsuranceAreaCode='539900' or InsuranceAreaCode='530100')";
+                    str += " and left(InsuranceAreaCode,4)='4201'";
                 }
                 str += strGroup;
 
@@ -404,7 +404,7 @@ namespace DordaVik.Forms
             zipPath = "";
             try
             {
-                string txtName = System.DateTime.Now.ToString("yyyyMMddHHmmssffff");
+                txtName = System.DateTime.Now.ToString("yyyyMMddHHmmssffff");
                 string txtPath = Global.currentDirectory + "\\Download";
                 HISDetailDataExport(txtPath, txtName);
 

@@ -297,7 +297,7 @@ namespace DordaVik.Forms
             }
             if (Global.inf.interfaceDr == 1)
             {
-                sql += " and (InsuranceAreaCode='539900' or InsuranceAreaCode='530100')";
+                sql += " and left(InsuranceAreaCode,4)='4201'";
             }
             if (gs != " Group By")
             {

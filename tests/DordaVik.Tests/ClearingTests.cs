@@ -1,0 +1,225 @@
+using System;
+using System.Collections.Concurrent;
+using System.Data;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using DordaVik.Forms;
+using DordaVik.Variables;
+using Newtonsoft.Json.Linq;
+using TestSupport;
+using Xunit;
+
+namespace DordaVik.Tests
+{
+    /// <summary>
+    /// The CheckAndClearing screen (Clearing): its handlers driven as a user would, against the
+    /// stand-in server. The screen runs for a hospital of its own (HospitalDr 2), and each test
+    /// settles in a clearing organ of its own, so what one test stores does not show in another.
+    /// </summary>
+    public class ClearingTests
+    {
+        const string Zhang = "42010000000000000001", Wang = "42990000000000000003";
+        static readonly string Today = DateTime.Today.ToString("yyyy-MM-dd");
+
+        /// <summary>Init as hospital 2, opens the screen, runs act on its thread with every message box answered.</summary>
+        static void OnScreen(Action<Clearing, ConcurrentQueue<string>> act)
+        {
+            var init = Host.Call("Init", Host.Input("Init", null, new JObject { { "interfaceinfo", new JObject { { "HospitalDr", "2" } } } }));
+            Assert.Equal(0, (int)init["errorCode"]);
+            var boxes = new ConcurrentQueue<string>();
+            bool done = false;
+            var closer = new Thread(() => { while (!done) { string s = Ui.CloseMessageBox(200); if (s != "") boxes.Enqueue(s); } }) { IsBackground = true };
+            closer.Start();
+            try
+            {
+                Ui.RunSta(() =>
+                {
+                    using (var f = new Clearing())
+                    {
+                        f.Show();
+                        // No code of the screen fills its interface lists (see the report); the session's interface stands in as the one choice.
+                        foreach (string name in new[] { "cbxInterface", "cbInterface_2", "cbInterface_3" })
+                        {
+                            var t = new DataTable();
+                            t.Columns.Add("ID");
+                            t.Columns.Add("HospitalDr");
+                            t.Rows.Add(Global.inf.interfaceDr.ToString(), Global.inf.hospitalDr.ToString());
+                            var cb = Ui.Field<ComboBox>(f, name);
+                            cb.DisplayMember = cb.ValueMember = "ID";
+                            cb.DataSource = t;
+                        }
+                        act(f, boxes);
+                    }
+                });
+            }
+            finally
+            {
+                done = true;
+                closer.Join();
+            }
+        }
+
+        static void Click(Clearing f, string handler, EventArgs e = null) =>
+            typeof(Clearing).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { f, e ?? EventArgs.Empty });
+
+        static T C<T>(Clearing f, string name) => Ui.Field<T>(f, name);
+
+        static void Tab(Clearing f, string page) => C<TabControl>(f, "tcClearing").SelectedTab = C<TabPage>(f, page);
+
+        /// <summary>Ticks item i of a check box group, or picks item i of a radio button group.</summary>
+        static void Pick(Clearing f, string group, int i, bool on = true)
+        {
+            Control item = C<Control>(f, group).Controls[0].Controls[i];
+            if (item is CheckBox box) box.Checked = on;
+            else ((RadioButton)item).Checked = on;
+        }
+
+        static void Period(Clearing f, string start, string end)
+        {
+            C<DateTimePicker>(f, start).Value = DateTime.Today;
+            C<DateTimePicker>(f, end).Value = DateTime.Today.AddDays(1).AddSeconds(-1);
+        }
+
+        static DataTable Shown(Clearing f, string grid) => (DataTable)C<DataGridView>(f, grid).DataSource;
+
+        /// <summary>Makes the row of <paramref name="grid"/> whose <paramref name="column"/> is <paramref name="value"/> the current row.</summary>
+        static void Select(Clearing f, string grid, string column, string value)
+        {
+            var dgv = C<DataGridView>(f, grid);
+            int i = Shown(f, grid).Rows.Cast<DataRow>().ToList().FindIndex(r => r[column].ToString() == value);
+            Assert.True(i >= 0, value + " not shown in " + grid);
+            dgv.CurrentCell = dgv.Rows[i].Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+        }
+
+        static string Drain(ConcurrentQueue<string> boxes)
+        {
+            Thread.Sleep(400);
+            var all = new StringBuilder();
+            while (boxes.TryDequeue(out string s)) all.Append(s).Append('\n');
+            return all.ToString();
+        }
+
+        /// <summary>Posts one call to the stand-in centre as the centre client does.</summary>
+        static JObject Centre(string infno, JObject input, string area)
+        {
+            var env = new JObject { { "infno", infno }, { "msgid", "T" + DateTime.Now.Ticks }, { "insuplc_admdvs", area },
+                { "fixmedins_code", Global.inf.hospitalNO }, { "input", input } };
+            using (var web = new WebClient { Encoding = Encoding.UTF8 })
+            {
+                web.Headers["infno"] = infno;
+                web.Headers[HttpRequestHeader.ContentType] = "application/json";
+                var reply = JObject.Parse(web.UploadString(Host.Server + "/center", env.ToString()));
+                Assert.True((int)reply["infcode"] == 0, reply.ToString());
+                return reply;
+            }
+        }
+
+        /// <summary>
+        /// An outpatient visit settled at the centre (2201, 2204, 2207) for the insured area
+        /// <paramref name="area"/>, stored on the platform as the plug-in stores a settlement
+        /// (09010051) unless <paramref name="store"/> is false; returns the centre's setlinfo.
+        /// </summary>
+        static JObject Settle(string psnNo, string area, bool store = true)
+        {
+            string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            var visit = new JObject { { "psn_no", psnNo }, { "insutype", "310" }, { "med_type", "11" }, { "insuplc_admdvs", area }, { "begntime", now } };
+            string mdtrt = (string)Centre("2201", new JObject { { "data", visit } }, area)["output"]["data"]["mdtrt_id"];
+            Centre("2204", new JObject { { "feedetail", new JArray { new JObject { { "feedetl_sn", "1" }, { "mdtrt_id", mdtrt }, { "psn_no", psnNo },
+                { "med_list_codg", "XJ01CAA040A001010100000" }, { "cnt", 2 }, { "pric", 12.5 }, { "det_item_fee_sumamt", 25 }, { "chrg_bchno", "1" },
+                { "fee_ocur_time", now } } } } }, area);
+            var setl = (JObject)Centre("2207", new JObject { { "data", new JObject { { "mdtrt_id", mdtrt }, { "psn_no", psnNo }, { "insutype", "310" },
+                { "med_type", "11" }, { "acct_used_flag", "1" } } } }, area)["output"]["setlinfo"];
+            if (store) Store(setl);
+            return setl;
+        }
+
+        /// <summary>Stores a settlement on the platform as MIIrisServices.saveSettlement does.</summary>
+        static void Store(JObject setl)
+        {
+            var row = (JObject)setl.DeepClone();
+            row.Merge(new JObject { { "HospitalDr", Global.inf.hospitalDr }, { "interfaceDr", Global.inf.interfaceDr }, { "admID", "9" }, { "ValidFlag", 1 },
+                { "BillType", 1 }, { "admType", "1" }, { "insuplc_admdvs", setl["clr_optins"] }, { "OccurTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") } });
+            Assert.Equal("0", (string)Host.Post("insu", "09010051", row)["errorCode"]);
+        }
+
+        /// <summary>A settlement the platform holds and the centre does not know.</summary>
+        static JObject LocalOnly(string psnNo, string area)
+        {
+            var setl = new JObject { { "setl_id", "L" + DateTime.Now.Ticks }, { "mdtrt_id", "M" + DateTime.Now.Ticks }, { "psn_no", psnNo }, { "psn_name", "本地" },
+                { "insutype", "310" }, { "med_type", "11" }, { "clr_optins", area }, { "clr_type", "11" }, { "setl_time", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") },
+                { "medfee_sumamt", 40 }, { "fund_pay_sumamt", 24 }, { "acct_pay", 16 }, { "psn_cash_pay", 0 } };
+            Store(setl);
+            return setl;
+        }
+
+        static JObject LastSent(string infno) =>
+            JObject.Parse((string)Host.Sql("SELECT input FROM center_txn WHERE infno='" + infno + "' ORDER BY ID DESC LIMIT 1")[0]["input"]);
+
+        static decimal Sum(params JObject[] setls) => setls.Sum(s => (decimal)s["medfee_sumamt"]);
+
+        [Fact]
+        public void Summary_GroupsTheSettlementsAndShowsTheDetailsOfAGroup()
+        {
+            OnScreen((f, boxes) =>
+            {
+                JObject a = Settle(Zhang, "420117"), b = Settle(Zhang, "420117");
+                Period(f, "dpST", "dpED");
+                foreach (int group in new[] { 1, 2, 3 }) Pick(f, "cbgGroupSet", group);
+                C<TextBox>(f, "tbSettlOption").Text = "420117";
+
+                Click(f, "Btn_Query_Click");
+                DataRow sum = Shown(f, "dgvSettlSummary").Rows.Cast<DataRow>().Single();
+                Assert.Equal(("310", "11", "420117", "2"), (sum["insutype"].ToString(), sum["clr_type"].ToString(), sum["setl_optins"].ToString(), sum["fixmedins_setl_cnt"].ToString()));
+                Assert.Equal(Sum(a, b), Convert.ToDecimal(sum["medfee_sumamt"]));
+                Assert.Equal((decimal)a["acct_pay"] + (decimal)b["acct_pay"], Convert.ToDecimal(sum["acct_pay"]));
+
+                Select(f, "dgvSettlSummary", "setl_optins", "420117");
+                Click(f, "dgvSettlSummary_CellDoubleClick", new DataGridViewCellEventArgs(0, 0));
+                DataTable detail = Shown(f, "dgvHisSettlRec");
+                Assert.Equal(new[] { (string)a["setl_id"], (string)b["setl_id"] }, detail.Rows.Cast<DataRow>().Select(r => r["SettlementID"].ToString()).OrderBy(x => x));
+
+                Select(f, "dgvHisSettlRec", "SettlementID", (string)b["setl_id"]);
+                Click(f, "toolStripMenuItem1_Click");
+                Assert.Contains(((decimal)b["acct_pay"]).ToString("0.##"), Drain(boxes));
+            });
+        }
+
+        [Fact]
+        public void DetailCheck_UploadsTheHospitalsRowsAndShowsTheCentresResult()
+        {
+            OnScreen((f, boxes) =>
+            {
+                JObject a = Settle(Zhang, "420116"), b = Settle(Zhang, "420116"), local = LocalOnly(Zhang, "420116");
+                string centreOnly = (string)Settle(Zhang, "420116", store: false)["setl_id"];
+                Period(f, "dpST", "dpED");
+                foreach (int group in new[] { 1, 2, 3 }) Pick(f, "cbgGroupSet", group);
+                C<TextBox>(f, "tbSettlOption").Text = "420116";
+                Click(f, "Btn_Query_Click");
+                Select(f, "dgvSettlSummary", "setl_optins", "420116");
+
+                Click(f, "tsmCheckDetail_Single_Click");
+                string shown = Drain(boxes);
+                Assert.True(shown == "", shown);
+                var sent = Host.Sql("SELECT filename FROM center_file ORDER BY ID DESC LIMIT 2");
+                Assert.Matches(@"^\d{18}\.zip$", (string)sent[1]["filename"]);
+                Assert.True(File.Exists(Path.Combine(Global.currentDirectory, "Download", (string)sent[1]["filename"])));
+                DataTable centre = Shown(f, "dgvCenterSettlRec");
+                string Result(string setlId) => centre.Rows.Cast<DataRow>().Single(r => r["setl_id"].ToString() == setlId)["stmt_rslt"].ToString();
+                Assert.Equal(("0", "0"), (Result((string)a["setl_id"]), Result((string)b["setl_id"])));
+
+                Click(f, "tsmAICheck_Click");
+                string log = C<RichTextBox>(f, "rtbCheckDetailLog").Text;
+                Assert.Contains("HIS结算ID:" + local["setl_id"] + "在中心明细中未找到数据", log);
+                Assert.Contains("中心结算ID:" + centreOnly + "在HIS明细中未找到数据", log);
+                Assert.Equal("1", Result(centreOnly));
+                Assert.DoesNotContain((string)a["setl_id"], log);
+            });
+        }
+    }
+}
