@@ -161,6 +161,9 @@ namespace DordaVik.Tests
         static JObject LastSent(string infno) =>
             JObject.Parse((string)Host.Sql("SELECT input FROM center_txn WHERE infno='" + infno + "' ORDER BY ID DESC LIMIT 1")[0]["input"]);
 
+        static JObject LastReply(string infno) =>
+            JObject.Parse((string)Host.Sql("SELECT output FROM center_txn WHERE infno='" + infno + "' ORDER BY ID DESC LIMIT 1")[0]["output"]);
+
         static decimal Sum(params JObject[] setls) => setls.Sum(s => (decimal)s["medfee_sumamt"]);
 
         [Fact]
@@ -219,6 +222,132 @@ namespace DordaVik.Tests
                 Assert.Contains("中心结算ID:" + centreOnly + "在HIS明细中未找到数据", log);
                 Assert.Equal("1", Result(centreOnly));
                 Assert.DoesNotContain((string)a["setl_id"], log);
+
+                // the centre's result file, unzipped by the check, read again by 导入 from the path typed in tbTmp
+                string zip = (string)LastReply("3202")["output"]["fileinfo"]["filename"];
+                C<TextBox>(f, "tbTmp").Text = Directory.GetFiles(Path.Combine(Environment.CurrentDirectory, "Download"), "result.txt", SearchOption.AllDirectories)
+                    .Single(p => p.Contains(zip.Substring(1, zip.Length - 5)));
+                C<DataGridView>(f, "dgvCenterSettlRec").DataSource = null;
+                Click(f, "tsmImport_Click");
+                Assert.Equal(centre.Rows.Cast<DataRow>().Select(r => r["setl_id"].ToString()), Shown(f, "dgvCenterSettlRec").Rows.Cast<DataRow>().Select(r => r["setl_id"].ToString()));
+            });
+        }
+
+        [Fact]
+        public void LocalClearing_AppliesAndKeepsARecordWhichListsAndRevokes()
+        {
+            OnScreen((f, boxes) =>
+            {
+                JObject a = Settle(Zhang, "420114"), b = Settle(Zhang, "420114");
+                Tab(f, "tpClearing");
+                Period(f, "dpST_2", "dpED_2");
+                C<TextBox>(f, "tbSettlOption_2").Text = "420114";
+                Click(f, "btnQueryClrSum_Click");
+                DataRow sum = Shown(f, "dgvClearingSum").Rows.Cast<DataRow>().Single();
+                Assert.Equal(("2", "420114", "310", "11", "11"), (sum["psntime"].ToString(), sum["setl_optins"].ToString(), sum["insutype"].ToString(),
+                    sum["med_type"].ToString(), sum["clr_type"].ToString()));
+                decimal fund = (decimal)a["fund_pay_sumamt"] + (decimal)b["fund_pay_sumamt"];
+                Assert.Equal(fund, Convert.ToDecimal(sum["fund_pay_sumamt"]));
+
+                Select(f, "dgvClearingSum", "setl_optins", "420114");
+                Click(f, "tmsClearing_2_Click");
+                Assert.EndsWith("本地清算成功\n", Drain(boxes));
+                JToken rec = Host.Sql("SELECT * FROM BS_MedInsuClearingRecord WHERE Hosp_Dr=2 AND InsuBusinessID='3202a' ORDER BY ID DESC LIMIT 1")[0];
+                Assert.Equal((fund, "2", 1), ((decimal)rec["FundPay"], (string)rec["PersonTime"], (int)rec["ValidFlag"]));
+                string Applied() => string.Join(",", Host.Sql("SELECT valid FROM center_clr WHERE setl_optins='420114' ORDER BY ID").Select(r => (string)r["valid"]));
+                Assert.Equal("1", Applied());
+
+                Tab(f, "tpClearingRec");
+                Period(f, "dpST_3", "dpED_3");
+                Click(f, "btnQueryClearing_Click");
+                Select(f, "dgvClearingData", "ApplyID", (string)rec["ApplyID"]);
+                Click(f, "btnCancleClearing_Click");
+                Assert.Equal("撤销清算成功\n", Drain(boxes));
+                Assert.Equal("0", Applied());
+                Assert.Equal(-1, (int)Host.Sql("SELECT ValidFlag FROM BS_MedInsuClearingRecord WHERE ApplyID='" + rec["ApplyID"] + "'")[0]["ValidFlag"]);
+
+                // cleared again, then revoked from the summary row
+                Tab(f, "tpClearing");
+                Click(f, "tmsClearing_2_Click");
+                Click(f, "tmsClearingBack2_Click");
+                Assert.EndsWith("本地清算成功\n本地清算撤销成功\n", Drain(boxes));
+                Assert.Equal("0,0", Applied());
+            });
+        }
+
+        [Fact]
+        public void OtherPlaceClearing_AppliesByXmlAndRevokesFromTheSummaryOrTheRecord()
+        {
+            OnScreen((f, boxes) =>
+            {
+                JObject w = Settle(Wang, "429004");
+                Tab(f, "tpClearing");
+                Pick(f, "rg_ClearType", 1);
+                Period(f, "dpST_2", "dpED_2");
+                C<TextBox>(f, "tbSettlOption_2").Text = "429004";
+                Click(f, "btnQueryClrSum_Click");
+                DataRow sum = Shown(f, "dgvClearingSum").Rows.Cast<DataRow>().Single();
+                Assert.Equal(("1", Global.inf.hospitalNO), (sum["psntime"].ToString(), sum["FIXMEDINS_NO"].ToString()));
+                Assert.Equal((decimal)w["medfee_sumamt"], Convert.ToDecimal(sum["medfee_sumamt"]));
+
+                Select(f, "dgvClearingSum", "FIXMEDINS_NO", Global.inf.hospitalNO);
+                Click(f, "tmsClearing_2_Click");
+                Assert.EndsWith("异地清算成功\n", Drain(boxes));
+                string appy = DateTime.Today.ToString("yyyyMMdd");
+                JToken applied = Host.Sql("SELECT * FROM center_clearing ORDER BY ID DESC LIMIT 1")[0];
+                Assert.Equal((appy, (decimal)w["medfee_sumamt"], 1), ((string)applied["appy_id"], (decimal)applied["medfee_sumamt"], (int)applied["valid"]));
+
+                Click(f, "tmsClearingBack2_Click");
+                Assert.EndsWith("异地清算撤销成功\n", Drain(boxes));
+                Assert.Equal(0, (int)Host.Sql("SELECT valid FROM center_clearing WHERE ID=" + applied["ID"])[0]["valid"]);
+
+                Click(f, "tmsClearing_2_Click");
+                Drain(boxes);
+                JToken rec = Host.Sql("SELECT * FROM BS_MedInsuClearingRecord WHERE Hosp_Dr=2 AND InsuBusinessID='1608' ORDER BY ID DESC LIMIT 1")[0];
+                Tab(f, "tpClearingRec");
+                Pick(f, "rg_querType", 1);
+                Period(f, "dpST_3", "dpED_3");
+                Click(f, "btnQueryClearing_Click");
+                Select(f, "dgvClearingData", "ApplyID", (string)rec["ApplyID"]);
+                Click(f, "btnCancleClearing_Click");
+                Assert.Equal("异地撤销清算成功\n", Drain(boxes));
+                Assert.Equal(0, (int)Host.Sql("SELECT valid FROM center_clearing WHERE msgid='" + rec["ApplyID"] + "'")[0]["valid"]);
+                Assert.Equal(-1, (int)Host.Sql("SELECT ValidFlag FROM BS_MedInsuClearingRecord WHERE ID=" + rec["ID"])[0]["ValidFlag"]);
+            });
+        }
+
+        [Fact]
+        public void StepByStep_ExportsZipsAndUploadsAndTheHandCheckSendsTheTypedMessage()
+        {
+            OnScreen((f, boxes) =>
+            {
+                JObject a = Settle(Zhang, "420115");
+                Period(f, "dpST", "dpED");
+                foreach (int group in new[] { 1, 2, 3 }) Pick(f, "cbgGroupSet", group);
+                C<TextBox>(f, "tbSettlOption").Text = "420115";
+                Click(f, "Btn_Query_Click");
+                Select(f, "dgvSettlSummary", "setl_optins", "420115");
+                Click(f, "tsmHisRecord_Click");
+
+                Click(f, "tsmExport_Click");
+                Click(f, "tsmCompress_Click");
+                Click(f, "tsmZIPToSDec_Click");
+                Click(f, "tsmUploadZIP_Click");
+                Assert.Equal("导出TXT成功！\n将TXT压缩为ZIP成功！\nZIP转为有符号整数成功！\n【9101】文件上传成功\n", Drain(boxes));
+                string name = Ui.Field<string>(f, "txtName");
+                string folder = Path.Combine(Global.currentDirectory, "Download");
+                Assert.Equal(string.Join("\t", a["setl_id"], a["mdtrt_id"], Zhang, a["medfee_sumamt"], a["fund_pay_sumamt"], a["acct_pay"], "0"),
+                    File.ReadAllText(Path.Combine(folder, name, name + ".txt")).TrimEnd());
+                JToken upload = Host.Sql("SELECT file_qury_no, filename, hex(content) AS hex FROM center_file ORDER BY ID DESC LIMIT 1")[0];
+                Assert.Equal(name + ".zip", (string)upload["filename"]);
+                Assert.Equal(BitConverter.ToString(File.ReadAllBytes(Path.Combine(folder, name + ".zip"))).Replace("-", ""), (string)upload["hex"]);
+
+                var check = new JObject { { "file_qury_no", upload["file_qury_no"] }, { "clr_type", "11" }, { "setl_optins", "420115" },
+                    { "stmt_begndate", Today + " 00:00:00" }, { "stmt_enddate", Today + " 23:59:59" } };
+                C<RichTextBox>(f, "rtbCheckDetailLog").Text = new JObject { { "data", check } }.ToString();
+                Click(f, "tsmHandCheck_Click");
+                Assert.True(JToken.DeepEquals(check, LastSent("3202")["input"]["data"]), LastSent("3202").ToString());
+                Assert.Equal(0, (int)LastReply("3202")["infcode"]);
             });
         }
     }

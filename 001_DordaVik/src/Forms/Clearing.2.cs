@@ -83,6 +83,7 @@ namespace DordaVik.Forms
             returnJson.AccountPay = dt.Rows[index]["acct_pay"].ToString().Trim('\"');
             returnJson.InsuranceType = dt.Rows[index]["insutype"].ToString();
             returnJson.MedType = dt.Rows[index]["med_type"].ToString();
+            returnJson.setl_optins = dt.Rows[index]["setl_optins"].ToString();
             returnJson.Begndate = dpST_2.Value.ToString("yyyy-MM-dd 00:00:00");
             returnJson.Enddate = dpED_2.Value.ToString("yyyy-MM-dd 23:59:59");
             returnJson.OthPlcFlag = 0;

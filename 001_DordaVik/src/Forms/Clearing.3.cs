@@ -153,15 +153,15 @@ namespace DordaVik.Forms
             inDto.fund_pay_sumamt = dt.Rows[rowIdx]["FundPay"].ToString();
             inDto.acct_pay = dt.Rows[rowIdx]["AccountPay"].ToString();
             inDto.setl_optins = dt.Rows[rowIdx]["setl_optins"].ToString();
-            inDto.stmt_begndate = dt.Rows[rowIdx]["Begndate"].ToString();
-            inDto.stmt_enddate = dt.Rows[rowIdx]["Enddate"].ToString();
+            inDto.stmt_begndate = Convert.ToDateTime(dt.Rows[rowIdx]["Begndate"].ToString()).ToString("yyyyMMdd");
+            inDto.stmt_enddate = Convert.ToDateTime(dt.Rows[rowIdx]["Enddate"].ToString()).ToString("yyyyMMdd");
             inDto.insutype = dt.Rows[rowIdx]["InsuranceType"].ToString();
             inDto.med_type = dt.Rows[rowIdx]["MedType"].ToString();
             inDto.clr_type = dt.Rows[rowIdx]["ClrType"].ToString();
             //发送医保服务器
             Global.pat.insuplc_admdvs = dt.Rows[rowIdx]["setl_optins"].ToString();
             JObject sendObj = new JObject();
-            sendObj.Add("clrdata", inDto);
+            sendObj.Add("clrdata", new JArray(inDto));
 
             //1.登录医保服务器
             CenterBusiness business = new CenterBusiness();

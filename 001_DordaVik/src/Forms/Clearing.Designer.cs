@@ -229,7 +229,7 @@ namespace DordaVik.Forms
             JObject settlInfo = JObject.Parse(rtbCheckDetailLog.Text);
             //发送交易报文
             InvokeHelper centerHelper = new InvokeHelper();
-            JObject result = centerHelper.invokeCenterService("3201", Helper.JsonHelper.setCenterInpar("3202", settlInfo.ToString()));
+            JObject result = centerHelper.invokeCenterService("3202", Helper.JsonHelper.setCenterInpar("3202", settlInfo.ToString()));
         }
 
         private void btnClose_Click(object sender, System.EventArgs e)
