@@ -19,18 +19,18 @@ namespace DordaVik.Tests
 {
     /// <summary>
     /// The CheckAndClearing screen (Clearing): its handlers driven as a user would, against the
-    /// stand-in server. The screen runs for a hospital of its own (HospitalDr 2), and each test
-    /// settles in a clearing organ of its own, so what one test stores does not show in another.
+    /// stand-in server. Each test settles in a clearing organ of its own, so what one test stores
+    /// does not show in another's groups.
     /// </summary>
     public class ClearingTests
     {
         const string Zhang = "42010000000000000001", Wang = "42990000000000000003";
         static readonly string Today = DateTime.Today.ToString("yyyy-MM-dd");
 
-        /// <summary>Init as hospital 2, opens the screen, runs act on its thread with every message box answered.</summary>
+        /// <summary>Init, opens the screen, runs act on its thread with every message box answered.</summary>
         static void OnScreen(Action<Clearing, ConcurrentQueue<string>> act)
         {
-            var init = Host.Call("Init", Host.Input("Init", null, new JObject { { "interfaceinfo", new JObject { { "HospitalDr", "2" } } } }));
+            var init = Host.Call("Init", Host.Input("Init"));
             Assert.Equal(0, (int)init["errorCode"]);
             var boxes = new ConcurrentQueue<string>();
             bool done = false;
@@ -252,7 +252,7 @@ namespace DordaVik.Tests
                 Select(f, "dgvClearingSum", "setl_optins", "420114");
                 Click(f, "tmsClearing_2_Click");
                 Assert.EndsWith("本地清算成功\n", Drain(boxes));
-                JToken rec = Host.Sql("SELECT * FROM BS_MedInsuClearingRecord WHERE Hosp_Dr=2 AND InsuBusinessID='3202a' ORDER BY ID DESC LIMIT 1")[0];
+                JToken rec = Host.Sql("SELECT * FROM BS_MedInsuClearingRecord WHERE InsuBusinessID='3202a' ORDER BY ID DESC LIMIT 1")[0];
                 Assert.Equal((fund, "2", 1), ((decimal)rec["FundPay"], (string)rec["PersonTime"], (int)rec["ValidFlag"]));
                 string Applied() => string.Join(",", Host.Sql("SELECT valid FROM center_clr WHERE setl_optins='420114' ORDER BY ID").Select(r => (string)r["valid"]));
                 Assert.Equal("1", Applied());
@@ -303,7 +303,7 @@ namespace DordaVik.Tests
 
                 Click(f, "tmsClearing_2_Click");
                 Drain(boxes);
-                JToken rec = Host.Sql("SELECT * FROM BS_MedInsuClearingRecord WHERE Hosp_Dr=2 AND InsuBusinessID='1608' ORDER BY ID DESC LIMIT 1")[0];
+                JToken rec = Host.Sql("SELECT * FROM BS_MedInsuClearingRecord WHERE InsuBusinessID='1608' ORDER BY ID DESC LIMIT 1")[0];
                 Tab(f, "tpClearingRec");
                 Pick(f, "rg_querType", 1);
                 Period(f, "dpST_3", "dpED_3");
@@ -313,6 +313,96 @@ namespace DordaVik.Tests
                 Assert.Equal("异地撤销清算成功\n", Drain(boxes));
                 Assert.Equal(0, (int)Host.Sql("SELECT valid FROM center_clearing WHERE msgid='" + rec["ApplyID"] + "'")[0]["valid"]);
                 Assert.Equal(-1, (int)Host.Sql("SELECT ValidFlag FROM BS_MedInsuClearingRecord WHERE ID=" + rec["ID"])[0]["ValidFlag"]);
+            });
+        }
+
+        [Fact]
+        public void OtherPlaceCheck_ChecksOneRowOrAllRowsAtTheCentre()
+        {
+            OnScreen((f, boxes) =>
+            {
+                JObject w = Settle(Wang, "429005"), local = LocalOnly(Wang, "429005");
+                Settle(Zhang, "420113");
+                Tab(f, "tpOthCheck");
+                Period(f, "dpST_O", "dpED_O");
+                Click(f, "uiButton3_Click");
+                DataTable list = Shown(f, "dgvOthCheck");
+                Assert.Contains((string)w["setl_id"], list.Rows.Cast<DataRow>().Select(r => r["SettlementID"].ToString()));
+                Assert.DoesNotContain("4201", list.Rows.Cast<DataRow>().Select(r => r["InsuranceAreaCode"].ToString().Substring(0, 4)));
+
+                Select(f, "dgvOthCheck", "SettlementID", (string)w["setl_id"]);
+                Click(f, "tsmOthPlcCheck_Click");
+                Assert.Equal("对账成功\n", Drain(boxes));
+                JToken sent = LastSent("S3501")["data"][0];
+                Assert.Equal(((string)w["setl_id"], (decimal)w["medfee_sumamt"]), ((string)sent["setl_id"], (decimal)sent["medfee_sumamt"]));
+
+                Click(f, "uiButton2_Click");
+                string log = C<RichTextBox>(f, "rtbOthCheckResultRecord").Text;
+                Assert.Contains("结算编号：" + local["setl_id"] + "，清算类别：11，就诊类别(1门诊2住院)：1;对账失败：中心无此结算或金额不符", log);
+                Assert.DoesNotContain((string)w["setl_id"], log);
+            });
+        }
+
+        [Fact]
+        public void CentreQuery_ListsTheCentresSettlementsComparesThemWithTheLocalOnesAndExports()
+        {
+            OnScreen((f, boxes) =>
+            {
+                JObject z = Settle(Zhang, "420112"), local = LocalOnly(Zhang, "420112"), w = Settle(Wang, "429006");
+                Tab(f, "tpSetlQuery");
+                Pick(f, "chbg_BusinessType", 0);
+                Period(f, "dt_ST", "dt_ET");
+                C<TextBox>(f, "tb_PageSize").Text = "100";
+                C<TextBox>(f, "tb_PsnNo").Text = Zhang;
+                Click(f, "uiButton6_Click");
+                Assert.Equal("选择交易号5262\n", Drain(boxes));
+                Assert.Equal((Zhang, Today + " 23:59:59"), ((string)LastSent("5262")["input"]["data"]["psn_no"], (string)LastSent("5262")["input"]["data"]["q_endtime"]));
+                string[] Listed(string grid, string column) => Shown(f, grid).Rows.Cast<DataRow>().Select(r => r[column].ToString()).ToArray();
+                Assert.Contains((string)z["setl_id"], Listed("dgv_Query", "setl_id"));
+                Assert.DoesNotContain((string)w["setl_id"], Listed("dgv_Query", "setl_id"));
+
+                // the local list needs a medical type; no code fills cbxYllb (see the report), so the test gives the one choice
+                var types = new DataTable();
+                types.Columns.Add("code");
+                types.Rows.Add("11");
+                var yllb = C<ComboBox>(f, "cbxYllb");
+                yllb.DisplayMember = yllb.ValueMember = "code";
+                yllb.DataSource = types;
+                Click(f, "uiButton8_Click");
+                Drain(boxes);
+                Assert.Contains((string)local["setl_id"], Listed("dgv_Query_Page", "SettlementID"));
+                Click(f, "Bdhisyb_Click");
+                string log = C<RichTextBox>(f, "rtbCheckDetailLog").Text;
+                Assert.Contains("HIS结算ID:" + local["setl_id"] + "在中心明细中未找到数据！", log);
+                Assert.DoesNotContain((string)z["setl_id"], log);
+
+                Pick(f, "chbg_BusinessType", 0, false);
+                Pick(f, "chbg_BusinessType", 1);
+                Click(f, "uiButton6_Click");
+                Assert.Equal("选择交易号5267\n", Drain(boxes));
+                Assert.Contains((string)w["setl_id"], Listed("dgv_Query", "setl_id"));
+                Assert.DoesNotContain((string)z["setl_id"], Listed("dgv_Query", "setl_id"));
+
+                string xlsx = Path.Combine(Path.GetTempPath(), "clearing-" + Guid.NewGuid().ToString("N") + ".xlsx");
+                bool answered = false;
+                new Thread(() => answered = Ui.OnForm("DialogForm", d =>
+                {
+                    const BindingFlags any = BindingFlags.Instance | BindingFlags.NonPublic;
+                    var dialog = (FileDialog)d.GetType().GetField("owner", any).GetValue(d);
+                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", any).GetValue(dialog)).Text = xlsx;
+                    ((Button)typeof(FileDialog).GetField("openSaveButton", any).GetValue(dialog)).PerformClick();
+                })) { IsBackground = true }.Start();
+                Click(f, "uiButton10_Click");
+                for (int waited = 0; !File.Exists(xlsx) && waited < 20000; waited += 100) Thread.Sleep(100);
+                Thread.Sleep(500);
+                Assert.True(answered, "the save dialog did not open");
+                Assert.Contains("资料保存成功", Drain(boxes));
+                using (var book = ZipFile.OpenRead(xlsx))
+                {
+                    string text = string.Concat(book.Entries.Select(e => new StreamReader(e.Open()).ReadToEnd()));
+                    Assert.Contains("医药机构结算ID", text);
+                    Assert.Contains((string)w["setl_id"], text);
+                }
             });
         }
 

@@ -198,7 +198,7 @@ namespace DordaVik.Forms
 
             m_fileName = saveFileDialog.FileName;
 
-            if (m_fileName.IndexOf(":") < 0) return; //被点了取消
+            if (m_fileName == "") return; //被点了取消
 
             Excel.Application xlApp = new Excel.Application();
             if (xlApp == null)

@@ -105,11 +105,11 @@ namespace DordaVik.Forms
         {
             //1、查询参数
             string sql = "SELECT * ";
-            sql += " FROM  BS_MedInsuSettlement WHERE Hospital_Dr=" + DordaVik.Variables.Global.inf.interfaceDr;
+            sql += " FROM  BS_MedInsuSettlement WHERE Hospital_Dr=" + DordaVik.Variables.Global.inf.hospitalDr;
             sql += " and OccurTime>'" + dpST_O.Text + "'";
             sql += " and OccurTime<'" + dpED_O.Text + "'";
             sql += " and Interface_dr =1";
-            sql += " and (InsuranceAreaCode<>'539900' and InsuranceAreaCode<>'530100')";
+            sql += " and left(InsuranceAreaCode,4)<>'4201'";
 
             if (cbxClrType_O.Text != "")
             {
@@ -385,7 +385,7 @@ namespace DordaVik.Forms
                 //构建报文
                 dynamic input = new JObject();
                 input.q_begntime = dt_ST.Value.ToString("yyyy-MM-dd 00:00:00");
-                input.q_endtime = dt_ET.Value.ToString("yyyy-MM-dd 00:00:00");
+                input.q_endtime = dt_ET.Value.ToString("yyyy-MM-dd 23:59:59");
                 input.med_type = cbxYllb.SelectedValue;
                 input.page_num = tb_PageNum.Text;
                 input.page_size = tb_PageSize.Text;
