@@ -276,6 +276,25 @@ namespace DordaVik.Tests
         }
 
         [Fact]
+        public void LocalClearing_RefusedByTheCentreKeepsNoRecord()
+        {
+            OnScreen((f, boxes) =>
+            {
+                Settle(Zhang, "420111");
+                LocalOnly(Zhang, "420111");
+                Tab(f, "tpClearing");
+                Period(f, "dpST_2", "dpED_2");
+                C<TextBox>(f, "tbSettlOption_2").Text = "420111";
+                Click(f, "btnQueryClrSum_Click");
+                Select(f, "dgvClearingSum", "setl_optins", "420111");
+                string last = Host.Sql("SELECT ID FROM BS_MedInsuClearingRecord ORDER BY ID DESC LIMIT 1").ToString();
+                Click(f, "tmsClearing_2_Click");
+                Assert.Contains("本地清算失败：清算金额与中心结算不符", Drain(boxes));
+                Assert.Equal(last, Host.Sql("SELECT ID FROM BS_MedInsuClearingRecord ORDER BY ID DESC LIMIT 1").ToString());
+            });
+        }
+
+        [Fact]
         public void OtherPlaceClearing_AppliesByXmlAndRevokesFromTheSummaryOrTheRecord()
         {
             OnScreen((f, boxes) =>
