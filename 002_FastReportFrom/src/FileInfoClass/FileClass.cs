@@ -96,7 +96,7 @@ namespace FileInfoClass
             directoryPath = currentPath + directoryPath;
             if (!System.IO.Directory.Exists(directoryPath))
             {
-                CreateFolder(directoryPath);
+                CreateFolder(directoryPath.TrimEnd('\\'));
             }
             try
             {
