@@ -59,6 +59,8 @@ namespace FastReportFrom.Tests
             Assert.Equal("壹亿零壹仟圆整", FastReportFunction.moneyToChinese(100001000));
             Assert.Equal("壹亿圆整", FastReportFunction.moneyToChinese(100000000));
             Assert.Equal("壹仟零伍圆叁角整", FastReportFunction.moneyToChinese(1005.3));
+            Assert.Equal("伍分", FastReportFunction.moneyToChinese(0.05));
+            Assert.Equal("零圆整", FastReportFunction.moneyToChinese(0));
             Assert.Equal("负贰佰伍拾圆整", FastReportFunction.moneyToChinese(-250));
             Assert.Equal("abc", FastReportFunction.moneyToChinese("abc"));
         }
