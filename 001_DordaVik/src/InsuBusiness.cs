@@ -1082,7 +1082,7 @@ namespace DordaVik
                         }
 
                         JObject joInPar_preJS = JObject.Parse(JsonHelper.getDestValue(joInPar_1, "Settlement"));
-                        joInPar_preJS.Add("data", joInPar_preJS);
+                        joInPar_preJS = new JObject { { "data", joInPar_preJS } };
                         JObject joOutPar_Z5 = invoker.invokeCenterService("2304", JsonHelper.setCenterInpar("2304", joInPar_preJS));
                         if (JsonHelper.parseCenterRtnValue(joOutPar_Z5, out errMsg) != 0)
                         {

@@ -199,8 +199,8 @@ def settlement_returned(req):
 @code("05110048")
 def settlement_cancelled(req):
     p = req.p
-    n = req.st.update("his_settlement", {"valid": 0, "cancel_time": now()}, "admID=? AND valid=1 AND (?='' OR setl_id=?)",
-                      (str(p.get("admID", "")), str(p.get("setl_id", "")), str(p.get("setl_id", ""))))
+    n = req.st.update("his_settlement", {"valid": 0, "cancel_time": now()}, "(?='' OR admID=?) AND valid=1 AND (?='' OR setl_id=?)",
+                      (str(p.get("admID", "")), str(p.get("admID", "")), str(p.get("setl_id", "")), str(p.get("setl_id", ""))))
     return {"count": n}
 
 

@@ -783,8 +783,8 @@ namespace DordaVik.Business
 
                 if (frm.ShowDialog() == DialogResult.OK)
                 {
-                    string inputDisCode = "";
-                    string inputDisName = "";
+                    string inputDisCode = frm.diseCodg;
+                    string inputDisName = frm.diseName;
                     // Here the hospital's discharge main diagnosis fills the code and name only
                     // when the form left them empty.
                     if (string.IsNullOrEmpty(frm.diseCodg))
@@ -983,8 +983,8 @@ namespace DordaVik.Business
                 frm.DtDiagnose = (DataTable)jaDiagnose.ToObject(typeof(DataTable));
                 if (frm.ShowDialog() == DialogResult.OK)
                 {
-                    string inputDisCode = "";
-                    string inputDisName = "";
+                    string inputDisCode = frm.diseCodg;
+                    string inputDisName = frm.diseName;
                     if (string.IsNullOrEmpty(frm.diseCodg))
                     {
                         inputDisCode = JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.dscg_maindiag_code");

@@ -1,0 +1,198 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Newtonsoft.Json.Linq;
+using TestSupport;
+using Xunit;
+
+namespace DordaVik.Tests
+{
+    /// <summary>Settlement through the HIS client example: outpatient M4/M5/M5C, inpatient Z4/Z5/Z5C, Z4C refused.</summary>
+    public class SettlementTests
+    {
+        /// <summary>Answers the dialogs in the order they open, on a background thread.</summary>
+        static Task Answer(params (string form, Action<Form> act)[] steps) => Task.Run(() =>
+        {
+            foreach (var (form, act) in steps)
+                Assert.True(Ui.OnForm(form, act), form + " did not open");
+        });
+
+        static void Ok(Form f) => Ui.Field<Button>(f, "btnOK").PerformClick();
+
+        /// <summary>Picks the first disease the registration dialog offers, then OK.</summary>
+        static void PickDisease(Form f)
+        {
+            Ui.Field<ComboBox>(f, "dblkcbxDisease").SelectedIndex = 0;
+            Ok(f);
+        }
+
+        static JArray Rows(string sql) => Host.Sql(sql);
+
+        /// <summary>M5 for 张三 (admID 1001, the card in the reader), with his account, and the disease picked in the dialog.</summary>
+        static JObject OutpatientSettlement()
+        {
+            var dialogs = Answer(("PatientInsuInfo", Ok), ("MessageBoxForm", f => f.Close()),
+                                 ("OutpatientRegistration", f => { Ui.Field<CheckBox>(f, "chkAcctUsed").Checked = true; PickDisease(f); }),
+                                 ("SettlementInfo", Ok));
+            var reply = Host.Call("Settlement", Host.Input("M5", new JObject { { "admID", "1001" }, { "recordID", "R1001" }, { "billID", "B1001" } }));
+            dialogs.Wait();
+            return reply;
+        }
+
+        /// <summary>李四 (admID 1002) admitted through Register Z2 and his HIS fees uploaded through FeeUpload Z3; returns the insuAdmObj the HIS then sends.</summary>
+        static JObject Admission()
+        {
+            var insu = new JObject { { "insutype", "310" }, { "insuplc_admdvs", "420106" }, { "psn_type", "11" }, { "balc", 350 },
+                                     { "mdtrt_cert_type", "02" }, { "mdtrt_cert_no", "420106195611030022" } };
+            var patientInfo = new JObject {
+                { "output", new JObject {
+                    { "baseinfo", new JObject { { "psn_no", "42010000000000000002" }, { "psn_name", "李四" }, { "psn_cert_type", "01" }, { "certno", "420106195611030022" } } },
+                    { "insuinfo", new JArray { insu } }, { "idetinfo", new JArray() } } },
+                { "selectedInsuInfo", insu }, { "selectedIdInfo", new JObject() } };
+            var dialogs = Answer(("OutpatientRegistration", Ok));
+            var reg = Host.Call("Register", Host.Input("Z2", new JObject { { "admID", "1002" }, { "billID", "B1002" }, { "patientInfo", patientInfo } }));
+            dialogs.Wait();
+            Assert.Equal(0, (int)reg["errorCode"]);
+            var adm = new JObject { { "admID", "1002" }, { "psn_no", "42010000000000000002" }, { "insuplc_admdvs", "420106" }, { "psn_name", "李四" },
+                                    { "mdtrt_id", (string)Host.Post("his", "05110042", new JObject { { "admID", "1002" } })["result"]["mdtrtId"] },
+                                    { "disDateTime", "2024-06-10 09:00:00" } };
+            var fees = Host.Call("FeeUpload", Host.Input("Z3", new JObject { { "billID", "B1002" } }, new JObject { { "insuAdmObj", adm } }));
+            Assert.Equal(0, (int)fees["errorCode"]);
+            return adm;
+        }
+
+        /// <summary>Z5 on an admission: discharge, pre-settlement and settlement, each confirmed in its dialog.</summary>
+        static JObject InpatientSettlement(JObject adm)
+        {
+            var dialogs = Answer(("OutpatientRegistration", PickDisease), ("SettlementInfo", Ok));
+            var reply = Host.Call("Settlement", Host.Input("Z5", new JObject { { "billID", "B1002" } }, new JObject { { "insuAdmObj", adm } }));
+            dialogs.Wait();
+            return reply;
+        }
+
+        [Fact]
+        public void M4_ShowsTheRegistrationDialogAndEndsOnOk()
+        {
+            var dialogs = Answer(("OutpatientRegistration", Ok));
+            string reply = HisClient.Program.Call("Settlement", Host.Input("M4").ToString());
+            dialogs.Wait();
+
+            Assert.Equal("调用结束", reply);
+        }
+
+        [Fact]
+        public void M5_SettlesTheOutpatientVisitOnThePlatformAndReturnsItToHis()
+        {
+            var reply = OutpatientSettlement();
+
+            Assert.Equal(0, (int)reply["errorCode"]);
+            var setl = (JObject)reply["result"]["output"]["setlinfo"];
+            string setlId = (string)setl["setl_id"], mdtrtId = (string)setl["mdtrt_id"];
+            Assert.Equal(setlId, (string)reply["result"]["hisInsuInfo"]["setl_id"]);
+            // the centre settled the fees it was sent; the platform and the HIS keep its amounts
+            var fees = Rows($"SELECT sum(det_item_fee_sumamt) s FROM center_fee WHERE setl_id='{setlId}'");
+            Assert.Equal((decimal)fees[0]["s"], (decimal)setl["medfee_sumamt"]);
+            var saved = Rows($"SELECT * FROM BS_MedInsuSettlement WHERE SettlementID='{setlId}' AND BillType=1 AND ValidFlag=1");
+            Assert.Equal((decimal)setl["medfee_sumamt"], (decimal)saved.Single()["Sumamt"]);
+            Assert.Equal((decimal)setl["acct_pay"], (decimal)saved[0]["AccountPaySumamt"]);
+            Assert.NotEmpty(Rows($"SELECT * FROM BS_MedInsuSettlementDetail WHERE setl_id='{setlId}'"));
+            Assert.Equal((decimal)setl["fund_pay_sumamt"], (decimal)Rows($"SELECT ybAmt FROM his_settlement WHERE setl_id='{setlId}' AND valid=1").Single()["ybAmt"]);
+            // the disease picked in the registration dialog went to the centre with 2203
+            Assert.Equal("J06.900", (string)Rows($"SELECT dise_codg FROM center_mdtrt WHERE mdtrt_id='{mdtrtId}'")[0]["dise_codg"]);
+        }
+
+        [Fact]
+        public void M5C_CancelsTheSettlementFeesAndRegistrationEverywhere()
+        {
+            var setl = OutpatientSettlement()["result"]["output"]["setlinfo"];
+            string setlId = (string)setl["setl_id"], mdtrtId = (string)setl["mdtrt_id"];
+
+            var reply = Host.Call("Settlement", Host.Input("M5C", new JObject { { "admID", "1001" }, { "recordID", "R1001" }, { "billID", "B1001" } },
+                new JObject { { "insuAdmObj", new JObject { { "psn_no", setl["psn_no"] }, { "mdtrt_id", mdtrtId }, { "setl_id", setlId }, { "insuplc_admdvs", "420102" } } } }));
+
+            Assert.Equal(0, (int)reply["errorCode"]);
+            Assert.Equal("取消结算成功", (string)reply["errorMessage"]);
+            var refund = Rows($"SELECT * FROM center_setl WHERE init_setl_id='{setlId}'").Single();
+            Assert.Equal(-(decimal)setl["medfee_sumamt"], (decimal)refund["medfee_sumamt"]);
+            Assert.Equal((string)refund["setl_id"], (string)Rows($"SELECT CancelSettlementID FROM BS_MedInsuSettlement WHERE SettlementID='{setlId}' AND BillType=-1").Single()["CancelSettlementID"]);
+            Assert.Empty(Rows($"SELECT * FROM BS_MedInsuSettlement WHERE SettlementID='{setlId}' AND ValidFlag=1"));
+            Assert.Empty(Rows($"SELECT * FROM center_fee WHERE mdtrt_id='{mdtrtId}' AND valid=1"));
+            Assert.Equal(0, (int)Rows($"SELECT valid FROM center_mdtrt WHERE mdtrt_id='{mdtrtId}'")[0]["valid"]);
+            Assert.Equal(0, (int)Rows($"SELECT ValidFlag FROM BS_MedInsuRegisterInfo WHERE InsuRegID='{mdtrtId}'")[0]["ValidFlag"]);
+            Assert.Empty(Rows($"SELECT * FROM his_settlement WHERE setl_id='{setlId}' AND valid=1"));
+        }
+
+        [Fact]
+        public void Z4_PreSettlesTheDischargeAndTellsHis()
+        {
+            var adm = Admission();
+            string mdtrtId = (string)adm["mdtrt_id"];
+            var dialogs = Answer(("OutpatientRegistration", Ok), ("SettlementInfo", Ok));
+            var reply = Host.Call("Settlement", Host.Input("Z4", new JObject { { "billID", "B1002" } }, new JObject { { "insuAdmObj", adm } }));
+            dialogs.Wait();
+
+            Assert.Equal(0, (int)reply["errorCode"]);
+            Assert.Equal("预结算成功", (string)reply["errorMessage"]);
+            var fees = Rows($"SELECT sum(det_item_fee_sumamt) s FROM center_fee WHERE mdtrt_id='{mdtrtId}' AND valid=1");
+            Assert.Equal((decimal)fees[0]["s"], (decimal)Rows($"SELECT medfee_sumamt FROM his_presettle WHERE mdtrt_id='{mdtrtId}'").Single()["medfee_sumamt"]);
+            Assert.Equal(1, (int)Rows($"SELECT dscg FROM center_mdtrt WHERE mdtrt_id='{mdtrtId}'")[0]["dscg"]);
+            Assert.Empty(Rows($"SELECT * FROM center_setl WHERE mdtrt_id='{mdtrtId}'"));
+        }
+
+        [Fact]
+        public void Z4C_IsRefused()
+        {
+            var reply = Host.Call("Settlement", Host.Input("Z4C", new JObject { { "admID", "1002" } }));
+
+            Assert.Equal(-100, (int)reply["errorCode"]);
+            Assert.Contains("不支持预结算取消", (string)reply["errorMessage"]);
+        }
+
+        [Fact]
+        public void Z5_SettlesTheAdmissionOnThePlatformAndReturnsItToHis()
+        {
+            var adm = Admission();
+            string mdtrtId = (string)adm["mdtrt_id"];
+            var reply = InpatientSettlement(adm);
+
+            Assert.Equal(0, (int)reply["errorCode"]);
+            var setl = (JObject)reply["result"]["output"]["setlinfo"];
+            string setlId = (string)setl["setl_id"];
+            Assert.Equal(setlId, (string)reply["result"]["hisInsuInfo"]["setl_id"]);
+            var fees = Rows($"SELECT sum(det_item_fee_sumamt) s FROM center_fee WHERE setl_id='{setlId}'");
+            Assert.Equal((decimal)fees[0]["s"], (decimal)setl["medfee_sumamt"]);
+            var saved = Rows($"SELECT * FROM BS_MedInsuSettlement WHERE SettlementID='{setlId}' AND BillType=1 AND ValidFlag=1").Single();
+            Assert.Equal((decimal)setl["fund_pay_sumamt"], (decimal)saved["FundPaySumamt"]);
+            Assert.Equal("2", (string)saved["AdmType"]);
+            Assert.NotEmpty(Rows($"SELECT * FROM BS_MedInsuSettlementDetail WHERE setl_id='{setlId}'"));
+            Assert.Equal((decimal)setl["medfee_sumamt"], (decimal)Rows($"SELECT sumamt FROM his_settlement WHERE setl_id='{setlId}' AND valid=1").Single()["sumamt"]);
+            // the centre got {data: settlement} and the disease picked in the discharge dialog
+            var sent = JObject.Parse((string)Rows($"SELECT input FROM center_txn WHERE infno='2304' AND msgid='{setl["medins_setl_id"]}'")[0]["input"]);
+            Assert.Equal(new[] { "data" }, ((JObject)sent["input"]).Properties().Select(p => p.Name));
+            Assert.Equal("I20.000", (string)Rows($"SELECT dise_codg FROM center_mdtrt WHERE mdtrt_id='{mdtrtId}'")[0]["dise_codg"]);
+        }
+
+        [Fact]
+        public void Z5C_CancelsTheSettlementAndTheDischarge()
+        {
+            var adm = Admission();
+            string mdtrtId = (string)adm["mdtrt_id"];
+            string setlId = (string)InpatientSettlement(adm)["result"]["output"]["setlinfo"]["setl_id"];
+            adm["setl_id"] = setlId;
+
+            var reply = Host.Call("Settlement", Host.Input("Z5C", new JObject { { "billID", "B1002" } }, new JObject { { "insuAdmObj", adm } }));
+
+            Assert.Equal(0, (int)reply["errorCode"]);
+            Assert.Equal("取消结算成功", (string)reply["errorMessage"]);
+            Assert.Single(Rows($"SELECT * FROM center_setl WHERE init_setl_id='{setlId}'"));
+            Assert.Single(Rows($"SELECT * FROM BS_MedInsuSettlement WHERE SettlementID='{setlId}' AND BillType=-1"));
+            Assert.Empty(Rows($"SELECT * FROM BS_MedInsuSettlement WHERE SettlementID='{setlId}' AND ValidFlag=1"));
+            Assert.Empty(Rows($"SELECT * FROM his_settlement WHERE setl_id='{setlId}' AND valid=1"));
+            var visit = Rows($"SELECT valid, dscg FROM center_mdtrt WHERE mdtrt_id='{mdtrtId}'")[0];
+            Assert.Equal(1, (int)visit["valid"]);
+            Assert.Equal(0, (int)visit["dscg"]);
+            Assert.Empty(Rows($"SELECT * FROM center_fee WHERE mdtrt_id='{mdtrtId}' AND valid=1"));
+        }
+    }
+}
