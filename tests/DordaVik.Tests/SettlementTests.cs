@@ -27,13 +27,11 @@ namespace DordaVik.Tests
             Ok(f);
         }
 
-        static JArray Rows(string sql) => Host.Sql(sql);
-
-        /// <summary>M5 for 张三 (admID 1001, the card in the reader), with his account, and the disease picked in the dialog.</summary>
+        /// <summary>M5 for 张三 (admID 1001, the card in the reader), the disease picked in the registration dialog.</summary>
         static JObject OutpatientSettlement()
         {
             var dialogs = Answer(("PatientInsuInfo", Ok), ("MessageBoxForm", f => f.Close()),
-                                 ("OutpatientRegistration", f => { Ui.Field<CheckBox>(f, "chkAcctUsed").Checked = true; PickDisease(f); }),
+                                 ("OutpatientRegistration", PickDisease),
                                  ("SettlementInfo", Ok));
             var reply = Host.Call("Settlement", Host.Input("M5", new JObject { { "admID", "1001" }, { "recordID", "R1001" }, { "billID", "B1001" } }));
             dialogs.Wait();
@@ -91,15 +89,15 @@ namespace DordaVik.Tests
             string setlId = (string)setl["setl_id"], mdtrtId = (string)setl["mdtrt_id"];
             Assert.Equal(setlId, (string)reply["result"]["hisInsuInfo"]["setl_id"]);
             // the centre settled the fees it was sent; the platform and the HIS keep its amounts
-            var fees = Rows($"SELECT sum(det_item_fee_sumamt) s FROM center_fee WHERE setl_id='{setlId}'");
+            var fees = Host.Sql($"SELECT sum(det_item_fee_sumamt) s FROM center_fee WHERE setl_id='{setlId}'");
             Assert.Equal((decimal)fees[0]["s"], (decimal)setl["medfee_sumamt"]);
-            var saved = Rows($"SELECT * FROM BS_MedInsuSettlement WHERE SettlementID='{setlId}' AND BillType=1 AND ValidFlag=1");
+            var saved = Host.Sql($"SELECT * FROM BS_MedInsuSettlement WHERE SettlementID='{setlId}' AND BillType=1 AND ValidFlag=1");
             Assert.Equal((decimal)setl["medfee_sumamt"], (decimal)saved.Single()["Sumamt"]);
             Assert.Equal((decimal)setl["acct_pay"], (decimal)saved[0]["AccountPaySumamt"]);
-            Assert.NotEmpty(Rows($"SELECT * FROM BS_MedInsuSettlementDetail WHERE setl_id='{setlId}'"));
-            Assert.Equal((decimal)setl["fund_pay_sumamt"], (decimal)Rows($"SELECT ybAmt FROM his_settlement WHERE setl_id='{setlId}' AND valid=1").Single()["ybAmt"]);
+            Assert.NotEmpty(Host.Sql($"SELECT * FROM BS_MedInsuSettlementDetail WHERE setl_id='{setlId}'"));
+            Assert.Equal((decimal)setl["fund_pay_sumamt"], (decimal)Host.Sql($"SELECT ybAmt FROM his_settlement WHERE setl_id='{setlId}' AND valid=1").Single()["ybAmt"]);
             // the disease picked in the registration dialog went to the centre with 2203
-            Assert.Equal("J06.900", (string)Rows($"SELECT dise_codg FROM center_mdtrt WHERE mdtrt_id='{mdtrtId}'")[0]["dise_codg"]);
+            Assert.Equal("J06.900", (string)Host.Sql($"SELECT dise_codg FROM center_mdtrt WHERE mdtrt_id='{mdtrtId}'")[0]["dise_codg"]);
         }
 
         [Fact]
@@ -113,14 +111,14 @@ namespace DordaVik.Tests
 
             Assert.Equal(0, (int)reply["errorCode"]);
             Assert.Equal("取消结算成功", (string)reply["errorMessage"]);
-            var refund = Rows($"SELECT * FROM center_setl WHERE init_setl_id='{setlId}'").Single();
+            var refund = Host.Sql($"SELECT * FROM center_setl WHERE init_setl_id='{setlId}'").Single();
             Assert.Equal(-(decimal)setl["medfee_sumamt"], (decimal)refund["medfee_sumamt"]);
-            Assert.Equal((string)refund["setl_id"], (string)Rows($"SELECT CancelSettlementID FROM BS_MedInsuSettlement WHERE SettlementID='{setlId}' AND BillType=-1").Single()["CancelSettlementID"]);
-            Assert.Empty(Rows($"SELECT * FROM BS_MedInsuSettlement WHERE SettlementID='{setlId}' AND ValidFlag=1"));
-            Assert.Empty(Rows($"SELECT * FROM center_fee WHERE mdtrt_id='{mdtrtId}' AND valid=1"));
-            Assert.Equal(0, (int)Rows($"SELECT valid FROM center_mdtrt WHERE mdtrt_id='{mdtrtId}'")[0]["valid"]);
-            Assert.Equal(0, (int)Rows($"SELECT ValidFlag FROM BS_MedInsuRegisterInfo WHERE InsuRegID='{mdtrtId}'")[0]["ValidFlag"]);
-            Assert.Empty(Rows($"SELECT * FROM his_settlement WHERE setl_id='{setlId}' AND valid=1"));
+            Assert.Equal((string)refund["setl_id"], (string)Host.Sql($"SELECT CancelSettlementID FROM BS_MedInsuSettlement WHERE SettlementID='{setlId}' AND BillType=-1").Single()["CancelSettlementID"]);
+            Assert.Empty(Host.Sql($"SELECT * FROM BS_MedInsuSettlement WHERE SettlementID='{setlId}' AND ValidFlag=1"));
+            Assert.Empty(Host.Sql($"SELECT * FROM center_fee WHERE mdtrt_id='{mdtrtId}' AND valid=1"));
+            Assert.Equal(0, (int)Host.Sql($"SELECT valid FROM center_mdtrt WHERE mdtrt_id='{mdtrtId}'")[0]["valid"]);
+            Assert.Equal(0, (int)Host.Sql($"SELECT ValidFlag FROM BS_MedInsuRegisterInfo WHERE InsuRegID='{mdtrtId}'")[0]["ValidFlag"]);
+            Assert.Empty(Host.Sql($"SELECT * FROM his_settlement WHERE setl_id='{setlId}' AND valid=1"));
         }
 
         [Fact]
@@ -134,10 +132,10 @@ namespace DordaVik.Tests
 
             Assert.Equal(0, (int)reply["errorCode"]);
             Assert.Equal("预结算成功", (string)reply["errorMessage"]);
-            var fees = Rows($"SELECT sum(det_item_fee_sumamt) s FROM center_fee WHERE mdtrt_id='{mdtrtId}' AND valid=1");
-            Assert.Equal((decimal)fees[0]["s"], (decimal)Rows($"SELECT medfee_sumamt FROM his_presettle WHERE mdtrt_id='{mdtrtId}'").Single()["medfee_sumamt"]);
-            Assert.Equal(1, (int)Rows($"SELECT dscg FROM center_mdtrt WHERE mdtrt_id='{mdtrtId}'")[0]["dscg"]);
-            Assert.Empty(Rows($"SELECT * FROM center_setl WHERE mdtrt_id='{mdtrtId}'"));
+            var fees = Host.Sql($"SELECT sum(det_item_fee_sumamt) s FROM center_fee WHERE mdtrt_id='{mdtrtId}' AND valid=1");
+            Assert.Equal((decimal)fees[0]["s"], (decimal)Host.Sql($"SELECT medfee_sumamt FROM his_presettle WHERE mdtrt_id='{mdtrtId}'").Single()["medfee_sumamt"]);
+            Assert.Equal(1, (int)Host.Sql($"SELECT dscg FROM center_mdtrt WHERE mdtrt_id='{mdtrtId}'")[0]["dscg"]);
+            Assert.Empty(Host.Sql($"SELECT * FROM center_setl WHERE mdtrt_id='{mdtrtId}'"));
         }
 
         [Fact]
@@ -160,17 +158,17 @@ namespace DordaVik.Tests
             var setl = (JObject)reply["result"]["output"]["setlinfo"];
             string setlId = (string)setl["setl_id"];
             Assert.Equal(setlId, (string)reply["result"]["hisInsuInfo"]["setl_id"]);
-            var fees = Rows($"SELECT sum(det_item_fee_sumamt) s FROM center_fee WHERE setl_id='{setlId}'");
+            var fees = Host.Sql($"SELECT sum(det_item_fee_sumamt) s FROM center_fee WHERE setl_id='{setlId}'");
             Assert.Equal((decimal)fees[0]["s"], (decimal)setl["medfee_sumamt"]);
-            var saved = Rows($"SELECT * FROM BS_MedInsuSettlement WHERE SettlementID='{setlId}' AND BillType=1 AND ValidFlag=1").Single();
+            var saved = Host.Sql($"SELECT * FROM BS_MedInsuSettlement WHERE SettlementID='{setlId}' AND BillType=1 AND ValidFlag=1").Single();
             Assert.Equal((decimal)setl["fund_pay_sumamt"], (decimal)saved["FundPaySumamt"]);
             Assert.Equal("2", (string)saved["AdmType"]);
-            Assert.NotEmpty(Rows($"SELECT * FROM BS_MedInsuSettlementDetail WHERE setl_id='{setlId}'"));
-            Assert.Equal((decimal)setl["medfee_sumamt"], (decimal)Rows($"SELECT sumamt FROM his_settlement WHERE setl_id='{setlId}' AND valid=1").Single()["sumamt"]);
+            Assert.NotEmpty(Host.Sql($"SELECT * FROM BS_MedInsuSettlementDetail WHERE setl_id='{setlId}'"));
+            Assert.Equal((decimal)setl["medfee_sumamt"], (decimal)Host.Sql($"SELECT sumamt FROM his_settlement WHERE setl_id='{setlId}' AND valid=1").Single()["sumamt"]);
             // the centre got {data: settlement} and the disease picked in the discharge dialog
-            var sent = JObject.Parse((string)Rows($"SELECT input FROM center_txn WHERE infno='2304' AND msgid='{setl["medins_setl_id"]}'")[0]["input"]);
+            var sent = JObject.Parse((string)Host.Sql($"SELECT input FROM center_txn WHERE infno='2304' AND msgid='{setl["medins_setl_id"]}'")[0]["input"]);
             Assert.Equal(new[] { "data" }, ((JObject)sent["input"]).Properties().Select(p => p.Name));
-            Assert.Equal("I20.000", (string)Rows($"SELECT dise_codg FROM center_mdtrt WHERE mdtrt_id='{mdtrtId}'")[0]["dise_codg"]);
+            Assert.Equal("I20.000", (string)Host.Sql($"SELECT dise_codg FROM center_mdtrt WHERE mdtrt_id='{mdtrtId}'")[0]["dise_codg"]);
         }
 
         [Fact]
@@ -185,14 +183,14 @@ namespace DordaVik.Tests
 
             Assert.Equal(0, (int)reply["errorCode"]);
             Assert.Equal("取消结算成功", (string)reply["errorMessage"]);
-            Assert.Single(Rows($"SELECT * FROM center_setl WHERE init_setl_id='{setlId}'"));
-            Assert.Single(Rows($"SELECT * FROM BS_MedInsuSettlement WHERE SettlementID='{setlId}' AND BillType=-1"));
-            Assert.Empty(Rows($"SELECT * FROM BS_MedInsuSettlement WHERE SettlementID='{setlId}' AND ValidFlag=1"));
-            Assert.Empty(Rows($"SELECT * FROM his_settlement WHERE setl_id='{setlId}' AND valid=1"));
-            var visit = Rows($"SELECT valid, dscg FROM center_mdtrt WHERE mdtrt_id='{mdtrtId}'")[0];
+            Assert.Single(Host.Sql($"SELECT * FROM center_setl WHERE init_setl_id='{setlId}'"));
+            Assert.Single(Host.Sql($"SELECT * FROM BS_MedInsuSettlement WHERE SettlementID='{setlId}' AND BillType=-1"));
+            Assert.Empty(Host.Sql($"SELECT * FROM BS_MedInsuSettlement WHERE SettlementID='{setlId}' AND ValidFlag=1"));
+            Assert.Empty(Host.Sql($"SELECT * FROM his_settlement WHERE setl_id='{setlId}' AND valid=1"));
+            var visit = Host.Sql($"SELECT valid, dscg FROM center_mdtrt WHERE mdtrt_id='{mdtrtId}'")[0];
             Assert.Equal(1, (int)visit["valid"]);
             Assert.Equal(0, (int)visit["dscg"]);
-            Assert.Empty(Rows($"SELECT * FROM center_fee WHERE mdtrt_id='{mdtrtId}' AND valid=1"));
+            Assert.Empty(Host.Sql($"SELECT * FROM center_fee WHERE mdtrt_id='{mdtrtId}' AND valid=1"));
         }
     }
 }
