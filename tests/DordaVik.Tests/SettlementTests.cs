@@ -41,7 +41,7 @@ namespace DordaVik.Tests
         /// <summary>李四 (admID 1002) admitted through Register Z2 and his HIS fees uploaded through FeeUpload Z3; returns the insuAdmObj the HIS then sends.</summary>
         static JObject Admission()
         {
-            var insu = new JObject { { "insutype", "310" }, { "insuplc_admdvs", "420106" }, { "psn_type", "11" }, { "balc", 350 },
+            var insu = new JObject { { "insutype", "310" }, { "insuplc_admdvs", "420106" }, { "psn_type", "11" },
                                      { "mdtrt_cert_type", "02" }, { "mdtrt_cert_no", "420106195611030022" } };
             var patientInfo = new JObject {
                 { "output", new JObject {
