@@ -1,0 +1,73 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Newtonsoft.Json.Linq;
+using TestSupport;
+using Xunit;
+
+namespace DordaVik.Tests
+{
+    /// <summary>Each screen AgentFun opens: it opens under Xvfb, the operator closes it, and AgentFun answers for it.</summary>
+    public class ScreenTests
+    {
+        /// <summary>Calls AgentFun as the HIS client example does while a background thread waits for the screen, lets
+        /// <paramref name="look"/> read it and closes it; returns AgentFun's reply.</summary>
+        static string OpenAndClose(string businessType, string formType, Action<Form> look = null)
+        {
+            // An operator of its own, so the centre sign-in these calls make is not the one InitTests looks for.
+            JObject input = Host.Input(businessType);
+            input["session"][0]["userCode"] = "screens";
+            var closer = Task.Run(() => Ui.OnForm(formType, f => { look?.Invoke(f); f.Close(); }));
+            string reply = HisClient.Program.Call("AgentFun", input.ToString());
+            Assert.True(closer.Result, formType + " did not open");
+            return reply;
+        }
+
+        [Theory]
+        [InlineData("BasicData", "BasicData", "已退出基础数据维护界面")]
+        [InlineData("Exception", "HandleException", "已退出异常处理界面")]
+        [InlineData("CheckAndClearing", "Clearing", "已退出对账清算界面")]
+        [InlineData("Print", "SettlementChecklist", "已退出打印界面")]
+        [InlineData("MedInsuQuery", "MedInsuQuery", "已退出医保查询界面")]
+        [InlineData("Appeal", "HopitalAppeal", "已退出医保申诉界面")]
+        [InlineData("Special", "SpecialPsn", "已退出就医特殊属性上传界面")]
+        public void Screen_OpensAndClosingItReportsTheOperatorLeft(string businessType, string formType, string message)
+        {
+            JObject reply = JObject.Parse(OpenAndClose(businessType, formType));
+
+            Assert.Equal(-100, (int)reply["errorCode"]);
+            Assert.Equal("提示：" + message, (string)reply["errorMessage"]);
+        }
+
+        [Fact]
+        public void PrescriptionCirculation_OpensWithTheHospitalsDoctorsAndClosingItReportsTheOperatorLeft()
+        {
+            DataTable doctors = null;
+            JObject reply = JObject.Parse(OpenAndClose("PrescribeCirculation", "PrescriptionCirculation",
+                f => doctors = (DataTable)Ui.Field<ComboBox>(f, "cbx_DocInfo").DataSource));
+
+            Assert.Equal(-100, (int)reply["errorCode"]);
+            Assert.Equal("提示：已退出医保电子处方流转界面", (string)reply["errorMessage"]);
+            Assert.Equal(new[] { "D001 李医生", "D002 赵医生", "N001 孙护士" }, doctors.Rows.Cast<DataRow>().Select(r => r["Code"] + " " + r["Name"]));
+        }
+
+        [Fact]
+        public void EcSettlCertMainForm_HostsTheUploadScreenAndClosingItReturnsEmpty()
+        {
+            string hosted = null;
+            string reply = OpenAndClose("ElectronicSettlementCertificate", "EcSettlCertMainForm",
+                f => hosted = Ui.Field<Panel>(f, "pnlMain").Controls.Cast<Control>().Single().GetType().Name);
+
+            Assert.Equal("", reply);
+            Assert.Equal("EcSettlCertUpload", hosted);
+        }
+
+        [Fact]
+        public void ToPutOnRecord_OpensOnItsOwnThreadAndClosingItReturnsEmpty()
+        {
+            Assert.Equal("", OpenAndClose("ToPutOnRecord", "ToPutOnRecord"));
+        }
+    }
+}
