@@ -7,16 +7,19 @@ namespace DordaVik.Tests
         [Fact]
         public void Init_SignsInOnceAndThenFindsTheSignRecord()
         {
-            var first = Host.Call("Init", Host.Input("Init"));
-            var second = Host.Call("Init", Host.Input("Init"));
+            // an operator of its own, so no other test has signed it in today
+            var input = Host.Input("Init");
+            input["session"][0]["userCode"] = "init";
+            var first = Host.Call("Init", input);
+            var second = Host.Call("Init", input);
 
             Assert.Equal(0, (int)first["errorCode"]);
             string signNo = (string)first["result"]["output"]["signinoutb"]["sign_no"];
             Assert.False(string.IsNullOrEmpty(signNo));
             Assert.Equal(0, (int)second["errorCode"]);
             Assert.Equal("初始化成功！", (string)second["errorMessage"]);
-            Assert.Equal(signNo, (string)Host.Sql("SELECT SignNO FROM BS_MedInsuSignRecord")[0]["SignNO"]);
-            Assert.Single(Host.Sql("SELECT SignNO FROM BS_MedInsuSignRecord"));
+            var records = Host.Sql("SELECT SignNO FROM BS_MedInsuSignRecord WHERE UserID = 'init'");
+            Assert.Equal(signNo, (string)Assert.Single(records)["SignNO"]);
         }
     }
 }
