@@ -108,7 +108,7 @@ namespace DordaVik
             }
             catch (Exception ex)
             {
-                errMsg = $"parseInparam 解析入参异常：{errMsg}";
+                errMsg = $"parseInparam 解析入参异常：{ex.Message}";
                 return -1;
             }
         }
@@ -1018,11 +1018,11 @@ namespace DordaVik
                         if (mobilePay.MobilePayConfirmSettlement(out errMsg) != 0) outRes = JsonHelper.setExceptionJson(-1, "Settlement 交易7", errMsg).ToString(); else outRes = errMsg;
                         return outRes;
                     case "M6CallBack":
-                        // The callback input has no insuAdmObj, so an empty payOrdId is added
-                        // before MobilePay parses it. Add throws if the caller already sent one.
+                        // The callback input has no insuAdmObj, so one with params[0].payOrdId is
+                        // added before MobilePay parses it. Add throws if the caller already sent one.
                         JObject joInputParam = JObject.Parse(InParam);
                         joInsuAdmObj = new JObject();
-                        joInsuAdmObj.Add("payOrdId", "");
+                        joInsuAdmObj.Add("payOrdId", JsonHelper.getDestValue(joParam, "payOrdId"));
                         joInputParam.Add("insuAdmObj", joInsuAdmObj);
                         mobilePay = new MobilePay(joInputParam.ToString(), out errMsg);
                         if (errMsg != "")
@@ -1430,7 +1430,7 @@ namespace DordaVik
                         break;
                     case "DictionayDownload":
                         string sInputParam_xz_zd = JsonHelper.setCenterInpar(funNo, input.ToString());
-                        outRes = hBus.downDictionary(sInputParam_xz_zd);
+                        outRes = hBus.downDictionary(funNo, sInputParam_xz_zd);
                         break;
                     // For an unknown download type, the empty outRes is returned.
                     default:
@@ -1676,7 +1676,7 @@ namespace DordaVik
             }
             catch (Exception ex)
             {
-                errMsg = $"parsejoParam 解析入参异常1：{errMsg}";
+                errMsg = $"parsejoParam 解析入参异常1：{ex.Message}";
                 return -1;
             }
         }

@@ -1437,9 +1437,9 @@ namespace DordaVik.Business
                 DordaVik.Variables.Global.writeLog("HisMainBusiness.DownloadDirectory", inParam, joOut.ToString());
             }
         }
-        public string downDictionary(string inParam)
+        public string downDictionary(string funNO, string inParam)
         {
-            JObject CenterRtn = invoker.invokeCenterService("1901", inParam);
+            JObject CenterRtn = invoker.invokeCenterService(funNO, inParam);
             return CenterRtn.ToString();
         }
 

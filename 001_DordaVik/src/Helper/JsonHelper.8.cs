@@ -272,7 +272,7 @@ namespace DordaVik.Helper
                 // counts as failure.
                 if (success != "True")
                 {
-                    errorMsg = message;
+                    errorMsg = message != "" ? message : getDestValue(joRtn, "err_msg");
                     return -1;
                 }
                 else
