@@ -201,7 +201,8 @@ def delete_fees(req):
 def sum_fees(req):
     r = req.st.one("SELECT sum(det_item_fee_sumamt) s, sum(fulamt_ownpay_amt) f, sum(overlmt_amt) o, "
                    "sum(preselfpay_amt) p, sum(inscp_scp_amt) i, count(*) n FROM BS_MedInsuFeeDetail "
-                   "WHERE Adm_Dr=? AND MdtrtID=? AND ValidFlag=1", (req.p.get("admID"), str(req.p.get("mdtrt_id", ""))))
+                   "WHERE Adm_Dr=? AND MdtrtID=? AND ValidFlag=1", (req.p.get("admID"), str(req.p.get("mdtrt_id", "")))) \
+        or dict(s=0, f=0, o=0, p=0, i=0, n=0)  # no fee stored yet
     data = {"Sumamt": num(r["s"]), "FullOwnPayAmount": num(r["f"]), "OverLimitAmount": num(r["o"]),
             "PreSelfPayAmount": num(r["p"]), "InScopeAmount": num(r["i"]), "Count": r["n"]}
     return Env(data=data, result=data)
