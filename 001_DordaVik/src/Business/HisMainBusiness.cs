@@ -159,7 +159,7 @@ namespace DordaVik.Business
                     // Business type "P1" sends the interface info with camelCase keys (hospitalID,
                     // medInsuInterfaceID, interfaceNO). All other types use the PascalCase keys
                     // read by setGlobalInterface.
-                    if (DordaVik.Variables.Global.businessType == "P1")
+                    if (JsonHelper.getDestValue(joInpar, "businessType") == "P1")
                     {
                         setGlobalInterface_Plat(joInterfaceInfo, out DordaVik.Variables.Global.inf);
                     }
@@ -229,7 +229,7 @@ namespace DordaVik.Business
                 }
 
                 outParam = jo.ToString();               
-                DordaVik.Variables.Global.pat.insuplc_admdvs = JsonHelper.getDestValue(JObject.Parse(outParam), "output.insuinfo.insuplc_admdvs");
+                DordaVik.Variables.Global.pat.insuplc_admdvs = JsonHelper.getDestValue(JObject.Parse(outParam), "output.insuinfo[0].insuplc_admdvs");
                 DordaVik.Variables.Global.pat.certNO = JsonHelper.getDestValue(JObject.Parse(outParam), "output.baseinfo.certno");
                 DordaVik.Variables.Global.pat.card.SN = "";
                 DordaVik.Variables.Global.pat.name = JsonHelper.getDestValue(JObject.Parse(outParam), "output.baseinfo.psn_name");
@@ -240,8 +240,8 @@ namespace DordaVik.Business
                 DordaVik.Variables.Global.pat.mdtrtcertNO = JsonHelper.getDestValue(JObject.Parse(outParam), "output.baseinfo.certno");
                 DordaVik.Variables.Global.pat.certNO = JsonHelper.getDestValue(JObject.Parse(outParam), "output.baseinfo.certno");
                 DordaVik.Variables.Global.pat.psn_no = JsonHelper.getDestValue(JObject.Parse(outParam), "output.baseinfo.psn_no");
-                DordaVik.Variables.Global.pat.emp_name = JsonHelper.getDestValue(JObject.Parse(outParam), "output.insuinfo.emp_name");
-                DordaVik.Variables.Global.pat.insuType = JsonHelper.getDestValue(JObject.Parse(outParam), "output.insuinfo.insutype");
+                DordaVik.Variables.Global.pat.emp_name = JsonHelper.getDestValue(JObject.Parse(outParam), "output.insuinfo[0].emp_name");
+                DordaVik.Variables.Global.pat.insuType = JsonHelper.getDestValue(JObject.Parse(outParam), "output.insuinfo[0].insutype");
                 DordaVik.Variables.Global.pat.ecToken = JsonHelper.getDestValue(JObject.Parse(outParam), "output.exp_content.ectoken");
                 // This strips every backslash and the quotes around "{" and "}". Nested JSON that
                 // arrived as strings then reads as objects, but backslashes inside values are
@@ -1126,13 +1126,12 @@ namespace DordaVik.Business
                     // "2.5" becomes "2.5000", and "1.23456" rounds to "1.2346". A missing or
                     // non-numeric "cnt" throws, and the catch below turns that into -1.
                     jaFeeDetail[n]["cnt"] = Convert.ToDouble(jaFeeDetail[n]["cnt"].ToString()).ToString("f4");//应用侧小数点无限制，上传时处理
-                    // Rows flagged "N" are never added to a batch. The only thing such a row can
-                    // do is reach the flush check. That happens only when it is the last row and a
-                    // batch is still waiting, so the waiting rows are sent. If the last row is "N"
-                    // and nothing is waiting, nothing is sent for the tail.
+                    // Rows flagged "N" are never added to a batch. Such a row still closes a
+                    // waiting batch where a batch ends (every singleCount rows, or the last row).
+                    // If nothing is waiting, nothing is sent for it.
                     if (jaFeeDetail[n]["validFlag"].ToString() == "N")
                     {
-                        if (n + 1 < jaFeeDetail.Count || jaFeedetail.Count == 0)
+                        if ((n + 1) % singleCount != 0 && n + 1 < jaFeeDetail.Count || jaFeedetail.Count == 0)
                             continue;
                     }
                     else
