@@ -108,7 +108,7 @@ namespace DordaVik
             }
             catch (Exception ex)
             {
-                errMsg = $"parseInparam 解析入参异常：{errMsg}";
+                errMsg = $"parseInparam 解析入参异常：{ex.Message}";
                 return -1;
             }
         }
@@ -258,12 +258,11 @@ namespace DordaVik
                         else
                         {
                             string sMsg = errMsg;
-                            if (hBus.showPatInfo(sMsg, out errMsg) != 0)
+                            if (hBus.showPatInfo(sMsg, out errMsg) == 0)
                             {
-                                // On the failure branch of showPatInfo, errMsg is still parsed as
-                                // JSON to look for the special identity type. Only then does it go
-                                // back as the result.
-                                string sPsn_idet_type = JsonHelper.getDestValue(JObject.Parse(errMsg), "output.selectedIdInfo.psn_idet_type");
+                                // On success errMsg holds the patient JSON, whose top-level
+                                // selectedIdInfo carries the identity type chosen in the dialog.
+                                string sPsn_idet_type = JsonHelper.getDestValue(JObject.Parse(errMsg), "selectedIdInfo.psn_idet_type");
                                 if (sPsn_idet_type != null)
                                 {
                                     // Identity codes that trigger a warning dialog. The result
@@ -274,11 +273,11 @@ namespace DordaVik
                                         MessageBox.Show("该人员存在特殊人员身份为" + sPsn_idet_type);
                                     }
                                 }
-                                outRes = errMsg;
+                                outRes = JsonHelper.setIrisReturnValue(0, "", JObject.Parse(errMsg)).ToString();
                             }
                             else
                             {
-                                outRes = JsonHelper.setIrisReturnValue(0, "", JObject.Parse(errMsg)).ToString();
+                                outRes = errMsg;
                             }
                         }
                         break;
@@ -401,8 +400,9 @@ namespace DordaVik
                         return outRes;
                     case "Z2C":
                         // Cancel order for inpatient registration: centre (2404), then platform,
-                        // then HIS, then the platform fee rows. If the centre fails, the operator
-                        // is asked, but both answers return -1 and nothing further is cancelled.
+                        // then HIS, then the platform fee rows. If the centre fails for any reason
+                        // other than having no valid registration, the operator is asked: Yes
+                        // cancels on the platform and in HIS all the same, No returns -1.
                         if (cBus.cancleRegister("2404", out errMsg) != 0)
                         {
                             int errMsgIndex = errMsg.IndexOf("不存在有效的就诊登记信息");
@@ -413,8 +413,6 @@ namespace DordaVik
                                     outRes = JsonHelper.setExceptionJson(-1, "中心取消登记失败，", errMsg).ToString();
                                     return outRes;
                                 }
-                                outRes = JsonHelper.setExceptionJson(-1, "中心取消登记失败，", errMsg).ToString();
-                                return outRes;
                             }
                         }
 
