@@ -564,7 +564,8 @@ def query_setl_page(c):
 @fn("1312")
 def catalogue_query(c):
     d = c.data
-    rows = [it for it in c.seed["catalogue"] if not d.get("hilist_code") or it["hilist_code"] == d["hilist_code"]]
+    # hilist_code matches from the start (the material codes are looked up by their first 20 characters)
+    rows = [it for it in c.seed["catalogue"] if it["hilist_code"].startswith(str(d.get("hilist_code") or ""))]
     size, num = int(d.get("page_size") or 100), int(d.get("page_num") or 1)
     return {"data": rows[(num - 1) * size: num * size], "recordCounts": len(rows)}
 

@@ -212,17 +212,35 @@ def users(req):
 
 @code("05110050")
 def his_catalogue(req):
-    """HIS目录 (分页): by type and alias; with compareArr, only the items given there."""
+    """HIS目录 (分页): by type and alias, each row with the mapping screen's columns in order; with
+    compareArr (the platform's maps of one page, TotalCount beside them), only those items, each with
+    its map: the centre's code as column 12 (hilist_code, which the 1312 refresh reads by position),
+    then the map's own fields."""
     p, pg = req.p, (req.body.get("pagination") or [{}])[0]
     a = str(p.get("alias") or "")
     rows = [it for it in req.seed["his"]["catalogue"] if (not p.get("type") or it["type"] == p["type"])
             and (a in it["itemCode"] or a in it["itemDesc"])]
-    if p.get("compareArr") is not None:
-        keep = {str(c.get("HisCode")): c for c in p["compareArr"] or []}
-        rows = [dict(it, **{k: v for k, v in keep[it["itemCode"]].items() if k not in it}) for it in rows if it["itemCode"] in keep]
     rows.sort(key=lambda it: it["itemCode"], reverse=str(pg.get("sortOrder")) == "desc")
     size, page = int(pg.get("pageSize") or 50), int(pg.get("currentPage") or 1)
-    return {"Data": rows[(page - 1) * size: page * size], "TotalCount": len(rows)}
+    if p.get("compareArr") is None:
+        return {"Data": [his_item(i, it) for i, it in enumerate(rows[(page - 1) * size: page * size], (page - 1) * size + 1)],
+                "TotalCount": len(rows)}
+    keep = {str(c.get("HisCode")): c for c in p["compareArr"] or []}
+    rows = [it for it in rows if it["itemCode"] in keep]
+    return {"Data": [his_item(i, it, keep[it["itemCode"]]) for i, it in enumerate(rows, (page - 1) * size + 1)],
+            "TotalCount": p.get("TotalCount") or 0}
+
+
+def his_item(no, it, m=None):
+    m = m or {}
+    row = {"tind": no, "itemCode": it["itemCode"], "itemDesc": it["itemDesc"], "InsuCode": m.get("InsuCode", ""),
+           "InsuName": m.get("InsuName", ""), "flag": "已对照" if m else "", "spec": it.get("spec", ""),
+           "ChargeItemLevelName": m.get("ChargeItemLevelName", ""), "itemUnitDesc": it.get("unit", ""),
+           "itemPrice": it["price"], "pprovalNo": it.get("approvalNo", ""), "ManfDesc": it.get("manufacturer", "")}
+    if m:
+        row["hilist_code"] = m["InsuCode"]
+        row.update({k: v for k, v in m.items() if k not in row})
+    return row
 
 
 @code("05110040")

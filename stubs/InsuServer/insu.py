@@ -438,7 +438,7 @@ def with_map(req, rows):
         m = mapped(req, r.get("itemCode") or r.get("HisCode"))
         out.append(dict(r, HisCode=r.get("itemCode", r.get("HisCode")), InsuCode=m["InsuCode"] if m else "",
                         InsuName=m["InsuName"] if m else "", ChargeItemLevel=m["ChargeItemLevel"] if m else "",
-                        MapFlag="Y" if m else "N"))
+                        ChargeItemLevelName=m["ChargeItemLevelName"] if m else "", flag="已对照" if m else "未对照"))
     return out
 
 
@@ -449,7 +449,7 @@ def convert_his_dir(req):
 
 @code("09010145")
 def unmapped_his_dir(req):
-    rows = [r for r in with_map(req, req.p.get("Data")) if r["MapFlag"] == "N"]
+    rows = [r for r in with_map(req, req.p.get("Data")) if r["flag"] == "未对照"]
     return {"Data": rows, "TotalCount": len(rows)}
 
 
