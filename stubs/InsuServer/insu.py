@@ -87,7 +87,8 @@ def save_log(req):
                OutParam=json.dumps(p.get("outParam"), ensure_ascii=False),
                InparamPlain=json.dumps(p.get("inParamPlain"), ensure_ascii=False),
                OutparamPlain=json.dumps(p.get("outParamPlain"), ensure_ascii=False), PSNNO=str(p.get("psn_no") or ""),
-               InfDate=now()[:10], OccurTime=now())
+               InfDate=now()[:10], OccurTime=now(), validflag=1,
+               **{k: str(inp.get(k, "")) for k in ("inf_time", "mdtrtarea_admvs", "opter", "recer_sys_code")})
     return {"ID": req.st.insert("BS_MedInsuTransactionLog", row)}
 
 
@@ -121,6 +122,10 @@ def save_register(req):
     req.need("AdmDr", "InsuRegID")
     row = keyed(req.p)
     row["Pat_Name"] = row.get("PatientName", "")
+    # the readers also use these names
+    row.update(AdmID=row.get("Adm_Dr"), Cert_Type=row.get("CertificateType", ""), Cert_NO=row.get("CertificateNO", ""),
+               med_type=row.get("MedicalType", ""), insuplc_admdvs=row.get("InsuranceAreaCode", ""),
+               mdtrtarea_admvs=row.get("TreatmentAreaCode", ""))
     return {"ID": req.st.insert("BS_MedInsuRegisterInfo", row)}
 
 

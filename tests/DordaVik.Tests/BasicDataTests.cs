@@ -145,7 +145,7 @@ namespace DordaVik.Tests
             Form form = null;
             Assert.True(Ui.OnForm(formName, f => form = f), formName + " did not open");
             try { use(form); }
-            finally { form.BeginInvoke(new Action(form.Close)); }
+            finally { form.BeginInvoke(new Action(form.Close)); reply.Wait(TimeSpan.FromSeconds(30)); }
             Assert.Equal(-100, (int)reply.Result["errorCode"]);
         }
 

@@ -247,7 +247,7 @@ namespace DordaVik.Forms
             MessageBox.Show(jsonToCenter.ToString());
             JObject cenretRtnObj = invoker.invokeCenterService("2601", JsonHelper.setCenterInpar("2601", jsonToCenter.ToString()));
 
-            if (JsonHelper.parseIrisRtnValue(cenretRtnObj, out excStr) != 0)
+            if (JsonHelper.parseCenterRtnValue(cenretRtnObj, out excStr) != 0)
             {
                 MessageBox.Show("冲正失败:" + excStr);
 
@@ -260,8 +260,9 @@ namespace DordaVik.Forms
                 a.PersonalNO = psn_no;
                 a.mdtrt_id = mdtrtId;
                 a.setl_id = setlId;
+                a.HospitalDr = Global.inf.hospitalDr;
 
-                JObject rtnThere = new JObject();
+                JObject rtnThere = invoker.invokeInsuService(JsonHelper.setIrisInpar("09010052", (JObject)a).ToString(), "取消结算信息");
                 if (JsonHelper.parseIrisRtnValue(rtnThere, out excStr) != 0)
                 {
                     excStr = "中心取消结算成功但云HIS平台取消失败，请联系管理员！" + excStr;
@@ -292,7 +293,7 @@ namespace DordaVik.Forms
             }
             else
             {
-                if (cBus.cancleSettlement("2305", out excStr) != 0)//先取消离院结算
+                if (mIS.cancleSettlement(JsonHelper.getDestValue(JObject.Parse(excStr), "output.setlinfo.setl_id"), out excStr) != 0)//再取消医保平台结算
                 {
                     MessageBox.Show("中心结算取消成功，医保平台结算信息取消失败！" + excStr);
                 }
