@@ -87,7 +87,8 @@ def save_log(req):
                OutParam=json.dumps(p.get("outParam"), ensure_ascii=False),
                InparamPlain=json.dumps(p.get("inParamPlain"), ensure_ascii=False),
                OutparamPlain=json.dumps(p.get("outParamPlain"), ensure_ascii=False), PSNNO=str(p.get("psn_no") or ""),
-               InfDate=now()[:10], OccurTime=now())
+               InfDate=now()[:10], OccurTime=now(), validflag=1,
+               **{k: str(inp.get(k, "")) for k in ("inf_time", "mdtrtarea_admvs", "opter", "recer_sys_code")})
     return {"ID": req.st.insert("BS_MedInsuTransactionLog", row)}
 
 
@@ -121,6 +122,10 @@ def save_register(req):
     req.need("AdmDr", "InsuRegID")
     row = keyed(req.p)
     row["Pat_Name"] = row.get("PatientName", "")
+    # the readers also use these names
+    row.update(AdmID=row.get("Adm_Dr"), Cert_Type=row.get("CertificateType", ""), Cert_NO=row.get("CertificateNO", ""),
+               med_type=row.get("MedicalType", ""), insuplc_admdvs=row.get("InsuranceAreaCode", ""),
+               mdtrtarea_admvs=row.get("TreatmentAreaCode", ""))
     return {"ID": req.st.insert("BS_MedInsuRegisterInfo", row)}
 
 
@@ -439,7 +444,7 @@ def with_map(req, rows):
         m = mapped(req, r.get("itemCode") or r.get("HisCode"))
         out.append(dict(r, HisCode=r.get("itemCode", r.get("HisCode")), InsuCode=m["InsuCode"] if m else "",
                         InsuName=m["InsuName"] if m else "", ChargeItemLevel=m["ChargeItemLevel"] if m else "",
-                        MapFlag="Y" if m else "N"))
+                        ChargeItemLevelName=m["ChargeItemLevelName"] if m else "", flag="已对照" if m else "未对照"))
     return out
 
 
@@ -450,7 +455,7 @@ def convert_his_dir(req):
 
 @code("09010145")
 def unmapped_his_dir(req):
-    rows = [r for r in with_map(req, req.p.get("Data")) if r["MapFlag"] == "N"]
+    rows = [r for r in with_map(req, req.p.get("Data")) if r["flag"] == "未对照"]
     return {"Data": rows, "TotalCount": len(rows)}
 
 
