@@ -679,25 +679,116 @@ def clearing_revoke(c):
     return {}
 
 
+def cert_fixmedins(zipped):
+    """The hospital code written in the certificate XML (tktextinfo/mdtrtInfo/fixmedinsCode) of the zip."""
+    import base64
+    import xml.etree.ElementTree as ET
+    with zipfile.ZipFile(io.BytesIO(base64.b64decode(zipped or ""))) as z:
+        for name in z.namelist():
+            if name.endswith(".xml"):
+                return ET.fromstring(z.read(name)).findtext("tktextinfo/mdtrtInfo/fixmedinsCode") or ""
+    return ""
+
+
 @fn("4901", "4905")
 def ecert_upload(c):
-    d = c.data
-    no = c.issue("4901")
-    c.st.insert("center_ecert", dict({k: v for k, v in d.items() if k != "ftfileCompac"},
-                                     upld_no=no, stas="1", time=now()))
-    return {"upldBchno": d.get("upldBchno", ""), "elecSetlCertNo": d.get("elecSetlCertNo", ""),
-            "retRslt": "1", "upldNo": no}
+    """电子结算凭证上传/重传: each certificate of the batch is kept with the hospital code its XML
+    carries; a re-upload names certificates uploaded before (initElecSetlCertNo)."""
+    d = c.data or c.inp
+    rows = d.get("upldDetlList") if c.infno == "4901" else d.get("reUploadDetlDTOList")
+    if not rows or not d.get("ftfileCompac"):
+        raise Fail("上传明细或凭证文件(ftfileCompac)不能为空")
+    code = cert_fixmedins(d["ftfileCompac"])
+    for r in rows:
+        if c.infno == "4905" and not c.st.one("SELECT 1 FROM center_ecert WHERE elecSetlCertNo=?", (str(r.get("initElecSetlCertNo", "")),)):
+            raise Fail("原凭证[%s]未上传，不能重传" % r.get("initElecSetlCertNo"))
+        c.st.insert("center_ecert", {"infno": c.infno, "upldBchno": str(d.get("upldBchno", "")),
+                                     "elecSetlCertNo": str(r.get("elecSetlCertNo", "")), "setlId": str(r.get("setlId", "")),
+                                     "filename": d.get("filename", ""), "xml_fixmedinsCode": code, "rea": r.get("rea", ""),
+                                     "upld_no": c.issue("4901"), "time": now()})
+    return {"upldBchno": d.get("upldBchno", ""), "retRslt": "1", "upldCnt": len(rows)}
 
 
 @fn("4902", "5501")
 def ecert_status(c):
+    """4902 by batch number, 5501 by certificate number: the uploads kept."""
+    d = c.data or c.inp
+    key, val = ("upldBchno", d.get("upldBchno")) if c.infno == "4902" else ("elecSetlCertNo", d.get("elecSetlCertNo"))
+    rows = c.st.rows("SELECT * FROM center_ecert WHERE %s=? ORDER BY ID" % key, (str(val or ""),))
+    if not rows:
+        raise Fail("未查询到上传记录[%s]" % val)
+    return {"upldBchno": rows[-1]["upldBchno"], "elecSetlCertNo": rows[-1]["elecSetlCertNo"], "upldStas": "1",
+            "upldCnt": len(rows), "detlList": [{"elecSetlCertNo": r["elecSetlCertNo"], "upldNo": r["upld_no"],
+                                                "retRslt": "1", "upldTime": r["time"]} for r in rows]}
+
+
+@fn("YH03")
+def setl_list_print(c):
+    """结算清单打印 (city platform): the settlement of the visit is printed at the centre."""
     d = c.data
-    r = c.st.one("SELECT * FROM center_ecert WHERE upldBchno=? OR elecSetlCertNo=? ORDER BY ID DESC",
-                 (str(d.get("upldBchno", "")), str(d.get("elecSetlCertNo", ""))))
+    s = c.st.one("SELECT * FROM center_setl WHERE setl_id=? AND mdtrt_id=?", (str(d.get("setl_id", "")), str(d.get("mdtrt_id", ""))))
+    if s is None:
+        raise Fail("结算信息[%s]不存在" % d.get("setl_id"))
+    c.st.insert("center_print", {"setl_id": s["setl_id"], "mdtrt_id": s["mdtrt_id"], "psn_no": s["psn_no"], "time": now()})
+    return {}
+
+
+# ---------------------------------------------------------------------------------------------
+# E-prescriptions: 7101 pre-check (issues hiRxno, rxTraceCode), 7103 upload, 7105 query
+
+@fn("7101")
+def rx_check(c):
+    d = c.data or c.inp
+    info = d.get("mdtrtinfo") or {}
+    v = visit(c, info.get("mdtrtId"), "otp")
+    drugs = d.get("rxdrugdetail") or []
+    if not drugs:
+        raise Fail("处方药品明细rxdrugdetail不能为空")
+    for r in drugs:
+        catalogue_item(c, r.get("medListCodg"))
+    no = "RX%s" % c.issue(v["insuplc_admdvs"])
+    trace = "TR%06d" % c.st.next_no("rxTraceCode")
+    c.st.insert("center_rx", {"hiRxno": no, "rxTraceCode": trace, "mdtrtId": v["mdtrt_id"], "psn_no": v["psn_no"],
+                              "patnName": v["psn_name"], "certno": v["certno"], "mdtrtinfo": info, "rxdrugdetail": drugs,
+                              "diseinfo": d.get("diseinfo") or [], "rxStasCodg": "0", "rxStasName": "待上传",
+                              "fixmedinsCode": c.env.get("fixmedins_code", ""), "fixmedinsName": c.env.get("fixmedins_name", ""),
+                              "prscTime": now()})
+    return {"hiRxno": no, "rxTraceCode": trace}
+
+
+def rx(c, no):
+    r = c.st.one("SELECT * FROM center_rx WHERE hiRxno=?", (str(no or ""),))
     if r is None:
-        raise Fail("未查询到上传记录")
-    return {"upldBchno": r["upldBchno"], "elecSetlCertNo": r.get("elecSetlCertNo", ""), "upldStas": "1",
-            "retRslt": "1", "upldNo": r["upld_no"]}
+        raise Fail("医保处方[%s]不存在" % no)
+    return r
+
+
+@fn("7103")
+def rx_upload(c):
+    d = c.data or c.inp
+    r = rx(c, d.get("hiRxno"))
+    if r["rxTraceCode"] != d.get("rxTraceCode"):
+        raise Fail("处方追溯码与医保处方[%s]不符" % r["hiRxno"])
+    keep = {k: d.get(k, "") for k in ("prscDrName", "pharName", "pharChkTime", "drCode", "pharCode")}
+    c.st.update("center_rx", dict(keep, rxStasCodg="1", rxStasName="有效"), "hiRxno=?", (r["hiRxno"],))
+    return {"hiRxno": r["hiRxno"], "rxStasCodg": "1", "rxStasName": "有效"}
+
+
+@fn("7105")
+def rx_query(c):
+    d = c.data or c.inp
+    r = rx(c, d.get("hiRxno"))
+    if r["mdtrtId"] != d.get("mdtrtId") or r["certno"] != d.get("certno") or r["patnName"] != d.get("psnName"):
+        raise Fail("医保处方[%s]与就诊或人员信息不符" % r["hiRxno"])
+    info = json.loads(r["mdtrtinfo"])
+    v = c.st.one("SELECT insutype FROM center_mdtrt WHERE mdtrt_id=?", (r["mdtrtId"],)) or {}
+    end = (datetime.datetime.strptime(r["prscTime"], "%Y-%m-%d %H:%M:%S") + datetime.timedelta(days=3)).strftime("%Y-%m-%d %H:%M:%S")
+    return {"hiRxno": r["hiRxno"], "fixmedinsCode": r["fixmedinsCode"], "fixmedinsName": r["fixmedinsName"],
+            "longRxFlag": "0", "prscTime": r["prscTime"], "rxStasCodg": r["rxStasCodg"], "rxStasName": r["rxStasName"],
+            "rxTypeCode": "1", "rxTypeName": "西药中成药处方", "rxUsedStasCodg": "0", "rxUsedStasName": "未使用",
+            "valiDays": 3, "valiEndTime": end,
+            "rxOtpinfo": dict(info, patnName=r["patnName"], insutype=v.get("insutype", ""), pharName=r.get("pharName") or ""),
+            "rxDetlList": json.loads(r["rxdrugdetail"]), "rxDiseList": json.loads(r["diseinfo"])}
 
 
 # 3501 stocktaking sets the count; 3502 change (odd inv_chg_type in, even out), 3503/3504 purchase

@@ -1,7 +1,8 @@
 """Plain stand-in for the services at the fixed addresses the plug-in names, answered here when
 this server is the http_proxy (nothing is forwarded):
   mobile pay          POST .../org/local/api/hos/{uldFeeInfo,pay_order,refund_Order,query_order_info,revoke_order}
-  city stock (进销存)  POST .../mrss-data/api/uts/callService   (SM4-encrypted envelope, encrypted reply)
+  city stock (进销存)  POST .../mrss-data/api/uts/callService   (SM4-encrypted envelope, encrypted reply;
+                      3501-3507 stock records, 992001/992002/992004 settlement, refund, drug details)
   code lookup (替代码) POST .../api/wuhan/queryCodeRelation     (I2002)
   certificate PDFs    GET  <seed urls.ecertPdf>/<certificate no>.pdf
 Mobile pay is the centre's channel: its orders are centre visits, fees and settlements."""
@@ -158,13 +159,34 @@ def stock_service(srv, body):
     infno = str(env.get("infno", ""))
     c = center.Call(srv, env, infno)
     try:
-        out, code, msg = center.stock_move(c, "jxc_stock", infno, env.get("input") or {}), 0, ""
+        inp = env.get("input") or {}
+        out = jxc_report(c, infno, inp) if infno.startswith("9920") else center.stock_move(c, "jxc_stock", infno, inp)
+        code, msg = 0, ""
     except Fail as e:
         out, code, msg = None, -1, str(e)
     reply = {"infcode": code, "err_msg": msg, "output": out, "inf_refmsgid": env.get("msgid", ""), "respond_time": now()}
     text = json.dumps(reply, ensure_ascii=False)
     return {"code": 0, "message": "成功", "data": {"encData": sm4.encrypt(text, body["appId"], secret),
                                                    "signData": sm4.signature(text)}}
+
+
+def jxc_report(c, infno, inp):
+    """992001 a settlement, 992002 its refund (init_setl_id uploaded by 992001 before), 992004 the
+    X/Z coded drug details of a settlement: each names a settlement the centre made; kept per setl_id."""
+    info = inp.get("setlinfo") or inp.get("data") or {}
+    s = c.st.one("SELECT * FROM center_setl WHERE setl_id=?", (str(info.get("setl_id") or ""),))
+    if s is None:
+        raise Fail("结算[%s]不存在" % info.get("setl_id"))
+    if infno == "992002" and (s["init_setl_id"] != info.get("init_setl_id") or not c.st.one(
+            "SELECT 1 FROM jxc_report WHERE infno='992001' AND setl_id=?", (s["init_setl_id"],))):
+        raise Fail("原结算[%s]不是该退费的原结算或未上传" % info.get("init_setl_id"))
+    drugs = inp.get("drugdetail")
+    if infno == "992004" and not drugs:
+        raise Fail("药品明细drugdetail不能为空")
+    c.st.insert("jxc_report", {"infno": infno, "setl_id": s["setl_id"], "init_setl_id": s["init_setl_id"],
+                               "psn_no": s["psn_no"], "medfee_sumamt": s["medfee_sumamt"], "drug_cnt": len(drugs or []),
+                               "record": inp, "time": now()})
+    return {"retRslt": "1", "msgRslt": "成功"}
 
 
 # ---------------------------------------------------------------------------------------------

@@ -119,10 +119,10 @@ def diagnoses(req):
 
 @code("05110043")
 def fees(req):
-    """费用明细: the visit's fee rows, those of billID when one is given."""
+    """费用明细: the visit's fee rows, those of billID when one is given (outApartFlag 拆零标志, "0" unless the seed says)."""
     pat = patient(req)
     bill = str(req.p.get("billID") or "")
-    rows = [f for f in pat["fees"] if not bill or str(f.get("billID", "")) == bill]
+    rows = [dict(f, outApartFlag=f.get("outApartFlag", "0")) for f in pat["fees"] if not bill or str(f.get("billID", "")) == bill]
     return Env(data=rows, result=rows)
 
 

@@ -225,6 +225,7 @@ def convert_fees(req):
             "chrg_bchno": str(p.get("admID", "")), "dise_codg": "", "rxno": f.get("rxno", ""), "rx_circ_flag": "0",
             "fee_ocur_time": f["feeTime"], "med_list_codg": m["InsuCode"] if m else f["itemCode"],
             "medins_list_codg": f["itemCode"], "medins_list_name": f["itemDesc"], "med_list_spc": f.get("spec", ""),
+            "medins_list_desc": f["itemDesc"], "spec": f.get("spec", ""), "doseForm": f.get("doseForm", ""),
             "det_item_fee_sumamt": num(f["amount"]), "cnt": f["qty"], "pric": f["price"], "sin_dos_dscr": f.get("dose", ""),
             "used_frqu_dscr": f.get("freq", ""), "prd_days": f.get("days", ""), "medc_way_dscr": f.get("way", ""),
             "bilg_dept_codg": f["deptCode"], "bilg_dept_name": f["deptName"], "bilg_dr_codg": f["drCode"],

@@ -58,9 +58,6 @@ namespace DordaVik.Forms
 
                 string mdtrtCertType = "";
                 string medrcdno = "";
-                // The raw SettlementTime string is kept only when it cannot be parsed as a date.
-                // Otherwise it is cut to yyyy-MM-dd below.
-                string stampTime_end = JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].SettlementTime").ToString();
                 string tipMessage = "";
                 // BillType becomes a sign multiplier, so "1" keeps amounts positive and "-1"
                 // negates them for a reversed statement. A value that is not an integer makes
@@ -70,12 +67,10 @@ namespace DordaVik.Forms
                 if (DateTime.TryParse(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].SettlementTime").ToString(), out stampTime))
                 {
                     tipMessage = stampTime.Date.ToString("yyyy-MM-dd");
-                    stampTime_end = stampTime.Date.ToString("yyyy-MM-dd");
                 }
-                // This repeats the check at the top, which already returned if it failed, so the
-                // condition always holds here. medrcdno is read from the HIS reply without
-                // checking that reply's status, so a missing "mdtrtinfo" throws into the catch.
-                if (JsonHelper.parseIrisRtnValue(pJOrtn, out errMsg) == 0)
+                // The diagnosis lookup is optional. If it fails, medrcdno stays empty and the
+                // report is still built.
+                if (JsonHelper.parseIrisRtnValue(pJOhisRtn, out errMsg) == 0)
                 {
                     medrcdno = pJOhisRtn["mdtrtinfo"]["medrcdno"].ToString();
                 }
@@ -234,9 +229,9 @@ namespace DordaVik.Forms
                 ChinessSummatItem.Add("LAccountMutualAidAmount", LAccountMutualAidAmount);
                 ChinessSummatItem.Add("LBlZf", LBlZf);
 
-                // "adtime" and "distime" both hold the settlement date, and only "distime" stays
+                // "adtime" is the registration date and "distime" the settlement date, which stays
                 // empty when parsing fails.
-                ChinessSummatItem.Add("adtime", stampTime_end);
+                ChinessSummatItem.Add("adtime", stampTimeReg.ToString("yyyy-MM-dd"));
                 ChinessSummatItem.Add("distime", tipMessage);
                 ChinessSummatItem.Add("iscx", iscx);
 

@@ -285,9 +285,7 @@ namespace DordaVik.Forms
                 jObject5.Add("drugdetail", jArray2);
                 // Shows the full request before sending so staff can see what goes to the centre.
                 MessageBox.Show("上传开始："+jObject5.ToString());
-                // The service code passed to the invoker is 9920004 while the one packed into the
-                // input is 992004.
-                JObject output = invoker.invokeCenterServiceJXC("9920004", JObject.Parse(JsonHelper.setCenterInpar("992004", jObject5)));
+                JObject output = invoker.invokeCenterServiceJXC("992004", JObject.Parse(JsonHelper.setCenterInpar("992004", jObject5)));
                 MessageBox.Show("上传返回：" + output.ToString());
             }
             catch (Exception ex)

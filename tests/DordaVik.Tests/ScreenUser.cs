@@ -1,0 +1,90 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Newtonsoft.Json.Linq;
+using TestSupport;
+
+namespace DordaVik.Tests
+{
+    /// <summary>What a user does on an open screen: clicks (runs a handler), answers its message boxes, reads it.</summary>
+    static class ScreenUser
+    {
+        /// <summary>
+        /// Runs the screen's handler as a click does and closes the message boxes it shows until it
+        /// returns; <paramref name="dialogs"/> first answers the other windows it opens. Returns the boxes' texts.
+        /// </summary>
+        public static List<string> Click(Form form, string handler, Action dialogs = null)
+        {
+            MethodInfo m = form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            IAsyncResult done = form.BeginInvoke(new Action(() => m.Invoke(form, new object[] { null, EventArgs.Empty })));
+            dialogs?.Invoke();
+            var boxes = new List<string>();
+            while (!done.IsCompleted)
+            {
+                string text = Ui.CloseMessageBox(200);
+                if (text != "") boxes.Add(text);
+            }
+            form.EndInvoke(done);
+            return boxes;
+        }
+
+        /// <summary>Runs <paramref name="act"/> on the screen's thread.</summary>
+        public static T On<T>(Form form, Func<T> act) => (T)form.Invoke(act);
+
+        public static void On(Form form, Action act) => form.Invoke(act);
+
+        /// <summary>The open screen of that type (waits for it).</summary>
+        public static Form Find(string typeName)
+        {
+            Form found = null;
+            Ui.OnForm(typeName, f => found = f);
+            return found ?? throw new Exception(typeName + " did not open");
+        }
+
+        /// <summary>Makes row <paramref name="index"/> of the grid the current one, as a click on it does.</summary>
+        public static void Select(DataGridView grid, int index) => grid.CurrentCell = grid.Rows[index].Cells[0];
+    }
+
+    /// <summary>
+    /// An outpatient visit of 张三 (HIS admID 1001, the card in the reader) settled in one go (M5)
+    /// through the HIS client example, the dialogs answered as a user does; and its cancellation (M5C).
+    /// </summary>
+    static class OutpatientVisit
+    {
+        /// <summary>Settles the visit; <paramref name="extra"/> goes into the input (e.g. interfaceinfo). Returns the reply's result.</summary>
+        public static JObject Settle(JObject extra = null)
+        {
+            bool done = false;
+            var user = new Thread(() =>
+            {
+                while (!Volatile.Read(ref done))
+                {
+                    Ui.OnForm("PatientInsuInfo", f => f.DialogResult = DialogResult.OK, 100);
+                    Ui.OnForm("OutpatientRegistration", f => f.DialogResult = DialogResult.OK, 100);
+                    Ui.OnForm("SettlementInfo", f => f.DialogResult = DialogResult.OK, 100);
+                    Ui.CloseMessageBox(100);
+                }
+            });
+            user.Start();
+            JObject reply = Host.Call("Settlement", Host.Input("M5", new JObject { { "admID", "1001" }, { "billID", "B1001" }, { "recordID", "R1001" } }, extra));
+            Volatile.Write(ref done, true);
+            user.Join();
+            if ((int)reply["errorCode"] != 0) throw new Exception("M5: " + reply);
+            return (JObject)reply["result"];
+        }
+
+        /// <summary>Cancels the settlement <paramref name="settled"/> (Settle's result). Returns the refund's setl_id.</summary>
+        public static string Refund(JObject settled, JObject extra = null)
+        {
+            JObject setl = (JObject)settled["output"]["setlinfo"];
+            var input = Host.Input("M5C", new JObject { { "admID", "1001" }, { "billID", "B1001" }, { "recordID", "R1001" } }, extra);
+            input["insuAdmObj"] = new JObject { { "psn_no", setl["psn_no"] }, { "mdtrt_id", setl["mdtrt_id"] },
+                { "setl_id", setl["setl_id"] }, { "insuplc_admdvs", setl["clr_optins"] } };
+            JObject reply = Host.Call("Settlement", input);
+            if ((int)reply["errorCode"] != 0) throw new Exception("M5C: " + reply);
+            return (string)Host.Sql($"SELECT CancelSettlementID FROM BS_MedInsuSettlement WHERE SettlementID='{setl["setl_id"]}' AND BillType=-1")[0]["CancelSettlementID"];
+        }
+    }
+}
