@@ -227,10 +227,10 @@ def his_catalogue(req):
 
 @code("05110040")
 def ecert_list(req):
-    """电子结算凭证清单: the settlements returned to the HIS in the period."""
+    """电子结算凭证清单: the settlements returned to the HIS in the period (the dates of BeginDate and EndDate)."""
     p = req.p
-    rows = req.st.rows("SELECT InvNo, PrintPaymentInvDr, HospDr, PatName, PrintDate, admID, setl_id, mdtrt_id, sumamt "
-                       "FROM his_settlement WHERE valid=1 AND time>=? AND time<=? AND (?='' OR PatName=?) AND (?='' OR InvNo=?)",
+    rows = req.st.rows("SELECT InvNo, PrintPaymentInvDr, HospDr, PatName, PrintDate, admID, setl_id, mdtrt_id, sumamt FROM his_settlement "
+                       "WHERE valid=1 AND substr(time,1,10)>=substr(?,1,10) AND substr(time,1,10)<=substr(?,1,10) AND (?='' OR PatName=?) AND (?='' OR InvNo=?)",
                        (p.get("BeginDate", ""), p.get("EndDate") or "9999", p.get("PatName", ""), p.get("PatName", ""),
                         p.get("InvNo", ""), p.get("InvNo", "")))
     return Env(data=rows, result=rows)

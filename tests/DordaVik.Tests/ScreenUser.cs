@@ -43,6 +43,19 @@ namespace DordaVik.Tests
             return found ?? throw new Exception(typeName + " did not open");
         }
 
+        /// <summary>
+        /// Mono's WindowsFormsSynchronizationContext posts (e.g. a BackgroundWorker's progress and
+        /// completion) to one control made on the first window thread of the process; a host has one
+        /// such thread, this test process one per call. Run on a screen's thread, this makes that
+        /// control anew there.
+        /// </summary>
+        public static void PostToThisThread()
+        {
+            var control = new Control();
+            control.CreateControl();
+            typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, control);
+        }
+
         /// <summary>Makes row <paramref name="index"/> of the grid the current one, as a click on it does.</summary>
         public static void Select(DataGridView grid, int index) => grid.CurrentCell = grid.Rows[index].Cells[0];
     }

@@ -241,11 +241,10 @@ namespace DordaVik.Forms.ElectronicSettlementCertificates
             JArray xmlArray = JArray.Parse(Helper.JsonHelper.getDestValue(jsonOut4901Data,"xml"));
             foreach (JObject json1 in xmlArray)
             {
-                // Here the hospital fields are set at the top level of each xml item, not under
-                // tktextinfo.mdtrtInfo as in SingleUpload.
-                json1["fixmedinsCode"] = Variables.Global.inf.hospitalNO;
-                json1["fixmedinsName"] = Variables.Global.inf.hospitalName;
+                json1["tktextinfo"]["mdtrtInfo"]["fixmedinsCode"] = Variables.Global.inf.hospitalNO;
+                json1["tktextinfo"]["mdtrtInfo"]["fixmedinsName"] = Variables.Global.inf.hospitalName;
             }
+            jsonOut4901Data["xml"] = xmlArray;
              
             JObject jsonReUploadIn = ecSettlCert.Convert4901Input(jsonOut4901Data);
             // The converted detail list is renamed to reUploadDetlDTOList, and each entry points

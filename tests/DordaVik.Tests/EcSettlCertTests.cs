@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Newtonsoft.Json.Linq;
+using TestSupport;
+using Xunit;
+
+namespace DordaVik.Tests
+{
+    /// <summary>AgentFun "ElectronicSettlementCertificate": the certificate upload screen (EcSettlCertUpload) against the stand-in server.</summary>
+    public class EcSettlCertTests
+    {
+        /// <summary>Opens the screen through AgentFun, lists the certificate of invoice <paramref name="invNo"/>, runs <paramref name="use"/>, closes.</summary>
+        static string OnScreen(string invNo, Action<Form, DataGridView> use)
+        {
+            Exception error = null;
+            var user = new Thread(() =>
+            {
+                Form form = ScreenUser.Find("EcSettlCertUpload");
+                try
+                {
+                    ScreenUser.On(form, () => Ui.Field<Sunny.UI.UITextBox>(form, "tbInvNO").Text = invNo);
+                    Assert.Empty(ScreenUser.Click(form, "btnQuery_Click"));
+                    use(form, Ui.Field<DataGridView>(form, "dgvEcSettlCertList"));
+                }
+                catch (Exception ex) { error = ex; }
+                ScreenUser.Click(form, "btnClose_3_Click");
+            });
+            user.Start();
+            string reply = HisClient.Program.Call("AgentFun", Host.Input("ElectronicSettlementCertificate").ToString());
+            user.Join();
+            if (error != null) throw new Exception(error.Message, error);
+            return reply;
+        }
+
+        static string Cell(Form form, DataGridView grid, string column) => ScreenUser.On(form, () => grid.Rows[0].Cells[column].Value.ToString());
+
+        [Fact]
+        public void Certificate_IsUploadedReuploadedAndQueried()
+        {
+            string invNo = (string)OutpatientVisit.Settle()["hisInsuInfo"]["InvNo"];
+            var boxes = new List<string>();
+            string batchBefore = null, batchAfter = null;
+
+            string reply = OnScreen(invNo, (form, grid) =>
+            {
+                batchBefore = Cell(form, grid, "UpldBchno");
+                foreach (string handler in new[] { "tsmUploadSingle_Click", "tsReUpload_Click", "tsmQueryStatus_Click" })
+                    boxes.AddRange(ScreenUser.Click(form, handler));
+                ScreenUser.Click(form, "btnQuery_Click");
+                batchAfter = Cell(form, grid, "UpldBchno");
+                boxes.AddRange(ScreenUser.Click(form, "tsmQueryUploadResult_Click"));
+            });
+
+            Assert.Equal("", reply);
+            Assert.Equal(new[] { "上传成功！", "重传成功！", "查询状态成功！", "查询上传成功！" }, boxes);
+            Assert.Equal("", batchBefore);
+            JArray sent = Host.Sql($"SELECT infno, upldBchno, xml_fixmedinsCode, rea FROM center_ecert WHERE elecSetlCertNo='{invNo}' ORDER BY ID");
+            Assert.Equal(new[] { "4901", "4905" }, sent.Select(r => (string)r["infno"]));
+            Assert.All(sent, r => Assert.Equal("H42010000001", (string)r["xml_fixmedinsCode"]));
+            // The list shows the batch of the last upload, the one kept by the platform's record.
+            JArray records = Host.Sql($"SELECT memo FROM BS_CommonRecord WHERE businessCode='EcSettlCertUpload' AND businessID='{invNo}' ORDER BY ID");
+            Assert.Equal(2, records.Count);
+            Assert.Equal((string)sent[1]["upldBchno"], batchAfter);
+            Assert.Equal(batchAfter, (string)records[1]["memo"]);
+        }
+
+        [Fact]
+        public void BatchUpload_UploadsEveryListedCertificateShowingItsProgress()
+        {
+            string invNo = (string)OutpatientVisit.Settle()["hisInsuInfo"]["InvNo"];
+            var progress = new List<string>();
+            string done = "";
+
+            OnScreen(invNo, (form, grid) =>
+            {
+                ScreenUser.On(form, ScreenUser.PostToThisThread);
+                ScreenUser.Click(form, "btnBatchUpload_Click");
+                // The dialog shows the count done and closes a moment after the last one.
+                while (Ui.OnForm("ProgressDialog", f => progress.Add(Ui.Field<Label>(f, "labelStatus").Text), 1000))
+                    Thread.Sleep(100);
+                done = Ui.CloseMessageBox();
+            });
+
+            Assert.Contains("已完成 1/1", progress);
+            Assert.Equal("批量上传成功！上传总条数为:1", done);
+            Assert.Single(Host.Sql($"SELECT * FROM center_ecert WHERE elecSetlCertNo='{invNo}' AND infno='4901'"));
+        }
+    }
+}
