@@ -29,7 +29,7 @@ namespace DordaVik.Tests
                 ScreenUser.Click(form, "btnClose_3_Click");
             });
             user.Start();
-            string reply = HisClient.Program.Call("AgentFun", Host.Input("ElectronicSettlementCertificate").ToString());
+            string reply = HisClient.Program.Call("AgentFun", TestInput.Of("ElectronicSettlementCertificate").ToString());
             user.Join();
             if (error != null) throw new Exception(error.Message, error);
             return reply;

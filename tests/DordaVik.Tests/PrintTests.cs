@@ -38,7 +38,7 @@ namespace DordaVik.Tests
                 ScreenUser.Click(form, "uiButton2_Click");
             });
             user.Start();
-            JObject reply = Host.Call("AgentFun", Host.Input("Print", null));
+            JObject reply = Host.Call("AgentFun", TestInput.Of("Print"));
             user.Join();
             if (error != null) throw new Exception(error.Message, error);
             return reply;
@@ -112,7 +112,7 @@ namespace DordaVik.Tests
         public void Print_WithItsSettlementGiven_PrintsTheOneRecordWithoutOpening()
         {
             string setlId = (string)OutpatientVisit.Settle()["output"]["setlinfo"]["setl_id"];
-            var input = Host.Input("Print", null);
+            var input = TestInput.Of("Print");
             input["insuAdmObj"] = new JObject { { "setl_id", setlId } };
 
             JObject reply = Host.Call("AgentFun", input);

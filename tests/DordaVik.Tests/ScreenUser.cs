@@ -18,7 +18,13 @@ namespace DordaVik.Tests
         public static List<string> Click(Form form, string handler, Action dialogs = null)
         {
             MethodInfo m = form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            IAsyncResult done = form.BeginInvoke(new Action(() => m.Invoke(form, new object[] { null, EventArgs.Empty })));
+            return Run(form, () => m.Invoke(form, new object[] { null, EventArgs.Empty }), dialogs);
+        }
+
+        /// <summary>Runs <paramref name="act"/> on the screen's thread as Click runs a handler.</summary>
+        public static List<string> Run(Form form, Action act, Action dialogs = null)
+        {
+            IAsyncResult done = form.BeginInvoke(act);
             dialogs?.Invoke();
             var boxes = new List<string>();
             while (!done.IsCompleted)
@@ -60,14 +66,21 @@ namespace DordaVik.Tests
         public static void Select(DataGridView grid, int index) => grid.CurrentCell = grid.Rows[index].Cells[0];
     }
 
+    /// <summary>The HIS client's input for these tests: interface 2, so that their sign-in and settlements stay apart from other tests'.</summary>
+    static class TestInput
+    {
+        public static JObject Of(string businessType, JObject param = null) =>
+            Host.Input(businessType, param, new JObject { { "interfaceinfo", new JObject { { "ID", "2" } } } });
+    }
+
     /// <summary>
     /// An outpatient visit of 张三 (HIS admID 1001, the card in the reader) settled in one go (M5)
     /// through the HIS client example, the dialogs answered as a user does; and its cancellation (M5C).
     /// </summary>
     static class OutpatientVisit
     {
-        /// <summary>Settles the visit; <paramref name="extra"/> goes into the input (e.g. interfaceinfo). Returns the reply's result.</summary>
-        public static JObject Settle(JObject extra = null)
+        /// <summary>Settles the visit. Returns the reply's result.</summary>
+        public static JObject Settle()
         {
             bool done = false;
             var user = new Thread(() =>
@@ -81,7 +94,7 @@ namespace DordaVik.Tests
                 }
             });
             user.Start();
-            JObject reply = Host.Call("Settlement", Host.Input("M5", new JObject { { "admID", "1001" }, { "billID", "B1001" }, { "recordID", "R1001" } }, extra));
+            JObject reply = Host.Call("Settlement", TestInput.Of("M5", new JObject { { "admID", "1001" }, { "billID", "B1001" }, { "recordID", "R1001" } }));
             Volatile.Write(ref done, true);
             user.Join();
             if ((int)reply["errorCode"] != 0) throw new Exception("M5: " + reply);
@@ -89,10 +102,10 @@ namespace DordaVik.Tests
         }
 
         /// <summary>Cancels the settlement <paramref name="settled"/> (Settle's result). Returns the refund's setl_id.</summary>
-        public static string Refund(JObject settled, JObject extra = null)
+        public static string Refund(JObject settled)
         {
             JObject setl = (JObject)settled["output"]["setlinfo"];
-            var input = Host.Input("M5C", new JObject { { "admID", "1001" }, { "billID", "B1001" }, { "recordID", "R1001" } }, extra);
+            var input = TestInput.Of("M5C", new JObject { { "admID", "1001" }, { "billID", "B1001" }, { "recordID", "R1001" } });
             input["insuAdmObj"] = new JObject { { "psn_no", setl["psn_no"] }, { "mdtrt_id", setl["mdtrt_id"] },
                 { "setl_id", setl["setl_id"] }, { "insuplc_admdvs", setl["clr_optins"] } };
             JObject reply = Host.Call("Settlement", input);
