@@ -7,8 +7,9 @@ namespace DordaVik.Tests
         [Fact]
         public void Init_SignsInOnceAndThenFindsTheSignRecord()
         {
-            // An interface of its own, which no other test signs in on.
-            var input = Host.Input("Init", null, new Newtonsoft.Json.Linq.JObject { { "interfaceinfo", new Newtonsoft.Json.Linq.JObject { { "ID", "9" } } } });
+            // an operator of its own, so no other test has signed it in today
+            var input = Host.Input("Init");
+            input["session"][0]["userCode"] = "init";
             var first = Host.Call("Init", input);
             var second = Host.Call("Init", input);
 
@@ -17,8 +18,8 @@ namespace DordaVik.Tests
             Assert.False(string.IsNullOrEmpty(signNo));
             Assert.Equal(0, (int)second["errorCode"]);
             Assert.Equal("初始化成功！", (string)second["errorMessage"]);
-            Assert.Equal(signNo, (string)Host.Sql("SELECT SignNO FROM BS_MedInsuSignRecord WHERE Interface_Dr=9")[0]["SignNO"]);
-            Assert.Single(Host.Sql("SELECT SignNO FROM BS_MedInsuSignRecord WHERE Interface_Dr=9"));
+            var records = Host.Sql("SELECT SignNO FROM BS_MedInsuSignRecord WHERE UserID = 'init'");
+            Assert.Equal(signNo, (string)Assert.Single(records)["SignNO"]);
         }
     }
 }
