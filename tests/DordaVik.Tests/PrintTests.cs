@@ -55,7 +55,7 @@ namespace DordaVik.Tests
             Assert.Empty(ScreenUser.Click(form, "btnQuery_Click_1"));
         }
 
-        /// <summary>Answers the report designer: writes the template, saves it, closes the designer; returns the save message.</summary>
+        /// <summary>Answers the report designer: writes the template, saves it (the message it shows goes to <paramref name="saved"/>), closes the designer.</summary>
         static Action Design(string template, List<string> saved) => () =>
         {
             // The designer gets its report while the window loads; the text is written and saved in one go.
