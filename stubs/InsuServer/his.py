@@ -119,10 +119,10 @@ def diagnoses(req):
 
 @code("05110043")
 def fees(req):
-    """费用明细: the visit's fee rows, those of billID when one is given."""
+    """费用明细: the visit's fee rows, those of billID when one is given (outApartFlag 拆零标志, "0" unless the seed says)."""
     pat = patient(req)
     bill = str(req.p.get("billID") or "")
-    rows = [f for f in pat["fees"] if not bill or str(f.get("billID", "")) == bill]
+    rows = [dict(f, outApartFlag=f.get("outApartFlag", "0")) for f in pat["fees"] if not bill or str(f.get("billID", "")) == bill]
     return Env(data=rows, result=rows)
 
 
@@ -245,10 +245,10 @@ def his_item(no, it, m=None):
 
 @code("05110040")
 def ecert_list(req):
-    """电子结算凭证清单: the settlements returned to the HIS in the period."""
+    """电子结算凭证清单: the settlements returned to the HIS in the period (the dates of BeginDate and EndDate)."""
     p = req.p
-    rows = req.st.rows("SELECT InvNo, PrintPaymentInvDr, HospDr, PatName, PrintDate, admID, setl_id, mdtrt_id, sumamt "
-                       "FROM his_settlement WHERE valid=1 AND time>=? AND time<=? AND (?='' OR PatName=?) AND (?='' OR InvNo=?)",
+    rows = req.st.rows("SELECT InvNo, PrintPaymentInvDr, HospDr, PatName, PrintDate, admID, setl_id, mdtrt_id, sumamt FROM his_settlement "
+                       "WHERE valid=1 AND substr(time,1,10)>=substr(?,1,10) AND substr(time,1,10)<=substr(?,1,10) AND (?='' OR PatName=?) AND (?='' OR InvNo=?)",
                        (p.get("BeginDate", ""), p.get("EndDate") or "9999", p.get("PatName", ""), p.get("PatName", ""),
                         p.get("InvNo", ""), p.get("InvNo", "")))
     return Env(data=rows, result=rows)
