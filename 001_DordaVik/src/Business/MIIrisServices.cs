@@ -99,7 +99,7 @@ namespace DordaVik.Business
             joParam.Add("InsuRegID", JsonHelper.getDestValue(joOutPar, "output.result.mdtrt_id"));
             joParam.Add("RegDate", JsonHelper.getDestValue(joInPar, "input.mdtrtinfo.begntime"));
             joParam.Add("InsuType", JsonHelper.getDestValue(joInPar, "input.mdtrtinfo.insutype"));
-            joParam.Add("CertificateType", JsonHelper.getDestValue(joInPar, "input.mdtrtinfo.mdtrt_cert_type"));
+            joParam.Add("CertificateType", Global.pat.certType);
             joParam.Add("CertificateNO", JsonHelper.getDestValue(joInPar, "input.mdtrtinfo.mdtrt_cert_no"));
             joParam.Add("MedicalType", JsonHelper.getDestValue(joInPar, "input.mdtrtinfo.med_type"));
             joParam.Add("AttendDoctorNO", JsonHelper.getDestValue(joInPar, "input.mdtrtinfo.atddr_no"));
@@ -134,7 +134,7 @@ namespace DordaVik.Business
             joParam.Add("InsuRegID", JsonHelper.getDestValue(joOutPar, "output.data.mdtrt_id"));
             joParam.Add("RegDate", JsonHelper.getDestValue(joInPar, "input.data.begntime"));
             joParam.Add("InsuType", JsonHelper.getDestValue(joInPar, "input.data.insutype"));
-            joParam.Add("CertificateType", JsonHelper.getDestValue(joInPar, "input.data.mdtrt_cert_type"));
+            joParam.Add("CertificateType", Global.pat.certType);
             joParam.Add("CertificateNO", JsonHelper.getDestValue(joInPar, "input.data.mdtrt_cert_no"));
             joParam.Add("MedicalType", JsonHelper.getDestValue(joMdtrtInPar, "input.mdtrtinfo.med_type"));
             joParam.Add("AttendDoctorNO", JsonHelper.getDestValue(joInPar, "input.data.atddr_no"));

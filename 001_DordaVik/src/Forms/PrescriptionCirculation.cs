@@ -438,6 +438,7 @@ namespace DordaVik.Forms
             string sql = " SELECT Top 1 * FROM  BS_MedInsuRegisterInfo " +
                        " WHERE Type=3 And RegState=1 and  OccurTime> '" + SqlQuote(dtST.Text) + "'" +
                        " And OccurTime<'" + SqlQuote(dtED.Text) + "'" +
+                       " AND CertificateType='01' " +
                        " and PersonalNO='" + SqlQuote(Global.pat.psn_no) + "'" +
                        " and Hospital_Dr='" + SqlQuote(Global.inf.hospitalDr.ToString()) + "'" +
                        " and Adm_Dr='" + SqlQuote(AdmID) + "'" +
