@@ -20,7 +20,7 @@ namespace DordaVik.Forms
             this.tpCheck = new System.Windows.Forms.TabPage();
             this.gbConditionSet = new System.Windows.Forms.GroupBox();
             this.lblInterface = new System.Windows.Forms.Label();
-            this.cbxInterface = new System.Windows.Forms.ComboBox();
+            this.cbxInterface = new Sunny.UI.UIComboBox();
             this.lblST = new System.Windows.Forms.Label();
             this.dpST = new Sunny.UI.UIDatetimePicker();
             this.lblED = new System.Windows.Forms.Label();
@@ -50,7 +50,7 @@ namespace DordaVik.Forms
             this.pnlClearingCond = new System.Windows.Forms.Panel();
             this.rg_ClearType = new Sunny.UI.UIRadioButtonGroup();
             this.lblInterface_2 = new System.Windows.Forms.Label();
-            this.cbInterface_2 = new System.Windows.Forms.ComboBox();
+            this.cbInterface_2 = new Sunny.UI.UIComboBox();
             this.lblST_2 = new System.Windows.Forms.Label();
             this.dpST_2 = new Sunny.UI.UIDatetimePicker();
             this.lblED_2 = new System.Windows.Forms.Label();
@@ -76,7 +76,7 @@ namespace DordaVik.Forms
             this.pnlClearingRecCond = new System.Windows.Forms.Panel();
             this.rg_querType = new Sunny.UI.UIRadioButtonGroup();
             this.lblInterface_3 = new System.Windows.Forms.Label();
-            this.cbInterface_3 = new System.Windows.Forms.ComboBox();
+            this.cbInterface_3 = new Sunny.UI.UIComboBox();
             this.rbgTimeWay = new Sunny.UI.UIRadioButtonGroup();
             this.lblST_3 = new System.Windows.Forms.Label();
             this.dpST_3 = new Sunny.UI.UIDatetimePicker();
@@ -1131,7 +1131,7 @@ namespace DordaVik.Forms
         private System.Windows.Forms.TabPage tpCheck;
         private System.Windows.Forms.GroupBox gbConditionSet;
         private System.Windows.Forms.Label lblInterface;
-        private System.Windows.Forms.ComboBox cbxInterface;
+        private Sunny.UI.UIComboBox cbxInterface;
         private System.Windows.Forms.Label lblST;
         private Sunny.UI.UIDatetimePicker dpST;
         private System.Windows.Forms.Label lblED;
@@ -1161,7 +1161,7 @@ namespace DordaVik.Forms
         private System.Windows.Forms.Panel pnlClearingCond;
         private Sunny.UI.UIRadioButtonGroup rg_ClearType;
         private System.Windows.Forms.Label lblInterface_2;
-        private System.Windows.Forms.ComboBox cbInterface_2;
+        private Sunny.UI.UIComboBox cbInterface_2;
         private System.Windows.Forms.Label lblST_2;
         private Sunny.UI.UIDatetimePicker dpST_2;
         private System.Windows.Forms.Label lblED_2;
@@ -1187,7 +1187,7 @@ namespace DordaVik.Forms
         private System.Windows.Forms.Panel pnlClearingRecCond;
         private Sunny.UI.UIRadioButtonGroup rg_querType;
         private System.Windows.Forms.Label lblInterface_3;
-        private System.Windows.Forms.ComboBox cbInterface_3;
+        private Sunny.UI.UIComboBox cbInterface_3;
         private Sunny.UI.UIRadioButtonGroup rbgTimeWay;
         private System.Windows.Forms.Label lblST_3;
         private Sunny.UI.UIDatetimePicker dpST_3;

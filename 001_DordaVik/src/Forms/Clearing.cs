@@ -33,6 +33,10 @@ namespace DordaVik.Forms
         public Clearing()
         {
             InitializeComponent();
+            FormSetter.ComboxSetter comboxSetter = new FormSetter.ComboxSetter();
+            comboxSetter.setCbxInterfaceDataSource(cbxInterface);
+            comboxSetter.setCbxInterfaceDataSource(cbInterface_2);
+            comboxSetter.setCbxInterfaceDataSource(cbInterface_3);
         }
 
         /// <summary>
