@@ -20,11 +20,13 @@ namespace DordaVik.Tests
     /// <summary>
     /// The CheckAndClearing screen (Clearing): its handlers driven as a user would, against the
     /// stand-in server. Each test settles in a clearing organ of its own, so what one test stores
-    /// does not show in another's groups.
+    /// does not show in another's groups. On interface 1 the screen takes as local the settlements
+    /// of insured areas 539900 and 530100 and as other-place all others, so local settlements are
+    /// stored with one of those areas.
     /// </summary>
     public class ClearingTests
     {
-        const string Zhang = "42010000000000000001", Wang = "42990000000000000003";
+        const string Zhang = "42010000000000000001", Wang = "42990000000000000003", Local = "539900", Local2 = "530100";
         static readonly string Today = DateTime.Today.ToString("yyyy-MM-dd");
 
         /// <summary>Init, opens the screen, runs act on its thread with every message box answered.</summary>
@@ -123,9 +125,10 @@ namespace DordaVik.Tests
         /// <summary>
         /// An outpatient visit settled at the centre (2201, 2204, 2207) for the insured area
         /// <paramref name="area"/>, stored on the platform as the plug-in stores a settlement
-        /// (09010051) unless <paramref name="store"/> is false; returns the centre's setlinfo.
+        /// (09010051) unless <paramref name="store"/> is false, with <paramref name="insured"/> (else the
+        /// clearing organ) as its insured area; returns the centre's setlinfo.
         /// </summary>
-        static JObject Settle(string psnNo, string area, bool store = true)
+        static JObject Settle(string psnNo, string area, bool store = true, string insured = null)
         {
             string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             var visit = new JObject { { "psn_no", psnNo }, { "insutype", "310" }, { "med_type", "11" }, { "insuplc_admdvs", area }, { "begntime", now } };
@@ -135,26 +138,26 @@ namespace DordaVik.Tests
                 { "fee_ocur_time", now } } } } }, area);
             var setl = (JObject)Centre("2207", new JObject { { "data", new JObject { { "mdtrt_id", mdtrt }, { "psn_no", psnNo }, { "insutype", "310" },
                 { "med_type", "11" }, { "acct_used_flag", "1" } } } }, area)["output"]["setlinfo"];
-            if (store) Store(setl);
+            if (store) Store(setl, insured);
             return setl;
         }
 
         /// <summary>Stores a settlement on the platform as MIIrisServices.saveSettlement does.</summary>
-        static void Store(JObject setl)
+        static void Store(JObject setl, string insured = null)
         {
             var row = (JObject)setl.DeepClone();
             row.Merge(new JObject { { "HospitalDr", Global.inf.hospitalDr }, { "interfaceDr", Global.inf.interfaceDr }, { "admID", "9" }, { "ValidFlag", 1 },
-                { "BillType", 1 }, { "admType", "1" }, { "insuplc_admdvs", setl["clr_optins"] }, { "OccurTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") } });
+                { "BillType", 1 }, { "admType", "1" }, { "insuplc_admdvs", insured ?? setl["clr_optins"] }, { "OccurTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") } });
             Assert.Equal("0", (string)Host.Post("insu", "09010051", row)["errorCode"]);
         }
 
         /// <summary>A settlement the platform holds and the centre does not know.</summary>
-        static JObject LocalOnly(string psnNo, string area)
+        static JObject LocalOnly(string psnNo, string area, string insured = null)
         {
             var setl = new JObject { { "setl_id", "L" + DateTime.Now.Ticks }, { "mdtrt_id", "M" + DateTime.Now.Ticks }, { "psn_no", psnNo }, { "psn_name", "本地" },
                 { "insutype", "310" }, { "med_type", "11" }, { "clr_optins", area }, { "clr_type", "11" }, { "setl_time", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") },
                 { "medfee_sumamt", 40 }, { "fund_pay_sumamt", 24 }, { "acct_pay", 16 }, { "psn_cash_pay", 0 } };
-            Store(setl);
+            Store(setl, insured);
             return setl;
         }
 
@@ -171,7 +174,7 @@ namespace DordaVik.Tests
         {
             OnScreen((f, boxes) =>
             {
-                JObject a = Settle(Zhang, "420117"), b = Settle(Zhang, "420117");
+                JObject a = Settle(Zhang, "420117", insured: Local), b = Settle(Zhang, "420117", insured: Local2);
                 Period(f, "dpST", "dpED");
                 foreach (int group in new[] { 1, 2, 3 }) Pick(f, "cbgGroupSet", group);
                 C<TextBox>(f, "tbSettlOption").Text = "420117";
@@ -198,7 +201,7 @@ namespace DordaVik.Tests
         {
             OnScreen((f, boxes) =>
             {
-                JObject a = Settle(Zhang, "420116"), b = Settle(Zhang, "420116"), local = LocalOnly(Zhang, "420116");
+                JObject a = Settle(Zhang, "420116", insured: Local), b = Settle(Zhang, "420116", insured: Local), local = LocalOnly(Zhang, "420116", Local);
                 string centreOnly = (string)Settle(Zhang, "420116", store: false)["setl_id"];
                 Period(f, "dpST", "dpED");
                 foreach (int group in new[] { 1, 2, 3 }) Pick(f, "cbgGroupSet", group);
@@ -238,7 +241,7 @@ namespace DordaVik.Tests
         {
             OnScreen((f, boxes) =>
             {
-                JObject a = Settle(Zhang, "420114"), b = Settle(Zhang, "420114");
+                JObject a = Settle(Zhang, "420114", insured: Local), b = Settle(Zhang, "420114", insured: Local);
                 Tab(f, "tpClearing");
                 Period(f, "dpST_2", "dpED_2");
                 C<TextBox>(f, "tbSettlOption_2").Text = "420114";
@@ -280,8 +283,8 @@ namespace DordaVik.Tests
         {
             OnScreen((f, boxes) =>
             {
-                Settle(Zhang, "420111");
-                LocalOnly(Zhang, "420111");
+                Settle(Zhang, "420111", insured: Local);
+                LocalOnly(Zhang, "420111", Local);
                 Tab(f, "tpClearing");
                 Period(f, "dpST_2", "dpED_2");
                 C<TextBox>(f, "tbSettlOption_2").Text = "420111";
@@ -341,13 +344,13 @@ namespace DordaVik.Tests
             OnScreen((f, boxes) =>
             {
                 JObject w = Settle(Wang, "429005"), local = LocalOnly(Wang, "429005");
-                Settle(Zhang, "420113");
+                JObject here = Settle(Zhang, "420113", insured: Local);
                 Tab(f, "tpOthCheck");
                 Period(f, "dpST_O", "dpED_O");
                 Click(f, "uiButton3_Click");
                 DataTable list = Shown(f, "dgvOthCheck");
                 Assert.Contains((string)w["setl_id"], list.Rows.Cast<DataRow>().Select(r => r["SettlementID"].ToString()));
-                Assert.DoesNotContain("4201", list.Rows.Cast<DataRow>().Select(r => r["InsuranceAreaCode"].ToString().Substring(0, 4)));
+                Assert.DoesNotContain((string)here["setl_id"], list.Rows.Cast<DataRow>().Select(r => r["SettlementID"].ToString()));
 
                 Select(f, "dgvOthCheck", "SettlementID", (string)w["setl_id"]);
                 Click(f, "tsmOthPlcCheck_Click");
@@ -430,7 +433,7 @@ namespace DordaVik.Tests
         {
             OnScreen((f, boxes) =>
             {
-                JObject a = Settle(Zhang, "420115");
+                JObject a = Settle(Zhang, "420115", insured: Local);
                 Period(f, "dpST", "dpED");
                 foreach (int group in new[] { 1, 2, 3 }) Pick(f, "cbgGroupSet", group);
                 C<TextBox>(f, "tbSettlOption").Text = "420115";

@@ -64,7 +64,7 @@ namespace DordaVik.Forms
                 }
                 if (Global.inf.interfaceDr==1)
                 {
-                    str += " and left(InsuranceAreaCode,4)='4201'";
+                    str += " and (InsuranceAreaCode='539900' or InsuranceAreaCode='530100')";
                 }
                 str += strGroup;
 

@@ -109,7 +109,7 @@ namespace DordaVik.Forms
             sql += " and OccurTime>'" + dpST_O.Text + "'";
             sql += " and OccurTime<'" + dpED_O.Text + "'";
             sql += " and Interface_dr =1";
-            sql += " and left(InsuranceAreaCode,4)<>'4201'";
+            sql += " and (InsuranceAreaCode<>'539900' and InsuranceAreaCode<>'530100')";
 
             if (cbxClrType_O.Text != "")
             {
@@ -297,7 +297,7 @@ namespace DordaVik.Forms
             }
             if (Global.inf.interfaceDr == 1)
             {
-                sql += " and left(InsuranceAreaCode,4)='4201'";
+                sql += " and (InsuranceAreaCode='539900' or InsuranceAreaCode='530100')";
             }
             if (gs != " Group By")
             {
