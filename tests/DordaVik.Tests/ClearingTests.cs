@@ -45,17 +45,6 @@ namespace DordaVik.Tests
                     using (var f = new Clearing())
                     {
                         f.Show();
-                        // No code of the screen fills its interface lists (see the report); the session's interface stands in as the one choice.
-                        foreach (string name in new[] { "cbxInterface", "cbInterface_2", "cbInterface_3" })
-                        {
-                            var t = new DataTable();
-                            t.Columns.Add("ID");
-                            t.Columns.Add("HospitalDr");
-                            t.Rows.Add(Global.inf.interfaceDr.ToString(), Global.inf.hospitalDr.ToString());
-                            var cb = Ui.Field<ComboBox>(f, name);
-                            cb.DisplayMember = cb.ValueMember = "ID";
-                            cb.DataSource = t;
-                        }
                         act(f, boxes);
                     }
                 });
