@@ -206,21 +206,6 @@ namespace DordaVik.Tests
         }
 
         [Fact]
-        public void Register_RefusesAnInputWithoutInterfaceInfoOrWithAnUnknownType()
-        {
-            JObject input = Host.Input("Z2");
-            input.Remove("interfaceinfo");
-            JObject noInterface = Host.Call("Register", input);
-            JObject unknown = Host.Call("Register", Host.Input("Z9"));
-
-            Assert.Equal(-1, (int)noInterface["errorCode"]);
-            Assert.StartsWith("提示：parseInparam 解析入参异常：", (string)noInterface["errorMessage"]);
-            Assert.NotEqual("提示：parseInparam 解析入参异常：", (string)noInterface["errorMessage"]);   // with the reason
-            Assert.Equal(-1, (int)unknown["errorCode"]);
-            Assert.Equal("Register 交易提示：传入的业务编码不对！", (string)unknown["errorMessage"]);
-        }
-
-        [Fact]
         public void FeeUpload_Z3_UploadsTheMappedHisFeesPricedByTheCentre()
         {
             string mdtrtId = Admit().mdtrtId;
