@@ -45,7 +45,8 @@ namespace DordaVik.Tests
                 {
                     doctors = ScreenUser.On(form, () => ((DataTable)Ui.Field<ComboBox>(form, "cbx_DocInfo").DataSource).Rows.Count);
                     // The HIS visit the prescription is for; reading the card and registering it at the centre.
-                    ScreenUser.On(form, () => Global.pat.adm_Dr = 1001);
+                    // No card held from an earlier call: the stand-in's reader gives its own card (张三).
+                    ScreenUser.On(form, () => Global.pat = new Patients { adm_Dr = 1001 });
                     string msg = null;
                     int ret = -1;
                     ScreenUser.Run(form, () => ret = screen.GetPresCirInsuRegID(out mdtrtId, out msg), () =>
