@@ -12,7 +12,7 @@ for i in $(seq 50); do (echo > /dev/tcp/127.0.0.1/18080) 2>/dev/null && break; s
 export http_proxy=http://127.0.0.1:18080
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 status=0
-xvfb-run -a mono "$runner" tests/bin/*/*.Tests.dll -noshadow -parallel none -xml tests/bin/results.xml || status=$?
+xvfb-run -a mono "$runner" tests/bin/*/*.Tests.dll -noshadow -noappdomain -parallel none -xml tests/bin/results.xml || status=$?
 python3 - <<'PY'
 import xml.etree.ElementTree as ET
 r = ET.parse("tests/bin/results.xml").getroot()

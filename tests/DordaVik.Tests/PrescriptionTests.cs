@@ -43,6 +43,8 @@ namespace DordaVik.Tests
                 var screen = (PrescriptionCirculation)form;
                 try
                 {
+                    // its Shown handler fills the doctors' list
+                    for (int i = 0; i < 100 && ScreenUser.On(form, () => Ui.Field<ComboBox>(form, "cbx_DocInfo").DataSource == null); i++) Thread.Sleep(50);
                     doctors = ScreenUser.On(form, () => ((DataTable)Ui.Field<ComboBox>(form, "cbx_DocInfo").DataSource).Rows.Count);
                     // The HIS visit the prescription is for; reading the card and registering it at the centre.
                     // No card held from an earlier call: the stand-in's reader gives its own card (张三).

@@ -14,12 +14,19 @@ namespace DordaVik.Tests
     {
         /// <summary>Calls AgentFun as the HIS client example does while a background thread waits for the screen, lets
         /// <paramref name="look"/> read it and closes it; returns AgentFun's reply.</summary>
-        static string OpenAndClose(string businessType, string formType, Action<Form> look = null)
+        static string OpenAndClose(string businessType, string formType, Action<Form> look = null, Func<Form, bool> shown = null)
         {
             // An operator of its own, so the centre sign-in these calls make is not the one InitTests looks for.
             JObject input = Host.Input(businessType);
             input["session"][0]["userCode"] = "screens";
-            var closer = Task.Run(() => Ui.OnForm(formType, f => { look?.Invoke(f); f.Close(); }));
+            var closer = Task.Run(() =>
+            {
+                // waits until the screen has finished showing (e.g. its Shown handler has filled its lists)
+                bool ready = false;
+                for (int i = 0; i < 100 && !ready; i++)
+                    if (!Ui.OnForm(formType, f => ready = shown == null || shown(f))) return false;
+                return Ui.OnForm(formType, f => { look?.Invoke(f); f.Close(); });
+            });
             string reply = HisClient.Program.Call("AgentFun", input.ToString());
             Assert.True(closer.Result, formType + " did not open");
             return reply;
@@ -46,7 +53,7 @@ namespace DordaVik.Tests
         {
             DataTable doctors = null;
             JObject reply = JObject.Parse(OpenAndClose("PrescribeCirculation", "PrescriptionCirculation",
-                f => doctors = (DataTable)Ui.Field<ComboBox>(f, "cbx_DocInfo").DataSource));
+                f => doctors = (DataTable)Ui.Field<ComboBox>(f, "cbx_DocInfo").DataSource, f => Ui.Field<ComboBox>(f, "cbx_DocInfo").DataSource != null));
 
             Assert.Equal(-100, (int)reply["errorCode"]);
             Assert.Equal("提示：已退出医保电子处方流转界面", (string)reply["errorMessage"]);
