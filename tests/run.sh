@@ -9,6 +9,7 @@ python3 stubs/InsuServer/server.py --reset > "${TMPDIR:-/tmp}/insu-server.log" 2
 server=$!
 trap 'kill $server 2>/dev/null || true' EXIT
 for i in $(seq 50); do (echo > /dev/tcp/127.0.0.1/18080) 2>/dev/null && break; sleep 0.2; done
+unset no_proxy NO_PROXY
 export http_proxy=http://127.0.0.1:18080
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 status=0
