@@ -149,8 +149,9 @@ namespace DordaVik.Tests
             Assert.Equal(-100, (int)reply.Result["errorCode"]);
         }
 
-        /// <summary>Runs <paramref name="act"/> on the form's thread; returns the texts of the message boxes it showed. An exception goes to <paramref name="onError"/>, else it is thrown.</summary>
-        public static List<string> On(Form form, Action act, Action<Exception> onError = null)
+        /// <summary>Runs <paramref name="act"/> on the form's thread; <paramref name="dialogs"/> first answers the other windows it opens;
+        /// returns the texts of the message boxes it showed. An exception goes to <paramref name="onError"/>, else it is thrown.</summary>
+        public static List<string> On(Form form, Action act, Action<Exception> onError = null, Action dialogs = null)
         {
             Exception error = null;
             IAsyncResult run = form.BeginInvoke(new Action(() =>
@@ -158,6 +159,7 @@ namespace DordaVik.Tests
                 try { act(); }
                 catch (Exception ex) { error = ex is TargetInvocationException ? ex.InnerException : ex; }
             }));
+            dialogs?.Invoke();
             var shown = new List<string>();
             while (!run.IsCompleted)
             {
@@ -170,10 +172,10 @@ namespace DordaVik.Tests
         }
 
         /// <summary>Calls the handler <paramref name="handler"/>(null, EventArgs.Empty) as its control would.</summary>
-        public static List<string> Do(Form form, string handler, Action<Exception> onError = null)
+        public static List<string> Do(Form form, string handler, Action<Exception> onError = null, Action dialogs = null)
         {
             MethodInfo m = form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            return On(form, () => m.Invoke(form, new object[] { null, EventArgs.Empty }), onError);
+            return On(form, () => m.Invoke(form, new object[] { null, EventArgs.Empty }), onError, dialogs);
         }
 
         /// <summary>What the grid shows: per row the cells bound to <paramref name="properties"/>, joined by '|'.</summary>

@@ -22,11 +22,11 @@ namespace DordaVik.Tests
                 try
                 {
                     ScreenUser.On(form, () => Ui.Field<Sunny.UI.UITextBox>(form, "tbInvNO").Text = invNo);
-                    Assert.Empty(ScreenUser.Click(form, "btnQuery_Click"));
+                    Assert.Empty(ScreenDriver.Do(form, "btnQuery_Click"));
                     use(form, Ui.Field<DataGridView>(form, "dgvEcSettlCertList"));
                 }
                 catch (Exception ex) { error = ex; }
-                ScreenUser.Click(form, "btnClose_3_Click");
+                ScreenDriver.Do(form, "btnClose_3_Click");
             });
             user.Start();
             string reply = HisClient.Program.Call("AgentFun", TestInput.Of("ElectronicSettlementCertificate").ToString());
@@ -48,10 +48,10 @@ namespace DordaVik.Tests
             {
                 batchBefore = Cell(form, grid, "UpldBchno");
                 foreach (string handler in new[] { "tsmUploadSingle_Click", "tsReUpload_Click", "tsmQueryStatus_Click" })
-                    boxes.AddRange(ScreenUser.Click(form, handler));
-                ScreenUser.Click(form, "btnQuery_Click");
+                    boxes.AddRange(ScreenDriver.Do(form, handler));
+                ScreenDriver.Do(form, "btnQuery_Click");
                 batchAfter = Cell(form, grid, "UpldBchno");
-                boxes.AddRange(ScreenUser.Click(form, "tsmQueryUploadResult_Click"));
+                boxes.AddRange(ScreenDriver.Do(form, "tsmQueryUploadResult_Click"));
             });
 
             Assert.Equal("", reply);
@@ -77,7 +77,7 @@ namespace DordaVik.Tests
             OnScreen(invNo, (form, grid) =>
             {
                 ScreenUser.On(form, ScreenUser.PostToThisThread);
-                ScreenUser.Click(form, "btnBatchUpload_Click");
+                ScreenDriver.Do(form, "btnBatchUpload_Click");
                 // The dialog shows the count done and closes a moment after the last one.
                 while (Ui.OnForm("ProgressDialog", f => progress.Add(Ui.Field<Label>(f, "labelStatus").Text), 1000))
                     Thread.Sleep(100);

@@ -51,7 +51,7 @@ namespace DordaVik.Tests
                     ScreenUser.On(form, () => Global.pat = new Patients { adm_Dr = 1001 });
                     string msg = null;
                     int ret = -1;
-                    ScreenUser.Run(form, () => ret = screen.GetPresCirInsuRegID(out mdtrtId, out msg), () =>
+                    ScreenDriver.On(form, () => ret = screen.GetPresCirInsuRegID(out mdtrtId, out msg), dialogs: () =>
                     {
                         Ui.OnForm("PatientInsuInfo", f => f.DialogResult = DialogResult.OK);
                         Ui.OnForm("OutpatientRegistration", f => f.DialogResult = DialogResult.OK);
@@ -71,13 +71,13 @@ namespace DordaVik.Tests
                         { "fixmedinsName", "演示医院" }, { "drCode", "D001" }, { "prscDrName", "李医生" }, { "pharDeptName", "药剂科" }, { "pharDeptCode", "0901" },
                         { "pharCode", "P001" }, { "pharName", "王药师" }, { "pharChkTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") } };
                     JObject uploadOut = Centre("7103", uploadIn);
-                    ScreenUser.Run(form, () => Assert.True(screen.insertPresCirUploadRecord(uploadIn, uploadOut, out msg) == 0, msg));
+                    ScreenDriver.On(form, () => Assert.True(screen.insertPresCirUploadRecord(uploadIn, uploadOut, out msg) == 0, msg));
                     upload = (JObject)Host.Sql($"SELECT * FROM BS_MedInsuPresCirRecord WHERE HiRxno='{uploadOut["output"]["hiRxno"]}'").Single();
 
                     // The user picks the checked prescription and queries it at the centre (7105).
                     var picked = Host.Sql($"SELECT HospRxno, HiRxno, MdtrtID AS MdtrtId, PatnName, PsnCertType, Certno FROM BS_MedInsuPresCirRecord WHERE ID={upload["ID"]}").ToObject<DataTable>();
                     ScreenUser.On(form, () => Grid(form, "dgv_PresPreChekInfo").DataSource = picked);
-                    Assert.Empty(ScreenUser.Click(form, "btn_InsuQuery_Click"));
+                    Assert.Empty(ScreenDriver.Do(form, "btn_InsuQuery_Click"));
                     ScreenUser.On(form, () =>
                     {
                         main = Grid(form, "dgv_Main_tb").Rows[0].Cells["hiRxno"].Value + " " + Grid(form, "dgv_Main_tb").Rows[0].Cells["rxStasName"].Value;
@@ -86,9 +86,9 @@ namespace DordaVik.Tests
                     });
 
                     // The registration of the HIS visit, and its cancellation at the centre.
-                    ScreenUser.Run(form, () => Assert.True(screen.GetInsuRegIDFromHIS("1001", "李医生", "内科门诊", out lookedUp, out msg) == 0, msg));
+                    ScreenDriver.On(form, () => Assert.True(screen.GetInsuRegIDFromHIS("1001", "李医生", "内科门诊", out lookedUp, out msg) == 0, msg));
                     string otpNo = (string)Host.Sql($"SELECT ipt_otp_no FROM center_mdtrt WHERE mdtrt_id='{mdtrtId}'")[0]["ipt_otp_no"];
-                    ScreenUser.Run(form, () => { screen.CancelInsuReg(Global.pat.psn_no, lookedUp, otpNo, out msg); cancelled = msg; });
+                    ScreenDriver.On(form, () => { screen.CancelInsuReg(Global.pat.psn_no, lookedUp, otpNo, out msg); cancelled = msg; });
                 }
                 catch (Exception ex) { error = ex.ToString(); }
                 ScreenUser.On(form, form.Close);

@@ -35,7 +35,7 @@ namespace DordaVik.Tests
                 Form form = ScreenUser.Find("SettlementChecklist");
                 try { use(form, Ui.Field<DataGridView>(form, "dgvSettlRecord")); }
                 catch (Exception ex) { error = ex; }
-                ScreenUser.Click(form, "uiButton2_Click");
+                ScreenDriver.Do(form, "uiButton2_Click");
             });
             user.Start();
             JObject reply = Host.Call("AgentFun", TestInput.Of("Print"));
@@ -52,7 +52,7 @@ namespace DordaVik.Tests
                 Ui.Field<Sunny.UI.UITextBox>(form, "tbPatSettlID").Text = setlId;
                 Ui.Field<Sunny.UI.UIRadioButtonGroup>(form, "rbgBillType").SelectedIndex = billType;
             });
-            Assert.Empty(ScreenUser.Click(form, "btnQuery_Click_1"));
+            Assert.Empty(ScreenDriver.Do(form, "btnQuery_Click_1"));
         }
 
         /// <summary>Answers the report designer: writes the template, saves it (the message it shows goes to <paramref name="saved"/>), closes the designer.</summary>
@@ -97,8 +97,8 @@ namespace DordaVik.Tests
             {
                 Query(form, setlId, 2);
                 ScreenUser.On(form, () => { rows = grid.RowCount; billType = grid.Rows[0].Cells["BillType"].Value.ToString(); });
-                Assert.Empty(ScreenUser.Click(form, "btnDesign_Click", Design("<Report><TextObject Text=\"退费 [SettlementInfo.PatientName] [ChinessSummat.LSumamt]\"/></Report>", saved)));
-                Assert.Empty(ScreenUser.Click(form, "btnPrint_Click"));
+                Assert.Empty(ScreenDriver.Do(form, "btnDesign_Click", dialogs: Design("<Report><TextObject Text=\"退费 [SettlementInfo.PatientName] [ChinessSummat.LSumamt]\"/></Report>", saved)));
+                Assert.Empty(ScreenDriver.Do(form, "btnPrint_Click"));
             });
 
             Assert.Equal(-100, (int)reply["errorCode"]);
@@ -132,9 +132,9 @@ namespace DordaVik.Tests
             {
                 Query(form, (string)setl["setl_id"], 1);
                 ScreenUser.On(form, () => ScreenUser.Select(grid, 0));
-                Assert.Empty(ScreenUser.Click(form, "cityDesignToolStripMenuItem_Click",
-                    Design("<Report><TextObject Text=\"[SettlementInfo.PatientName] 入院[ChinessSummat.adtime] 结算[ChinessSummat.distime] 病案号[ChinessSummat.medrcdno]\"/></Report>", saved)));
-                Assert.Empty(ScreenUser.Click(form, "cityToolStripMenuItem_Click"));
+                Assert.Empty(ScreenDriver.Do(form, "cityDesignToolStripMenuItem_Click",
+                    dialogs: Design("<Report><TextObject Text=\"[SettlementInfo.PatientName] 入院[ChinessSummat.adtime] 结算[ChinessSummat.distime] 病案号[ChinessSummat.medrcdno]\"/></Report>", saved)));
+                Assert.Empty(ScreenDriver.Do(form, "cityToolStripMenuItem_Click"));
             });
 
             Assert.Contains("保存成功", saved.Single());
@@ -158,7 +158,7 @@ namespace DordaVik.Tests
             {
                 Query(form, setlId + "X", 1);
                 ScreenUser.On(form, () => ScreenUser.Select(grid, 0));
-                boxes = ScreenUser.Click(form, "cityToolStripMenuItem_Click");
+                boxes = ScreenDriver.Do(form, "cityToolStripMenuItem_Click");
             });
 
             Assert.Empty(boxes);
@@ -183,11 +183,11 @@ namespace DordaVik.Tests
                 Query(form, setlId, 0);
                 int refund = ScreenUser.On(form, () => grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells["BillType"].Value.ToString() == "-1").Index);
                 ScreenUser.On(form, () => ScreenUser.Select(grid, 1 - refund));
-                boxes["992001"] = ScreenUser.Click(form, "JXCJSToolStripMenuItem_Click");
+                boxes["992001"] = ScreenDriver.Do(form, "JXCJSToolStripMenuItem_Click");
                 ScreenUser.On(form, () => ScreenUser.Select(grid, refund));
-                boxes["992002"] = ScreenUser.Click(form, "SYBJXCTFToolStripMenuItem_Click");
+                boxes["992002"] = ScreenDriver.Do(form, "SYBJXCTFToolStripMenuItem_Click");
                 ScreenUser.On(form, () => ScreenUser.Select(grid, 1 - refund));
-                boxes["992004"] = ScreenUser.Click(form, "FYMXToolStripMenuItem_Click");
+                boxes["992004"] = ScreenDriver.Do(form, "FYMXToolStripMenuItem_Click");
             });
 
             Assert.StartsWith("上传成功！！！", boxes["992001"].Single());

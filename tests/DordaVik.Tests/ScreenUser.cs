@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -8,34 +7,9 @@ using TestSupport;
 
 namespace DordaVik.Tests
 {
-    /// <summary>What a user does on an open screen: clicks (runs a handler), answers its message boxes, reads it.</summary>
+    /// <summary>What a user does on an open screen besides clicking (ScreenDriver.Do): finds it, reads it, selects a row.</summary>
     static class ScreenUser
     {
-        /// <summary>
-        /// Runs the screen's handler as a click does and closes the message boxes it shows until it
-        /// returns; <paramref name="dialogs"/> first answers the other windows it opens. Returns the boxes' texts.
-        /// </summary>
-        public static List<string> Click(Form form, string handler, Action dialogs = null)
-        {
-            MethodInfo m = form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            return Run(form, () => m.Invoke(form, new object[] { null, EventArgs.Empty }), dialogs);
-        }
-
-        /// <summary>Runs <paramref name="act"/> on the screen's thread as Click runs a handler.</summary>
-        public static List<string> Run(Form form, Action act, Action dialogs = null)
-        {
-            IAsyncResult done = form.BeginInvoke(act);
-            dialogs?.Invoke();
-            var boxes = new List<string>();
-            while (!done.IsCompleted)
-            {
-                string text = Ui.CloseMessageBox(200);
-                if (text != "") boxes.Add(text);
-            }
-            form.EndInvoke(done);
-            return boxes;
-        }
-
         /// <summary>Runs <paramref name="act"/> on the screen's thread.</summary>
         public static T On<T>(Form form, Func<T> act) => (T)form.Invoke(act);
 
