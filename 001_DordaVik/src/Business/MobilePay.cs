@@ -53,8 +53,8 @@ namespace DordaVik.Business
                 {   //测试
                     Global.inf.appId = "YOUR_TEST_APP_ID";
                     Global.inf.AK = "YOUR_TEST_ACCESS_KEY";
-                    Global.inf.SK = "YOUR_TEST_SECRET_KEY";
-                    Global.inf.publicKey = "YOUR_TEST_PUBLIC_KEY";
+                    Global.inf.SK = "QZv/Hx7kprBWToZEgFnXClwDkn8ibSqQgIrA28hizAc=";
+                    Global.inf.publicKey = "BLJ3qeM5mP09nlqh+kv+8fZbbuBUZ81QAfefiGsLRUDhSNvIeNpSNxxbbIkokmFiGn5Cl+XhXUUz2eWB8GbyclQ=";
                 }
                 // The input must hold params[0] and insuAdmObj as JSON objects. JObject.Parse
                 // throws otherwise, and the catch above then reports it.

@@ -20,7 +20,7 @@ namespace DordaVik.Helper
             {
                 Global.inf.appId = "YOUR_APP_ID";
                 Global.inf.Secret = "YOUR_APP_SECRET";
-                Global.inf.privateKey = "YOUR_PRIVATE_KEY";
+                Global.inf.privateKey = "QZv/Hx7kprBWToZEgFnXClwDkn8ibSqQgIrA28hizAc=";
                 Global.inf.publicKey = "BIFd2+2CgjuPAj5FMj5L/L3azTWu86suPtlIJkCo8zjQ44R7SQUUkTgZGdVelRQCM5pW+x9tZGzDPaUNbfD499w=";
             }
             else if

@@ -27,8 +27,8 @@ namespace DordaVik.Helper
             {
                 DordaVik.Variables.Global.inf.appId = "YOUR_APP_ID_43";
                 DordaVik.Variables.Global.inf.Secret = "YOUR_SECRET_43";
-                DordaVik.Variables.Global.inf.privateKey = "YOUR_PRIVATE_KEY_43";
-                DordaVik.Variables.Global.inf.publicKey = "YOUR_PUBLIC_KEY_43";
+                DordaVik.Variables.Global.inf.privateKey = "QZv/Hx7kprBWToZEgFnXClwDkn8ibSqQgIrA28hizAc=";
+                DordaVik.Variables.Global.inf.publicKey = "BLJ3qeM5mP09nlqh+kv+8fZbbuBUZ81QAfefiGsLRUDhSNvIeNpSNxxbbIkokmFiGn5Cl+XhXUUz2eWB8GbyclQ=";
             }
             DordaVik.Variables.Global.writeLog("医保进销存密钥id：" + DordaVik.Variables.Global.inf.appId);
             DordaVik.Variables.Global.writeLog("医保进销存密钥key：******");
@@ -89,8 +89,8 @@ namespace DordaVik.Helper
             {
                 DordaVik.Variables.Global.inf.appId = "YOUR_APP_ID_43";
                 DordaVik.Variables.Global.inf.Secret = "YOUR_SECRET_43";
-                DordaVik.Variables.Global.inf.privateKey = "YOUR_PRIVATE_KEY_43";
-                DordaVik.Variables.Global.inf.publicKey = "YOUR_PUBLIC_KEY_43";
+                DordaVik.Variables.Global.inf.privateKey = "QZv/Hx7kprBWToZEgFnXClwDkn8ibSqQgIrA28hizAc=";
+                DordaVik.Variables.Global.inf.publicKey = "BLJ3qeM5mP09nlqh+kv+8fZbbuBUZ81QAfefiGsLRUDhSNvIeNpSNxxbbIkokmFiGn5Cl+XhXUUz2eWB8GbyclQ=";
             }
             DordaVik.Variables.Global.writeLog("密钥id：" + DordaVik.Variables.Global.inf.appId);
             DordaVik.Variables.Global.writeLog("密钥key：******");
