@@ -795,44 +795,13 @@ def setl_list_print(c):
 
 
 # ---------------------------------------------------------------------------------------------
-# E-prescriptions: 7101 pre-check (issues hiRxno, rxTraceCode), 7103 upload, 7105 query
-
-@fn("7101")
-def rx_check(c):
-    d = c.data or c.inp
-    info = d.get("mdtrtinfo") or {}
-    v = visit(c, info.get("mdtrtId"), "otp")
-    drugs = d.get("rxdrugdetail") or []
-    if not drugs:
-        raise Fail("处方药品明细rxdrugdetail不能为空")
-    for r in drugs:
-        catalogue_item(c, r.get("medListCodg"))
-    no = "RX%s" % c.issue(v["insuplc_admdvs"])
-    trace = "TR%06d" % c.st.next_no("rxTraceCode")
-    c.st.insert("center_rx", {"hiRxno": no, "rxTraceCode": trace, "mdtrtId": v["mdtrt_id"], "psn_no": v["psn_no"],
-                              "patnName": v["psn_name"], "certno": v["certno"], "mdtrtinfo": info, "rxdrugdetail": drugs,
-                              "diseinfo": d.get("diseinfo") or [], "rxStasCodg": "0", "rxStasName": "待上传",
-                              "fixmedinsCode": c.env.get("fixmedins_code", ""), "fixmedinsName": c.env.get("fixmedins_name", ""),
-                              "prscTime": now()})
-    return {"hiRxno": no, "rxTraceCode": trace}
-
+# E-prescriptions: 7105 query of a prescription the e-prescription centre (prescription.py) keeps
 
 def rx(c, no):
     r = c.st.one("SELECT * FROM center_rx WHERE hiRxno=?", (str(no or ""),))
     if r is None:
         raise Fail("医保处方[%s]不存在" % no)
     return r
-
-
-@fn("7103")
-def rx_upload(c):
-    d = c.data or c.inp
-    r = rx(c, d.get("hiRxno"))
-    if r["rxTraceCode"] != d.get("rxTraceCode"):
-        raise Fail("处方追溯码与医保处方[%s]不符" % r["hiRxno"])
-    keep = {k: d.get(k, "") for k in ("prscDrName", "pharName", "pharChkTime", "drCode", "pharCode")}
-    c.st.update("center_rx", dict(keep, rxStasCodg="1", rxStasName="有效"), "hiRxno=?", (r["hiRxno"],))
-    return {"hiRxno": r["hiRxno"], "rxStasCodg": "1", "rxStasName": "有效"}
 
 
 @fn("7105")

@@ -210,6 +210,41 @@ def users(req):
     return {"rows": [u for u in req.seed["his"]["users"] if a in u["Code"] or a in u["Name"]]}
 
 
+@code("05110051")
+def registrations(req):
+    """挂号信息 (电子处方): the visits with a prescription begun in [startTime, endTime], of the doctor docCode when given."""
+    p, rows = req.p, []
+    for rx in req.seed["his"]["prescriptions"]:
+        pat = patient(req, rx["admID"])
+        info = pat["mdtrtinfo"]
+        if str(p.get("startTime", "")) <= info["begntime"] <= str(p.get("endTime", "")) and p.get("docCode") in (None, "", info["atddr_no"]):
+            rows.append({"id": len(rows) + 1, "admID": pat["admID"], "patName": pat["patName"], "patSex": pat["patSex"],
+                         "loc": pat["deptName"], "doc": info["chfpdr_name"], "dateTime": info["begntime"], "prescNo": rx["prescNo"]})
+    return {"rows": rows}
+
+
+@code("05110052")
+def prescription(req):
+    """处方信息: the input of the e-prescription pre-check (7101) but the visit's mdtrtId: the drugs
+    (rxdrugdetail), the visit (mdtrtinfo) and its diagnoses (diseinfo) as the centre names them."""
+    no, = req.need("prescNo")
+    rx = next((r for r in req.seed["his"]["prescriptions"] if r["prescNo"] == no), None)
+    if rx is None:
+        raise Fail("HIS中无处方[%s]" % no)
+    pat = patient(req, rx["admID"])
+    info = pat["mdtrtinfo"]
+    main = next(d for d in pat["diseinfo"] if d["maindiag_flag"] == "1")
+    mdtrt = {"medType": "11", "iptOtpNo": str(pat["admID"]), "otpIptFlag": "1", "patnName": pat["patName"],
+             "psnCertType": pat["credCode"], "certno": pat["credNo"], "patnAge": years(pat["patBirthdate"]), "gend": pat["patSex"],
+             "prscDeptName": pat["deptName"], "prscDeptCode": pat["deptCode"], "drCode": info["atddr_no"],
+             "prscDrName": info["chfpdr_name"], "mdtrtTime": info["begntime"], "maindiagCode": main["diag_code"],
+             "maindiagName": main["diag_name"], "fstdiagFlag": "1"}
+    dise = [{"diagType": d["diag_type"], "maindiagFlag": d["maindiag_flag"], "diagSrtNo": d["diag_srt_no"], "diagCode": d["diag_code"],
+             "diagName": d["diag_name"], "diagDept": d["diag_dept"], "diagDrNo": d["dise_dor_no"], "diagDrName": d["dise_dor_name"],
+             "diagTime": d["diag_time"]} for d in pat["diseinfo"]]
+    return {"rxTypeCode": "1", "prscTime": info["begntime"], "valiDays": 3, "rxdrugdetail": rx["drugs"], "mdtrtinfo": mdtrt, "diseinfo": dise}
+
+
 @code("05110050")
 def his_catalogue(req):
     """HIS目录 (分页): by type and alias, each row with the mapping screen's columns in order; with

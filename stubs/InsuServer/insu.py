@@ -398,6 +398,15 @@ def prescription_record(req):
     return {"ID": req.st.insert("BS_MedInsuPresCirRecord", dict(keyed(req.p), OccurTime=now()))}
 
 
+@code("09010099")
+def prescription_records(req):
+    """电子处方上传记录: the hospital's records stored in [StartTime, EndTime], of the certificate Certno when given."""
+    p = req.p
+    return {"data": req.st.rows("SELECT * FROM BS_MedInsuPresCirRecord WHERE Hospital_Dr=? AND OccurTime>=? AND OccurTime<=? "
+                                "AND (?='' OR Certno=?) ORDER BY ID", (p.get("HospitalDr"), p.get("StartTime", ""), p.get("EndTime", ""),
+                                                                       p.get("Certno", ""), p.get("Certno", "")))}
+
+
 @code("02020007")
 def common_record(req):
     """通用记录表: businessCode + businessID with input/output kept as JSON."""

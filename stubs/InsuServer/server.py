@@ -1,6 +1,7 @@
 #!/usr/bin/env python3
 """Plain stand-in for the HIS service, the insurance platform, the insurance centre and the
-fixed-address services (mobile pay, city stock management, code lookup, certificate PDFs).
+fixed-address services (mobile pay, city stock management, code lookup, certificate PDFs, the
+e-prescription centre).
 
 One HTTP server on 127.0.0.1 (port from server.ini [server] port, or env INSU_SERVER_PORT):
   POST /his, /  the HIS service:        {code, params, session} -> {errorCode, errorMessage, result}
@@ -24,7 +25,7 @@ HERE = os.path.dirname(os.path.abspath(__file__))
 sys.path.insert(0, HERE)
 sys.dont_write_bytecode = True
 from core import Store, iris_reply  # noqa: E402
-import his, insu, center, fixed  # noqa: E402  (each module holds its dispatch table)
+import his, insu, center, fixed, prescription  # noqa: E402  (each module holds its dispatch table)
 
 
 class Server:
@@ -82,8 +83,9 @@ class Handler(BaseHTTPRequestHandler):
         url = urlsplit(self.path)
         try:
             if url.scheme and (url.hostname, url.port) not in (("127.0.0.1", self.srv.port), ("localhost", self.srv.port)):
-                # as the http_proxy: a fixed address
-                status, data, ctype = fixed.serve(self.srv, method, url, raw)
+                # as the http_proxy: a fixed address (the e-prescription centre's .../fixmedins/<service>)
+                serve = prescription.serve if "/fixmedins/" in url.path else fixed.serve
+                status, data, ctype = serve(self.srv, method, url, raw)
                 return self.send(status, data, ctype)
             first = url.path.strip("/").split("/")[0].lower() or "his"
             if first not in SERVICES:

@@ -138,10 +138,10 @@ namespace DordaVik.Tests
     /// <summary>Opens a screen through AgentFun as the HIS client does and drives its handlers on the screen's own thread, answering the message boxes they show.</summary>
     static class ScreenDriver
     {
-        /// <summary>AgentFun <paramref name="businessType"/>; <paramref name="use"/> gets the open form, which is closed afterwards (AgentFun then returns -100).</summary>
-        public static void Open(string businessType, string formName, Action<Form> use)
+        /// <summary>AgentFun <paramref name="businessType"/> (input merged with <paramref name="extra"/>); <paramref name="use"/> gets the open form, which is closed afterwards (AgentFun then returns -100).</summary>
+        public static void Open(string businessType, string formName, Action<Form> use, JObject extra = null)
         {
-            var reply = Task.Run(() => Host.Call("AgentFun", Host.Input(businessType)));
+            var reply = Task.Run(() => Host.Call("AgentFun", Host.Input(businessType, null, extra)));
             Form form = null;
             Assert.True(Ui.OnForm(formName, f => form = f), formName + " did not open");
             try { use(form); }

@@ -1,112 +1,108 @@
-using System;
-using System.Data;
+using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using DordaVik.Forms;
 using DordaVik.Variables;
 using Newtonsoft.Json.Linq;
+using Sunny.UI;
 using TestSupport;
 using Xunit;
 
 namespace DordaVik.Tests
 {
-    /// <summary>AgentFun "PrescribeCirculation": the e-prescription screen (PrescriptionCirculation) against the stand-in server.</summary>
+    /// <summary>AgentFun "PrescribeCirculation": the e-prescription screen (PrescriptionCirculation) driven through its handlers against the
+    /// stand-in, on interface 13, whose credentials encrypt and sign for the e-prescription centre.</summary>
     public class PrescriptionTests
     {
-        /// <summary>A centre function called as the HIS's prescribing does (through the centre client's address).</summary>
-        static JObject Centre(string infno, JObject input)
+        static readonly JObject Interface13 = new JObject { { "interfaceinfo", new JObject { { "ID", "13" } } } };
+
+        static DataGridView Grid(Form f, string name) => Ui.Field<DataGridView>(f, name);
+
+        /// <summary>The user opens tab <paramref name="index"/> (0 HIS registrations, 1 upload records, 2 circulation and audit, 3 e-prescription query).</summary>
+        static void Tab(Form f, int index) => ScreenUser.On(f, () => Ui.Field<TabControl>(f, "tcPrescription").SelectedIndex = index);
+
+        /// <summary>After the Shown handler (doctor list): 李医生's registrations since June 2024 listed, 张三's (the card in the reader) chosen.</summary>
+        static void ChooseRegistration(Form f)
         {
-            using (var web = new WebClient { Encoding = Encoding.UTF8 })
-            {
-                web.Headers["infno"] = infno;
-                var env = new JObject { { "infno", infno }, { "msgid", "RX" + DateTime.Now.Ticks }, { "fixmedins_code", "H42010000001" },
-                    { "fixmedins_name", "演示医院" }, { "input", new JObject { { "data", input } } } };
-                return JObject.Parse(web.UploadString(Host.Server + "/center", env.ToString()));
-            }
+            for (int i = 0; i < 100 && ScreenUser.On(f, () => Ui.Field<ComboBox>(f, "cbx_DocInfo").DataSource == null); i++) Thread.Sleep(50);
+            // no card held from an earlier test: the upload reads the reader's card and registers the visit
+            ScreenUser.On(f, () => { Global.pat = new Patients(); Ui.Field<UIDatetimePicker>(f, "dtST").Text = "2024-06-01 00:00:00"; });
+            Assert.Empty(ScreenDriver.Do(f, "btn_HISRegQuery_Click"));
+            ScreenDriver.On(f, () => ScreenUser.Select(Grid(f, "dgv_HISRegInfo"), 0));
         }
 
-        static DataGridView Grid(Form form, string name) => Ui.Field<DataGridView>(form, name);
+        /// <summary>电子处方上传 with the card's coverage and the registration form confirmed; returns its message boxes.</summary>
+        static List<string> Upload(Form f) => ScreenDriver.Do(f, "btn_PresUpload_Click", dialogs: () =>
+        {
+            Ui.OnForm("PatientInsuInfo", d => d.DialogResult = DialogResult.OK);
+            Ui.OnForm("OutpatientRegistration", d => d.DialogResult = DialogResult.OK);
+        });
+
+        /// <summary>The last row of the grid chosen, as a click on it does; returns the row's cells bound to <paramref name="properties"/>.</summary>
+        static string ChooseLast(Form f, string grid, params string[] properties)
+        {
+            ScreenDriver.On(f, () => ScreenUser.Select(Grid(f, grid), Grid(f, grid).RowCount - 1));
+            return ScreenDriver.Rows(Grid(f, grid), properties).Last();
+        }
 
         [Fact]
-        public void Prescription_RegistersTheVisitRecordsAndQueriesItsPrescriptionAndCancels()
+        public void Upload_RegistersTheVisitSendsThePrescriptionListsItAndQueriesIt()
         {
-            string error = null;
-            int doctors = 0, detlRows = 0, diseRows = 0;
-            string mdtrtId = null, lookedUp = null, cancelled = null, main = null;
-            JObject upload = null;
-            var user = new Thread(() =>
+            ScreenDriver.Open("PrescribeCirculation", "PrescriptionCirculation", f =>
             {
-                Form form = ScreenUser.Find("PrescriptionCirculation");
-                var screen = (PrescriptionCirculation)form;
-                try
-                {
-                    // its Shown handler fills the doctors' list
-                    for (int i = 0; i < 100 && ScreenUser.On(form, () => Ui.Field<ComboBox>(form, "cbx_DocInfo").DataSource == null); i++) Thread.Sleep(50);
-                    doctors = ScreenUser.On(form, () => ((DataTable)Ui.Field<ComboBox>(form, "cbx_DocInfo").DataSource).Rows.Count);
-                    // The HIS visit the prescription is for; reading the card and registering it at the centre.
-                    // No card held from an earlier call: the stand-in's reader gives its own card (张三).
-                    ScreenUser.On(form, () => Global.pat = new Patients { adm_Dr = 1001 });
-                    string msg = null;
-                    int ret = -1;
-                    ScreenDriver.On(form, () => ret = screen.GetPresCirInsuRegID(out mdtrtId, out msg), dialogs: () =>
-                    {
-                        Ui.OnForm("PatientInsuInfo", f => f.DialogResult = DialogResult.OK);
-                        Ui.OnForm("OutpatientRegistration", f => f.DialogResult = DialogResult.OK);
-                    });
-                    Assert.True(ret == 0, msg);
+                ChooseRegistration(f);
+                Assert.Equal(new[] { "1001|张三|RX1001", "1003|王五|RX1003" }, ScreenDriver.Rows(Grid(f, "dgv_HISRegInfo"), "admID", "patName", "prescNo"));
+                Assert.Equal(new[] { "阿莫西林胶囊|2", "布洛芬缓释胶囊|1" }, ScreenDriver.Rows(Grid(f, "dgv_PrescriptionInfo"), "drugGenname", "drugCnt"));
 
-                    // The HIS's prescribing checks and uploads the prescription; the screen keeps the upload.
-                    JObject check = Centre("7101", new JObject {
-                        { "mdtrtinfo", new JObject { { "mdtrtId", mdtrtId }, { "patnName", "张三" }, { "psnCertType", "01" }, { "certno", "420102198005120011" },
-                            { "medType", "11" }, { "prscDeptName", "内科门诊" }, { "prscDrName", "李医生" }, { "maindiagCode", "J06.900" }, { "maindiagName", "急性上呼吸道感染" } } },
-                        { "rxdrugdetail", new JArray {
-                            new JObject { { "medListCodg", "XJ01CAA040A001010100000" }, { "drugGenname", "阿莫西林胶囊" }, { "drugCnt", 2 }, { "drugDosunt", "盒" } },
-                            new JObject { { "medListCodg", "XM01AEB012E001010100000" }, { "drugGenname", "布洛芬缓释胶囊" }, { "drugCnt", 1 }, { "drugDosunt", "盒" } } } },
-                        { "diseinfo", new JArray { new JObject { { "diagType", "1" }, { "maindiagFlag", "1" }, { "diagCode", "J06.900" }, { "diagName", "急性上呼吸道感染" } } } } });
-                    var uploadIn = new JObject { { "rxTraceCode", check["output"]["rxTraceCode"] }, { "hiRxno", check["output"]["hiRxno"] }, { "mdtrtId", mdtrtId },
-                        { "patnName", "张三" }, { "psnCertType", "01" }, { "certno", "420102198005120011" }, { "fixmedinsCode", "H42010000001" },
-                        { "fixmedinsName", "演示医院" }, { "drCode", "D001" }, { "prscDrName", "李医生" }, { "pharDeptName", "药剂科" }, { "pharDeptCode", "0901" },
-                        { "pharCode", "P001" }, { "pharName", "王药师" }, { "pharChkTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") } };
-                    JObject uploadOut = Centre("7103", uploadIn);
-                    ScreenDriver.On(form, () => Assert.True(screen.insertPresCirUploadRecord(uploadIn, uploadOut, out msg) == 0, msg));
-                    upload = (JObject)Host.Sql($"SELECT * FROM BS_MedInsuPresCirRecord WHERE HiRxno='{uploadOut["output"]["hiRxno"]}'").Single();
+                string shown = Assert.Single(Upload(f));
+                Assert.StartsWith("电子处方上传成功，医保处方编号：RX", shown);
+                string hiRxno = shown.Split('：')[1];
+                var record = (JObject)Host.Sql($"SELECT * FROM BS_MedInsuPresCirRecord WHERE HiRxno='{hiRxno}'").Single();
+                Assert.Equal(("RX1001", 1001, "有效"), ((string)record["HospRxno"], (int)record["Adm_Dr"], (string)record["RxStasName"]));
+                Assert.Single(Host.Sql($"SELECT * FROM BS_MedInsuRegisterInfo WHERE InsuRegID='{record["MdtrtID"]}' AND Type=3 AND Adm_Dr=1001"));
 
-                    // The user picks the checked prescription and queries it at the centre (7105).
-                    var picked = Host.Sql($"SELECT HospRxno, HiRxno, MdtrtID AS MdtrtId, PatnName, PsnCertType, Certno FROM BS_MedInsuPresCirRecord WHERE ID={upload["ID"]}").ToObject<DataTable>();
-                    ScreenUser.On(form, () => Grid(form, "dgv_PresPreChekInfo").DataSource = picked);
-                    Assert.Empty(ScreenDriver.Do(form, "btn_InsuQuery_Click"));
-                    ScreenUser.On(form, () =>
-                    {
-                        main = Grid(form, "dgv_Main_tb").Rows[0].Cells["hiRxno"].Value + " " + Grid(form, "dgv_Main_tb").Rows[0].Cells["rxStasName"].Value;
-                        detlRows = Grid(form, "dgv_DetlList_tb").RowCount;
-                        diseRows = Grid(form, "dgv_DiseList_tb").RowCount;
-                    });
+                Tab(f, 1);
+                Assert.Empty(ScreenDriver.Do(f, "btn_UploadQuery_Click"));
+                Assert.Contains($"{hiRxno}|有效|1001", ScreenDriver.Rows(Grid(f, "dgv_Master"), "HiRxno", "RxStasName", "Adm_Dr"));
 
-                    // The registration of the HIS visit, and its cancellation at the centre.
-                    ScreenDriver.On(form, () => Assert.True(screen.GetInsuRegIDFromHIS("1001", "李医生", "内科门诊", out lookedUp, out msg) == 0, msg));
-                    string otpNo = (string)Host.Sql($"SELECT ipt_otp_no FROM center_mdtrt WHERE mdtrt_id='{mdtrtId}'")[0]["ipt_otp_no"];
-                    ScreenDriver.On(form, () => { screen.CancelInsuReg(Global.pat.psn_no, lookedUp, otpNo, out msg); cancelled = msg; });
-                }
-                catch (Exception ex) { error = ex.ToString(); }
-                ScreenUser.On(form, form.Close);
-            });
-            user.Start();
-            JObject reply = Host.Call("AgentFun", TestInput.Of("PrescribeCirculation"));
-            user.Join();
+                // the pre-check list (the certificate box holds its placeholder: every certificate), its row queried at the centre (7105)
+                Tab(f, 3);
+                Assert.Empty(ScreenDriver.Do(f, "btn_PreCheckQuery_Click"));
+                Assert.Equal($"RX1001|{hiRxno}", ChooseLast(f, "dgv_PresPreChekInfo", "HospRxno", "HiRxno"));
+                Assert.Empty(ScreenDriver.Do(f, "btn_InsuQuery_Click"));
+                Assert.Equal(new[] { hiRxno + "|有效" }, ScreenDriver.Rows(Grid(f, "dgv_Main_tb"), "hiRxno", "rxStasName"));
+                Assert.Equal(new[] { "阿莫西林胶囊", "布洛芬缓释胶囊" }, ScreenDriver.Rows(Grid(f, "dgv_DetlList_tb"), "drugGenname"));
+                Assert.Equal(new[] { "张三|李医生" }, ScreenDriver.Rows(Grid(f, "dgv_Otpinfo_tb"), "patnName", "prscDrName"));
+                Assert.Equal(2, ScreenUser.On(f, () => Grid(f, "dgv_DiseList_tb").RowCount));
+            }, Interface13);
+        }
 
-            Assert.True(error == null, error);
-            Assert.Equal(-100, (int)reply["errorCode"]);
-            Assert.Equal(3, doctors);
-            Assert.Single(Host.Sql($"SELECT * FROM BS_MedInsuRegisterInfo WHERE InsuRegID='{mdtrtId}' AND Type=3 AND Adm_Dr=1001"));
-            Assert.Equal(("有效", mdtrtId, 1001), ((string)upload["RxStasName"], (string)upload["MdtrtID"], (int)upload["Adm_Dr"]));
-            Assert.Equal(upload["HiRxno"] + " 有效", main);
-            Assert.Equal((2, 1), (detlRows, diseRows));
-            Assert.Equal(mdtrtId, lookedUp);
-            Assert.Equal("取消挂号成功", cancelled);
-            Assert.Equal(0, (int)Host.Sql($"SELECT valid FROM center_mdtrt WHERE mdtrt_id='{mdtrtId}'")[0]["valid"]);
+        [Fact]
+        public void AuditResult_OfTheUploadedPrescription_AndCancellingTheRegistration()
+        {
+            ScreenDriver.Open("PrescribeCirculation", "PrescriptionCirculation", f =>
+            {
+                ChooseRegistration(f);
+                Upload(f);
+                Tab(f, 2);
+                Assert.Empty(ScreenDriver.Do(f, "btn_ProcessQuery_Click"));
+                string[] chosen = ChooseLast(f, "dgv_PresUploadInfo", "HiRxno", "MdtrtID").Split('|');
+                Assert.Empty(ScreenDriver.Do(f, "btn_PresAuditQuery_Click"));
+                Assert.Equal(new[] { chosen[0] + "|1|审核通过|演示用户" }, ScreenDriver.Rows(Grid(f, "dgv_PresAuditResults"), "hiRxno", "rxChkStasCodg", "rxChkStasName", "pharName"));
+
+                // the chosen registration's insurance visit cancelled at the centre (2202) and on the platform
+                Tab(f, 0);
+                Assert.Equal(new[] { "取消挂号成功" }, ScreenDriver.Do(f, "btn_CancelInsuReg_Click"));
+                Assert.Equal(0, (int)Host.Sql($"SELECT valid FROM center_mdtrt WHERE mdtrt_id='{chosen[1]}'")[0]["valid"]);
+                Assert.Equal(0, (int)Host.Sql($"SELECT ValidFlag FROM BS_MedInsuRegisterInfo WHERE InsuRegID='{chosen[1]}'")[0]["ValidFlag"]);
+            }, Interface13);
+        }
+
+        [Fact]
+        public void InsuQuery_BeforeThePreCheckListIsQueried_AsksForIt()
+        {
+            ScreenDriver.Open("PrescribeCirculation", "PrescriptionCirculation", f =>
+                Assert.Equal(new[] { "请先查询电子处方预核验信息！" }, ScreenDriver.Do(f, "btn_InsuQuery_Click")));
         }
     }
 }

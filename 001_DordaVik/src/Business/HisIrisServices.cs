@@ -268,6 +268,37 @@ namespace DordaVik.Business
         }
 
         /// <summary>
+        /// 获取HIS挂号信息（有处方的就诊）
+        /// </summary>
+        /// <param name="startTime">开始时间</param>
+        /// <param name="endTime">结束时间</param>
+        /// <param name="docCode">接诊医生代码，空为全部</param>
+        /// <param name="outParam">成功：HIS返回，result.rows 为挂号信息（admID、loc、doc、prescNo 等）；失败：错误信息</param>
+        /// <returns>0 成功，-1 失败</returns>
+        public int GetHISRegInfo(string startTime, string endTime, string docCode, out string outParam)
+        {
+            JObject joParam = new JObject();
+            joParam.Add("hospID", Global.inf.hisHospitalDr);
+            joParam.Add("startTime", startTime);
+            joParam.Add("endTime", endTime);
+            joParam.Add("docCode", docCode);
+            return invokeHIS("05110051", joParam, "获取HIS挂号信息", out outParam);
+        }
+
+        /// <summary>
+        /// 获取HIS处方信息（电子处方上传预核验【7101】入参，除医保就诊ID外）
+        /// </summary>
+        /// <param name="prescNo">HIS处方号</param>
+        /// <param name="outParam">成功：HIS返回，result 含 rxdrugdetail、mdtrtinfo、diseinfo；失败：错误信息</param>
+        /// <returns>0 成功，-1 失败</returns>
+        public int GetHISPrescInfo(string prescNo, out string outParam)
+        {
+            JObject joParam = new JObject();
+            joParam.Add("prescNo", prescNo);
+            return invokeHIS("05110052", joParam, "获取HIS处方信息", out outParam);
+        }
+
+        /// <summary>
         /// 分页查询HIS目录
         /// </summary>
         /// <param name="jaPage">分页（pageSize、currentPage、sortColumn、sortOrder）</param>

@@ -24,6 +24,9 @@ namespace DordaVik.Forms
             this.dtED = new Sunny.UI.UIDatetimePicker();
             this.lblDocInfo = new System.Windows.Forms.Label();
             this.cbx_DocInfo = new System.Windows.Forms.ComboBox();
+            this.btn_HISRegQuery = new System.Windows.Forms.Button();
+            this.btn_PresUpload = new System.Windows.Forms.Button();
+            this.btn_CancelInsuReg = new System.Windows.Forms.Button();
             this.scHIS = new System.Windows.Forms.SplitContainer();
             this.dgv_HISRegInfo = new System.Windows.Forms.DataGridView();
             this.dgv_PrescriptionInfo = new System.Windows.Forms.DataGridView();
@@ -33,6 +36,7 @@ namespace DordaVik.Forms
             this.dt_St = new Sunny.UI.UIDatetimePicker();
             this.lbldt_Et = new System.Windows.Forms.Label();
             this.dt_Et = new Sunny.UI.UIDatetimePicker();
+            this.btn_UploadQuery = new System.Windows.Forms.Button();
             this.dgv_Master = new System.Windows.Forms.DataGridView();
             this.tpProcess = new System.Windows.Forms.TabPage();
             this.pnlProcessCond = new System.Windows.Forms.Panel();
@@ -40,6 +44,8 @@ namespace DordaVik.Forms
             this.dt_ST_Process = new Sunny.UI.UIDatetimePicker();
             this.lbldt_ET_Process = new System.Windows.Forms.Label();
             this.dt_ET_Process = new Sunny.UI.UIDatetimePicker();
+            this.btn_ProcessQuery = new System.Windows.Forms.Button();
+            this.btn_PresAuditQuery = new System.Windows.Forms.Button();
             this.scProcess = new System.Windows.Forms.SplitContainer();
             this.dgv_PresUploadInfo = new System.Windows.Forms.DataGridView();
             this.dgv_PresAuditResults = new System.Windows.Forms.DataGridView();
@@ -53,6 +59,7 @@ namespace DordaVik.Forms
             this.lblCertNo = new System.Windows.Forms.Label();
             this.tb_CertNo = new System.Windows.Forms.TextBox();
             this.btn_InsuQuery = new System.Windows.Forms.Button();
+            this.btn_PreCheckQuery = new System.Windows.Forms.Button();
             this.scPreCheck = new System.Windows.Forms.SplitContainer();
             this.dgv_PresPreChekInfo = new System.Windows.Forms.DataGridView();
             this.tcPresInfo = new System.Windows.Forms.TabControl();
@@ -117,9 +124,12 @@ namespace DordaVik.Forms
             this.pnlHISCond.Controls.Add(this.dtED);
             this.pnlHISCond.Controls.Add(this.lblDocInfo);
             this.pnlHISCond.Controls.Add(this.cbx_DocInfo);
+            this.pnlHISCond.Controls.Add(this.btn_HISRegQuery);
+            this.pnlHISCond.Controls.Add(this.btn_PresUpload);
+            this.pnlHISCond.Controls.Add(this.btn_CancelInsuReg);
             this.pnlHISCond.Dock = System.Windows.Forms.DockStyle.Top;
             this.pnlHISCond.Name = "pnlHISCond";
-            this.pnlHISCond.Size = new System.Drawing.Size(692, 35);
+            this.pnlHISCond.Size = new System.Drawing.Size(1040, 35);
             // lbldtST
             this.lbldtST.Location = new System.Drawing.Point(6, 6);
             this.lbldtST.Name = "lbldtST";
@@ -152,6 +162,24 @@ namespace DordaVik.Forms
             this.cbx_DocInfo.Location = new System.Drawing.Point(524, 6);
             this.cbx_DocInfo.Name = "cbx_DocInfo";
             this.cbx_DocInfo.Size = new System.Drawing.Size(160, 23);
+            // btn_HISRegQuery
+            this.btn_HISRegQuery.Location = new System.Drawing.Point(690, 4);
+            this.btn_HISRegQuery.Name = "btn_HISRegQuery";
+            this.btn_HISRegQuery.Size = new System.Drawing.Size(80, 28);
+            this.btn_HISRegQuery.Text = "查询";
+            this.btn_HISRegQuery.Click += new System.EventHandler(this.btn_HISRegQuery_Click);
+            // btn_PresUpload
+            this.btn_PresUpload.Location = new System.Drawing.Point(776, 4);
+            this.btn_PresUpload.Name = "btn_PresUpload";
+            this.btn_PresUpload.Size = new System.Drawing.Size(130, 28);
+            this.btn_PresUpload.Text = "电子处方上传";
+            this.btn_PresUpload.Click += new System.EventHandler(this.btn_PresUpload_Click);
+            // btn_CancelInsuReg
+            this.btn_CancelInsuReg.Location = new System.Drawing.Point(912, 4);
+            this.btn_CancelInsuReg.Name = "btn_CancelInsuReg";
+            this.btn_CancelInsuReg.Size = new System.Drawing.Size(120, 28);
+            this.btn_CancelInsuReg.Text = "撤销医保挂号";
+            this.btn_CancelInsuReg.Click += new System.EventHandler(this.btn_CancelInsuReg_Click);
             // scHIS
             // scHIS.Panel1
             this.scHIS.Panel1.Controls.Add(this.dgv_HISRegInfo);
@@ -169,6 +197,7 @@ namespace DordaVik.Forms
             this.dgv_HISRegInfo.AllowUserToDeleteRows = false;
             this.dgv_HISRegInfo.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.dgv_HISRegInfo.ReadOnly = true;
+            this.dgv_HISRegInfo.SelectionChanged += new System.EventHandler(this.dgv_HISRegInfo_SelectionChanged);
             // dgv_PrescriptionInfo
             this.dgv_PrescriptionInfo.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dgv_PrescriptionInfo.Name = "dgv_PrescriptionInfo";
@@ -187,9 +216,10 @@ namespace DordaVik.Forms
             this.pnlUploadCond.Controls.Add(this.dt_St);
             this.pnlUploadCond.Controls.Add(this.lbldt_Et);
             this.pnlUploadCond.Controls.Add(this.dt_Et);
+            this.pnlUploadCond.Controls.Add(this.btn_UploadQuery);
             this.pnlUploadCond.Dock = System.Windows.Forms.DockStyle.Top;
             this.pnlUploadCond.Name = "pnlUploadCond";
-            this.pnlUploadCond.Size = new System.Drawing.Size(488, 35);
+            this.pnlUploadCond.Size = new System.Drawing.Size(578, 35);
             // lbldt_St
             this.lbldt_St.Location = new System.Drawing.Point(6, 6);
             this.lbldt_St.Name = "lbldt_St";
@@ -212,6 +242,12 @@ namespace DordaVik.Forms
             this.dt_Et.Name = "dt_Et";
             this.dt_Et.Size = new System.Drawing.Size(170, 23);
             this.dt_Et.DateFormat = "yyyy-MM-dd HH:mm:ss";
+            // btn_UploadQuery
+            this.btn_UploadQuery.Location = new System.Drawing.Point(486, 4);
+            this.btn_UploadQuery.Name = "btn_UploadQuery";
+            this.btn_UploadQuery.Size = new System.Drawing.Size(80, 28);
+            this.btn_UploadQuery.Text = "查询";
+            this.btn_UploadQuery.Click += new System.EventHandler(this.btn_UploadQuery_Click);
             // dgv_Master
             this.dgv_Master.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dgv_Master.Name = "dgv_Master";
@@ -229,9 +265,11 @@ namespace DordaVik.Forms
             this.pnlProcessCond.Controls.Add(this.dt_ST_Process);
             this.pnlProcessCond.Controls.Add(this.lbldt_ET_Process);
             this.pnlProcessCond.Controls.Add(this.dt_ET_Process);
+            this.pnlProcessCond.Controls.Add(this.btn_ProcessQuery);
+            this.pnlProcessCond.Controls.Add(this.btn_PresAuditQuery);
             this.pnlProcessCond.Dock = System.Windows.Forms.DockStyle.Top;
             this.pnlProcessCond.Name = "pnlProcessCond";
-            this.pnlProcessCond.Size = new System.Drawing.Size(488, 35);
+            this.pnlProcessCond.Size = new System.Drawing.Size(760, 35);
             // lbldt_ST_Process
             this.lbldt_ST_Process.Location = new System.Drawing.Point(6, 6);
             this.lbldt_ST_Process.Name = "lbldt_ST_Process";
@@ -254,6 +292,18 @@ namespace DordaVik.Forms
             this.dt_ET_Process.Name = "dt_ET_Process";
             this.dt_ET_Process.Size = new System.Drawing.Size(170, 23);
             this.dt_ET_Process.DateFormat = "yyyy-MM-dd HH:mm:ss";
+            // btn_ProcessQuery
+            this.btn_ProcessQuery.Location = new System.Drawing.Point(486, 4);
+            this.btn_ProcessQuery.Name = "btn_ProcessQuery";
+            this.btn_ProcessQuery.Size = new System.Drawing.Size(80, 28);
+            this.btn_ProcessQuery.Text = "查询";
+            this.btn_ProcessQuery.Click += new System.EventHandler(this.btn_ProcessQuery_Click);
+            // btn_PresAuditQuery
+            this.btn_PresAuditQuery.Location = new System.Drawing.Point(572, 4);
+            this.btn_PresAuditQuery.Name = "btn_PresAuditQuery";
+            this.btn_PresAuditQuery.Size = new System.Drawing.Size(180, 28);
+            this.btn_PresAuditQuery.Text = "审核结果查询【7106】";
+            this.btn_PresAuditQuery.Click += new System.EventHandler(this.btn_PresAuditQuery_Click);
             // scProcess
             // scProcess.Panel1
             this.scProcess.Panel1.Controls.Add(this.dgv_PresUploadInfo);
@@ -292,6 +342,7 @@ namespace DordaVik.Forms
             this.pnlPreCheckCond.Controls.Add(this.lblCertNo);
             this.pnlPreCheckCond.Controls.Add(this.tb_CertNo);
             this.pnlPreCheckCond.Controls.Add(this.btn_InsuQuery);
+            this.pnlPreCheckCond.Controls.Add(this.btn_PreCheckQuery);
             this.pnlPreCheckCond.Dock = System.Windows.Forms.DockStyle.Top;
             this.pnlPreCheckCond.Name = "pnlPreCheckCond";
             this.pnlPreCheckCond.Size = new System.Drawing.Size(1138, 62);
@@ -341,6 +392,12 @@ namespace DordaVik.Forms
             this.btn_InsuQuery.Size = new System.Drawing.Size(180, 28);
             this.btn_InsuQuery.Text = "电子处方信息查询【7105】";
             this.btn_InsuQuery.Click += new System.EventHandler(this.btn_InsuQuery_Click);
+            // btn_PreCheckQuery
+            this.btn_PreCheckQuery.Location = new System.Drawing.Point(784, 32);
+            this.btn_PreCheckQuery.Name = "btn_PreCheckQuery";
+            this.btn_PreCheckQuery.Size = new System.Drawing.Size(160, 26);
+            this.btn_PreCheckQuery.Text = "查询预核验信息";
+            this.btn_PreCheckQuery.Click += new System.EventHandler(this.btn_PreCheckQuery_Click);
             // scPreCheck
             // scPreCheck.Panel1
             this.scPreCheck.Panel1.Controls.Add(this.dgv_PresPreChekInfo);
@@ -467,6 +524,9 @@ namespace DordaVik.Forms
         private Sunny.UI.UIDatetimePicker dtED;
         private System.Windows.Forms.Label lblDocInfo;
         private System.Windows.Forms.ComboBox cbx_DocInfo;
+        private System.Windows.Forms.Button btn_HISRegQuery;
+        private System.Windows.Forms.Button btn_PresUpload;
+        private System.Windows.Forms.Button btn_CancelInsuReg;
         private System.Windows.Forms.SplitContainer scHIS;
         private System.Windows.Forms.DataGridView dgv_HISRegInfo;
         private System.Windows.Forms.DataGridView dgv_PrescriptionInfo;
@@ -476,6 +536,7 @@ namespace DordaVik.Forms
         private Sunny.UI.UIDatetimePicker dt_St;
         private System.Windows.Forms.Label lbldt_Et;
         private Sunny.UI.UIDatetimePicker dt_Et;
+        private System.Windows.Forms.Button btn_UploadQuery;
         private System.Windows.Forms.DataGridView dgv_Master;
         private System.Windows.Forms.TabPage tpProcess;
         private System.Windows.Forms.Panel pnlProcessCond;
@@ -483,6 +544,8 @@ namespace DordaVik.Forms
         private Sunny.UI.UIDatetimePicker dt_ST_Process;
         private System.Windows.Forms.Label lbldt_ET_Process;
         private Sunny.UI.UIDatetimePicker dt_ET_Process;
+        private System.Windows.Forms.Button btn_ProcessQuery;
+        private System.Windows.Forms.Button btn_PresAuditQuery;
         private System.Windows.Forms.SplitContainer scProcess;
         private System.Windows.Forms.DataGridView dgv_PresUploadInfo;
         private System.Windows.Forms.DataGridView dgv_PresAuditResults;
@@ -496,6 +559,7 @@ namespace DordaVik.Forms
         private System.Windows.Forms.Label lblCertNo;
         private System.Windows.Forms.TextBox tb_CertNo;
         private System.Windows.Forms.Button btn_InsuQuery;
+        private System.Windows.Forms.Button btn_PreCheckQuery;
         private System.Windows.Forms.SplitContainer scPreCheck;
         private System.Windows.Forms.DataGridView dgv_PresPreChekInfo;
         private System.Windows.Forms.TabControl tcPresInfo;

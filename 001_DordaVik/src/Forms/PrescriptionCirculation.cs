@@ -29,6 +29,11 @@ namespace DordaVik.Forms
         /// </summary>
         string hiRxno;
 
+        /// <summary>
+        /// 所选挂号的HIS处方信息（上传预核验【7101】入参，除医保就诊ID外）
+        /// </summary>
+        JObject joPresInfo;
+
         /// <param name="PresNo">HIS处方号</param>
         public PrescriptionCirculation(string PresNo)
         {
@@ -348,6 +353,245 @@ namespace DordaVik.Forms
             DataTable dt = (DataTable)joData["result"]["rows"].ToObject(typeof(DataTable));
             SetDBLKCombox(ref cbx_DocInfo, dt);
 
+        }
+
+        /// <summary>
+        /// 查询HIS挂号信息（时间范围、接诊医生）
+        /// </summary>
+        private void btn_HISRegQuery_Click(object sender, EventArgs e)
+        {
+            string outParam;
+            if (hIS.GetHISRegInfo(dtST.Text, dtED.Text, Convert.ToString(cbx_DocInfo.SelectedValue), out outParam) != 0)
+            {
+                MessageBox.Show("查询HIS挂号信息失败：" + outParam);
+                return;
+            }
+            dgv_HISRegInfo.DataSource = JObject.Parse(outParam)["result"]["rows"].ToObject(typeof(DataTable));
+        }
+
+        /// <summary>
+        /// 选择挂号记录：查询其处方药品
+        /// </summary>
+        private void dgv_HISRegInfo_SelectionChanged(object sender, EventArgs e)
+        {
+            dgv_PrescriptionInfo.DataSource = null;
+            joPresInfo = null;
+            if (dgv_HISRegInfo.CurrentRow == null)
+            {
+                return;
+            }
+            string outParam;
+            if (hIS.GetHISPrescInfo(((DataRowView)dgv_HISRegInfo.CurrentRow.DataBoundItem)["prescNo"].ToString(), out outParam) != 0)
+            {
+                MessageBox.Show("查询HIS处方信息失败：" + outParam);
+                return;
+            }
+            joPresInfo = (JObject)JObject.Parse(outParam)["result"];
+            dgv_PrescriptionInfo.DataSource = joPresInfo["rxdrugdetail"].ToObject(typeof(DataTable));
+        }
+
+        /// <summary>
+        /// 电子处方上传：取医保就诊ID，上传预核验【7101】、医疗机构电子签名【7102】、处方上传【7103】，保存上传记录
+        /// </summary>
+        private void btn_PresUpload_Click(object sender, EventArgs e)
+        {
+            if (joPresInfo == null)
+            {
+                MessageBox.Show("请先查询并选择HIS挂号及处方！");
+                return;
+            }
+            DataRowView reg = (DataRowView)dgv_HISRegInfo.CurrentRow.DataBoundItem;
+            string mdtrtId, msg;
+            Global.pat.adm_Dr = int.Parse(reg["admID"].ToString());
+            if (GetInsuRegIDFromHIS(reg["admID"].ToString(), reg["doc"].ToString(), reg["loc"].ToString(), out mdtrtId, out msg) != 0
+                && GetPresCirInsuRegID(out mdtrtId, out msg) != 0)
+            {
+                MessageBox.Show(msg);
+                return;
+            }
+            Global.pat.mdtrtID = mdtrtId;
+            presNo = reg["prescNo"].ToString();
+
+            JObject joChk = (JObject)joPresInfo.DeepClone();
+            joChk["mdtrtinfo"]["mdtrtId"] = mdtrtId;
+            joChk["mdtrtinfo"]["fixmedinsCode"] = Global.inf.hospitalNO;
+            joChk["mdtrtinfo"]["fixmedinsName"] = Global.inf.hospitalName;
+            JObject joChkRtn = invoker.invokeCenterServicePresCir("7101", JsonHelper.setCenterInparPresCirNew(joChk));
+            if (JsonHelper.parseCenterRtnValuePresCir(joChkRtn, out msg) != 0)
+            {
+                MessageBox.Show("【7101】电子处方上传预核验失败：" + msg);
+                return;
+            }
+
+            JObject joSign = new JObject();
+            joSign.Add("fixmedinsCode", Global.inf.hospitalNO);
+            joSign.Add("originalValue", Base64Encrypt(JsonHelper.Compress(joChk)));
+            JObject joSignRtn = invoker.invokeCenterServicePresCir("7102", JsonHelper.setCenterInparPresCirNew(joSign));
+            if (JsonHelper.parseCenterRtnValuePresCir(joSignRtn, out msg) != 0)
+            {
+                MessageBox.Show("【7102】电子处方医疗机构电子签名失败：" + msg);
+                return;
+            }
+
+            JObject joUpld = new JObject();
+            joUpld.Add("rxTraceCode", JsonHelper.getDestValue(joChkRtn, "output.rxTraceCode"));
+            joUpld.Add("hiRxno", JsonHelper.getDestValue(joChkRtn, "output.hiRxno"));
+            joUpld.Add("mdtrtId", mdtrtId);
+            joUpld.Add("patnName", JsonHelper.getDestValue(joChk, "mdtrtinfo.patnName"));
+            joUpld.Add("psnCertType", JsonHelper.getDestValue(joChk, "mdtrtinfo.psnCertType"));
+            joUpld.Add("certno", JsonHelper.getDestValue(joChk, "mdtrtinfo.certno"));
+            joUpld.Add("fixmedinsName", Global.inf.hospitalName);
+            joUpld.Add("fixmedinsCode", Global.inf.hospitalNO);
+            joUpld.Add("drCode", JsonHelper.getDestValue(joChk, "mdtrtinfo.drCode"));
+            joUpld.Add("prscDrName", JsonHelper.getDestValue(joChk, "mdtrtinfo.prscDrName"));
+            joUpld.Add("pharDeptName", Global.user.officeName); //审方药师：当前操作员
+            joUpld.Add("pharDeptCode", Global.user.officeID);
+            joUpld.Add("pharCode", Global.user.ID);
+            joUpld.Add("pharName", Global.user.name);
+            joUpld.Add("pharChkTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+            joUpld.Add("rxFile", JsonHelper.getDestValue(joSignRtn, "output.rxFile"));
+            joUpld.Add("signDigest", JsonHelper.getDestValue(joSignRtn, "output.signDigest"));
+            joUpld.Add("extras", "");
+            JObject joUpldRtn = invoker.invokeCenterServicePresCir("7103", JsonHelper.setCenterInparPresCirNew(joUpld));
+            if (JsonHelper.parseCenterRtnValuePresCir(joUpldRtn, out msg) != 0)
+            {
+                MessageBox.Show("【7103】电子处方上传失败：" + msg);
+                return;
+            }
+            if (insertPresCirUploadRecord(joUpld, joUpldRtn, out msg) != 0)
+            {
+                MessageBox.Show("电子处方上传成功但保存上传记录失败：" + msg);
+                return;
+            }
+            MessageBox.Show("电子处方上传成功，医保处方编号：" + hiRxno);
+        }
+
+        /// <summary>
+        /// 撤销所选挂号的医保挂号【2202】及医保平台登记
+        /// </summary>
+        private void btn_CancelInsuReg_Click(object sender, EventArgs e)
+        {
+            if (dgv_HISRegInfo.CurrentRow == null)
+            {
+                MessageBox.Show("请先查询并选择HIS挂号信息！");
+                return;
+            }
+            DataRowView reg = (DataRowView)dgv_HISRegInfo.CurrentRow.DataBoundItem;
+            string mdtrtId, msg;
+            if (GetInsuRegIDFromHIS(reg["admID"].ToString(), reg["doc"].ToString(), reg["loc"].ToString(), out mdtrtId, out msg) == 0
+                && CancelInsuReg(Global.pat.psn_no, mdtrtId, reg["admID"].ToString(), out msg) == 0)
+            {
+                string outParam;
+                Global.pat.adm_Dr = int.Parse(reg["admID"].ToString());
+                Global.pat.mdtrtID = mdtrtId;
+                if (new MIIrisServices().cancleRegister(3, out outParam) != 0)
+                {
+                    msg = "中心取消挂号成功但医保平台撤销登记失败：" + outParam;
+                }
+            }
+            MessageBox.Show(msg);
+        }
+
+        /// <summary>
+        /// 查询电子处方上传记录
+        /// </summary>
+        /// <param name="StartTime">开始时间</param>
+        /// <param name="EndTime">结束时间</param>
+        /// <param name="CertNo">证件号码，空为全部</param>
+        /// <param name="dt">上传记录</param>
+        /// <param name="OutMsg">错误信息</param>
+        /// <returns>0 成功，-1 失败</returns>
+        private int queryPresCirUploadRecord(string StartTime, string EndTime, string CertNo, out DataTable dt, out string OutMsg)
+        {
+            dt = null;
+            JObject jo = new JObject();
+            jo.Add("HospitalDr", Global.inf.hospitalDr);
+            jo.Add("StartTime", StartTime);
+            jo.Add("EndTime", EndTime);
+            jo.Add("Certno", CertNo);
+            JObject joRtn = invoker.invokeInsuService(JsonHelper.setIrisInpar("09010099", jo).ToString(), "查询电子处方上传记录");
+            if (JsonHelper.parseIrisRtnValue(joRtn, out OutMsg) != 0)
+            {
+                return -1;
+            }
+            dt = (DataTable)joRtn["result"]["data"].ToObject(typeof(DataTable));
+            return 0;
+        }
+
+        /// <summary>
+        /// 处方上传记录查询
+        /// </summary>
+        private void btn_UploadQuery_Click(object sender, EventArgs e)
+        {
+            DataTable dt;
+            string msg;
+            if (queryPresCirUploadRecord(dt_St.Text, dt_Et.Text, "", out dt, out msg) != 0)
+            {
+                MessageBox.Show("查询电子处方上传记录失败：" + msg);
+                return;
+            }
+            dgv_Master.DataSource = dt;
+        }
+
+        /// <summary>
+        /// 处方流转记录查询
+        /// </summary>
+        private void btn_ProcessQuery_Click(object sender, EventArgs e)
+        {
+            DataTable dt;
+            string msg;
+            dgv_PresAuditResults.DataSource = null;
+            if (queryPresCirUploadRecord(dt_ST_Process.Text, dt_ET_Process.Text, "", out dt, out msg) != 0)
+            {
+                MessageBox.Show("查询电子处方上传记录失败：" + msg);
+                return;
+            }
+            dgv_PresUploadInfo.DataSource = dt;
+        }
+
+        /// <summary>
+        /// 电子处方预核验信息查询（证件号码为占位号时不按证件号码查询）
+        /// </summary>
+        private void btn_PreCheckQuery_Click(object sender, EventArgs e)
+        {
+            DataTable dt;
+            string msg;
+            if (queryPresCirUploadRecord(dt_ST_PPC.Text, dt_ET_PPC.Text, tb_CertNo.Text == "000000000000000000" ? "" : tb_CertNo.Text, out dt, out msg) != 0)
+            {
+                MessageBox.Show("查询电子处方预核验信息失败：" + msg);
+                return;
+            }
+            dgv_PresPreChekInfo.DataSource = dt;
+        }
+
+        /// <summary>
+        /// 电子处方审核结果查询【7106】
+        /// </summary>
+        private void btn_PresAuditQuery_Click(object sender, EventArgs e)
+        {
+            dgv_PresAuditResults.DataSource = null;
+            if (dgv_PresUploadInfo.CurrentRow == null)
+            {
+                MessageBox.Show("请先查询并选择电子处方上传记录！");
+                return;
+            }
+            DataRowView rec = (DataRowView)dgv_PresUploadInfo.CurrentRow.DataBoundItem;
+            JObject jo = new JObject();
+            jo.Add("hiRxno", rec["HiRxno"].ToString());
+            jo.Add("mdtrtId", rec["MdtrtID"].ToString());
+            jo.Add("psnName", rec["PatnName"].ToString());
+            jo.Add("psnCertType", rec["PsnCertType"].ToString());
+            jo.Add("certno", rec["Certno"].ToString());
+            JObject joRtn = invoker.invokeCenterServicePresCir("7106", JsonHelper.setCenterInparPresCirNew(jo));
+            string msg;
+            if (JsonHelper.parseCenterRtnValuePresCir(joRtn, out msg) != 0)
+            {
+                MessageBox.Show("【7106】电子处方审核结果查询失败：" + msg);
+                return;
+            }
+            JArray ja = new JArray();
+            ja.Add(joRtn["output"]);
+            dgv_PresAuditResults.DataSource = ja.ToObject(typeof(DataTable));
         }
 
         private void dgv_PrescriptionInfo_CellContentClick(object sender, DataGridViewCellEventArgs e)

@@ -336,6 +336,7 @@ namespace DordaVik.Helper
                     HttpWebResponse res = (HttpWebResponse)req.GetResponse();
                     StreamReader sr = new StreamReader(res.GetResponseStream());
                     returnData = sr.ReadToEnd();
+                    sr.Close();
                     job = JObject.Parse(returnData);
                     return job;
                 }
