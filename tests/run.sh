@@ -5,7 +5,7 @@ cd "$(dirname "$0")/.."
 dotnet build DordaVik.sln -nologo -v q
 export MONO_IOMAP=all
 export INSU_SERVER_PORT=18080
-python3 stubs/InsuServer/server.py --reset > "${TMPDIR:-/tmp}/insu-server.log" 2>&1 &
+/usr/bin/python3 stubs/InsuServer/server.py --reset > "${TMPDIR:-/tmp}/insu-server.log" 2>&1 &
 server=$!
 trap 'kill $server 2>/dev/null || true' EXIT
 for i in $(seq 50); do (echo > /dev/tcp/127.0.0.1/18080) 2>/dev/null && break; sleep 0.2; done

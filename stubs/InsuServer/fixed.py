@@ -10,6 +10,7 @@ import datetime
 import json
 
 import center
+import sm2
 import sm4
 from core import Fail
 
@@ -38,15 +39,20 @@ def now():
 
 
 def opened(srv, body):
-    """(business data, secret): encData decrypted with the appId's secret from the seed, or the
+    """(business data, secret): encData decrypted with the appId's secret from the seed, its
+    signData checked with the hospital's public key (over the envelope with data in plain), or the
     plain body (secret None)."""
     if not body.get("encData"):
         return body, None
     for secret in srv.seed["keys"].get(body.get("appId", ""), []):
         try:
-            return json.loads(sm4.decrypt(body["encData"], body["appId"], secret)), secret
+            data = json.loads(sm4.decrypt(body["encData"], body["appId"], secret))
         except (ValueError, UnicodeDecodeError):
             continue
+        signed = dict({k: v for k, v in body.items() if k not in ("encData", "signData")}, data=data)
+        if not sm2.verify(signed, secret, srv.seed["sm2"]["hospitalPublicKey"], body.get("signData") or ""):
+            raise Fail("验签失败：appId[%s]的签名signData不符" % body.get("appId"))
+        return data, secret
     raise Fail("报文解密失败：appId[%s]无可用密钥" % body.get("appId"))
 
 
@@ -167,7 +173,7 @@ def stock_service(srv, body):
     reply = {"infcode": code, "err_msg": msg, "output": out, "inf_refmsgid": env.get("msgid", ""), "respond_time": now()}
     text = json.dumps(reply, ensure_ascii=False)
     return {"code": 0, "message": "成功", "data": {"encData": sm4.encrypt(text, body["appId"], secret),
-                                                   "signData": sm4.signature(text)}}
+                                                   "signData": sm2.sign(reply, secret, srv.seed["sm2"]["platformPrivateKey"])}}
 
 
 def jxc_report(c, infno, inp):

@@ -1,7 +1,6 @@
 """Plain stand-in for the fixed-address services' message protection: SM4-ECB with PKCS7 padding
 (GB/T 32907), text as upper-case hex, and the key made as the plug-in's SM2Crypto stand-in makes
 it (first 16 bytes of SM4-ECB(appId) under the secret cut or zero-padded to 16 bytes)."""
-import base64
 
 SBOX = bytes.fromhex(
     "d690e9fecce13db716b614c228fb2c052b679a762abe04c3aa44132649860699"
@@ -67,11 +66,3 @@ def encrypt(text, app_id, secret):
 def decrypt(hex_text, app_id, secret):
     return ecb(key_of(app_id, secret), bytes.fromhex(hex_text), False).decode("utf-8")
 
-
-def signature(text):
-    """A well-formed SM2 signature block (DER SEQUENCE of r, s) for replies; the stand-in has no
-    private key of the real platform, so it is not a valid signature."""
-    r = int.from_bytes(text.encode("utf-8")[:31].ljust(31, b"\1"), "big")
-    der = lambda v: b"\x02" + bytes([len(v.to_bytes((v.bit_length() + 8) // 8, "big"))]) + v.to_bytes((v.bit_length() + 8) // 8, "big")
-    body = der(r) + der(r ^ 0xABCDEF)
-    return base64.b64encode(b"\x30" + bytes([len(body)]) + body).decode()

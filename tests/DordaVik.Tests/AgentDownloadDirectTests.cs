@@ -125,6 +125,19 @@ namespace DordaVik.Tests
         }
 
         [Fact]
+        public void Stock3501_OnInterface43_ReachesTheCityStockLedger()
+        {
+            string batch = "B43-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var input = Host.Input("PlatformDirectConnect", new JObject { { "invinfo", new JObject { { "med_list_codg", "XJ01CAA040A001010100000" },
+                { "fixmedins_bchno", batch }, { "inv_cnt", 40 }, { "invdate", "2024-06-01" } } } }, new JObject { { "funNO", "3501" }, { "interfaceinfo", new JObject { { "ID", "43" } } } });
+
+            var reply = Host.Call("PlatformDirectConnect", input);
+
+            Assert.Equal(0, (int)reply["errorCode"]);
+            Assert.Equal(40, (double)Host.Sql($"SELECT delta FROM jxc_stock WHERE fixmedins_bchno='{batch}' AND infno='3501'").Single()["delta"]);
+        }
+
+        [Fact]
         public void DirectConnect_LooksUpCodesAndPassesOtherFunctionsToTheCentre()
         {
             var lookup = Host.Call("PlatformDirectConnect", Host.Input("PlatformDirectConnect", new JObject { { "medins_list_codg", "Y0001" } }, new JObject { { "funNO", "I2002" } }));

@@ -4,12 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using FastReport.Design.StandardDesigner;
-using DordaVik.Variables;
 using Newtonsoft.Json.Linq;
-using Org.BouncyCastle.Asn1.GM;
-using Org.BouncyCastle.Crypto.Generators;
-using Org.BouncyCastle.Crypto.Parameters;
-using Org.BouncyCastle.Security;
 using TestSupport;
 using Xunit;
 
@@ -27,7 +22,7 @@ namespace DordaVik.Tests
         }
 
         /// <summary>Opens the screen through AgentFun, runs <paramref name="use"/> on it, closes it; returns AgentFun's reply.</summary>
-        static JObject OnScreen(Action<Form, DataGridView> use)
+        static JObject OnScreen(Action<Form, DataGridView> use, string interfaceId = "2")
         {
             Exception error = null;
             var user = new System.Threading.Thread(() =>
@@ -38,7 +33,7 @@ namespace DordaVik.Tests
                 ScreenDriver.Do(form, "uiButton2_Click");
             });
             user.Start();
-            JObject reply = Host.Call("AgentFun", TestInput.Of("Print"));
+            JObject reply = Host.Call("AgentFun", TestInput.Of("Print", null, interfaceId));
             user.Join();
             if (error != null) throw new Exception(error.Message, error);
             return reply;
@@ -70,15 +65,6 @@ namespace DordaVik.Tests
             saved.Add(Ui.CloseMessageBox());
             Ui.OnForm("DesignForm", f => f.Close());
         };
-
-        static (string, string) Sm2Keys()
-        {
-            var gen = new ECKeyPairGenerator();
-            gen.Init(new ECKeyGenerationParameters(new ECDomainParameters(GMNamedCurves.GetByName("sm2p256v1")), new SecureRandom()));
-            var keys = gen.GenerateKeyPair();
-            return (Convert.ToBase64String(((ECPrivateKeyParameters)keys.Private).D.ToByteArrayUnsigned()),
-                    Convert.ToBase64String(((ECPublicKeyParameters)keys.Public).Q.GetEncoded(false)));
-        }
 
         static string Printed(string dir) => File.ReadAllText(Directory.GetFiles(dir).Single());
 
@@ -170,16 +156,14 @@ namespace DordaVik.Tests
         [Fact]
         public void StockUploads_SendTheSettlementItsRefundAndItsDrugs()
         {
-            JObject settled = OutpatientVisit.Settle();
+            // On interface 43, whose stock address and keys are the city stock platform's test ones (JsonHelper.7.cs).
+            JObject settled = OutpatientVisit.Settle("43");
             string setlId = (string)settled["output"]["setlinfo"]["setl_id"];
-            string refundId = OutpatientVisit.Refund(settled);
+            string refundId = OutpatientVisit.Refund(settled, "43");
             var boxes = new Dictionary<string, List<string>>();
 
             OnScreen((form, grid) =>
             {
-                // The keys shipped for interfaces 13/14/43 are placeholders (JsonHelper.7.cs); for the
-                // others the channel signs with the keys Global.inf holds: those of this hospital.
-                ScreenUser.On(form, () => { Global.inf.appId = "YOUR_APP_ID"; Global.inf.Secret = "YOUR_SECRET_13"; (Global.inf.privateKey, Global.inf.publicKey) = Sm2Keys(); });
                 Query(form, setlId, 0);
                 int refund = ScreenUser.On(form, () => grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells["BillType"].Value.ToString() == "-1").Index);
                 ScreenUser.On(form, () => ScreenUser.Select(grid, 1 - refund));
@@ -188,7 +172,7 @@ namespace DordaVik.Tests
                 boxes["992002"] = ScreenDriver.Do(form, "SYBJXCTFToolStripMenuItem_Click");
                 ScreenUser.On(form, () => ScreenUser.Select(grid, 1 - refund));
                 boxes["992004"] = ScreenDriver.Do(form, "FYMXToolStripMenuItem_Click");
-            });
+            }, "43");
 
             Assert.StartsWith("上传成功！！！", boxes["992001"].Single());
             Assert.StartsWith("上传成功+", boxes["992002"].Single());

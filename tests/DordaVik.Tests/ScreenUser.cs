@@ -40,11 +40,11 @@ namespace DordaVik.Tests
         public static void Select(DataGridView grid, int index) => grid.CurrentCell = grid.Rows[index].Cells[0];
     }
 
-    /// <summary>The HIS client's input for these tests: interface 2, so that their sign-in and settlements stay apart from other tests'.</summary>
+    /// <summary>The HIS client's input for these tests: interface 2 unless named, so that their sign-in and settlements stay apart from other tests'.</summary>
     static class TestInput
     {
-        public static JObject Of(string businessType, JObject param = null) =>
-            Host.Input(businessType, param, new JObject { { "interfaceinfo", new JObject { { "ID", "2" } } } });
+        public static JObject Of(string businessType, JObject param = null, string interfaceId = "2") =>
+            Host.Input(businessType, param, new JObject { { "interfaceinfo", new JObject { { "ID", interfaceId } } } });
     }
 
     /// <summary>
@@ -54,7 +54,7 @@ namespace DordaVik.Tests
     static class OutpatientVisit
     {
         /// <summary>Settles the visit. Returns the reply's result.</summary>
-        public static JObject Settle()
+        public static JObject Settle(string interfaceId = "2")
         {
             bool done = false;
             var user = new Thread(() =>
@@ -68,7 +68,7 @@ namespace DordaVik.Tests
                 }
             });
             user.Start();
-            JObject reply = Host.Call("Settlement", TestInput.Of("M5", new JObject { { "admID", "1001" }, { "billID", "B1001" }, { "recordID", "R1001" } }));
+            JObject reply = Host.Call("Settlement", TestInput.Of("M5", new JObject { { "admID", "1001" }, { "billID", "B1001" }, { "recordID", "R1001" } }, interfaceId));
             Volatile.Write(ref done, true);
             user.Join();
             if ((int)reply["errorCode"] != 0) throw new Exception("M5: " + reply);
@@ -76,10 +76,10 @@ namespace DordaVik.Tests
         }
 
         /// <summary>Cancels the settlement <paramref name="settled"/> (Settle's result). Returns the refund's setl_id.</summary>
-        public static string Refund(JObject settled)
+        public static string Refund(JObject settled, string interfaceId = "2")
         {
             JObject setl = (JObject)settled["output"]["setlinfo"];
-            var input = TestInput.Of("M5C", new JObject { { "admID", "1001" }, { "billID", "B1001" }, { "recordID", "R1001" } });
+            var input = TestInput.Of("M5C", new JObject { { "admID", "1001" }, { "billID", "B1001" }, { "recordID", "R1001" } }, interfaceId);
             input["insuAdmObj"] = new JObject { { "psn_no", setl["psn_no"] }, { "mdtrt_id", setl["mdtrt_id"] },
                 { "setl_id", setl["setl_id"] }, { "insuplc_admdvs", setl["clr_optins"] } };
             JObject reply = Host.Call("Settlement", input);

@@ -268,7 +268,8 @@ namespace DordaVik.Business
                 // run at most once per instance, and joParam must not already carry the key.
                 joParam.Add("middleSettleFlag", "");
                 // HIS is told last, after both the insurer refund and the local cancellation have
-                // succeeded.
+                // succeeded. HIS keeps the mobile-pay settlement under its payment order id.
+                Global.pat.settlID = MPat.payOrdId;
                 if (hIS.cancleSettlementInfo(joParam, out errMsg) != 0)
                 {
                     outPar = errMsg;
