@@ -174,7 +174,8 @@ def fee_rows(req):
 def insert_fees(req):
     b = req.body
     for r in fee_rows(req):
-        req.st.insert("BS_MedInsuFeeDetail", dict(r, Hospital_Dr=b.get("HospitalDr"), Adm_Dr=b.get("admID"),
+        # cnt kept as text, as the fee upload sends it ("5.0000"), also when mobile pay's numbers come first
+        req.st.insert("BS_MedInsuFeeDetail", dict(r, cnt=str(r.get("cnt", "")), Hospital_Dr=b.get("HospitalDr"), Adm_Dr=b.get("admID"),
                                                   MdtrtID=str(b.get("mdtrt_id") or r.get("mdtrt_id", "")),
                                                   ValidFlag=0 if r.get("validFlag") == "N" else 1, OccurTime=now()))
     return {"count": len(req.params)}
