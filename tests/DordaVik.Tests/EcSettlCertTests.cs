@@ -12,7 +12,7 @@ namespace DordaVik.Tests
     /// <summary>AgentFun "ElectronicSettlementCertificate": the certificate upload screen (EcSettlCertUpload) against the stand-in server.</summary>
     public class EcSettlCertTests
     {
-        /// <summary>Opens the screen through AgentFun, lists the certificate of invoice <paramref name="invNo"/>, runs <paramref name="use"/>, closes.</summary>
+        /// <summary>Opens the screen through AgentFun, lists the certificate of invoice <paramref name="invNo"/> (the screen enabled, as a user finds it), runs <paramref name="use"/>, closes.</summary>
         static string OnScreen(string invNo, Action<Form, DataGridView> use)
         {
             Exception error = null;
@@ -21,6 +21,7 @@ namespace DordaVik.Tests
                 Form form = ScreenUser.Find("EcSettlCertUpload");
                 try
                 {
+                    Assert.True(ScreenUser.On(form, () => form.Enabled), "the screen opened disabled");
                     ScreenUser.On(form, () => Ui.Field<Sunny.UI.UITextBox>(form, "tbInvNO").Text = invNo);
                     Assert.Empty(ScreenDriver.Do(form, "btnQuery_Click"));
                     use(form, Ui.Field<DataGridView>(form, "dgvEcSettlCertList"));

@@ -12,7 +12,8 @@ namespace DordaVik.Forms.ElectronicSettlementCertificates
             InitializeComponent();
             EcSettlCertUpload frmUpload = new EcSettlCertUpload(this);
             pnlMain.Controls.Add(frmUpload);
-            frmUpload.Show();
+            // 子窗体在本窗体加载时显示：在模态显示之前显示的窗体会被禁用
+            Load += (s, e) => frmUpload.Show();
         }
     }
 }
