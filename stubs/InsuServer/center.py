@@ -565,8 +565,11 @@ def query_setl_page(c):
 @fn("1312")
 def catalogue_query(c):
     d = c.data
-    # hilist_code matches from the start (the material codes are looked up by their first 20 characters)
-    rows = [it for it in c.seed["catalogue"] if it["hilist_code"].startswith(str(d.get("hilist_code") or ""))]
+    # hilist_code matches from the start (the material codes are looked up by their first 20 characters);
+    # the fields in the order the 目录修改 lookup reads them by position (0 code, 1 name, 3 begndate, 6 enddate, 8 chrgitm_lv)
+    order = ("hilist_code", "hilist_name", "insu_admdvs", "begndate", "list_type", "med_chrgitm_type", "enddate", "lmt_used_flag", "chrgitm_lv")
+    rows = [dict({k: it[k] for k in order}, **it) for it in c.seed["catalogue"]
+            if it["hilist_code"].startswith(str(d.get("hilist_code") or ""))]
     size, num = int(d.get("page_size") or 100), int(d.get("page_num") or 1)
     return {"data": rows[(num - 1) * size: num * size], "recordCounts": len(rows)}
 

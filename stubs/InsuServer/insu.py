@@ -432,10 +432,11 @@ def convert_ecert_input(req):
 
 @code("09010142")
 def update_map_by_centre(req):
+    """更新对照目录: the name, level and level name sent (a field not sent is kept)."""
     p = req.p
-    n = req.st.update("BS_MedInsuDirMap", {"InsuName": p.get("Name", ""), "ChargeItemLevel": p.get("ChargeItemLevel", ""),
-                                           "ChargeItemLevelName": p.get("ChargeItemLevelName", ""), "UpdateTime": now()},
-                      "InsuCode=? AND ValidFlag=1", (str(p.get("Code", "")),))
+    sent = {k: p[f] for k, f in (("InsuName", "Name"), ("ChargeItemLevel", "ChargeItemLevel"),
+                                 ("ChargeItemLevelName", "ChargeItemLevelName")) if f in p}
+    n = req.st.update("BS_MedInsuDirMap", dict(sent, UpdateTime=now()), "InsuCode=? AND ValidFlag=1", (str(p.get("Code", "")),))
     return {"count": n}
 
 
@@ -462,10 +463,12 @@ def unmapped_his_dir(req):
 
 @code("09010144")
 def mapped_dir(req):
+    """已对照目录 (分页): each map with HisCode and InsuCode first (the 目录修改 lookup reads the second column)."""
     p, pg = req.p, (req.body.get("pagination") or [{}])[0]
     like = "%" + str(p.get("alias", "")) + "%"
     rows = req.st.rows("SELECT * FROM BS_MedInsuDirMap WHERE ValidFlag=1 AND (?='' OR HisType=?) AND "
                        "(HisCode LIKE ? OR HisName LIKE ? OR InsuName LIKE ?) ORDER BY HisCode",
                        (p.get("hisType", ""), p.get("hisType", ""), like, like, like))
+    rows = [dict({"HisCode": r["HisCode"], "InsuCode": r["InsuCode"]}, **r) for r in rows]
     size, page = int(pg.get("pageSize") or 50), int(pg.get("currentPage") or 1)
     return {"Data": rows[(page - 1) * size: page * size], "TotalCount": len(rows)}

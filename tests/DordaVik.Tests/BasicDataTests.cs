@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -38,7 +39,16 @@ namespace DordaVik.Tests
                 Assert.Equal("Y0002|XM01AEB012E001010100000|已对照", page1[1]);
                 Assert.Equal("Y0004||未对照", page1[3]);
 
-                ScreenDriver.On(f, () => pager.ActivePage = 2);
+                // 下一页 as a user clicks it: the control under its middle is the button itself
+                ScreenDriver.On(f, () =>
+                {
+                    var next = Ui.Field<Button>(pager, "btnNext");
+                    Point at = next.PointToScreen(new Point(next.Width / 2, next.Height / 2));
+                    Control hit = f;
+                    for (Control c; (c = hit.GetChildAtPoint(hit.PointToClient(at))) != null; ) hit = c;
+                    Assert.Same(next, hit);
+                    next.PerformClick();
+                });
                 ScreenDriver.Do(f, "btnQueryHISDirectory_Click");
                 Assert.Equal(new[] { "Y1047||未对照" }, Shown(f));
 
@@ -97,8 +107,9 @@ namespace DordaVik.Tests
         [Fact]
         public void Refresh_TakesNameAndLevelOfEachMappedItemFromTheCentre()
         {
-            // two maps gone stale: a drug, and a material (looked up by the first 20 characters of its code)
+            // maps gone stale: a drug, and a material (looked up by the first 20 characters of its code); one more for 目录修改
             Host.Sql("UPDATE BS_MedInsuDirMap SET InsuName='旧名', ChargeItemLevel='03', ChargeItemLevelName='丙类' WHERE HisCode IN ('Y0002','C0001')");
+            Host.Sql("UPDATE BS_MedInsuDirMap SET InsuName='旧名', ChargeItemLevel='03' WHERE HisCode='Y0001'");
             ScreenDriver.Open("BasicData", "BasicData", f =>
             {
                 foreach (int type in new[] { 0, 2 })
@@ -107,10 +118,21 @@ namespace DordaVik.Tests
                     ScreenDriver.Do(f, "btnQueryHISDirectory_Click");
                     Assert.Equal(new[] { "更新完成！" }, ScreenDriver.Do(f, "SFDLToolStripMenuItem_Click"));
                 }
+
+                // 目录修改 lists the mapped items; its lookup takes one from the centre
+                var grid = Ui.Field<DataGridView>(f, "dgvDirectoy");
+                ScreenDriver.On(f, () =>
+                {
+                    Ui.Field<TabControl>(f, "tcBasicData").SelectedTab = Ui.Field<TabPage>(f, "tpDirectory");
+                    ScreenUser.Select(grid, grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells[0].Value.ToString() == "Y0001").Index);
+                });
+                Assert.Equal(new[] { "首条医保编码：XJ01CAA040A001010100000", "首条医保名称：阿莫西林胶囊", "首条开始时间：2022-01-01", "首条收费项目等级：01",
+                    "结束时间为空1", "结束时间为空2", "修改成功" }, ScreenDriver.Do(f, "toolStripMenuItem1_Click"));
             });
-            var maps = Host.Sql("SELECT HisCode, InsuName, ChargeItemLevel, ChargeItemLevelName FROM BS_MedInsuDirMap WHERE HisCode IN ('Y0002','C0001') ORDER BY HisCode");
+            var maps = Host.Sql("SELECT HisCode, InsuName, ChargeItemLevel, ChargeItemLevelName FROM BS_MedInsuDirMap WHERE HisCode IN ('Y0002','C0001','Y0001') ORDER BY HisCode");
             Assert.Equal("C0001|一次性使用输液器|02|乙类", string.Join("|", maps[0].Values()));
-            Assert.Equal("Y0002|布洛芬缓释胶囊|02|乙类", string.Join("|", maps[1].Values()));
+            Assert.Equal("Y0001|阿莫西林胶囊|01|甲类", string.Join("|", maps[1].Values()));
+            Assert.Equal("Y0002|布洛芬缓释胶囊|02|乙类", string.Join("|", maps[2].Values()));
         }
 
         [Fact]

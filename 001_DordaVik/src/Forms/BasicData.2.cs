@@ -422,6 +422,32 @@ namespace DordaVik.Forms
         }
         #endregion
         #region 目录修改
+        /// <summary>
+        /// 切换到目录修改页时列出已对照目录（与对照页的已对照查询同一服务，第二列为医保编码）
+        /// </summary>
+        private void tcBasicData_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (tcBasicData.SelectedTab != tpDirectory) return;
+            dynamic condition = new JObject();
+            condition.alias = "";
+            condition.HospitalDr = Global.inf.hospitalDr;
+            condition.InterfaceDr = Global.inf.interfaceDr;
+            condition.hisType = "";
+            dynamic pageObj = new JObject();
+            pageObj.pageSize = 5000;
+            pageObj.currentPage = 1;
+            pageObj.sortColumn = "HisCode";
+            pageObj.sortOrder = "asc";
+            JObject joRet = mIS.GetMappedHISDir(new JArray(pageObj), new JArray(condition));
+            string errMsg;
+            if (JsonHelper.parseIrisRtnValue(joRet, out errMsg) != 0)
+            {
+                MessageBox.Show(errMsg);
+                return;
+            }
+            dgvDirectoy.DataSource = joRet["result"]["Data"].ToObject<DataTable>();
+        }
+
         private void toolStripMenuItem1_Click(object sender, EventArgs e)
         {
             DataTable tabChanged = (DataTable)dgvDirectoy.DataSource;

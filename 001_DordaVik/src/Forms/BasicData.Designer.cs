@@ -96,6 +96,7 @@ namespace DordaVik.Forms
             this.tcBasicData.Controls.Add(this.tpDirectory);
             this.tcBasicData.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tcBasicData.Name = "tcBasicData";
+            this.tcBasicData.SelectedIndexChanged += new System.EventHandler(this.tcBasicData_SelectedIndexChanged);
             // tpMapping
             this.tpMapping.Controls.Add(this.scMapping);
             this.tpMapping.Controls.Add(this.pnlMappingCond);
@@ -351,8 +352,8 @@ namespace DordaVik.Forms
             this.toolStripMenuItem1.Click += new System.EventHandler(this.toolStripMenuItem1_Click);
             // BasicData
             this.ClientSize = new System.Drawing.Size(1200, 700);
-            this.Controls.Add(this.pnlBottom);
             this.Controls.Add(this.tcBasicData);
+            this.Controls.Add(this.pnlBottom);
             this.Name = "BasicData";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "基础数据维护";
