@@ -365,20 +365,16 @@ namespace DordaVik.Tests
                 Period(f, "dt_ST", "dt_ET");
                 C<TextBox>(f, "tb_PageSize").Text = "100";
                 C<TextBox>(f, "tb_PsnNo").Text = Zhang;
+                C<ComboBox>(f, "cbxYllb").SelectedValue = "11";
                 Click(f, "uiButton6_Click");
                 Assert.Equal("选择交易号5262\n", Drain(boxes));
-                Assert.Equal((Zhang, Today + " 23:59:59"), ((string)LastSent("5262")["input"]["data"]["psn_no"], (string)LastSent("5262")["input"]["data"]["q_endtime"]));
+                JToken sent = LastSent("5262")["input"]["data"];
+                Assert.Equal((Zhang, Today + " 23:59:59", "11"), ((string)sent["psn_no"], (string)sent["q_endtime"], (string)sent["med_type"]));
                 string[] Listed(string grid, string column) => Shown(f, grid).Rows.Cast<DataRow>().Select(r => r[column].ToString()).ToArray();
                 Assert.Contains((string)z["setl_id"], Listed("dgv_Query", "setl_id"));
                 Assert.DoesNotContain((string)w["setl_id"], Listed("dgv_Query", "setl_id"));
 
-                // the local list needs a medical type; no code fills cbxYllb (see the report), so the test gives the one choice
-                var types = new DataTable();
-                types.Columns.Add("code");
-                types.Rows.Add("11");
-                var yllb = C<ComboBox>(f, "cbxYllb");
-                yllb.DisplayMember = yllb.ValueMember = "code";
-                yllb.DataSource = types;
+                // the local list, of the medical type chosen
                 Click(f, "uiButton8_Click");
                 Drain(boxes);
                 Assert.Contains((string)local["setl_id"], Listed("dgv_Query_Page", "SettlementID"));

@@ -37,6 +37,10 @@ namespace DordaVik.Forms
             comboxSetter.setCbxInterfaceDataSource(cbxInterface);
             comboxSetter.setCbxInterfaceDataSource(cbInterface_2);
             comboxSetter.setCbxInterfaceDataSource(cbInterface_3);
+            comboxSetter.setCbxInsutypeDataSource(cbInsutype_2, true);
+            comboxSetter.setCbxClrTypeDataSource(cbClrType_2, true);
+            comboxSetter.setCbxClrWayDataSource(cbClrWay_2, true);
+            comboxSetter.setCbxMedTypeDataSource(cbxYllb, false);
         }
 
         /// <summary>
