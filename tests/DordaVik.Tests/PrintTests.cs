@@ -125,6 +125,8 @@ namespace DordaVik.Tests
         public void CityPrint_DesignsAndPrintsTheCityList()
         {
             JObject setl = (JObject)OutpatientVisit.Settle()["output"]["setlinfo"];
+            // paid 31.9 from the account, which holds 968.1 after it
+            Host.Sql($"UPDATE BS_MedInsuSettlement SET Balance=968.1, AccountPaySumamt=31.9 WHERE SettlementID='{setl["setl_id"]}'");
             string printer = Printer();
             var saved = new List<string>();
 
@@ -133,12 +135,12 @@ namespace DordaVik.Tests
                 Query(form, (string)setl["setl_id"], 1);
                 ScreenUser.On(form, () => ScreenUser.Select(grid, 0));
                 Assert.Empty(ScreenDriver.Do(form, "cityDesignToolStripMenuItem_Click",
-                    dialogs: Design("<Report><TextObject Text=\"[SettlementInfo.PatientName] 入院[ChinessSummat.adtime] 结算[ChinessSummat.distime] 病案号[ChinessSummat.medrcdno]\"/></Report>", saved)));
+                    dialogs: Design("<Report><TextObject Text=\"[SettlementInfo.PatientName] 入院[ChinessSummat.adtime] 结算[ChinessSummat.distime] 病案号[ChinessSummat.medrcdno] 结算前余额[ChinessSummat.BalanceBefore]\"/></Report>", saved)));
                 Assert.Empty(ScreenDriver.Do(form, "cityToolStripMenuItem_Click"));
             });
 
             Assert.Contains("保存成功", saved.Single());
-            Assert.Contains($"张三 入院2024-06-03 结算{((string)setl["setl_time"]).Substring(0, 10)} 病案号MZ1001", Printed(printer));
+            Assert.Contains($"张三 入院2024-06-03 结算{((string)setl["setl_time"]).Substring(0, 10)} 病案号MZ1001 结算前余额1000", Printed(printer));
         }
 
         [Fact]
@@ -174,6 +176,7 @@ namespace DordaVik.Tests
             string setlId = (string)settled["output"]["setlinfo"]["setl_id"];
             string refundId = OutpatientVisit.Refund(settled);
             var boxes = new Dictionary<string, List<string>>();
+            List<string> refused = null;
 
             OnScreen((form, grid) =>
             {
@@ -184,6 +187,7 @@ namespace DordaVik.Tests
                 int refund = ScreenUser.On(form, () => grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells["BillType"].Value.ToString() == "-1").Index);
                 ScreenUser.On(form, () => ScreenUser.Select(grid, 1 - refund));
                 boxes["992001"] = ScreenDriver.Do(form, "JXCJSToolStripMenuItem_Click");
+                refused = ScreenDriver.Do(form, "SYBJXCTFToolStripMenuItem_Click");   // the settlement itself, not its refund
                 ScreenUser.On(form, () => ScreenUser.Select(grid, refund));
                 boxes["992002"] = ScreenDriver.Do(form, "SYBJXCTFToolStripMenuItem_Click");
                 ScreenUser.On(form, () => ScreenUser.Select(grid, 1 - refund));
@@ -192,6 +196,7 @@ namespace DordaVik.Tests
 
             Assert.StartsWith("上传成功！！！", boxes["992001"].Single());
             Assert.StartsWith("上传成功+", boxes["992002"].Single());
+            Assert.Equal(new[] { "请选择退费负记录！该记录为正交易记录" }, refused);
             Assert.Equal(2, boxes["992004"].Count);
             foreach (string text in boxes.Values.Select(b => b.Last()))
                 Assert.Equal(0, (int)JObject.Parse(text.Substring(text.IndexOf('{')))["infcode"]);

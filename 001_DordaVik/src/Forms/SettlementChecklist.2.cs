@@ -118,10 +118,12 @@ namespace DordaVik.Forms
                 string AccountMutualAidAmount = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(ret1, "result.data.settlement[0].AccountMutualAidAmount").ToString()).ToString();
                 string InPolicyRangeAmount = FastReportFrom.FastReportFunction.moneyToChinese(JsonHelper.getDestValue(ret1, "result.data.settlement[0].InPolicyRangeAmount").ToString()).ToString();
 
-                // Balance is the account balance after this settlement, so the amount before it is
-                // Balance - AccountPaySumamt + AccountMutualAidAmount. For example, with Balance
-                // 500, account paid 120 and mutual aid 20, the result is 600.
-                decimal BalanceBefore = (Convert.ToDecimal(JsonHelper.getDestValue(ret1, "result.data.settlement[0].Balance"))- Convert.ToDecimal(JsonHelper.getDestValue(ret1, "result.data.settlement[0].AccountPaySumamt")))+ Convert.ToDecimal(JsonHelper.getDestValue(ret1, "result.data.settlement[0].AccountMutualAidAmount"));
+                // Balance is the account balance after this settlement, so the amount before it adds
+                // back what the settlement took from the person's own account: Balance +
+                // AccountPaySumamt - AccountMutualAidAmount (the mutual-aid part of the account
+                // payment came from a family member's account). For example, with Balance 968.1,
+                // account paid 31.9 and no mutual aid, the result is 1000.
+                decimal BalanceBefore = (Convert.ToDecimal(JsonHelper.getDestValue(ret1, "result.data.settlement[0].Balance"))+ Convert.ToDecimal(JsonHelper.getDestValue(ret1, "result.data.settlement[0].AccountPaySumamt")))- Convert.ToDecimal(JsonHelper.getDestValue(ret1, "result.data.settlement[0].AccountMutualAidAmount"));
 
                 // The L-prefixed amounts are the same settlement figures with their sign flipped,
                 // so 250.00 becomes -250.00. Each one throws if its field is missing or not

@@ -139,10 +139,12 @@ namespace DordaVik.Forms
                 JArray regInfoArray = JArray.Parse(JsonHelper.getDestValue(pJOrtn, "result.data.reginfo"));
                 JArray patinsuinfoArray = JArray.Parse(JsonHelper.getDestValue(pJOrtn, "result.data.patinsuinfo"));
 
-                // The balance before settlement is rebuilt as Balance - AccountPaySumamt +
-                // AccountMutualAidAmount. For example, 500 - 120 + 30 = 410. Unlike the "L"
-                // amounts it is not multiplied by isblue, so it keeps its sign on reversed bills.
-                decimal BalanceBefore = Convert.ToDecimal(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].Balance")) - Convert.ToDecimal(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].AccountPaySumamt")) + Convert.ToDecimal(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].AccountMutualAidAmount"));
+                // The balance before settlement is rebuilt as Balance + AccountPaySumamt -
+                // AccountMutualAidAmount: what the settlement took from the person's own account
+                // is added back (the mutual-aid part came from a family member's account). For
+                // example, 968.1 + 31.9 - 0 = 1000. Unlike the "L" amounts it is not multiplied by
+                // isblue, so it keeps its sign on reversed bills.
+                decimal BalanceBefore = Convert.ToDecimal(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].Balance")) + Convert.ToDecimal(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].AccountPaySumamt")) - Convert.ToDecimal(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].AccountMutualAidAmount"));
                 // The signed "L" amounts carry the bill direction. For example, Sumamt 1200.50
                 // with BillType "-1" gives LSumamt -1200.50.
                 decimal LSumamt = Convert.ToDecimal(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].Sumamt")) * isblue;

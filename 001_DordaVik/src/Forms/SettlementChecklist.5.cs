@@ -40,10 +40,11 @@ namespace DordaVik.Forms
                 Global.pat.adm_Dr = int.Parse(AdmID);
                 Global.pat.billID =  billID;
                 Global.pat.recordID =  recordID;
-                // This only warns; the cancellation is still reported for a positive record.
+                // Only a refund's negative record is reported; a positive record is refused.
                 if (billType == "1")
                 {
                     MessageBox.Show("请选择退费负记录！该记录为正交易记录");
+                    return;
                 }
                 // Single quotes are doubled because the SQL text is built by string concatenation
                 // and sent to the query service as a whole statement.
