@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using DordaVik.Variables;
 using Newtonsoft.Json.Linq;
 using Org.BouncyCastle.Asn1.GM;
@@ -33,7 +34,9 @@ namespace DordaVik.Tests
             string settlement = $"SELECT ConfirmFlag, ValidFlag FROM BS_MedInsuSettlement WHERE PayOrdID='{order}' AND BillType=1";
             string his = $"SELECT valid FROM his_settlement WHERE setl_id='{order}' AND admID='1003'";
             Assert.Single(Host.Sql($"SELECT ID FROM BS_MedInsuRegisterInfo WHERE InsuRegID='{mdtrtId}' AND Adm_Dr=1003"));
-            Assert.NotEmpty(Host.Sql($"SELECT ID FROM BS_MedInsuFeeDetail WHERE Adm_Dr=1003 AND MdtrtID='{mdtrtId}'"));
+            // the fee rows saved after 6201 carry the person number 6201 returned
+            string psnNo = (string)Host.Sql($"SELECT psn_no FROM mp_order WHERE payOrdId='{order}'")[0]["psn_no"];
+            Assert.Equal(new[] { psnNo }, Host.Sql($"SELECT DISTINCT psn_no FROM BS_MedInsuFeeDetail WHERE Adm_Dr=1003 AND MdtrtID='{mdtrtId}'").Select(r => (string)r["psn_no"]));
             Assert.Equal((0, 1, 1), ((int)Host.Sql(settlement)[0]["ConfirmFlag"], (int)Host.Sql(settlement)[0]["ValidFlag"], (int)Host.Sql(his)[0]["valid"]));
 
             var confirmed = MobilePay("M6Confirm", visit, new JObject { { "payOrdId", order } });
@@ -47,7 +50,9 @@ namespace DordaVik.Tests
             var refunded = MobilePay("M6C", visit, new JObject { { "payOrdId", order }, { "mdtrt_id", mdtrtId }, { "onlineYBFalg", "Y" } });
             Assert.True((int)refunded["errorCode"] == 0, refunded.ToString());
             Assert.Equal(0, (int)Host.Sql(settlement)[0]["ValidFlag"]);
-            Assert.Single(Host.Sql($"SELECT ID FROM BS_MedInsuSettlement WHERE PayOrdID='{order}' AND BillType=-1"));
+            // the cancellation record keeps the refund's new settlement id from 6203
+            string refundId = (string)Host.Sql($"SELECT setl_id FROM center_setl WHERE init_setl_id=(SELECT setl_id FROM mp_order WHERE payOrdId='{order}')").Single()["setl_id"];
+            Assert.Equal(refundId, (string)Host.Sql($"SELECT CancelSettlementID FROM BS_MedInsuSettlement WHERE PayOrdID='{order}' AND BillType=-1").Single()["CancelSettlementID"]);
             Assert.Equal(0, (int)Host.Sql(his)[0]["valid"]);
         }
 

@@ -118,8 +118,8 @@ namespace DordaVik.Business
                 }
                 JObject jo = JObject.Parse(errMsg);
                 Global.writeLog(JsonHelper.Compress(jo));
-                // The 6201 response supplies payOrdId, payToken, insutype, the insurance area and
-                // mdtrtId. Everything saved or sent afterwards depends on these values.
+                // The 6201 response supplies payOrdId, payToken, insutype, the insurance area,
+                // mdtrtId and psnNo. Everything saved or sent afterwards depends on these values.
                 setPatientBy6201Rtn(jo);
                 #endregion
 
@@ -250,15 +250,15 @@ namespace DordaVik.Business
                     outPar = errMsg;
                     return -1;
                 }
-                // The refund's new settlement id is read here but is not passed on.
-                // cancleSettlement receives the stored MPat.settlID that Get6203Inpar loaded.
+                // The refund's new settlement id is recorded as new_setl_id; cancleSettlement
+                // takes the old id from the MPat.settlID that Get6203Inpar loaded.
                 JObject joSetl = JObject.Parse(errMsg);
                 string newSettleID = JsonHelper.getDestValue(joSetl, "extData.setlInfo.setl_id");
 
                 #endregion
                 // The local settlement is cancelled only after the platform accepts the refund, so
                 // a rejected refund leaves the local record untouched.
-                if (cancleSettlement(MPat.settlID, out errMsg) != 0)
+                if (cancleSettlement(newSettleID, out errMsg) != 0)
                 {
                     outPar = errMsg;
                     return -1;
@@ -661,6 +661,7 @@ namespace DordaVik.Business
             MPat.insuType = JsonHelper.getDestValue(jo, "insutype");
             MPat.insuplc_admdvs = JsonHelper.getDestValue(jo, "insuplcAdmdvs");
             MPat.mdtrtID = JsonHelper.getDestValue(jo, "extData.mdtrtId");
+            MPat.psn_no = JsonHelper.getDestValue(jo, "extData.psnNo");
         }
 
         /// <summary>
@@ -1191,15 +1192,15 @@ namespace DordaVik.Business
                     return -1;
                 }
                 JObject joQuery = JObject.Parse(errMsg);
-                JObject joSettle = JObject.Parse(JsonHelper.getDestValue(joQuery, "data"));
+                JObject joSettle = JObject.Parse(JsonHelper.getDestValue(joQuery, "result.data[0]"));
 
-                joData.Add("payOrdId", JsonHelper.getDestValue(joSettle, "SettlementID"));
-                joData.Add("appRefdSn", JsonHelper.getDestValue(joSettle, ""));
-                joData.Add("appRefdTime", JsonHelper.getDestValue(joSettle, ""));
+                joData.Add("payOrdId", JsonHelper.getDestValue(joSettle, "PayOrdID"));
+                joData.Add("appRefdSn", MPat.recordID);
+                joData.Add("appRefdTime", DateTime.Now.ToString("yyyyMMddHHmmss"));
                 joData.Add("totlRefdAmt", JsonHelper.getDestValue(joSettle, "Sumamt"));
                 joData.Add("psnAcctRefdAmt", JsonHelper.getDestValue(joSettle, "AccountPaySumamt"));
                 joData.Add("fundRefdAmt", JsonHelper.getDestValue(joSettle, "FundPaySumamt"));
-                joData.Add("cashRefdAmt", JsonHelper.getDestValue(joInsuAdmObj, "PersonCashPay"));
+                joData.Add("cashRefdAmt", JsonHelper.getDestValue(joSettle, "PersonCashPay"));
                 joData.Add("ecToken", MPat.token);
                 joData.Add("refdType", "ALL");
                 joData.Add("expContent", "");
