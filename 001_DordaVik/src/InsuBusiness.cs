@@ -406,7 +406,7 @@ namespace DordaVik
                         if (cBus.cancleRegister("2404", out errMsg) != 0)
                         {
                             int errMsgIndex = errMsg.IndexOf("不存在有效的就诊登记信息");
-                            if (errMsgIndex != 0)
+                            if (errMsgIndex == -1)
                             {
                                 if (DialogResult.Yes != MessageBox.Show($"医保中心提示：{errMsg}，是否强制撤销HIS医保登记信息？", "提示", MessageBoxButtons.YesNo))
                                 {
@@ -886,7 +886,7 @@ namespace DordaVik
                         if (cBus.cancleSettlement("2208", out errMsg) != 0)
                         {
                             int errMsgIndex1 = errMsg.IndexOf("获取到的就诊信息为无效状态，不能办理结算撤销业务");
-                            if (errMsgIndex1 != 0)
+                            if (errMsgIndex1 == -1)
                             {
                                 if (DialogResult.Yes != MessageBox.Show($"医保中心提示：{errMsg}，是否强制撤销HIS结算信息？", "提示", MessageBoxButtons.YesNo))
                                 {
@@ -939,11 +939,12 @@ namespace DordaVik
                             sTemp_08060011 = JsonHelper.getDestValue(JObject.Parse(errMsg), "output.setlinfo.setl_id");
                         }
 
-                        // A platform cancel failure sets outRes but does not stop the flow. A
-                        // later success message replaces it.
+                        // A platform cancel failure stops the flow before the centre fees and
+                        // registration are cancelled.
                         if (mIS.cancleSettlement(sTemp_08060011, out errMsg) != 0)
                         {
                             outRes = JsonHelper.setExceptionJson(-1, "取消平台结算信息", errMsg).ToString();
+                            return outRes;
                         }   
                         
                         if (cBus.cancleFeeUpload("2205", out errMsg) != 0)
@@ -1128,11 +1129,12 @@ namespace DordaVik
                         JObject querySett2 = mIS.QuerySettlementInfo(joStrWhere2);
                         Global.pat.insuplc_admdvs = JsonHelper.getDestValue(querySett2, "result.data[0].insuplc_admdvs");
                         Global.pat.SettID_YBJSB = JsonHelper.getDestValue(querySett2, "result.data[0].SettlementID");
-                        // A mismatch is reported in outRes but does not stop the flow. The table's
-                        // settlement id then replaces the HIS one for all later cancel steps.
+                        // A mismatch is reported and stops the flow, so no other settlement is
+                        // cancelled than the one HIS asked for.
                         if (Global.pat.settlID != Global.pat.SettID_YBJSB)
                         {
                             outRes = JsonHelper.setExceptionJson(-1, "Settlement 交易", $"通过09010059服务获取到的SettlementID<{Global.pat.settlID}>与DLL通过SQL语句{joStrWhere2},获取到的SettlementID<{Global.pat.SettID_YBJSB}>不同,可能存在HIS单边账,请联系医保开发人员处理该笔结算记录！").ToString();
+                            return outRes;
                         }
                         Global.pat.settlID = Global.pat.SettID_YBJSB;
 

@@ -157,7 +157,7 @@ def new_visit(c, info, kind):
 def visit(c, mdtrt_id, kind=None):
     v = c.st.one("SELECT * FROM center_mdtrt WHERE mdtrt_id=? AND valid=1", (str(mdtrt_id or ""),))
     if v is None or (kind and v["kind"] != kind):
-        raise Fail("不存在有效的就诊登记信息[%s]" % mdtrt_id)
+        raise Fail("就诊[%s]不存在有效的就诊登记信息" % mdtrt_id)
     return v
 
 
@@ -372,7 +372,7 @@ def cancel_settle(c):
         raise Fail("结算信息[%s]不存在" % sid)
     v = c.st.one("SELECT * FROM center_mdtrt WHERE mdtrt_id=?", (s["mdtrt_id"],))
     if s["refd_flag"] or not v["valid"]:
-        raise Fail("获取到的就诊信息为无效状态，不能办理结算撤销业务")
+        raise Fail("结算[%s]获取到的就诊信息为无效状态，不能办理结算撤销业务" % sid)
     return refund(c, s)
 
 

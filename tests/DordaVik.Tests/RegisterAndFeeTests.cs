@@ -206,6 +206,21 @@ namespace DordaVik.Tests
         }
 
         [Fact]
+        public void Register_Z2C_WhenTheCentreHasNoValidAdmission_CancelsOnThePlatformAndInTheHisWithoutAsking()
+        {
+            string mdtrtId = Admit().mdtrtId;
+            // the admission was cancelled at the centre already
+            Assert.Equal(0, (int)Centre("2404", new JObject { { "data", new JObject { { "mdtrt_id", mdtrtId } } } })["infcode"]);
+            var box = Task.Run(() => Ui.CloseMessageBox(5000));
+            JObject reply = Host.Call("Register", Host.Input("Z2C", new JObject { { "admID", "1002" }, { "psn_no", "42010000000000000002" }, { "mdtrt_id", mdtrtId } }));
+
+            Assert.Equal("", box.Result);
+            Assert.Equal(0, (int)reply["errorCode"]);
+            Assert.Equal("0", (string)Host.Sql($"SELECT ValidFlag FROM BS_MedInsuRegisterInfo WHERE InsuRegID='{mdtrtId}'")[0]["ValidFlag"]);
+            Assert.Equal(0, (int)Host.Sql($"SELECT valid FROM his_register WHERE mdtrt_id='{mdtrtId}'")[0]["valid"]);
+        }
+
+        [Fact]
         public void FeeUpload_Z3_UploadsTheMappedHisFeesPricedByTheCentre()
         {
             string mdtrtId = Admit().mdtrtId;

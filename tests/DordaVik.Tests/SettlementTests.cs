@@ -122,6 +122,30 @@ namespace DordaVik.Tests
         }
 
         [Fact]
+        public void M5C_StopsWhenThePlatformCancelFails_AndTheRetryOffersTheHisRefundAlone()
+        {
+            var setl = OutpatientSettlement()["result"]["output"]["setlinfo"];
+            string setlId = (string)setl["setl_id"], mdtrtId = (string)setl["mdtrt_id"];
+            // another workstation cancelled the platform's settlement: the platform refuses the cancel
+            Host.Post("insu", "09010052", new JObject { { "HospitalDr", 1 }, { "setl_id", setlId } });
+            var input = Host.Input("M5C", new JObject { { "admID", "1001" }, { "recordID", "R1001" }, { "billID", "B1001" } },
+                new JObject { { "insuAdmObj", new JObject { { "psn_no", setl["psn_no"] }, { "mdtrt_id", mdtrtId }, { "setl_id", setlId }, { "insuplc_admdvs", "420102" } } } });
+
+            var stopped = Host.Call("Settlement", input);
+            Assert.Equal(-1, (int)stopped["errorCode"]);
+            Assert.StartsWith("取消平台结算信息", (string)stopped["errorMessage"]);
+            Assert.Equal(1, (int)Host.Sql($"SELECT valid FROM center_mdtrt WHERE mdtrt_id='{mdtrtId}'")[0]["valid"]);
+            Assert.Single(Host.Sql($"SELECT * FROM his_settlement WHERE setl_id='{setlId}' AND valid=1"));
+
+            // the centre now finds the visit's settlement refunded: the operator is offered the HIS refund alone
+            var yes = Answer(("MessageBoxForm", f => f.Controls.OfType<Button>().First(b => b.Text == "Yes").PerformClick()));
+            var forced = Host.Call("Settlement", input);
+            yes.Wait();
+            Assert.Equal(0, (int)forced["errorCode"]);
+            Assert.StartsWith("该费用在医保中心已成功退费但在HIS未成功退费", (string)forced["errorMessage"]);
+        }
+
+        [Fact]
         public void Z4_PreSettlesTheDischargeAndTellsHis()
         {
             var adm = Admission();
@@ -177,6 +201,11 @@ namespace DordaVik.Tests
             var adm = Admission();
             string mdtrtId = (string)adm["mdtrt_id"];
             string setlId = (string)InpatientSettlement(adm)["result"]["output"]["setlinfo"]["setl_id"];
+            // the HIS sends a settlement the platform does not hold as the newest: nothing is cancelled
+            adm["setl_id"] = setlId + "0";
+            var mismatch = Host.Call("Settlement", Host.Input("Z5C", new JObject { { "billID", "B1002" } }, new JObject { { "insuAdmObj", adm } }));
+            Assert.Equal(-1, (int)mismatch["errorCode"]);
+            Assert.Empty(Host.Sql($"SELECT * FROM center_setl WHERE init_setl_id='{setlId}'"));
             adm["setl_id"] = setlId;
 
             var reply = Host.Call("Settlement", Host.Input("Z5C", new JObject { { "billID", "B1002" } }, new JObject { { "insuAdmObj", adm } }));
