@@ -1494,9 +1494,14 @@ namespace DordaVik
                         outRes = JsonHelper.setExceptionJson(-1, "", errMsg).ToString();
                         return outRes;
                     }
-                    // This first call's result is overwritten below whenever the "A" companion
-                    // runs, so the caller sees only the companion's reply for those branches.
+                    // A failed first call is returned as is; the "A" companion then is not sent.
+                    // On success its reply is overwritten below whenever the companion runs.
                     joOut = invoker.invokeCenterServiceJXC(funno, JObject.Parse(JsonHelper.setCenterInpar(funno, joParam)));
+                    if (JsonHelper.parseCenterRtnValue(joOut, out errMsg) != 0)
+                    {
+                        outRes = JsonHelper.setExceptionJson(-1, "平台直连错误", errMsg).ToString();
+                        return outRes;
+                    }
                     // For sale (3505) and sale return (3506), whether the companion call runs
                     // depends on the settlement id. With an empty id it always runs. With a
                     // non-empty id it runs only when the id starts with "4299" or "4201". For any

@@ -103,7 +103,8 @@ namespace DordaVik.Tests
             string code = "XJ01CAA040A001010100000", b = "B" + Guid.NewGuid().ToString("N").Substring(0, 8) + "-";
             JObject Stock(string funNO, string node, JObject rec)
             {
-                var reply = Host.Call("PlatformDirectConnect", Host.Input("PlatformDirectConnect", new JObject { { node, rec } }, new JObject { { "funNO", funNO } }));
+                var reply = Host.Call("PlatformDirectConnect", Host.Input("PlatformDirectConnect", new JObject { { node, rec } },
+                    new JObject { { "funNO", funNO }, { "interfaceinfo", new JObject { { "ID", "43" } } } }));
                 Assert.Equal(0, (int)reply["errorCode"]);
                 return (JObject)reply["result"]["output"];
             }
@@ -125,16 +126,22 @@ namespace DordaVik.Tests
         }
 
         [Fact]
-        public void Stock3501_OnInterface43_ReachesTheCityStockLedger()
+        public void Stock3501_OnInterface43_ReachesTheCityStockLedger_WithoutCityKeysItFails()
         {
             string batch = "B43-" + Guid.NewGuid().ToString("N").Substring(0, 8);
             var input = Host.Input("PlatformDirectConnect", new JObject { { "invinfo", new JObject { { "med_list_codg", "XJ01CAA040A001010100000" },
                 { "fixmedins_bchno", batch }, { "inv_cnt", 40 }, { "invdate", "2024-06-01" } } } }, new JObject { { "funNO", "3501" }, { "interfaceinfo", new JObject { { "ID", "43" } } } });
 
             var reply = Host.Call("PlatformDirectConnect", input);
+            // interface 1 holds no city platform keys: the city call fails, and the centre's 3501A is not sent
+            input["interfaceinfo"]["ID"] = "1";
+            input["params"][0]["invinfo"]["fixmedins_bchno"] = batch + "-1";
+            var failed = Host.Call("PlatformDirectConnect", input);
 
             Assert.Equal(0, (int)reply["errorCode"]);
             Assert.Equal(40, (double)Host.Sql($"SELECT delta FROM jxc_stock WHERE fixmedins_bchno='{batch}' AND infno='3501'").Single()["delta"]);
+            Assert.Equal(-1, (int)failed["errorCode"]);
+            Assert.Empty(Host.Sql($"SELECT 1 FROM center_stock WHERE fixmedins_bchno='{batch}-1'"));
         }
 
         [Fact]
