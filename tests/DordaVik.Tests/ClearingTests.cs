@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.ComponentModel;
 using System.Data;
 using System.IO;
 using System.IO.Compression;
@@ -83,9 +84,16 @@ namespace DordaVik.Tests
         static void Select(Clearing f, string grid, string column, string value)
         {
             var dgv = C<DataGridView>(f, grid);
-            int i = Shown(f, grid).Rows.Cast<DataRow>().ToList().FindIndex(r => r[column].ToString() == value);
-            Assert.True(i >= 0, value + " not shown in " + grid);
-            dgv.CurrentCell = dgv.Rows[i].Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+            DataGridViewRow row = dgv.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => ((DataRowView)r.DataBoundItem)[column].ToString() == value);
+            Assert.True(row != null, value + " not shown in " + grid);
+            dgv.CurrentCell = row.Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+        }
+
+        /// <summary>Sorts <paramref name="grid"/> by <paramref name="column"/>, descending, as a click on its header does.</summary>
+        static void Sort(Clearing f, string grid, string column)
+        {
+            var dgv = C<DataGridView>(f, grid);
+            dgv.Sort(dgv.Columns[column], ListSortDirection.Descending);
         }
 
         static string Drain(ConcurrentQueue<string> boxes)
@@ -410,6 +418,51 @@ namespace DordaVik.Tests
                     Assert.Contains("医药机构结算ID", text);
                     Assert.Contains((string)w["setl_id"], text);
                 }
+            });
+        }
+
+        /// <summary>Each grid sorted by a column header: the single check, the local clearing and the other-place check take the row selected.</summary>
+        [Fact]
+        public void SortedGrids_TheRowSelectedIsTheOneSent()
+        {
+            OnScreen((f, boxes) =>
+            {
+                DateTime start = DateTime.Now.AddSeconds(-1);
+                Settle(Zhang, "420107", insured: Local);
+                Settle(Zhang, "420109", insured: Local);
+                Settle(Zhang, "420109", insured: Local);
+                JObject w = Settle(Wang, "429007"), local = LocalOnly(Wang, "429008");
+                void Since(string st, string ed) { C<DateTimePicker>(f, st).Value = start; C<DateTimePicker>(f, ed).Value = DateTime.Now.AddMinutes(1); }
+
+                Since("dpST", "dpED");
+                foreach (int group in new[] { 1, 2, 3 }) Pick(f, "cbgGroupSet", group);
+                Click(f, "Btn_Query_Click");
+                Sort(f, "dgvSettlSummary", "setl_optins");
+                Select(f, "dgvSettlSummary", "setl_optins", "420109");
+                typeof(Clearing).GetMethod("Check_Single", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { null });
+                JToken sent = LastSent("3201")["input"]["data"];
+                Assert.Equal(("420109", "2"), ((string)sent["setl_optins"], (string)sent["fixmedins_setl_cnt"]));
+
+                Tab(f, "tpClearing");
+                Since("dpST_2", "dpED_2");
+                Click(f, "btnQueryClrSum_Click");
+                Sort(f, "dgvClearingSum", "setl_optins");
+                Select(f, "dgvClearingSum", "setl_optins", "420109");
+                Click(f, "tmsClearing_2_Click");
+                Assert.EndsWith("本地清算成功\n", Drain(boxes));
+                Assert.Equal("420109", (string)Host.Sql("SELECT setl_optins FROM center_clr ORDER BY ID DESC LIMIT 1")[0]["setl_optins"]);
+
+                Tab(f, "tpOthCheck");
+                Since("dpST_O", "dpED_O");
+                Click(f, "uiButton3_Click");
+                Sort(f, "dgvOthCheck", "SettlementID");
+                Select(f, "dgvOthCheck", "SettlementID", (string)w["setl_id"]);
+                Click(f, "tsmOthPlcCheck_Click");
+                Assert.Equal(("对账成功\n", "429007"), (Drain(boxes), Global.inf.areaCode));
+                Click(f, "uiButton2_Click");
+                string log = C<RichTextBox>(f, "rtbOthCheckResultRecord").Text;
+                Assert.Contains("结算编号：" + local["setl_id"] + "，", log);
+                Assert.DoesNotContain((string)w["setl_id"], log);
             });
         }
 

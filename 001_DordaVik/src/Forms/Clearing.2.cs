@@ -23,9 +23,9 @@ namespace DordaVik.Forms
             // it.
             error = "";
             DataTable dt = (DataTable)dgvClearingSum.DataSource;
-            // Uses the grid's current row as an index into the DataTable, so the grid must show
-            // rows in table order; with no row selected CurrentRow is null and this throws.
-            int index = dgvClearingSum.CurrentRow.Index;
+            // Takes the DataTable row of the grid's current row, so a sorted grid still gives the
+            // row the user selected; with no row selected CurrentRow is null and this throws.
+            int index = dt.Rows.IndexOf(((DataRowView)dgvClearingSum.CurrentRow.DataBoundItem).Row);
             dynamic temp = new JObject();
             // Quote characters are trimmed from the two amount fields here and again in the local
             // record below, so both sends carry the same bare value.
@@ -124,7 +124,7 @@ namespace DordaVik.Forms
             // written or removed on success.
             error = "";
             DataTable dt = (DataTable)dgvClearingSum.DataSource;
-            int index = dgvClearingSum.CurrentRow.Index;
+            int index = dt.Rows.IndexOf(((DataRowView)dgvClearingSum.CurrentRow.DataBoundItem).Row);
             dynamic temp = new JObject();
             temp.fund_pay_sumamt = dt.Rows[index]["fund_pay_sumamt"].ToString().Trim('\"');
             temp.acct_pay = dt.Rows[index]["acct_pay"].ToString().Trim('\"');

@@ -26,7 +26,7 @@ namespace DordaVik.Forms
             DataTable dt = (DataTable)dgvClearingSum.DataSource;
             // Both the amounts and the operator come from the selected grid row. If no row is
             // selected, CurrentRow is null and this line throws.
-            int rowIdx = dgvClearingSum.CurrentRow.Index;
+            int rowIdx = dt.Rows.IndexOf(((DataRowView)dgvClearingSum.CurrentRow.DataBoundItem).Row);
 
             // The application ID and the end date both use the end picker's date, so clearing the
             // same end date twice sends the same application ID. Amount cells have their
@@ -110,7 +110,7 @@ namespace DordaVik.Forms
             if (tbInsuPlc.Text != "") Global.inf.areaCode = tbInsuPlc.Text;
             error = "";
             DataTable dt = (DataTable)dgvClearingSum.DataSource;
-            int rowIdx = dgvClearingSum.CurrentRow.Index;
+            int rowIdx = dt.Rows.IndexOf(((DataRowView)dgvClearingSum.CurrentRow.DataBoundItem).Row);
 
             // DATA_YM is one month after the end date. For example, an end date of 2024-03-31
             // gives "202404", while the clearing itself was recorded as "202403".
@@ -146,7 +146,7 @@ namespace DordaVik.Forms
         {
             error = "";
             DataTable dt = (DataTable)dgvClearingData.DataSource;
-            int rowIdx = dgvClearingData.CurrentRow.Index;
+            int rowIdx = dt.Rows.IndexOf(((DataRowView)dgvClearingData.CurrentRow.DataBoundItem).Row);
 
             //2.生成入参
             dynamic inDto = new JObject();
@@ -214,7 +214,7 @@ namespace DordaVik.Forms
         {
             error = "";
             DataTable dt = (DataTable)dgvClearingData.DataSource;
-            int rowIdx = dgvClearingData.CurrentRow.Index;
+            int rowIdx = dt.Rows.IndexOf(((DataRowView)dgvClearingData.CurrentRow.DataBoundItem).Row);
 
             //2.生成入参
             dynamic inDto = new JObject();

@@ -30,7 +30,7 @@ namespace DordaVik.Forms
                 string str;
                 string strGroup = " ";
                 DataTable dt1 = (DataTable)dgvSettlSummary.DataSource;
-                int idx = dgvSettlSummary.CurrentRow.Index;
+                int idx = dt1.Rows.IndexOf(((DataRowView)dgvSettlSummary.CurrentRow.DataBoundItem).Row);
                 if (cbgGroupSet.GetItemCheckState(0))
                 {
                     strGroup = strGroup + " and Interface_Dr ='" + dt1.Rows[idx]["Interface_dr"].ToString().Replace("'", "''") + "'";
@@ -282,7 +282,7 @@ namespace DordaVik.Forms
         {
             string error = "";
             DataTable dtTmp = (DataTable)dgvSettlSummary.DataSource;
-            int i = dgvSettlSummary.CurrentRow.Index;
+            int i = dtTmp.Rows.IndexOf(((DataRowView)dgvSettlSummary.CurrentRow.DataBoundItem).Row);
 
             MessageBox.Show(dtTmp.Rows[i]["clr_type"].ToString());
             dynamic jo = new JObject();

@@ -19,7 +19,7 @@ namespace DordaVik.Forms
             try
             {
                 DataTable dt = (DataTable)dgvSettlSummary.DataSource;
-                int index = dgvSettlSummary.CurrentRow.Index;
+                int index = dt.Rows.IndexOf(((DataRowView)dgvSettlSummary.CurrentRow.DataBoundItem).Row);
 
                 Variables.Global.inf.areaCode = "";
                 dynamic fileinfo = new JObject();
@@ -316,7 +316,7 @@ namespace DordaVik.Forms
 
         private void toolStripMenuItem1_Click(object sender, EventArgs e)
         {
-            int rowIndex = dgvHisSettlRec.CurrentRow.Index;
+            int rowIndex = ((DataTable)dgvHisSettlRec.DataSource).Rows.IndexOf(((DataRowView)dgvHisSettlRec.CurrentRow.DataBoundItem).Row);
             DataTable dt = (DataTable)dgvHisSettlRec.DataSource;
 
             MessageBox.Show(dt.Rows[rowIndex]["AccountPaySumamt"].ToString());

@@ -194,10 +194,11 @@ namespace DordaVik.Forms
                 if (OthPlcCheck_Single(out error) != 0)
                 {
                     string currTitle = "【当前人员】：";
-                    string hoverTip = currTitle + dgvDT.Rows[i]["PatientName"].ToString()
-                                                   + "，结算编号：" + dgvDT.Rows[i]["SettlementID"].ToString()
-                                                   + "，清算类别：" + dgvDT.Rows[i]["ClearingType"].ToString()
-                                                   + "，就诊类别(1门诊2住院)：" + dgvDT.Rows[i]["admType"].ToString();
+                    DataRowView row = (DataRowView)dgvOthCheck.Rows[i].DataBoundItem;
+                    string hoverTip = currTitle + row["PatientName"].ToString()
+                                                   + "，结算编号：" + row["SettlementID"].ToString()
+                                                   + "，清算类别：" + row["ClearingType"].ToString()
+                                                   + "，就诊类别(1门诊2住院)：" + row["admType"].ToString();
                     rtbOthCheckResultRecord.AppendText(hoverTip + ";对账失败：" + error + "\r\n");
                     count++;
                 }

@@ -50,8 +50,9 @@ namespace DordaVik.Forms
         {
             error = "";
             DataTable dataTable = (DataTable)this.dgvSettlSummary.DataSource;
-            // Needs a selected row; its grid index is used directly as the DataTable row index.
-            int index = this.dgvSettlSummary.CurrentRow.Index;
+            // Needs a selected row; the row is taken through the grid, so a sorted grid still gives
+            // the DataTable row the user selected.
+            int index = dataTable.Rows.IndexOf(((DataRowView)this.dgvSettlSummary.CurrentRow.DataBoundItem).Row);
             dynamic data = new JObject();
             data.insutype = dataTable.Rows[index]["insutype"].ToString();
             data.clr_type = dataTable.Rows[index]["clr_type"].ToString();
@@ -93,7 +94,7 @@ namespace DordaVik.Forms
         {
             error = "";
             DataTable dataTable = (DataTable)this.dgvOthCheck.DataSource;
-            int rowIndex = this.dgvOthCheck.CurrentRow.Index;
+            int rowIndex = dataTable.Rows.IndexOf(((DataRowView)this.dgvOthCheck.CurrentRow.DataBoundItem).Row);
             // Sets the shared area code before sign-in and the call, and it stays set afterwards.
             Global.inf.areaCode = dataTable.Rows[rowIndex]["insuplc_admdvs"].ToString();
             // int.Parse throws if BillType is not an integer.
