@@ -674,19 +674,18 @@ def clearing_apply(c):
     c.st.insert("center_clearing", {"appy_id": appy, "fixmedins_no": tag(xml, "FIXMEDINS_NO"),
                                     "medfee_sumamt": tag(xml, "MEDFEE_SUMAMT"), "xml": xml, "valid": 1, "time": now(),
                                     "msgid": str(c.env.get("msgid", ""))})
-    return {"clr_appy_evt_id": str(c.env.get("msgid", ""))}
+    return {"clr_appy_evt_id": appy}
 
 
 @fn("1618")
 def clearing_revoke(c):
-    """By the XML's MON_SETL_APPY_ID, or by JSON data.clr_appy_evt_id (the 1608 message id)."""
+    """By the application id of 1608 (MON_SETL_APPY_ID): the XML's, or JSON data.clr_appy_evt_id."""
     text = str(c.env.get("input", ""))
     if text.lstrip().startswith("{"):
         evt = str((json.loads(text).get("data") or {}).get("clr_appy_evt_id", ""))
-        n = c.st.update("center_clearing", {"valid": 0}, "msgid=? AND valid=1", (evt,))
     else:
         evt = tag(text, "MON_SETL_APPY_ID")
-        n = c.st.update("center_clearing", {"valid": 0}, "appy_id=? AND valid=1", (evt,))
+    n = c.st.update("center_clearing", {"valid": 0}, "appy_id=? AND valid=1", (evt,))
     if not n:
         raise Fail("清算申请[%s]不存在或已撤销" % evt)
     return {}

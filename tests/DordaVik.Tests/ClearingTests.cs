@@ -318,6 +318,7 @@ namespace DordaVik.Tests
 
                 Click(f, "tmsClearingBack2_Click");
                 Assert.EndsWith("异地清算撤销成功\n", Drain(boxes));
+                Assert.Contains("<DATA_YM>" + DateTime.Today.ToString("yyyyMM") + "</DATA_YM>", (string)LastSent("1618")["input"]);
                 Assert.Equal(0, (int)Host.Sql("SELECT valid FROM center_clearing WHERE ID=" + applied["ID"])[0]["valid"]);
 
                 Click(f, "tmsClearing_2_Click");
@@ -330,6 +331,7 @@ namespace DordaVik.Tests
                 Select(f, "dgvClearingData", "ApplyID", (string)rec["ApplyID"]);
                 Click(f, "btnCancleClearing_Click");
                 Assert.Equal("异地撤销清算成功\n", Drain(boxes));
+                Assert.Equal(appy, (string)JObject.Parse((string)LastSent("1618")["input"])["data"]["clr_appy_evt_id"]);
                 Assert.Equal(0, (int)Host.Sql("SELECT valid FROM center_clearing WHERE msgid='" + rec["ApplyID"] + "'")[0]["valid"]);
                 Assert.Equal(-1, (int)Host.Sql("SELECT ValidFlag FROM BS_MedInsuClearingRecord WHERE ID=" + rec["ID"])[0]["ValidFlag"]);
             });

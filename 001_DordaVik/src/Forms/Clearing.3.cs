@@ -112,9 +112,9 @@ namespace DordaVik.Forms
             DataTable dt = (DataTable)dgvClearingSum.DataSource;
             int rowIdx = dt.Rows.IndexOf(((DataRowView)dgvClearingSum.CurrentRow.DataBoundItem).Row);
 
-            // DATA_YM is one month after the end date. For example, an end date of 2024-03-31
-            // gives "202404", while the clearing itself was recorded as "202403".
-            string insuinfo = "<DATA><INPUTS><INPUT>  <MON_SETL_APPY_ID>" + dpED_2.Value.ToString("yyyyMMdd") + "</MON_SETL_APPY_ID>  <FIXMEDINS_NO>" + dt.Rows[rowIdx]["FIXMEDINS_NO"].ToString() + "</FIXMEDINS_NO> <DATA_YM>" + dpED_2.Value.AddMonths(1).ToString("yyyyMM") + "</DATA_YM>  <OPTER_NAME>" + dt.Rows[rowIdx]["OPTER_NAME"].ToString() + "</OPTER_NAME>  </INPUT></INPUTS></DATA>";
+            // DATA_YM is the month of the end date, as the clearing was recorded: an end date of
+            // 2024-03-31 gives "202403".
+            string insuinfo = "<DATA><INPUTS><INPUT>  <MON_SETL_APPY_ID>" + dpED_2.Value.ToString("yyyyMMdd") + "</MON_SETL_APPY_ID>  <FIXMEDINS_NO>" + dt.Rows[rowIdx]["FIXMEDINS_NO"].ToString() + "</FIXMEDINS_NO> <DATA_YM>" + dpED_2.Value.ToString("yyyyMM") + "</DATA_YM>  <OPTER_NAME>" + dt.Rows[rowIdx]["OPTER_NAME"].ToString() + "</OPTER_NAME>  </INPUT></INPUTS></DATA>";
             MessageBox.Show("撤销入参：" + insuinfo);
             //1.登录中心服务器
             CenterBusiness business = new CenterBusiness();
@@ -208,7 +208,7 @@ namespace DordaVik.Forms
 
         /// <summary>
         /// This revokes an out-of-region clearing from the local record. Unlike the screen-based
-        /// revoke, it sends the stored ApplyID and ClearYearMonth as JSON.
+        /// revoke, it sends the application ID (the stored end date) and ClearYearMonth as JSON.
         /// </summary>
         private int CancleOthPlcClearing_Single(out String error)
         {
@@ -218,9 +218,9 @@ namespace DordaVik.Forms
 
             //2.生成入参
             dynamic inDto = new JObject();
-            inDto.clr_appy_evt_id = dt.Rows[rowIdx]["ApplyID"].ToString();
-            // The stored month is sent unchanged, without the one-month shift applied in
-            // OthPlcClearingBack_Single.
+            // The application ID the centre received in 1608 (MON_SETL_APPY_ID): the end date as
+            // yyyyMMdd. The stored month is sent unchanged, as OthPlcClearingBack_Single sends it.
+            inDto.clr_appy_evt_id = Convert.ToDateTime(dt.Rows[rowIdx]["Enddate"].ToString()).ToString("yyyyMMdd");
             inDto.data_ym = dt.Rows[rowIdx]["ClearYearMonth"].ToString();
             //发送医保服务器
             JObject sendObj = new JObject();
