@@ -173,6 +173,7 @@ namespace DordaVik.Tests
             {
                 JObject a = Settle(Zhang, "420117", insured: Local), b = Settle(Zhang, "420117", insured: Local2);
                 Period(f, "dpST", "dpED");
+                C<ComboBox>(f, "cbxInterface").SelectedIndex = -1; // no interface chosen: all interfaces of the hospital
                 foreach (int group in new[] { 1, 2, 3 }) Pick(f, "cbgGroupSet", group);
                 C<TextBox>(f, "tbSettlOption").Text = "420117";
 
@@ -241,6 +242,9 @@ namespace DordaVik.Tests
                 JObject a = Settle(Zhang, "420114", insured: Local), b = Settle(Zhang, "420114", insured: Local);
                 Tab(f, "tpClearing");
                 Period(f, "dpST_2", "dpED_2");
+                C<TextBox>(f, "tbSettlOption_2").Text = "420110";
+                Click(f, "btnQueryClrSum_Click");
+                Assert.Empty(Shown(f, "dgvClearingSum").Rows);
                 C<TextBox>(f, "tbSettlOption_2").Text = "420114";
                 Click(f, "btnQueryClrSum_Click");
                 DataRow sum = Shown(f, "dgvClearingSum").Rows.Cast<DataRow>().Single();
@@ -384,7 +388,11 @@ namespace DordaVik.Tests
                 Assert.Contains((string)z["setl_id"], Listed("dgv_Query", "setl_id"));
                 Assert.DoesNotContain((string)w["setl_id"], Listed("dgv_Query", "setl_id"));
 
-                // the local list, of the medical type chosen
+                // the local list, of the medical type chosen; none without a business type
+                Pick(f, "chbg_BusinessType", 0, false);
+                Click(f, "uiButton8_Click");
+                Assert.Equal("请选择业务类型！\n", Drain(boxes));
+                Pick(f, "chbg_BusinessType", 0);
                 Click(f, "uiButton8_Click");
                 Drain(boxes);
                 Assert.Contains((string)local["setl_id"], Listed("dgv_Query_Page", "SettlementID"));

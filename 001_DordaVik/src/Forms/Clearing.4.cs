@@ -52,7 +52,7 @@ namespace DordaVik.Forms
                     strGroup = strGroup + " and BillType ='" + dt1.Rows[idx]["BillType"].ToString().Replace("'", "''") + "'";
                 }
 
-                str = "select *  FROM  BS_MedInsuSettlement WHERE Hospital_Dr=" + dtTmp.Rows[i]["HospitalDr"].ToString();
+                str = "select *  FROM  BS_MedInsuSettlement WHERE Hospital_Dr=" + Global.inf.hospitalDr;
                 str = str + " and OccurTime>'" + dpST.Text.Replace("'", "''") + "'";
                 str = str + " and OccurTime<'" + dpED.Text.Replace("'", "''") + "'";
                 if (cbxValid.SelectedIndex != 0)

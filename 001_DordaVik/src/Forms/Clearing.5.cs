@@ -376,7 +376,7 @@ namespace DordaVik.Forms
                     break;
             }
 
-            sql = sql + " And Hospital_Dr=" + dt.Rows[index]["HospitalDr"].ToString();
+            sql = sql + " And Hospital_Dr=" + Variables.Global.inf.hospitalDr;
             sql = sql + " And OccurTime>" + "'" + dpST_2.Text + "'";
             sql = sql + " And OccurTime<" + "'" + dpED_2.Text + "'";
 
@@ -433,13 +433,19 @@ namespace DordaVik.Forms
 
             InvokeHelper invokeHelper = new InvokeHelper();
             JObject data_ret = invokeHelper.invokeInsuService(data.ToString(), "查询汇总结算信息(清算)");
+            if (JsonHelper.parseIrisRtnValue(data_ret, out string error) != 0)
+            {
+                MessageBox.Show("查询汇总结算信息失败：" + error);
+                return;
+            }
 
-            if (rg_ClearType.SelectedIndex == 0)
+            // 无汇总数据时不转换首行，显示空表
+            if (rg_ClearType.SelectedIndex == 0 && data_ret["result"]["data"].HasValues)
             {
                 data_ret["result"]["data"][0]["fund_pay_sumamt"] = data_ret["result"]["data"][0]["fund_pay_sumamt"].ToString(Formatting.None);
                 data_ret["result"]["data"][0]["acct_pay"] = data_ret["result"]["data"][0]["acct_pay"].ToString(Formatting.None);
             }
-            else
+            else if (data_ret["result"]["data"].HasValues)
             {
                 data_ret["result"]["data"][0]["medfee_sumamt"] = data_ret["result"]["data"][0]["medfee_sumamt"].ToString(Formatting.None);
                 data_ret["result"]["data"][0]["optins_pay_sumamt"] = data_ret["result"]["data"][0]["optins_pay_sumamt"].ToString(Formatting.None);

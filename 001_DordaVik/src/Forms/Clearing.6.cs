@@ -32,6 +32,11 @@ namespace DordaVik.Forms
             {
                 To_Record_Type = "5267";//门慢特
             }
+            if (To_Record_Type == "")
+            {
+                MessageBox.Show("请选择业务类型！");
+                return;
+            }
             MessageBox.Show("选择交易号" + To_Record_Type);
             if (Chk_RefdSetlFlag.Checked)
             {

@@ -272,7 +272,7 @@ namespace DordaVik.Forms
                 gs += " BillType,";
             }
 
-            sql = sql + " FROM BS_MedInsuSettlement WHERE Hospital_Dr=" + dt.Rows[i]["HospitalDr"].ToString();
+            sql = sql + " FROM BS_MedInsuSettlement WHERE Hospital_Dr=" + Global.inf.hospitalDr;
             sql = sql + " and OccurTime>'" + dpST.Text + "'";
             sql = sql + " and OccurTime<'" + dpED.Text + "'";
             if (cbxInterface.Text != "")
