@@ -481,7 +481,8 @@ namespace DordaVik.Tests
         {
             OnScreen((f, boxes) =>
             {
-                JObject a = Settle(Zhang, "420115", insured: Local);
+                JObject a = Settle(Zhang, "420115", insured: Local), r = Settle(Zhang, "420115", insured: Local);
+                Assert.Equal("0", (string)Host.Post("insu", "09010052", new JObject { { "setl_id", r["setl_id"] }, { "HospitalDr", Global.inf.hospitalDr } })["errorCode"]);
                 Period(f, "dpST", "dpED");
                 foreach (int group in new[] { 1, 2, 3 }) Pick(f, "cbgGroupSet", group);
                 C<TextBox>(f, "tbSettlOption").Text = "420115";
@@ -496,8 +497,10 @@ namespace DordaVik.Tests
                 Assert.Equal("导出TXT成功！\n将TXT压缩为ZIP成功！\nZIP转为有符号整数成功！\n【9101】文件上传成功\n", Drain(boxes));
                 string name = Ui.Field<string>(f, "txtName");
                 string folder = Path.Combine(Global.currentDirectory, "Download");
-                Assert.Equal(string.Join("\t", a["setl_id"], a["mdtrt_id"], Zhang, a["medfee_sumamt"], a["fund_pay_sumamt"], a["acct_pay"], "0"),
-                    File.ReadAllText(Path.Combine(folder, name, name + ".txt")).TrimEnd());
+                // valid 0, refunded (the settlement and its refund row) 1
+                string Line(JObject s, string flag) => string.Join("\t", s["setl_id"], s["mdtrt_id"], Zhang, s["medfee_sumamt"], s["fund_pay_sumamt"], s["acct_pay"], flag);
+                Assert.Equal(new[] { Line(a, "0"), Line(r, "1"), Line(r, "1") }.OrderBy(x => x),
+                    File.ReadAllText(Path.Combine(folder, name, name + ".txt")).TrimEnd().Split(new[] { "\r\n" }, StringSplitOptions.None).OrderBy(x => x));
                 JToken upload = Host.Sql("SELECT file_qury_no, filename, hex(content) AS hex FROM center_file ORDER BY ID DESC LIMIT 1")[0];
                 Assert.Equal(name + ".zip", (string)upload["filename"]);
                 Assert.Equal(BitConverter.ToString(File.ReadAllBytes(Path.Combine(folder, name + ".zip"))).Replace("-", ""), (string)upload["hex"]);
@@ -508,6 +511,14 @@ namespace DordaVik.Tests
                 Click(f, "tsmHandCheck_Click");
                 Assert.True(JToken.DeepEquals(check, LastSent("3202")["input"]["data"]), LastSent("3202").ToString());
                 Assert.Equal(0, (int)LastReply("3202")["infcode"]);
+                string shown = Drain(boxes);
+                Assert.StartsWith("【3202】医保明细对账成功：", shown);
+                Assert.Contains((string)LastReply("3202")["output"]["fileinfo"]["file_qury_no"], shown);
+
+                check["file_qury_no"] = "none";
+                C<RichTextBox>(f, "rtbCheckDetailLog").Text = new JObject { { "data", check } }.ToString();
+                Click(f, "tsmHandCheck_Click");
+                Assert.Equal("【3202】医保明细对账失败：文件查询号[none]不存在\n", Drain(boxes));
             });
         }
     }

@@ -185,7 +185,7 @@ namespace DordaVik.Forms
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     string ValidFlag = "";
-                    if (dt.Rows[i]["ValidFlag"].ToString()=="-1")
+                    if (dt.Rows[i]["ValidFlag"].ToString()=="0")
                     {
                         ValidFlag = "1";
                     }

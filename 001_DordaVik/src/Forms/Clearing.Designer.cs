@@ -231,6 +231,15 @@ namespace DordaVik.Forms
             //发送交易报文
             InvokeHelper centerHelper = new InvokeHelper();
             JObject result = centerHelper.invokeCenterService("3202", Helper.JsonHelper.setCenterInpar("3202", settlInfo.ToString()));
+            string error;
+            if (Helper.JsonHelper.parseCenterReturnJson(result, out error) != 0)
+            {
+                MessageBox.Show("【3202】医保明细对账失败：" + error);
+            }
+            else
+            {
+                MessageBox.Show("【3202】医保明细对账成功：" + result["output"]);
+            }
         }
 
         private void btnClose_Click(object sender, System.EventArgs e)
