@@ -193,13 +193,13 @@ namespace DordaVik.Forms
                     {
                         ValidFlag = "0";
                     }
-                    str2 = "\r\n" + dt.Rows[i]["SettlementID"].ToString() + "\t"
+                    str2 += "\r\n" + dt.Rows[i]["SettlementID"].ToString() + "\t"
                            + dt.Rows[i]["MdtrtID"].ToString() + "\t"
                            + dt.Rows[i]["PersonnelNO"].ToString() + "\t"
                            + dt.Rows[i]["Sumamt"].ToString() + "\t"
                            + dt.Rows[i]["FundPaySumamt"].ToString() + "\t"
                            + dt.Rows[i]["AccountPaySumamt"].ToString() + "\t"
-                           + ValidFlag + str2;
+                           + ValidFlag;
                 }
                 string str3 = str2.Remove(0, 2);
                 writeToTxt(str3, filePath, fileName);

@@ -78,6 +78,7 @@ namespace DordaVik.Forms
                 //2-3. 将返回值显示到申报表
                 DataTable settlementTable=(DataTable)JsonConvert.DeserializeObject(JsonHelper.getDestValue(result, "result.data"), (typeof(DataTable)));
                 dgv_Query_Page.DataSource = settlementTable;
+                dgv_Query_Page.RowStateChanged -= Dgv_Query_Page_RowStateChanged2;
                 dgv_Query_Page.RowStateChanged +=
                                 new DataGridViewRowStateChangedEventHandler(Dgv_Query_Page_RowStateChanged2);
             }

@@ -434,6 +434,7 @@ namespace DordaVik.Forms
                     else
                     {
                         dgv_Query.DataSource = dt;//结果集
+                        dgv_Query.RowStateChanged -= Dgv_Query_RowStateChanged;
                         dgv_Query.RowStateChanged += Dgv_Query_RowStateChanged;//显示序列号
                     }
                 }
