@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.ComponentModel;
 using System.Data;
 using System.IO;
 using System.IO.Compression;
@@ -83,9 +84,16 @@ namespace DordaVik.Tests
         static void Select(Clearing f, string grid, string column, string value)
         {
             var dgv = C<DataGridView>(f, grid);
-            int i = Shown(f, grid).Rows.Cast<DataRow>().ToList().FindIndex(r => r[column].ToString() == value);
-            Assert.True(i >= 0, value + " not shown in " + grid);
-            dgv.CurrentCell = dgv.Rows[i].Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+            DataGridViewRow row = dgv.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => ((DataRowView)r.DataBoundItem)[column].ToString() == value);
+            Assert.True(row != null, value + " not shown in " + grid);
+            dgv.CurrentCell = row.Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+        }
+
+        /// <summary>Sorts <paramref name="grid"/> by <paramref name="column"/>, descending, as a click on its header does.</summary>
+        static void Sort(Clearing f, string grid, string column)
+        {
+            var dgv = C<DataGridView>(f, grid);
+            dgv.Sort(dgv.Columns[column], ListSortDirection.Descending);
         }
 
         static string Drain(ConcurrentQueue<string> boxes)
@@ -165,6 +173,7 @@ namespace DordaVik.Tests
             {
                 JObject a = Settle(Zhang, "420117", insured: Local), b = Settle(Zhang, "420117", insured: Local2);
                 Period(f, "dpST", "dpED");
+                C<ComboBox>(f, "cbxInterface").SelectedIndex = -1; // no interface chosen: all interfaces of the hospital
                 foreach (int group in new[] { 1, 2, 3 }) Pick(f, "cbgGroupSet", group);
                 C<TextBox>(f, "tbSettlOption").Text = "420117";
 
@@ -233,6 +242,9 @@ namespace DordaVik.Tests
                 JObject a = Settle(Zhang, "420114", insured: Local), b = Settle(Zhang, "420114", insured: Local);
                 Tab(f, "tpClearing");
                 Period(f, "dpST_2", "dpED_2");
+                C<TextBox>(f, "tbSettlOption_2").Text = "420110";
+                Click(f, "btnQueryClrSum_Click");
+                Assert.Empty(Shown(f, "dgvClearingSum").Rows);
                 C<TextBox>(f, "tbSettlOption_2").Text = "420114";
                 Click(f, "btnQueryClrSum_Click");
                 DataRow sum = Shown(f, "dgvClearingSum").Rows.Cast<DataRow>().Single();
@@ -310,6 +322,7 @@ namespace DordaVik.Tests
 
                 Click(f, "tmsClearingBack2_Click");
                 Assert.EndsWith("异地清算撤销成功\n", Drain(boxes));
+                Assert.Contains("<DATA_YM>" + DateTime.Today.ToString("yyyyMM") + "</DATA_YM>", (string)LastSent("1618")["input"]);
                 Assert.Equal(0, (int)Host.Sql("SELECT valid FROM center_clearing WHERE ID=" + applied["ID"])[0]["valid"]);
 
                 Click(f, "tmsClearing_2_Click");
@@ -322,6 +335,7 @@ namespace DordaVik.Tests
                 Select(f, "dgvClearingData", "ApplyID", (string)rec["ApplyID"]);
                 Click(f, "btnCancleClearing_Click");
                 Assert.Equal("异地撤销清算成功\n", Drain(boxes));
+                Assert.Equal(appy, (string)JObject.Parse((string)LastSent("1618")["input"])["data"]["clr_appy_evt_id"]);
                 Assert.Equal(0, (int)Host.Sql("SELECT valid FROM center_clearing WHERE msgid='" + rec["ApplyID"] + "'")[0]["valid"]);
                 Assert.Equal(-1, (int)Host.Sql("SELECT ValidFlag FROM BS_MedInsuClearingRecord WHERE ID=" + rec["ID"])[0]["ValidFlag"]);
             });
@@ -374,7 +388,11 @@ namespace DordaVik.Tests
                 Assert.Contains((string)z["setl_id"], Listed("dgv_Query", "setl_id"));
                 Assert.DoesNotContain((string)w["setl_id"], Listed("dgv_Query", "setl_id"));
 
-                // the local list, of the medical type chosen
+                // the local list, of the medical type chosen; none without a business type
+                Pick(f, "chbg_BusinessType", 0, false);
+                Click(f, "uiButton8_Click");
+                Assert.Equal("请选择业务类型！\n", Drain(boxes));
+                Pick(f, "chbg_BusinessType", 0);
                 Click(f, "uiButton8_Click");
                 Drain(boxes);
                 Assert.Contains((string)local["setl_id"], Listed("dgv_Query_Page", "SettlementID"));
@@ -413,12 +431,58 @@ namespace DordaVik.Tests
             });
         }
 
+        /// <summary>Each grid sorted by a column header: the single check, the local clearing and the other-place check take the row selected.</summary>
+        [Fact]
+        public void SortedGrids_TheRowSelectedIsTheOneSent()
+        {
+            OnScreen((f, boxes) =>
+            {
+                DateTime start = DateTime.Now.AddSeconds(-1);
+                Settle(Zhang, "420107", insured: Local);
+                Settle(Zhang, "420109", insured: Local);
+                Settle(Zhang, "420109", insured: Local);
+                JObject w = Settle(Wang, "429007"), local = LocalOnly(Wang, "429008");
+                void Since(string st, string ed) { C<DateTimePicker>(f, st).Value = start; C<DateTimePicker>(f, ed).Value = DateTime.Now.AddMinutes(1); }
+
+                Since("dpST", "dpED");
+                foreach (int group in new[] { 1, 2, 3 }) Pick(f, "cbgGroupSet", group);
+                Click(f, "Btn_Query_Click");
+                Sort(f, "dgvSettlSummary", "setl_optins");
+                Select(f, "dgvSettlSummary", "setl_optins", "420109");
+                typeof(Clearing).GetMethod("Check_Single", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { null });
+                JToken sent = LastSent("3201")["input"]["data"];
+                Assert.Equal(("420109", "2"), ((string)sent["setl_optins"], (string)sent["fixmedins_setl_cnt"]));
+
+                Tab(f, "tpClearing");
+                Since("dpST_2", "dpED_2");
+                Click(f, "btnQueryClrSum_Click");
+                Sort(f, "dgvClearingSum", "setl_optins");
+                Select(f, "dgvClearingSum", "setl_optins", "420109");
+                Click(f, "tmsClearing_2_Click");
+                Assert.EndsWith("本地清算成功\n", Drain(boxes));
+                Assert.Equal("420109", (string)Host.Sql("SELECT setl_optins FROM center_clr ORDER BY ID DESC LIMIT 1")[0]["setl_optins"]);
+
+                Tab(f, "tpOthCheck");
+                Since("dpST_O", "dpED_O");
+                Click(f, "uiButton3_Click");
+                Sort(f, "dgvOthCheck", "SettlementID");
+                Select(f, "dgvOthCheck", "SettlementID", (string)w["setl_id"]);
+                Click(f, "tsmOthPlcCheck_Click");
+                Assert.Equal(("对账成功\n", "429007"), (Drain(boxes), Global.inf.areaCode));
+                Click(f, "uiButton2_Click");
+                string log = C<RichTextBox>(f, "rtbOthCheckResultRecord").Text;
+                Assert.Contains("结算编号：" + local["setl_id"] + "，", log);
+                Assert.DoesNotContain((string)w["setl_id"], log);
+            });
+        }
+
         [Fact]
         public void StepByStep_ExportsZipsAndUploadsAndTheHandCheckSendsTheTypedMessage()
         {
             OnScreen((f, boxes) =>
             {
-                JObject a = Settle(Zhang, "420115", insured: Local);
+                JObject a = Settle(Zhang, "420115", insured: Local), r = Settle(Zhang, "420115", insured: Local);
+                Assert.Equal("0", (string)Host.Post("insu", "09010052", new JObject { { "setl_id", r["setl_id"] }, { "HospitalDr", Global.inf.hospitalDr } })["errorCode"]);
                 Period(f, "dpST", "dpED");
                 foreach (int group in new[] { 1, 2, 3 }) Pick(f, "cbgGroupSet", group);
                 C<TextBox>(f, "tbSettlOption").Text = "420115";
@@ -433,8 +497,10 @@ namespace DordaVik.Tests
                 Assert.Equal("导出TXT成功！\n将TXT压缩为ZIP成功！\nZIP转为有符号整数成功！\n【9101】文件上传成功\n", Drain(boxes));
                 string name = Ui.Field<string>(f, "txtName");
                 string folder = Path.Combine(Global.currentDirectory, "Download");
-                Assert.Equal(string.Join("\t", a["setl_id"], a["mdtrt_id"], Zhang, a["medfee_sumamt"], a["fund_pay_sumamt"], a["acct_pay"], "0"),
-                    File.ReadAllText(Path.Combine(folder, name, name + ".txt")).TrimEnd());
+                // valid 0, refunded (the settlement and its refund row) 1
+                string Line(JObject s, string flag) => string.Join("\t", s["setl_id"], s["mdtrt_id"], Zhang, s["medfee_sumamt"], s["fund_pay_sumamt"], s["acct_pay"], flag);
+                Assert.Equal(new[] { Line(a, "0"), Line(r, "1"), Line(r, "1") }.OrderBy(x => x),
+                    File.ReadAllText(Path.Combine(folder, name, name + ".txt")).TrimEnd().Split(new[] { "\r\n" }, StringSplitOptions.None).OrderBy(x => x));
                 JToken upload = Host.Sql("SELECT file_qury_no, filename, hex(content) AS hex FROM center_file ORDER BY ID DESC LIMIT 1")[0];
                 Assert.Equal(name + ".zip", (string)upload["filename"]);
                 Assert.Equal(BitConverter.ToString(File.ReadAllBytes(Path.Combine(folder, name + ".zip"))).Replace("-", ""), (string)upload["hex"]);
@@ -445,6 +511,14 @@ namespace DordaVik.Tests
                 Click(f, "tsmHandCheck_Click");
                 Assert.True(JToken.DeepEquals(check, LastSent("3202")["input"]["data"]), LastSent("3202").ToString());
                 Assert.Equal(0, (int)LastReply("3202")["infcode"]);
+                string shown = Drain(boxes);
+                Assert.StartsWith("【3202】医保明细对账成功：", shown);
+                Assert.Contains((string)LastReply("3202")["output"]["fileinfo"]["file_qury_no"], shown);
+
+                check["file_qury_no"] = "none";
+                C<RichTextBox>(f, "rtbCheckDetailLog").Text = new JObject { { "data", check } }.ToString();
+                Click(f, "tsmHandCheck_Click");
+                Assert.Equal("【3202】医保明细对账失败：文件查询号[none]不存在\n", Drain(boxes));
             });
         }
     }

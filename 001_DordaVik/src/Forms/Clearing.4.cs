@@ -30,7 +30,7 @@ namespace DordaVik.Forms
                 string str;
                 string strGroup = " ";
                 DataTable dt1 = (DataTable)dgvSettlSummary.DataSource;
-                int idx = dgvSettlSummary.CurrentRow.Index;
+                int idx = dt1.Rows.IndexOf(((DataRowView)dgvSettlSummary.CurrentRow.DataBoundItem).Row);
                 if (cbgGroupSet.GetItemCheckState(0))
                 {
                     strGroup = strGroup + " and Interface_Dr ='" + dt1.Rows[idx]["Interface_dr"].ToString().Replace("'", "''") + "'";
@@ -52,7 +52,7 @@ namespace DordaVik.Forms
                     strGroup = strGroup + " and BillType ='" + dt1.Rows[idx]["BillType"].ToString().Replace("'", "''") + "'";
                 }
 
-                str = "select *  FROM  BS_MedInsuSettlement WHERE Hospital_Dr=" + dtTmp.Rows[i]["HospitalDr"].ToString();
+                str = "select *  FROM  BS_MedInsuSettlement WHERE Hospital_Dr=" + Global.inf.hospitalDr;
                 str = str + " and OccurTime>'" + dpST.Text.Replace("'", "''") + "'";
                 str = str + " and OccurTime<'" + dpED.Text.Replace("'", "''") + "'";
                 if (cbxValid.SelectedIndex != 0)
@@ -185,7 +185,7 @@ namespace DordaVik.Forms
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     string ValidFlag = "";
-                    if (dt.Rows[i]["ValidFlag"].ToString()=="-1")
+                    if (dt.Rows[i]["ValidFlag"].ToString()=="0")
                     {
                         ValidFlag = "1";
                     }
@@ -193,13 +193,13 @@ namespace DordaVik.Forms
                     {
                         ValidFlag = "0";
                     }
-                    str2 = "\r\n" + dt.Rows[i]["SettlementID"].ToString() + "\t"
+                    str2 += "\r\n" + dt.Rows[i]["SettlementID"].ToString() + "\t"
                            + dt.Rows[i]["MdtrtID"].ToString() + "\t"
                            + dt.Rows[i]["PersonnelNO"].ToString() + "\t"
                            + dt.Rows[i]["Sumamt"].ToString() + "\t"
                            + dt.Rows[i]["FundPaySumamt"].ToString() + "\t"
                            + dt.Rows[i]["AccountPaySumamt"].ToString() + "\t"
-                           + ValidFlag + str2;
+                           + ValidFlag;
                 }
                 string str3 = str2.Remove(0, 2);
                 writeToTxt(str3, filePath, fileName);
@@ -282,7 +282,7 @@ namespace DordaVik.Forms
         {
             string error = "";
             DataTable dtTmp = (DataTable)dgvSettlSummary.DataSource;
-            int i = dgvSettlSummary.CurrentRow.Index;
+            int i = dtTmp.Rows.IndexOf(((DataRowView)dgvSettlSummary.CurrentRow.DataBoundItem).Row);
 
             MessageBox.Show(dtTmp.Rows[i]["clr_type"].ToString());
             dynamic jo = new JObject();

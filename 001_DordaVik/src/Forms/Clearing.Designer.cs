@@ -194,10 +194,11 @@ namespace DordaVik.Forms
                 if (OthPlcCheck_Single(out error) != 0)
                 {
                     string currTitle = "【当前人员】：";
-                    string hoverTip = currTitle + dgvDT.Rows[i]["PatientName"].ToString()
-                                                   + "，结算编号：" + dgvDT.Rows[i]["SettlementID"].ToString()
-                                                   + "，清算类别：" + dgvDT.Rows[i]["ClearingType"].ToString()
-                                                   + "，就诊类别(1门诊2住院)：" + dgvDT.Rows[i]["admType"].ToString();
+                    DataRowView row = (DataRowView)dgvOthCheck.Rows[i].DataBoundItem;
+                    string hoverTip = currTitle + row["PatientName"].ToString()
+                                                   + "，结算编号：" + row["SettlementID"].ToString()
+                                                   + "，清算类别：" + row["ClearingType"].ToString()
+                                                   + "，就诊类别(1门诊2住院)：" + row["admType"].ToString();
                     rtbOthCheckResultRecord.AppendText(hoverTip + ";对账失败：" + error + "\r\n");
                     count++;
                 }
@@ -230,6 +231,15 @@ namespace DordaVik.Forms
             //发送交易报文
             InvokeHelper centerHelper = new InvokeHelper();
             JObject result = centerHelper.invokeCenterService("3202", Helper.JsonHelper.setCenterInpar("3202", settlInfo.ToString()));
+            string error;
+            if (Helper.JsonHelper.parseCenterReturnJson(result, out error) != 0)
+            {
+                MessageBox.Show("【3202】医保明细对账失败：" + error);
+            }
+            else
+            {
+                MessageBox.Show("【3202】医保明细对账成功：" + result["output"]);
+            }
         }
 
         private void btnClose_Click(object sender, System.EventArgs e)
@@ -271,7 +281,7 @@ namespace DordaVik.Forms
                 gs += " BillType,";
             }
 
-            sql = sql + " FROM BS_MedInsuSettlement WHERE Hospital_Dr=" + dt.Rows[i]["HospitalDr"].ToString();
+            sql = sql + " FROM BS_MedInsuSettlement WHERE Hospital_Dr=" + Global.inf.hospitalDr;
             sql = sql + " and OccurTime>'" + dpST.Text + "'";
             sql = sql + " and OccurTime<'" + dpED.Text + "'";
             if (cbxInterface.Text != "")
@@ -424,6 +434,7 @@ namespace DordaVik.Forms
                     else
                     {
                         dgv_Query.DataSource = dt;//结果集
+                        dgv_Query.RowStateChanged -= Dgv_Query_RowStateChanged;
                         dgv_Query.RowStateChanged += Dgv_Query_RowStateChanged;//显示序列号
                     }
                 }
