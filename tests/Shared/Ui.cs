@@ -24,7 +24,10 @@ namespace TestSupport
         {
             for (int waited = 0; waited < timeoutMs; waited += 100)
             {
-                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == typeName && f.IsHandleCreated && f.Visible);
+                Form form = null;
+                // Another thread may open or close a form while the list is read: then read it again.
+                try { form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == typeName && f.IsHandleCreated && f.Visible); }
+                catch (InvalidOperationException) { }
                 if (form != null)
                 {
                     form.Invoke(new Action(() => act(form)));
