@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -81,6 +82,7 @@ namespace DordaVik.Tests
 
             JObject reply = OnScreen((form, grid) =>
             {
+                Assert.Equal(new[] { "请先查询结算数据!" }, ScreenDriver.Do(form, "btnPrint_Click"));   // before any query
                 Query(form, setlId, 2);
                 ScreenUser.On(form, () => { rows = grid.RowCount; billType = grid.Rows[0].Cells["BillType"].Value.ToString(); });
                 Assert.Empty(ScreenDriver.Do(form, "btnDesign_Click", dialogs: Design("<Report><TextObject Text=\"退费 [SettlementInfo.PatientName] [ChinessSummat.LSumamt]\"/></Report>", saved)));
@@ -141,18 +143,45 @@ namespace DordaVik.Tests
             Host.Post("insu", "09010051", row);
             string printer = Printer();
             var boxes = new List<string>();
+            List<string> fees = null;
 
             OnScreen((form, grid) =>
             {
                 Query(form, setlId + "X", 1);
                 ScreenUser.On(form, () => ScreenUser.Select(grid, 0));
                 boxes = ScreenDriver.Do(form, "cityToolStripMenuItem_Click");
+                fees = ScreenDriver.Do(form, "FYMXToolStripMenuItem_Click");
             });
 
             Assert.Empty(boxes);
+            Assert.Equal(new[] { "获取HIS费用失败" }, fees);   // and nothing more is done with the fees it lacks
             string printed = Printed(printer);
             Assert.Contains("SettlementID: " + setlId + "X", printed);
             Assert.Contains("medrcdno:   mdtrtCertType: 居民身份证", printed);
+        }
+
+        [Fact]
+        public void Print_OnASortedGrid_PrintsTheChosenRecord()
+        {
+            JObject settled = OutpatientVisit.Settle();
+            string setlId = (string)settled["output"]["setlinfo"]["setl_id"];
+            OutpatientVisit.Refund(settled);
+            string refundPrinter = null, cityPrinter = null;
+
+            OnScreen((form, grid) =>
+            {
+                Query(form, setlId, 0);
+                // the refund first, as a click on the header sorts it: the grid's order is no longer the table's
+                ScreenUser.On(form, () => { grid.Sort(grid.Columns["BillType"], ListSortDirection.Ascending); ScreenUser.Select(grid, 0); });
+                refundPrinter = Printer();
+                Assert.Empty(ScreenDriver.Do(form, "btnPrint_Click"));
+                ScreenUser.On(form, () => ScreenUser.Select(grid, 1));
+                cityPrinter = Printer();
+                Assert.Empty(ScreenDriver.Do(form, "cityToolStripMenuItem_Click"));
+            });
+
+            Assert.Contains("BillType: -1", Printed(refundPrinter));
+            Assert.Contains("BillType: 1 ", Printed(cityPrinter));
         }
 
         [Fact]
@@ -168,6 +197,8 @@ namespace DordaVik.Tests
             OnScreen((form, grid) =>
             {
                 Query(form, setlId, 0);
+                // the refund first, as a click on the header sorts it: the grid's order is no longer the table's
+                ScreenUser.On(form, () => grid.Sort(grid.Columns["BillType"], ListSortDirection.Ascending));
                 int refund = ScreenUser.On(form, () => grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells["BillType"].Value.ToString() == "-1").Index);
                 ScreenUser.On(form, () => ScreenUser.Select(grid, 1 - refund));
                 boxes["992001"] = ScreenDriver.Do(form, "JXCJSToolStripMenuItem_Click");

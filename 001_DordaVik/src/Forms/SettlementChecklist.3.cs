@@ -320,8 +320,13 @@ namespace DordaVik.Forms
 
         public void btnPrint_Click(object sender, EventArgs e)
         {
-            // CurrentRow must be set. Every cell read below must be non-null or ToString throws,
-            // and nothing in this handler catches it.
+            // Before a query, or with no row chosen, there is nothing to print. Every cell read
+            // below must be non-null or ToString throws, and nothing in this handler catches it.
+            if (dgvSettlRecord.RowCount <= 0 || dgvSettlRecord.CurrentRow == null)
+            {
+                MessageBox.Show("请先查询结算数据!");
+                return;
+            }
             int currentIndex = dgvSettlRecord.CurrentRow.Index;
             string type = dgvSettlRecord.Rows[currentIndex].Cells["BillType"].Value.ToString();
             Global.pat.admType = int.Parse(dgvSettlRecord.Rows[currentIndex].Cells["admType"].Value.ToString());
@@ -381,15 +386,15 @@ namespace DordaVik.Forms
                 try
                 {
                     int currentIndex = dgvSettlRecord.CurrentRow.Index;
-                    // The DataSource must be a DataTable, and CurrentRow.Index is assumed to match
-                    // the table row. Sorting the grid can break that match.
-                    DataTable ssow = (DataTable)dgvSettlRecord.DataSource;
+                    // The table row is the one bound to the current grid row, so it stays the
+                    // chosen settlement when the grid is sorted.
+                    DataRow ssow = ((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row;
                     Global.pat.admType = int.Parse(dgvSettlRecord.Rows[currentIndex].Cells["admType"].Value.ToString());
-                    string admID = ssow.Rows[currentIndex]["AdmID"].ToString();
-                    string StlID = ssow.Rows[currentIndex]["SettlementID"].ToString();
-                    string ifVef = ssow.Rows[currentIndex]["ValidFlag"].ToString();
-                    string MdtrtID = ssow.Rows[currentIndex]["MdtrtID"].ToString();
-                    string billType = ssow.Rows[currentIndex]["BillType"].ToString();
+                    string admID = ssow["AdmID"].ToString();
+                    string StlID = ssow["SettlementID"].ToString();
+                    string ifVef = ssow["ValidFlag"].ToString();
+                    string MdtrtID = ssow["MdtrtID"].ToString();
+                    string billType = ssow["BillType"].ToString();
 
                     // "Y" asks for designer mode rather than a direct print.
                     JObject jref = GetFastReportParams("Y", admID, MdtrtID, StlID, ifVef, billType);

@@ -28,19 +28,17 @@ namespace DordaVik.Forms
 
                     string sqlcmd;
 
-                    // CurrentRow.Index is used directly as a DataTable row index. This only
-                    // matches while the grid is unsorted and unfiltered; a sorted view would send
-                    // another record's data.
-                    int row = this.dgvSettlRecord.CurrentRow.Index;
-                    DataTable dttmp = (DataTable)this.dgvSettlRecord.DataSource;
-                    string msgid = dttmp.Rows[row]["msgid"].ToString();
-                    string SettlementID = dttmp.Rows[row]["SettlementID"].ToString();
-                    string ValidFlag = dttmp.Rows[row]["ValidFlag"].ToString();
-                    string MdtrtID = dttmp.Rows[row]["MdtrtID"].ToString();
-                    string BillType = dttmp.Rows[row]["BillType"].ToString();
-                    string AdmID = dttmp.Rows[row]["AdmID"].ToString();
-                    string billID = dttmp.Rows[row]["billID"].ToString();
-                    string recordID = dttmp.Rows[row]["recordID"].ToString();
+                    // The table row bound to the current grid row, so a sorted grid still sends
+                    // the chosen record.
+                    DataRow dttmp = ((DataRowView)this.dgvSettlRecord.CurrentRow.DataBoundItem).Row;
+                    string msgid = dttmp["msgid"].ToString();
+                    string SettlementID = dttmp["SettlementID"].ToString();
+                    string ValidFlag = dttmp["ValidFlag"].ToString();
+                    string MdtrtID = dttmp["MdtrtID"].ToString();
+                    string BillType = dttmp["BillType"].ToString();
+                    string AdmID = dttmp["AdmID"].ToString();
+                    string billID = dttmp["billID"].ToString();
+                    string recordID = dttmp["recordID"].ToString();
 
                     //赋值给结算
                     Global.pat.adm_Dr = int.Parse(AdmID);
@@ -132,8 +130,13 @@ namespace DordaVik.Forms
                     // Interface code "992001" is passed both to the invoker and to the input
                     // builder, so the two values must change together.
                     JObject url = invoker.invokeCenterServiceJXC("992001", JObject.Parse(JsonHelper.setCenterInpar("992001", myto)));
-                    // The success message is shown for any reply that comes back; the centre's
-                    // reply is displayed as-is and not checked for an error code.
+                    // A reply with an error code is shown as a failure; otherwise the centre's reply
+                    // is displayed as-is with the success message.
+                    if (JsonHelper.parseCenterRtnValue(url, out string errMsg) != 0)
+                    {
+                        MessageBox.Show("上传失败：" + errMsg + "，上传返回：" + url.ToString());
+                        return;
+                    }
                     MessageBox.Show("上传成功！！！，上传返回：" + url.ToString());
 
 

@@ -25,16 +25,15 @@ namespace DordaVik.Forms
             try
             {
 
-                int num = dgvSettlRecord.CurrentRow.Index;
-                DataTable dataTable = (DataTable)dgvSettlRecord.DataSource;
-                string mSG_ID = dataTable.Rows[num]["msgid"].ToString();
-                string a = dataTable.Rows[num]["SettlementID"].ToString();
-                string b = dataTable.Rows[num]["ValidFlag"].ToString();
-                string iNSUEntId = dataTable.Rows[num]["MdtrtID"].ToString();
-                string billType = dataTable.Rows[num]["BillType"].ToString();
-                string AdmID = dataTable.Rows[num]["AdmID"].ToString();
-                string billID = dataTable.Rows[num]["billID"].ToString();
-                string recordID = dataTable.Rows[num]["recordID"].ToString();
+                DataRow dataRow = ((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row;
+                string mSG_ID = dataRow["msgid"].ToString();
+                string a = dataRow["SettlementID"].ToString();
+                string b = dataRow["ValidFlag"].ToString();
+                string iNSUEntId = dataRow["MdtrtID"].ToString();
+                string billType = dataRow["BillType"].ToString();
+                string AdmID = dataRow["AdmID"].ToString();
+                string billID = dataRow["billID"].ToString();
+                string recordID = dataRow["recordID"].ToString();
                 // int.Parse throws when AdmID is empty or not a number; the catch shows that
                 // message and nothing is sent.
                 Global.pat.adm_Dr = int.Parse(AdmID);
@@ -96,6 +95,11 @@ namespace DordaVik.Forms
                 inpar.Add("data", OUTPUT_DATA);
                 string value = JsonHelper.setCenterInpar("992002", inpar);
                 JObject output = invoker.invokeCenterServiceJXC("992002", JObject.Parse(value));
+                if (JsonHelper.parseCenterRtnValue(output, out string errMsg) != 0)
+                {
+                    MessageBox.Show("上传失败：" + errMsg + "，上传返回：" + output.ToString());
+                    return;
+                }
                 MessageBox.Show("上传成功+" + output.ToString());
 
             }
@@ -118,18 +122,17 @@ namespace DordaVik.Forms
             }
             try
             {
-                // CurrentRow index is used on the bound DataTable, so this assumes the grid is not
-                // sorted or filtered away from the table's row order.
-                int num = dgvSettlRecord.CurrentRow.Index;
-                DataTable dataTable = (DataTable)dgvSettlRecord.DataSource;
-                string mSG_ID = dataTable.Rows[num]["msgid"].ToString();
-                string a = dataTable.Rows[num]["SettlementID"].ToString();
-                string b = dataTable.Rows[num]["ValidFlag"].ToString();
-                string iNSUEntId = dataTable.Rows[num]["MdtrtID"].ToString();
-                string billType = dataTable.Rows[num]["BillType"].ToString();
-                string AdmID = dataTable.Rows[num]["AdmID"].ToString();
-                string billID = dataTable.Rows[num]["billID"].ToString();
-                string recordID = dataTable.Rows[num]["recordID"].ToString();
+                // The table row bound to the current grid row, so a sorted grid still takes the
+                // chosen settlement.
+                DataRow dataRow = ((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row;
+                string mSG_ID = dataRow["msgid"].ToString();
+                string a = dataRow["SettlementID"].ToString();
+                string b = dataRow["ValidFlag"].ToString();
+                string iNSUEntId = dataRow["MdtrtID"].ToString();
+                string billType = dataRow["BillType"].ToString();
+                string AdmID = dataRow["AdmID"].ToString();
+                string billID = dataRow["billID"].ToString();
+                string recordID = dataRow["recordID"].ToString();
                 Global.pat.adm_Dr = int.Parse(AdmID);
                 Global.pat.billID =  billID;
                 Global.pat.recordID =  recordID;
@@ -152,11 +155,11 @@ namespace DordaVik.Forms
                 string feedetl_str = "";
 
                 //冲销费用明细
-                if (hIS.getHisFee(Global.pat, out feedetl_str) != 0) MessageBox.Show("获取HIS费用失败");
+                if (hIS.getHisFee(Global.pat, out feedetl_str) != 0) { MessageBox.Show("获取HIS费用失败"); return; }
 
                 JObject jObject3 = JObject.Parse(feedetl_str);
                 //转取成医保费用
-                if (mIS.convertHisFeeWithInsuCode(jObject3, out feedetl_str) !=0) MessageBox.Show("获取HIS费用医保对照关系失败");
+                if (mIS.convertHisFeeWithInsuCode(jObject3, out feedetl_str) !=0) { MessageBox.Show("获取HIS费用医保对照关系失败"); return; }
                 JArray jArray = JArray.Parse(JsonHelper.getDestValue(JObject.Parse(feedetl_str), "data"));
 
                 JArray jArray2 = new JArray();

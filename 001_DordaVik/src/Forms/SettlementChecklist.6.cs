@@ -18,22 +18,22 @@ namespace DordaVik.Forms
             }
             try
             {
-                // The grid row index is also used to read the bound DataTable, which assumes the
-                // grid is neither sorted nor filtered apart from its source; a null CurrentRow
-                // throws here and lands in the catch.
+                // The IDs are read from the table row bound to the current grid row, so a sorted
+                // grid still gives the chosen settlement; a null CurrentRow throws here and lands
+                // in the catch.
                 int index = this.dgvSettlRecord.CurrentRow.Index;
-                DataTable dt = (DataTable)this.dgvSettlRecord.DataSource;
+                DataRow dr = ((DataRowView)this.dgvSettlRecord.CurrentRow.DataBoundItem).Row;
                 // The admission type is stored globally before fetching parameters, so the request
                 // below sees the selected patient's type; a non-numeric cell throws
                 // FormatException.
                 Variables.Global.pat.admType = int.Parse(dgvSettlRecord.Rows[index].Cells["admType"].Value.ToString());
-                string admID = dt.Rows[index]["AdmID"].ToString();
-                string settlementId = dt.Rows[index]["SettlementID"].ToString();
-                string validFlag = dt.Rows[index]["ValidFlag"].ToString();
-                string medicalId = dt.Rows[index]["MdtrtID"].ToString();
-                string billType = dt.Rows[index]["BillType"].ToString();
+                string admID = dr["AdmID"].ToString();
+                string settlementId = dr["SettlementID"].ToString();
+                string validFlag = dr["ValidFlag"].ToString();
+                string medicalId = dr["MdtrtID"].ToString();
+                string billType = dr["BillType"].ToString();
                 JObject reqExpansion = new JObject();
-                reqExpansion.Add("MdtrtCertType", dt.Rows[index]["MdtrtCertType"].ToString());
+                reqExpansion.Add("MdtrtCertType", dr["MdtrtCertType"].ToString());
                      // A non-zero result from parseIrisRtnValue means the hospital system rejected
                      // the request, and eMsg carries its reason.
                      JObject obj = cityGetFastReportParams("Y", admID, medicalId, settlementId, validFlag, billType, reqExpansion);

@@ -154,7 +154,7 @@ namespace DordaVik.Forms
             }
             if (this.cbxInterface.Text != "")
             {
-                sqlStr = sqlStr + " and Interface_Dr=" + Global.inf.interfaceDr.ToString();
+                sqlStr = sqlStr + " and Interface_Dr=" + ((DataTable)cbxInterface.DataSource).Rows[cbxInterface.SelectedIndex]["ID"].ToString();
 
             }
             if (this.rbgAdmType.SelectedIndex == 1)
@@ -217,14 +217,13 @@ namespace DordaVik.Forms
         {
             try
             {
-                var idx = dgvSettlRecord.CurrentRow.Index;
-                var dt = (DataTable)dgvSettlRecord.DataSource;
+                var dr = ((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row;
                 JObject joParams = new JObject();
                 joParams.Add("HospitalDr", Global.inf.hospitalDr);
                 joParams.Add("interfaceDr", Global.inf.interfaceDr);
-                joParams.Add("admID", dt.Rows[idx]["AdmID"].ToString());
-                joParams.Add("SettlementID", dt.Rows[idx]["SettlementID"].ToString());
-                joParams.Add("ValidFlag", dt.Rows[idx]["ValidFlag"].ToString());
+                joParams.Add("admID", dr["AdmID"].ToString());
+                joParams.Add("SettlementID", dr["SettlementID"].ToString());
+                joParams.Add("ValidFlag", dr["ValidFlag"].ToString());
                 JObject joInvoke = JsonHelper.setIrisInpar("09010066", joParams);
                 JObject jo = invoker.invokeInsuService(joInvoke.ToString(), "获取结算单信息");
                 return jo;
@@ -254,13 +253,12 @@ namespace DordaVik.Forms
         {
             try
             {
-                var idx = dgvSettlRecord.CurrentRow.Index;
-                var dt = (DataTable)dgvSettlRecord.DataSource;
-                string admId = dt.Rows[idx]["AdmID"].ToString();
-                string setlID = dt.Rows[idx]["SettlementID"].ToString();
-                string valid = dt.Rows[idx]["ValidFlag"].ToString();
-                string psnNo = dt.Rows[idx]["MdtrtID"].ToString();
-                string billType = dt.Rows[idx]["BillType"].ToString();
+                var dr = ((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row;
+                string admId = dr["AdmID"].ToString();
+                string setlID = dr["SettlementID"].ToString();
+                string valid = dr["ValidFlag"].ToString();
+                string psnNo = dr["MdtrtID"].ToString();
+                string billType = dr["BillType"].ToString();
                 JObject joPar = GetFastReportParams("", admId, psnNo, setlID, valid, billType);
                 string msg;
                 if(JsonHelper.parseIrisRtnValue(joPar,out msg)!=0)
