@@ -82,17 +82,18 @@ namespace DordaVik.Tests
                 ScreenDriver.On(f, () => Mapped(f, 0));
                 ScreenDriver.Do(f, "btnQueryHISDirectory_Click");
                 var grid = Ui.Field<DataGridView>(f, "dgvHISDirectory");
-                ScreenDriver.On(f, () => grid.CurrentCell = grid.Rows[1].Cells[1]);
+                // sorted by a click on 医院编码: Y0003 shows first, while the table keeps Y0001 first
+                ScreenDriver.On(f, () => { grid.Sort(grid.Columns["itemCode"], ListSortDirection.Descending); grid.CurrentCell = grid.Rows[0].Cells[1]; });
 
                 Assert.Equal(new[] { "目录对照关系上传成功！" }, ScreenDriver.Do(f, "ToolStripMenuItem_Upload_Click"));
-                var map = CentreMaps("Y0002").Single();
-                Assert.Equal("XM01AEB012E001010100000", (string)map["med_list_codg"]);
+                var map = CentreMaps("Y0003").Single();
+                Assert.Equal("XV06DXX000A001010100000", (string)map["med_list_codg"]);
                 Assert.Equal("101", (string)map["list_type"]);
-                Assert.Equal("布洛芬缓释胶囊", (string)map["fixmedins_hilist_name"]);
+                Assert.Equal("进口营养补充剂", (string)map["fixmedins_hilist_name"]);
 
                 Assert.Equal(new[] { "目录对照撤销成功！" }, ScreenDriver.Do(f, "ToolStripMenuItem_CancelUpload_Click"));
-                Assert.Empty(CentreMaps("Y0002"));
-                Assert.Equal(new[] { "目录对照撤销失败：目录对照信息[Y0002]不存在" }, ScreenDriver.Do(f, "ToolStripMenuItem_CancelUpload_Click"));
+                Assert.Empty(CentreMaps("Y0003"));
+                Assert.Equal(new[] { "目录对照撤销失败：目录对照信息[Y0003]不存在" }, ScreenDriver.Do(f, "ToolStripMenuItem_CancelUpload_Click"));
 
                 ScreenDriver.On(f, () => Mapped(f, 1));
                 ScreenDriver.Do(f, "btnQueryHISDirectory_Click");
@@ -118,16 +119,24 @@ namespace DordaVik.Tests
                     ScreenDriver.Do(f, "btnQueryHISDirectory_Click");
                     Assert.Equal(new[] { "更新完成！" }, ScreenDriver.Do(f, "SFDLToolStripMenuItem_Click"));
                 }
+                // a material code shorter than 20 characters is looked up whole (the centre has no such item)
+                Host.Sql("UPDATE BS_MedInsuDirMap SET InsuCode='C9999' WHERE HisCode='C0001'");
+                ScreenDriver.Do(f, "btnQueryHISDirectory_Click");
+                Assert.Equal(new[] { "更新完成！" }, ScreenDriver.Do(f, "SFDLToolStripMenuItem_Click"));
 
-                // 目录修改 lists the mapped items; its lookup takes one from the centre
+                // 目录修改 lists the mapped items, here sorted by a click on the header; its lookup takes the chosen one from the centre
                 var grid = Ui.Field<DataGridView>(f, "dgvDirectoy");
                 ScreenDriver.On(f, () =>
                 {
                     Ui.Field<TabControl>(f, "tcBasicData").SelectedTab = Ui.Field<TabPage>(f, "tpDirectory");
+                    grid.Sort(grid.Columns[0], ListSortDirection.Descending);
                     ScreenUser.Select(grid, grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells[0].Value.ToString() == "Y0001").Index);
                 });
                 Assert.Equal(new[] { "首条医保编码：XJ01CAA040A001010100000", "首条医保名称：阿莫西林胶囊", "首条开始时间：2022-01-01", "首条收费项目等级：01",
                     "结束时间为空1", "结束时间为空2", "修改成功" }, ScreenDriver.Do(f, "toolStripMenuItem1_Click"));
+                // an item the centre does not list
+                ScreenDriver.On(f, () => ScreenUser.Select(grid, grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells[0].Value.ToString() == "C0001").Index));
+                Assert.Equal(new[] { "医保中心未查询到该目录：C9999" }, ScreenDriver.Do(f, "toolStripMenuItem1_Click"));
             });
             var maps = Host.Sql("SELECT HisCode, InsuName, ChargeItemLevel, ChargeItemLevelName FROM BS_MedInsuDirMap WHERE HisCode IN ('Y0002','C0001','Y0001') ORDER BY HisCode");
             Assert.Equal("C0001|一次性使用输液器|02|乙类", string.Join("|", maps[0].Values()));

@@ -46,8 +46,9 @@ namespace DordaVik.Forms
 
             string errMsg = "";
             string list_type = "";
-            int indexRow = dgvHISDirectory.CurrentRow.Index;
-            DataTable dtShip = (DataTable)dgvHISDirectory.DataSource;
+            // The table row bound to the current grid row, so a sorted grid still uploads the
+            // chosen mapping.
+            DataRow drShip = ((DataRowView)dgvHISDirectory.CurrentRow.DataBoundItem).Row;
             // The direction group index is 0-based, so 1, 2 and 3 select drug (101), treatment
             // (201) and material (301). Any other index leaves list_type empty, and the request is
             // still sent.
@@ -66,10 +67,10 @@ namespace DordaVik.Forms
                 list_type = "301";
             }
             ///获取上传数据
-            string med_list_codg = dtShip.Rows[indexRow]["InsuCode"].ToString();
-            string fixmedins_hilist_name = dtShip.Rows[indexRow]["InsuName"].ToString();
-            string fixmedins_hilist_id = dtShip.Rows[indexRow]["itemCode"].ToString();
-            string itemDesc = dtShip.Rows[indexRow]["itemDesc"].ToString();
+            string med_list_codg = drShip["InsuCode"].ToString();
+            string fixmedins_hilist_name = drShip["InsuName"].ToString();
+            string fixmedins_hilist_id = drShip["itemCode"].ToString();
+            string itemDesc = drShip["itemDesc"].ToString();
             string date = DateTime.Now.ToString("yyyy-MM-dd");
             
             JObject data = new JObject();
@@ -122,12 +123,11 @@ namespace DordaVik.Forms
             }
             string errMsg = "";
             string list_type = "";
-            DataTable dtShip = (DataTable)dgvHISDirectory.DataSource;
-            int indexRow = dgvHISDirectory.CurrentRow.Index;
-            string med_list_codg = dtShip.Rows[indexRow]["InsuCode"].ToString();
+            DataRow drShip = ((DataRowView)dgvHISDirectory.CurrentRow.DataBoundItem).Row;
+            string med_list_codg = drShip["InsuCode"].ToString();
             // Withdrawal identifies the local item by the HisCode column, while upload uses
             // itemCode, so the mapped grid must contain both columns.
-            string fixmedins_hilist_id = dtShip.Rows[indexRow]["HisCode"].ToString();
+            string fixmedins_hilist_id = drShip["HisCode"].ToString();
             int list_type_index = rbgDirecType_C.SelectedIndex + 1;
             if (list_type_index == 1)
             {
@@ -458,8 +458,8 @@ namespace DordaVik.Forms
             else
             {
                 // The selected row's second column is taken as the insurance catalogue code to
-                // look up.
-                DataRow dr = tabChanged.Rows[dgvDirectoy.CurrentRow.Index];
+                // look up; the row is the one bound to the grid's current row, also when sorted.
+                DataRow dr = ((DataRowView)dgvDirectoy.CurrentRow.DataBoundItem).Row;
                 JObject columnValue = new JObject();
                 columnValue.Add("query_date", "");
                 columnValue.Add("hilist_code", dr[1].ToString());
@@ -487,10 +487,20 @@ namespace DordaVik.Forms
 
                 JObject _input = JObject.Parse(JsonHelper.setCenterInpar("1312", data.ToString()));
                 JObject response = invoker.invokeCenterService("1312", _input);
-
+                string errMsg = "";
+                if (JsonHelper.parseCenterRtnValue(response, out errMsg) != 0)
+                {
+                    MessageBox.Show("查询医保目录失败：" + errMsg);
+                    return;
+                }
 
                 ///返回数据集获取
                 DataTable dtbResult = (DataTable)response["output"]["data"].ToObject(typeof(DataTable));
+                if (dtbResult.Rows.Count < 1)
+                {
+                    MessageBox.Show("医保中心未查询到该目录：" + dr[1].ToString());
+                    return;
+                }
                 MessageBox.Show("首条医保编码：" + dtbResult.Rows[0][0].ToString());
                 MessageBox.Show("首条医保名称：" + dtbResult.Rows[0][1].ToString());
                 MessageBox.Show("首条开始时间：" + dtbResult.Rows[0][3].ToString());
@@ -519,7 +529,7 @@ namespace DordaVik.Forms
                 // The local directory entry is updated with the centre's code, name and charge
                 // level. The result is read by parseIrisRtnValue, not parseCenterRtnValue.
                 JObject _outPut = mIS.UpdateDirectoryBySelf(RequestValue);
-                string errMsg = "";
+                errMsg = "";
                 if (JsonHelper.parseIrisRtnValue(_outPut, out errMsg) != 0)
                 {
                     MessageBox.Show("修改失败："+errMsg);

@@ -70,23 +70,28 @@ namespace DordaVik.Forms
                 APPdir.Name = "";
                 APPdir.HisType = directoryType;
                 APPdir.ChargeItemLevel = "";
+                string response = "";
                 // One call to service 1312 per grid row, so the run takes as many round trips as
                 // there are rows.
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     ret.hilist_code = dt.Rows[i][12].ToString();
-                    if (directoryType == "3")
+                    if (directoryType == "3" && dt.Rows[i][12].ToString().Length > 20)
                     {
                         // Type "3" codes are cut to their first 20 characters before the lookup; a
-                        // code shorter than 20 characters throws here.
+                        // code of 20 characters or fewer is looked up as it is.
                         ret.hilist_code = dt.Rows[i][12].ToString().Substring(0,20);
                     }
                     input.data = ret;
                     JObject data = invoker.invokeCenterService("1312", JObject.Parse(JsonHelper.setCenterInpar("1312", input.ToString())));
                     string msg;
-                    // A nonzero result skips the row without any message, and the run still ends
-                    // with the completion notice.
-                    if (JsonHelper.parseCenterReturnJson(data, out msg) == 0)
+                    // A nonzero result skips the row; its code and the centre's message are listed
+                    // when the run ends.
+                    if (JsonHelper.parseCenterReturnJson(data, out msg) != 0)
+                    {
+                        response = response + "<" + ret.hilist_code + "：" + msg + ">";
+                    }
+                    else
                     {
                         System.Data.DataTable dataSource = data["output"]["data"].ToObject<System.Data.DataTable>();
                         for (int j = 0; j < dataSource.Rows.Count; j++)
@@ -98,9 +103,8 @@ namespace DordaVik.Forms
                                 APPdir.Code = dataSource.Rows[j]["hilist_code"].ToString();
                                 APPdir.Name = dataSource.Rows[j]["hilist_name"].ToString();
                                 APPdir.ChargeItemLevel = dataSource.Rows[j]["chrgitm_lv"].ToString();
-                                // A level other than 01, 02 or 03 leaves the level name unchanged
-                                // from the previous update, since the same object is reused across
-                                // rows.
+                                // A level other than 01, 02 or 03 has no level name; it is cleared,
+                                // since the same object is reused across rows.
                                 if (APPdir.ChargeItemLevel == "01")
                                 {
                                     APPdir.ChargeItemLevelName = "甲类";
@@ -113,10 +117,23 @@ namespace DordaVik.Forms
                                 {
                                     APPdir.ChargeItemLevelName = "丙类";
                                 }
+                                else
+                                {
+                                    APPdir.ChargeItemLevelName = "";
+                                }
                                 JObject updateMsg = mIS.UpdateDirectoryBySelf(APPdir);
+                                if (JsonHelper.parseIrisRtnValue(updateMsg, out msg) != 0)
+                                {
+                                    response = response + "<" + APPdir.Code + "：" + msg + ">";
+                                }
                             }
                         }
                     }
+                }
+                if (response != "")
+                {
+                    MessageBox.Show("部分目录更新失败：" + response);
+                    return;
                 }
                 MessageBox.Show("更新完成！");
             }
