@@ -154,7 +154,7 @@ namespace DordaVik.Forms
             }
             if (this.cbxInterface.Text != "")
             {
-                sqlStr = sqlStr + " and Interface_Dr=" + ((DataTable)cbxInterface.DataSource).Rows[cbxInterface.SelectedIndex]["ID"].ToString();
+                sqlStr = sqlStr + " and Interface_Dr=" + interfaceDr.ToString();
 
             }
             if (this.rbgAdmType.SelectedIndex == 1)
