@@ -1,4 +1,5 @@
 using System.IO;
+using System.Net;
 using System.Windows.Forms;
 using HttpServices;
 using Newtonsoft.Json.Linq;
@@ -23,6 +24,7 @@ namespace FastReportFrom.Tests
             Assert.Equal("0", (string)posted["errorCode"]);
             Assert.False(string.IsNullOrEmpty((string)posted["result"]["templateID"]));
             Assert.Contains("01040306", listed);
+            Assert.Equal((SecurityProtocolType)0, ServicePointManager.SecurityProtocol & SecurityProtocolType.Ssl3);
         }
 
         [Fact]

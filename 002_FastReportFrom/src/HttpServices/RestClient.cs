@@ -82,7 +82,7 @@ namespace HttpServices
         public string Post(string data, string hisip, string hisurl, string hisauthorization)
         {
             string baseAddress = string.Format("{0}/{1}", hisip, hisurl);
-            ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;//.NET 4.0以下需要强制设置
+            ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;//.NET 4.0以下需要强制设置
             HttpWebRequest myHttpWebRequest = (HttpWebRequest)WebRequest.Create(baseAddress);
             //请求的方式
             byte[] postBytes = Encoding.GetEncoding("UTF-8").GetBytes(data);
