@@ -25,6 +25,8 @@ namespace FastReportFrom.Tests
                     { "dataResult", dataResult }, { "dataParams", dataParams },
                     { "dataURL", new JObject { { "dataIP", "http://127.0.0.1:18080" }, { "urlAddress", "his" }, { "authorization", "t" } } } } } },
                 { "session", new JArray() } };
+            // A null dataResult leaves the field out of the request.
+            if (dataResult == null) ((JObject)input["params"][0]).Remove("dataResult");
             return JObject.Parse(new FastReportDll().FastReport(input.ToString()));
         }
 
@@ -119,7 +121,7 @@ namespace FastReportFrom.Tests
             var dataParams = new JObject { { "code", "01040308" },
                 { "params", new JArray { new JObject { { "Templates", "SELECT fastReportCode FROM print_template" } } } } };
 
-            JObject reply = Call("N", "T_PRINT", "", dataParams);
+            JObject reply = Call("N", "T_PRINT", null, dataParams);
 
             Assert.Equal("0", (string)reply["errorCode"]);
             string printed = File.ReadAllText(Directory.GetFiles(dir).Single());

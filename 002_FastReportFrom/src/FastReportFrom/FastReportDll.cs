@@ -131,7 +131,7 @@ namespace FastReportFrom
                 {
                     // Data comes from the request's dataResult when present. Otherwise it is
                     // fetched with dataParams, and if both are empty an error is returned.
-                    if (string.IsNullOrEmpty(pas["dataResult"].ToString()))
+                    if (string.IsNullOrEmpty(pas["dataResult"]?.ToString()))
                     {
                         if (pas["dataParams"].ToString() != "")
                         {
