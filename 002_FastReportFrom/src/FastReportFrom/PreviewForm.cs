@@ -59,7 +59,6 @@ namespace FastReportFrom
             // An empty printer name leaves the print settings untouched.
             if (!string.IsNullOrEmpty(reportTemplateDateObj["reportTemplate"]["printer"].ToString()))
             {
-                dReport.PrintPrepared();//报表编译 
                 dReport.PrintSettings.Printer = reportTemplateDateObj["reportTemplate"]["printer"].ToString();
             }
             dReport.Prepare();

@@ -46,7 +46,6 @@ namespace FastReportFrom
                 templateID = reportTemplateDateObj["reportTemplate"]["templateID"].ToString();
                 FastReport.Report dReport = new FastReport.Report();
                 dReport = PrintPrepareParams(dReport);
-                dReport.PrintPrepared();//报表编译 
                 dReport.PrintSettings.ShowDialog = false;//弹出框不显示                
                 if (!string.IsNullOrEmpty(reportTemplateDateObj["reportTemplate"]["printer"].ToString()))
                 {
@@ -77,7 +76,6 @@ namespace FastReportFrom
                 templateID = reportTemplateDateObj["reportTemplate"]["templateID"].ToString();
                 FastReport.Report dReport = new FastReport.Report();
                 dReport = PrintPrepareParams(dReport);
-                dReport.PrintPrepared();//报表编译 
                 dReport.PrintSettings.ShowDialog = false;//弹出框不显示
                 if (!string.IsNullOrEmpty(reportTemplateDateObj["reportTemplate"]["printer"].ToString()))
                 {
