@@ -40,11 +40,12 @@ namespace FastReportFrom
         /// </summary>
         public string Printdata()
         {
+            FastReport.Report dReport = null;
             try
             {
                 // A missing reportTemplate node throws here and is reported as errorCode "-1".
                 templateID = reportTemplateDateObj["reportTemplate"]["templateID"].ToString();
-                FastReport.Report dReport = new FastReport.Report();
+                dReport = new FastReport.Report();
                 dReport = PrintPrepareParams(dReport);
                 dReport.PrintSettings.ShowDialog = false;//弹出框不显示                
                 if (!string.IsNullOrEmpty(reportTemplateDateObj["reportTemplate"]["printer"].ToString()))
@@ -52,12 +53,15 @@ namespace FastReportFrom
                     dReport.PrintSettings.Printer = reportTemplateDateObj["reportTemplate"]["printer"].ToString();
                 }
                 dReport.Print();
-                dReport.Dispose();
             }
             catch (Exception ex)
             {
                 errorCode = "-1";
                 errorMessage = ex.Message;
+            }
+            finally
+            {
+                if (dReport != null) dReport.Dispose();
             }
             jObject.Add("errorCode", errorCode);
             jObject.Add("errorMessage", errorMessage);
@@ -71,10 +75,11 @@ namespace FastReportFrom
         public string PrintPDF(string realPath)
         {
             string PdfbufferStr = "";
+            FastReport.Report dReport = null;
             try
             {
                 templateID = reportTemplateDateObj["reportTemplate"]["templateID"].ToString();
-                FastReport.Report dReport = new FastReport.Report();
+                dReport = new FastReport.Report();
                 dReport = PrintPrepareParams(dReport);
                 dReport.PrintSettings.ShowDialog = false;//弹出框不显示
                 if (!string.IsNullOrEmpty(reportTemplateDateObj["reportTemplate"]["printer"].ToString()))
@@ -86,13 +91,16 @@ namespace FastReportFrom
 
                 PDFExport export = new PDFExport();
                 dReport.Export(export, realPath);
-                dReport.Dispose();
                 PdfbufferStr = ReadFromFile(realPath);
             }
             catch (Exception ex)
             {
                 errorCode = "-1";
                 errorMessage = ex.Message;
+            }
+            finally
+            {
+                if (dReport != null) dReport.Dispose();
             }
             jObject.Add("errorCode", errorCode);
             jObject.Add("errorMessage", errorMessage);
@@ -147,6 +155,8 @@ namespace FastReportFrom
             Res.LoadLocale(path);
             //****终端加载语言包----end-----
 
+            // 传入的报表被新报表替换,先释放
+            if (dReport != null) dReport.Dispose();
             dReport = new FastReport.Report();
             dReport.Dictionary.Clear();
 
