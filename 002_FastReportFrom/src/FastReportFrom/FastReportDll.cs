@@ -43,6 +43,11 @@ namespace FastReportFrom
         {
           
             inputParams = inParams;
+            // 上一次调用的结果不带入本次
+            errorCode = "0";
+            errorMessage = "";
+            pdfName = "";
+            base64Str = "";
             JObject obj = new JObject();
             RestClient httpService = new RestClient();
 
@@ -286,6 +291,7 @@ namespace FastReportFrom
                             errorMessage = "结束";
                         }
                     }
+                    task.Dispose();
                 }
                 else if(designFlag == "PDF")
                 {
@@ -343,6 +349,7 @@ namespace FastReportFrom
                                     errorMessage = "结束";
                                 }
                             }
+                            previewForm.Dispose();
                         }
                         else
                         {
