@@ -43,6 +43,11 @@ namespace FastReportFrom
         {
           
             inputParams = inParams;
+            // 上一次调用的结果不带入本次
+            errorCode = "0";
+            errorMessage = "";
+            pdfName = "";
+            base64Str = "";
             JObject obj = new JObject();
             RestClient httpService = new RestClient();
 
@@ -131,7 +136,7 @@ namespace FastReportFrom
                 {
                     // Data comes from the request's dataResult when present. Otherwise it is
                     // fetched with dataParams, and if both are empty an error is returned.
-                    if (string.IsNullOrEmpty(pas["dataResult"].ToString()))
+                    if (string.IsNullOrEmpty(pas["dataResult"]?.ToString()))
                     {
                         if (pas["dataParams"].ToString() != "")
                         {
@@ -286,6 +291,7 @@ namespace FastReportFrom
                             errorMessage = "结束";
                         }
                     }
+                    task.Dispose();
                 }
                 else if(designFlag == "PDF")
                 {
@@ -343,6 +349,7 @@ namespace FastReportFrom
                                     errorMessage = "结束";
                                 }
                             }
+                            previewForm.Dispose();
                         }
                         else
                         {
