@@ -59,6 +59,7 @@ namespace FastReportFrom
             // An empty printer name leaves the print settings untouched.
             if (!string.IsNullOrEmpty(reportTemplateDateObj["reportTemplate"]["printer"].ToString()))
             {
+                dReport.Prepare();//报表编译 
                 dReport.PrintSettings.Printer = reportTemplateDateObj["reportTemplate"]["printer"].ToString();
             }
             dReport.Prepare();

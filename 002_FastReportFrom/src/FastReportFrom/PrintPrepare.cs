@@ -47,6 +47,7 @@ namespace FastReportFrom
                 templateID = reportTemplateDateObj["reportTemplate"]["templateID"].ToString();
                 dReport = new FastReport.Report();
                 dReport = PrintPrepareParams(dReport);
+                dReport.Prepare();//报表编译 
                 dReport.PrintSettings.ShowDialog = false;//弹出框不显示                
                 if (!string.IsNullOrEmpty(reportTemplateDateObj["reportTemplate"]["printer"].ToString()))
                 {
@@ -81,6 +82,7 @@ namespace FastReportFrom
                 templateID = reportTemplateDateObj["reportTemplate"]["templateID"].ToString();
                 dReport = new FastReport.Report();
                 dReport = PrintPrepareParams(dReport);
+                dReport.Prepare();//报表编译 
                 dReport.PrintSettings.ShowDialog = false;//弹出框不显示
                 if (!string.IsNullOrEmpty(reportTemplateDateObj["reportTemplate"]["printer"].ToString()))
                 {
