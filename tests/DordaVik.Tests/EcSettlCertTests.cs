@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -66,6 +67,32 @@ namespace DordaVik.Tests
             Assert.Equal(2, records.Count);
             Assert.Equal((string)sent[1]["upldBchno"], batchAfter);
             Assert.Equal(batchAfter, (string)records[1]["memo"]);
+        }
+
+        [Fact]
+        public void Upload_OfTheRowChosenInTheSortedList_AndWithNoRowListed_AsksForOne()
+        {
+            OutpatientVisit.Settle();
+            string newest = (string)OutpatientVisit.Settle()["hisInsuInfo"]["InvNo"];
+            var boxes = new List<string>();
+            string chosen = null;
+
+            OnScreen("", (form, grid) =>
+            {
+                // the user sorts the day's certificates by invoice number, newest first, and uploads the first one
+                ScreenUser.On(form, () => { grid.Sort(grid.Columns[0], ListSortDirection.Descending); ScreenUser.Select(grid, 0); });
+                chosen = Cell(form, grid, "InvNo");
+                boxes.AddRange(ScreenDriver.Do(form, "tsmUploadSingle_Click"));
+                // a list with no certificate in it: the row actions ask for one
+                ScreenUser.On(form, () => Ui.Field<Sunny.UI.UITextBox>(form, "tbInvNO").Text = "无此发票");
+                ScreenDriver.Do(form, "btnQuery_Click");
+                foreach (string handler in new[] { "tsmUploadSingle_Click", "tsReUpload_Click", "tsmQueryStatus_Click", "tsmQueryUploadResult_Click" })
+                    boxes.AddRange(ScreenDriver.Do(form, handler));
+            });
+
+            Assert.Equal(newest, chosen);
+            Assert.Equal(new[] { "上传成功！" }.Concat(Enumerable.Repeat("请先查询并选择电子结算凭证！", 4)), boxes);
+            Assert.Single(Host.Sql($"SELECT * FROM center_ecert WHERE elecSetlCertNo='{newest}'"));
         }
 
         [Fact]

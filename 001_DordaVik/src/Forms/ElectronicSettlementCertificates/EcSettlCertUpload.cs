@@ -76,15 +76,20 @@ namespace DordaVik.Forms.ElectronicSettlementCertificates
 
         private int SingleUpload(out string errMsg)
         {
-            // The grid row index is used directly on dtEcSettlCertList, so the grid must show that
-            // table in its original row order. With no current row this throws.
-            int selectRowIndex=dgvEcSettlCertList.CurrentRow.Index;
+            // The row is taken through the grid, so a sorted grid still gives the record shown as
+            // current. Without a current row (no list queried, or none listed) nothing is uploaded.
+            if (dgvEcSettlCertList.CurrentRow == null)
+            {
+                errMsg = "请先查询并选择电子结算凭证！";
+                return -1;
+            }
+            DataRow selectRow = ((DataRowView)dgvEcSettlCertList.CurrentRow.DataBoundItem).Row;
             //1、获取4901入参
             Entity.BaseLine.ElectronicSettlementCertificate.UploadEcSettlCertIn upIn = new Entity.BaseLine.ElectronicSettlementCertificate.UploadEcSettlCertIn();
             JObject jsonIn = new JObject();
-            jsonIn.Add("InvNo", dtEcSettlCertList.Rows[selectRowIndex]["InvNo"].ToString());
-            jsonIn.Add("PrintPaymentInvDr", dtEcSettlCertList.Rows[selectRowIndex]["PrintPaymentInvDr"].ToString());
-            jsonIn.Add("HospDr", dtEcSettlCertList.Rows[selectRowIndex]["HospDr"].ToString());
+            jsonIn.Add("InvNo", selectRow["InvNo"].ToString());
+            jsonIn.Add("PrintPaymentInvDr", selectRow["PrintPaymentInvDr"].ToString());
+            jsonIn.Add("HospDr", selectRow["HospDr"].ToString());
             JObject jsonOut4901 = ecSettlCert.Get4901Input(jsonIn);
             if (Helper.JsonHelper.parseIrisRtnValue(jsonOut4901, out err) != 0)
             {
@@ -150,14 +155,19 @@ namespace DordaVik.Forms.ElectronicSettlementCertificates
 
         private int QueryStatus(out string errMsg)
         {
-            int selectRowIndex = dgvEcSettlCertList.CurrentRow.Index;
+            if (dgvEcSettlCertList.CurrentRow == null)
+            {
+                errMsg = "请先查询并选择电子结算凭证！";
+                return -1;
+            }
+            DataRow selectRow = ((DataRowView)dgvEcSettlCertList.CurrentRow.DataBoundItem).Row;
             JObject jsonQuery = new JObject();
             jsonQuery.Add("fixmedinsCode", Variables.Global.inf.hospitalNO);
             jsonQuery.Add("fixmedinsName", Variables.Global.inf.hospitalName);
             jsonQuery.Add("elecSetlCertCode", "");
             // The invoice number is sent as the certificate number, with an empty code and check
             // code.
-            jsonQuery.Add("elecSetlCertNo", dtEcSettlCertList.Rows[selectRowIndex]["InvNo"].ToString());
+            jsonQuery.Add("elecSetlCertNo", selectRow["InvNo"].ToString());
             jsonQuery.Add("elecSetlCertChkcode", "");
             jsonQuery.Add("elecSetlCertType", 3);//3结算单据
 
@@ -178,8 +188,13 @@ namespace DordaVik.Forms.ElectronicSettlementCertificates
 
         private int QueryUploadResult(out string errMsg)
         {
-            int selectRowIndex = dgvEcSettlCertList.CurrentRow.Index;
-            string upldBchno = dtEcSettlCertList.Rows[selectRowIndex]["UpldBchno"].ToString();
+            if (dgvEcSettlCertList.CurrentRow == null)
+            {
+                errMsg = "请先查询并选择电子结算凭证！";
+                return -1;
+            }
+            DataRow selectRow = ((DataRowView)dgvEcSettlCertList.CurrentRow.DataBoundItem).Row;
+            string upldBchno = selectRow["UpldBchno"].ToString();
             // Without a batch number there is nothing to look up, so the center is not called.
             if (string.IsNullOrEmpty(upldBchno))
             {
@@ -187,14 +202,14 @@ namespace DordaVik.Forms.ElectronicSettlementCertificates
                 return -1;
             }
 
-            string PrintDate = dtEcSettlCertList.Rows[selectRowIndex]["PrintDate"].ToString();              
+            string PrintDate = selectRow["PrintDate"].ToString();              
             JObject jsonQuery = new JObject();
             jsonQuery.Add("fixmedinsCode", Variables.Global.inf.hospitalNO);
             jsonQuery.Add("fixmedinsName",Variables.Global.inf.hospitalName);
             // A one-day range built from the print date. For example, "2024-10-05" becomes
             // "20241005-20241005". Only dashes are removed, so any time part is kept.
             jsonQuery.Add("bizStsb", PrintDate.Replace("-", "") + "-" + PrintDate.Replace("-", ""));
-            jsonQuery.Add("upldBchno", dtEcSettlCertList.Rows[selectRowIndex]["UpldBchno"].ToString());
+            jsonQuery.Add("upldBchno", selectRow["UpldBchno"].ToString());
             JObject jsonOut = ecSettlCert.QueryUploadResult(jsonQuery);
             string errInfo;
             if (Helper.JsonHelper.parseCenterRtnValue(jsonOut, out errInfo) != 0)
@@ -212,13 +227,18 @@ namespace DordaVik.Forms.ElectronicSettlementCertificates
 
         private int ReUpload(out string errMsg)
         {
-            int selectRowIndex = dgvEcSettlCertList.CurrentRow.Index;
+            if (dgvEcSettlCertList.CurrentRow == null)
+            {
+                errMsg = "请先查询并选择电子结算凭证！";
+                return -1;
+            }
+            DataRow selectRow = ((DataRowView)dgvEcSettlCertList.CurrentRow.DataBoundItem).Row;
             //1、获取4901入参
             Entity.BaseLine.ElectronicSettlementCertificate.UploadEcSettlCertIn upIn = new Entity.BaseLine.ElectronicSettlementCertificate.UploadEcSettlCertIn();
             JObject jsonIn = new JObject();
-            jsonIn.Add("InvNo", dtEcSettlCertList.Rows[selectRowIndex]["InvNo"].ToString());
-            jsonIn.Add("PrintPaymentInvDr", dtEcSettlCertList.Rows[selectRowIndex]["PrintPaymentInvDr"].ToString());
-            jsonIn.Add("HospDr", dtEcSettlCertList.Rows[selectRowIndex]["HospDr"].ToString());
+            jsonIn.Add("InvNo", selectRow["InvNo"].ToString());
+            jsonIn.Add("PrintPaymentInvDr", selectRow["PrintPaymentInvDr"].ToString());
+            jsonIn.Add("HospDr", selectRow["HospDr"].ToString());
             JObject jsonOut4901 = ecSettlCert.Get4901Input(jsonIn);
             string errInfo;
             if (Helper.JsonHelper.parseIrisRtnValue(jsonOut4901, out errInfo) != 0)
@@ -318,7 +338,7 @@ namespace DordaVik.Forms.ElectronicSettlementCertificates
             }
             else
             {
-                // This replaces the previous list. All row actions index into this table.
+                // This replaces the previous list. All row actions read its rows through the grid.
                 dtEcSettlCertList = (DataTable)jsonOut["data"].ToObject(typeof(DataTable));
                 dgvEcSettlCertList.DataSource = dtEcSettlCertList;
 
