@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -45,6 +46,7 @@ namespace DordaVik.Tests
             string invNo = (string)OutpatientVisit.Settle()["hisInsuInfo"]["InvNo"];
             var boxes = new List<string>();
             string batchBefore = null, batchAfter = null;
+            JObject matched = null;
 
             string reply = OnScreen(invNo, (form, grid) =>
             {
@@ -54,6 +56,7 @@ namespace DordaVik.Tests
                 ScreenDriver.Do(form, "btnQuery_Click");
                 batchAfter = Cell(form, grid, "UpldBchno");
                 boxes.AddRange(ScreenDriver.Do(form, "tsmQueryUploadResult_Click"));
+                matched = new Business.ElectronicSettlementCertificate().MatchUploadRecord(new JObject { { "InvNo", invNo } });
             });
 
             Assert.Equal("", reply);
@@ -67,6 +70,8 @@ namespace DordaVik.Tests
             Assert.Equal(2, records.Count);
             Assert.Equal((string)sent[1]["upldBchno"], batchAfter);
             Assert.Equal(batchAfter, (string)records[1]["memo"]);
+            // The certificate matched against the upload records: the batch of its last upload.
+            Assert.Equal(batchAfter, (string)matched["data"][0]["UpldBchno"]);
         }
 
         [Fact]
@@ -93,6 +98,31 @@ namespace DordaVik.Tests
             Assert.Equal(newest, chosen);
             Assert.Equal(new[] { "上传成功！" }.Concat(Enumerable.Repeat("请先查询并选择电子结算凭证！", 4)), boxes);
             Assert.Single(Host.Sql($"SELECT * FROM center_ecert WHERE elecSetlCertNo='{newest}'"));
+        }
+
+        [Fact]
+        public void Upload_WhenTheCertificatePdfCannotBeSaved_IsRefused()
+        {
+            string invNo = (string)OutpatientVisit.Settle()["hisInsuInfo"]["InvNo"];
+            var boxes = new List<string>();
+
+            OnScreen(invNo, (form, grid) =>
+            {
+                // the PDF's place in the certificate's folder is taken by a folder, so the downloaded PDF is not saved
+                string pdf = Path.Combine(Variables.Global.curEvt.path, "ElecXml", invNo, invNo + ".pdf");
+                File.Delete(pdf);   // left by an earlier run's upload of the same invoice number
+                Directory.CreateDirectory(pdf);
+                try
+                {
+                    foreach (string handler in new[] { "tsmUploadSingle_Click", "tsReUpload_Click" })
+                        boxes.AddRange(ScreenDriver.Do(form, handler));
+                }
+                finally { Directory.Delete(pdf); }
+            });
+
+            Assert.Equal(2, boxes.Count);
+            Assert.All(boxes, b => Assert.Contains("电子结算凭证PDF下载失败", b));
+            Assert.Empty(Host.Sql($"SELECT * FROM center_ecert WHERE elecSetlCertNo='{invNo}'"));
         }
 
         [Fact]

@@ -237,7 +237,8 @@ namespace DordaVik.Business
         /// <summary>
         /// Builds the upload input: saves each voucher as XML, downloads the PDF, zips the folder,
         /// and puts the base64 archive, file name, incremented count and a fresh batch number into
-        /// the returned object. Reads fields set by SaveXML, so the order of steps matters.
+        /// the returned object; a failed PDF download returns an error object (errorCode,
+        /// errorMessage) instead. Reads fields set by SaveXML, so the order of steps matters.
         /// </summary>
         public JObject Convert4901Input(JObject joSource)
         {
@@ -246,9 +247,12 @@ namespace DordaVik.Business
             SaveXML(JArray.Parse(JsonHelper.getDestValue(jo, "xml")));
             string pdfUrl = JsonHelper.getDestValue(jo, "pdfUrl");
             // The PDF goes into the folder set by the last voucher SaveXML wrote, so with several
-            // vouchers only the last folder gets it and is zipped. A failed download only returns
-            // false, so the zip is still built, just without the PDF.
-            DownloadPdfFile(pdfUrl, folderPath + "\\" + pdfName);
+            // vouchers only the last folder gets it and is zipped. A failed download returns an
+            // error object in place of the input, so no archive without the PDF is uploaded.
+            if (!DownloadPdfFile(pdfUrl, folderPath + "\\" + pdfName))
+            {
+                return JsonHelper.setExceptionJson(-1, "Convert4901Input", "电子结算凭证PDF下载失败：" + pdfUrl);
+            }
             CompressFolderToZIP(folderPath, savePath + "\\ElecXml\\" + ecSettlCertNo + ".zip");
 
             string ftfileCompac = ZipTobase64(savePath + "\\ElecXml\\" + ecSettlCertNo + ".zip");
@@ -281,7 +285,7 @@ namespace DordaVik.Business
         }
         public JObject MatchUploadRecord(JObject joIn)
         {
-            JObject result = invoker.invokeHISService(JsonHelper.setIrisInpar("05110040", joIn).ToString(), "查询某时间段内或某患者电子结算凭证清单");
+            JObject result = invoker.invokeInsuService(JsonHelper.setIrisInpar("09010128", joIn).ToString(), "根据传入的电子凭证记录匹配上传记录表");
             return result;
         }
         public JObject Update(JObject joIn)

@@ -116,6 +116,11 @@ namespace DordaVik.Forms.ElectronicSettlementCertificates
             // the edits above would be lost.
             jsonOut4901Data["xml"] = xmlArray;
             JObject jsonUploadIn = ecSettlCert.Convert4901Input(jsonOut4901Data);
+            if (jsonUploadIn.ContainsKey("errorCode"))
+            {
+                errMsg = "转换4901入参失败：" + jsonUploadIn["errorMessage"];
+                return -1;
+            }
             //3、上传
             JObject jsonUploadOut = ecSettlCert.Upload(jsonUploadIn);
 
@@ -267,6 +272,11 @@ namespace DordaVik.Forms.ElectronicSettlementCertificates
             jsonOut4901Data["xml"] = xmlArray;
              
             JObject jsonReUploadIn = ecSettlCert.Convert4901Input(jsonOut4901Data);
+            if (jsonReUploadIn.ContainsKey("errorCode"))
+            {
+                errMsg = "转换4905入参失败：" + jsonReUploadIn["errorMessage"];
+                return -1;
+            }
             // The converted detail list is renamed to reUploadDetlDTOList, and each entry points
             // back to its own certificate number as the initial one.
             JArray upldDetlArray= JArray.Parse(Helper.JsonHelper.getDestValue(jsonReUploadIn,"upldDetlList"));
