@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -21,10 +22,16 @@ namespace DordaVik.Tests
         /// <summary>The user opens tab <paramref name="index"/> (0 HIS registrations, 1 upload records, 2 circulation and audit, 3 e-prescription query).</summary>
         static void Tab(Form f, int index) => ScreenUser.On(f, () => Ui.Field<TabControl>(f, "tcPrescription").SelectedIndex = index);
 
+        /// <summary>Waits for the Shown handler (it fills the doctor list).</summary>
+        static void Shown(Form f)
+        {
+            for (int i = 0; i < 100 && ScreenUser.On(f, () => Ui.Field<ComboBox>(f, "cbx_DocInfo").DataSource == null); i++) Thread.Sleep(50);
+        }
+
         /// <summary>After the Shown handler (doctor list): 李医生's registrations since June 2024 listed, 张三's (the card in the reader) chosen.</summary>
         static void ChooseRegistration(Form f)
         {
-            for (int i = 0; i < 100 && ScreenUser.On(f, () => Ui.Field<ComboBox>(f, "cbx_DocInfo").DataSource == null); i++) Thread.Sleep(50);
+            Shown(f);
             // no card held from an earlier test: the upload reads the reader's card and registers the visit
             ScreenUser.On(f, () => { Global.pat = new Patients(); Ui.Field<UIDatetimePicker>(f, "dtST").Text = "2024-06-01 00:00:00"; });
             Assert.Empty(ScreenDriver.Do(f, "btn_HISRegQuery_Click"));
@@ -99,10 +106,39 @@ namespace DordaVik.Tests
         }
 
         [Fact]
-        public void InsuQuery_BeforeThePreCheckListIsQueried_AsksForIt()
+        public void InsuQuery_OfTheRowChosenInTheSortedPreCheckList()
         {
             ScreenDriver.Open("PrescribeCirculation", "PrescriptionCirculation", f =>
-                Assert.Equal(new[] { "请先查询电子处方预核验信息！" }, ScreenDriver.Do(f, "btn_InsuQuery_Click")));
+            {
+                ChooseRegistration(f);
+                Upload(f);
+                string newest = Assert.Single(Upload(f)).Split('：')[1];
+                Tab(f, 3);
+                Assert.Empty(ScreenDriver.Do(f, "btn_PreCheckQuery_Click"));
+                // the user sorts the list by the insurance prescription number, newest first, and chooses the first row
+                ScreenDriver.On(f, () =>
+                {
+                    DataGridView grid = Grid(f, "dgv_PresPreChekInfo");
+                    grid.Sort(grid.Columns["HiRxno"], ListSortDirection.Descending);
+                    ScreenUser.Select(grid, 0);
+                });
+                Assert.Empty(ScreenDriver.Do(f, "btn_InsuQuery_Click"));
+                Assert.Equal(new[] { newest }, ScreenDriver.Rows(Grid(f, "dgv_Main_tb"), "hiRxno"));
+            }, Interface13);
+        }
+
+        [Fact]
+        public void InsuQuery_BeforeThePreCheckListIsQueried_OrWithNoRowInIt_AsksForIt()
+        {
+            ScreenDriver.Open("PrescribeCirculation", "PrescriptionCirculation", f =>
+            {
+                Assert.Equal(new[] { "请先查询电子处方预核验信息！" }, ScreenDriver.Do(f, "btn_InsuQuery_Click"));
+                // a certificate with no prescription: the list is bound but empty
+                Shown(f);
+                ScreenDriver.On(f, () => Ui.Field<TextBox>(f, "tb_CertNo").Text = "110101190001010000");
+                Assert.Empty(ScreenDriver.Do(f, "btn_PreCheckQuery_Click"));
+                Assert.Equal(new[] { "请先查询电子处方预核验信息！" }, ScreenDriver.Do(f, "btn_InsuQuery_Click"));
+            });
         }
     }
 }

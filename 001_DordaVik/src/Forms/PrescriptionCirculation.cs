@@ -164,29 +164,27 @@ namespace DordaVik.Forms
             dgv_Otpinfo_tb.DataSource = null;
             dgv_DiseList_tb.DataSource = null;
             // The 7105 query reads its keys (HiRxno, MdtrtId, PatnName, Certno) from the selected
-            // pre-check row. Without that grid bound there is nothing to query.
-            if (dgv_PresPreChekInfo.DataSource == null) {
+            // pre-check row, taken through the grid (which the user may have sorted). Without that
+            // grid bound, or with no row in it, there is nothing to query.
+            if (dgv_PresPreChekInfo.DataSource == null || dgv_PresPreChekInfo.CurrentRow == null) {
 
                 MessageBox.Show("请先查询电子处方预核验信息！");
                 return;
 
             }
-            // CurrentRow is read without a null check. If the pre-check grid is bound but has no
-            // selected row, this line throws.
-            int selectIndex =dgv_PresPreChekInfo.CurrentRow.Index;
-            DataTable dt = (DataTable)dgv_PresPreChekInfo.DataSource;
+            DataRow selectRow = ((DataRowView)dgv_PresPreChekInfo.CurrentRow.DataBoundItem).Row;
             string _Result;
             JObject jo2 = new JObject();
 
             jo2.Add("fixmedinsCode", Global.inf.hospitalNO); //定点医药机构编码
-            jo2.Add("hiRxno", dt.Rows[selectIndex]["HiRxno"].ToString());
-            jo2.Add("mdtrtId", dt.Rows[selectIndex]["MdtrtId"].ToString());
+            jo2.Add("hiRxno", selectRow["HiRxno"].ToString());
+            jo2.Add("mdtrtId", selectRow["MdtrtId"].ToString());
             // ecToken is sent as an empty string rather than left out of the request.
             jo2.Add("ecToken", "");
-            jo2.Add("psnName", dt.Rows[selectIndex]["PatnName"].ToString());
+            jo2.Add("psnName", selectRow["PatnName"].ToString());
             // The certificate type is always sent as "01", whatever the selected row holds.
             jo2.Add("psnCertType", "01");
-            jo2.Add("certno", dt.Rows[selectIndex]["Certno"].ToString());
+            jo2.Add("certno", selectRow["Certno"].ToString());
             JObject joInpar = new JObject();
             joInpar.Add("data", jo2);
             JObject outParams = invoker.invokeCenterService("7105", JsonHelper.setCenterInpar("7105", (joInpar)));
@@ -767,19 +765,20 @@ namespace DordaVik.Forms
         /// <param name="fileName">文件全名</param>
         public string DocumentToBase64Str(string fileName)
         {
-            // FileMode.Open throws if the file does not exist. The stream is closed only on
-            // success, because there is no try/finally.
-            FileStream fs = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
-           
-            byte[] btFile = new byte[fs.Length];
-            // A single Read call is relied on to fill the whole buffer; its return count is not
-            // checked.
-            fs.Read(btFile, 0, btFile.Length);
+            // FileMode.Open throws if the file does not exist. The stream is closed by the using,
+            // also when reading throws.
+            using (FileStream fs = new System.IO.FileStream(fileName, System.IO.FileMode.Open))
+            {
+                byte[] btFile = new byte[fs.Length];
+                // A single Read call is relied on to fill the whole buffer; its return count is not
+                // checked.
+                fs.Read(btFile, 0, btFile.Length);
             
-            string strBase64 = Convert.ToBase64String(btFile);
+                string strBase64 = Convert.ToBase64String(btFile);
            
-            fs.Close();
-            return strBase64;
+                fs.Close();
+                return strBase64;
+            }
         }
 
         
