@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -93,6 +94,27 @@ namespace DordaVik.Tests
             });
             Assert.Equal(-(decimal)setl["medfee_sumamt"], (decimal)Refund(setlId)["medfee_sumamt"]);
             Assert.Equal("1|0|;-1|0|", string.Join(";", Platform(setlId).Select(r => string.Join("|", r.Values()))));
+        }
+
+        [Fact]
+        public void ReverseBySettlement_OfTheRowChosenInTheSortedList_AndWithNoRowListed_AsksForOne()
+        {
+            OutpatientSettlement();
+            string newest = (string)OutpatientSettlement()["setl_id"];
+            ScreenDriver.Open("Exception", "HandleException", f =>
+            {
+                var grid = Ui.Field<DataGridView>(f, "dgvSettlRecord");
+                foreach (string handler in new[] { "btnReverseBySettl_Click", "btCancleSettl_Click" })
+                    Assert.Equal(new[] { "请先查询并选择结算记录！" }, ScreenDriver.Do(f, handler));
+                Assert.Equal(new[] { "请先查询并选择交易日志！" }, ScreenDriver.Do(f, "btnReverseByLog_Click"));
+
+                // the user sorts 张三's settlements by settlement number, newest first, and reverses the first one
+                ScreenDriver.On(f, () => Text(f, "tbName", "张三"));
+                ScreenDriver.Do(f, "btnQuerySettleRec_Click");
+                ScreenDriver.On(f, () => { grid.Sort(grid.Columns["SettlementID"], ListSortDirection.Descending); ScreenUser.Select(grid, 0); });
+                ScreenDriver.Do(f, "btnReverseBySettl_Click");
+            });
+            Assert.NotNull(Refund(newest));
         }
 
         [Fact]
