@@ -182,8 +182,13 @@ namespace DordaVik.Tests
             signed.Add("data", data);
             Assert.True(SMUtil.verify(signed.ToString(), Global.inf.Secret, Global.inf.publicKey, (string)env["signData"]));
 
-            string back = Call<string>("insDecryptInventory", new JObject { { "data", env } });
+            // The platform's reply is signed over its decrypted content; one whose signature does not fit it is refused.
+            var reply = new JObject { { "encData", env["encData"] }, { "signData", SMUtil.sign(data, Global.inf.Secret, Global.inf.privateKey) } };
+            string back = Call<string>("insDecryptInventory", new JObject { { "data", reply } });
             Assert.True(JToken.DeepEquals(data, JToken.Parse(back)), back);
+            reply["signData"] = env["signData"];
+            var refused = JObject.Parse(Call<string>("insDecryptInventory", new JObject { { "data", reply } }));
+            Assert.Equal((-1, "验签失败，请核查!"), ((int)refused["infcode"], (string)refused["err_msg"]));
         }
 
         [Fact]

@@ -100,6 +100,10 @@ namespace DordaVik.Helper
             DordaVik.Variables.Global.writeLog("解密：" + returnStr);
             bool verify = SMUtil.verify(returnStr, DordaVik.Variables.Global.inf.Secret, DordaVik.Variables.Global.inf.publicKey, data["data"]["signData"].ToString());
             DordaVik.Variables.Global.writeLog("验签：" + verify);
+            if (!verify)
+            {
+                return new JObject { { "infcode", -1 }, { "err_msg", "验签失败，请核查!" } }.ToString();
+            }
             return returnStr.ToString();
         }
     }
