@@ -192,6 +192,12 @@ namespace DordaVik.Tests
         }
 
         [Fact]
+        public void Compress_KeepsSpacesInStringsAfterAValueEndingInAnEscapedBackslash()
+        {
+            Assert.Equal("{\"dir\":\"D:\\\\\",\"name\":\"张 三\"}", Call<string>("Compress", "{ \"dir\": \"D:\\\\\", \"name\": \"张 三\" }"));
+        }
+
+        [Fact]
         public void IniFile_ReadsTheConfigurationAsTheCallersBuildItsPath()
         {
             string dir = Path.Combine(Path.GetTempPath(), "ini-" + Guid.NewGuid().ToString("N"));

@@ -96,8 +96,8 @@ namespace DordaVik.Helper
                 // tokens is dropped.
                 while ((nextCharacter = reader.Read()) > -1)
                 {
-                    // Only the single preceding character is checked, so an escaped backslash
-                    // before a closing quote (\\") is still treated as escaping that quote.
+                    // The preceding character is checked; an escaped backslash (\\) does not count
+                    // as one, so the quote after it still closes the string.
                     if (previousValue != 92 && nextCharacter == 34)
                     {
                         if (!flag1)
@@ -115,7 +115,7 @@ namespace DordaVik.Helper
                     {
                         builder.Append((char)nextCharacter);
                     }
-                    previousValue = nextCharacter;
+                    previousValue = previousValue == 92 && nextCharacter == 92 ? -1 : nextCharacter;
                 }
             }
             return builder.ToString();
