@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel.DataAnnotations;
 using System.IO;
 using System.Linq;
 using DordaVik.Common;
@@ -195,6 +196,17 @@ namespace DordaVik.Tests
         public void Compress_KeepsSpacesInStringsAfterAValueEndingInAnEscapedBackslash()
         {
             Assert.Equal("{\"dir\":\"D:\\\\\",\"name\":\"张 三\"}", Call<string>("Compress", "{ \"dir\": \"D:\\\\\", \"name\": \"张 三\" }"));
+        }
+
+        [Fact]
+        public void ChronicDiseaseRecord_TakesAFullInstitutionNameWithItsNumber()
+        {
+            var record = new DordaVik.Entity.Base.Settlement.Record.QueryChronicDiseaseRecord
+            {
+                ide_fixmedins_name = "武汉市某某区某某街道社区卫生服务中心附属第一门诊部（慢特病定点）",
+                ide_fixmedins_no = "H42010200001"
+            };
+            Assert.True(Validator.TryValidateObject(record, new ValidationContext(record), null, true));
         }
 
         [Fact]

@@ -215,16 +215,16 @@ namespace DordaVik.Entity.Base.Settlement.Record
         /// <summary>
         /// 认定定点医药机构名称
         /// </summary>
-        [Column(Name = "IdeFixmedinsName", DbType = "VarChar(30)")]
-        [StringLength(30)]
+        [Column(Name = "IdeFixmedinsName", DbType = "VarChar(200)")]
+        [StringLength(200)]
         [DisplayName("认定定点医药机构名称")]
         public string ide_fixmedins_name { get; set; }
 
         /// <summary>
         /// 认定顶点医药机构编号
         /// </summary>
-        [Column(Name = "IdeFixmedinsNo", DbType = "VarChar(200)")]
-        [StringLength(200)]
+        [Column(Name = "IdeFixmedinsNo", DbType = "VarChar(30)")]
+        [StringLength(30)]
         [DisplayName("认定顶点医药机构编号")]
         public string ide_fixmedins_no { get; set; }
 
