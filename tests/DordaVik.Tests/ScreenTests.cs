@@ -76,5 +76,20 @@ namespace DordaVik.Tests
         {
             Assert.Equal("", OpenAndClose("ToPutOnRecord", "ToPutOnRecord"));
         }
+
+        [Fact]
+        public void ProgressDialog_ShowAsync_ShowsTheWindow()
+        {
+            Ui.RunSta(() =>
+            {
+                using (var dialog = new Common.ProgressDialog())
+                {
+                    dialog.ShowAsync();
+                    Application.DoEvents();
+                    Assert.True(dialog.Visible);
+                }
+            });
+        }
+
     }
 }

@@ -174,9 +174,12 @@ namespace DordaVik.Common
             }
         }
 
-        public async void ShowAsync()
+        /// <summary>
+        /// 在创建窗体的界面线程上非模态显示，不等待窗体关闭
+        /// </summary>
+        public void ShowAsync()
         {
-            await Task.Run(() => progressBar1.Show());
+            this.Show();
         }
         private void CancelButton_Click(object sender, EventArgs e)
         {
