@@ -91,5 +91,26 @@ namespace DordaVik.Tests
             });
         }
 
+        [Fact]
+        public void DrugGrids_CaptionEachColumnWithItsOwnField()
+        {
+            // GridViewSetter is internal to DordaVik.dll; its grids are laid out as the screens lay them out.
+            Type type = typeof(InsuBusiness).Assembly.GetType("DordaVik.FormSetter.GridViewSetter");
+            object setter = Activator.CreateInstance(type, true);
+            DataGridView Grid(string method)
+            {
+                var dgv = new DataGridView();
+                type.GetMethod(method).Invoke(setter, new object[] { dgv });
+                return dgv;
+            }
+            var upload = Grid("SetHeaderTextOfPerUseDrugInfo");
+            var lines = Grid("SetHeaderTextOfPresDetlListInfo");
+
+            Assert.Equal(new[] { "定点医药机构名称", "人员编号", "数量", "单价", "医保目录编码", "规格", "生育费用标志" },
+                new[] { "fixmedins_name", "psn_no", "cnt", "pric", "hilist_code", "spec", "matn_fee_flag" }.Select(c => upload.Columns[c].HeaderText));
+            Assert.Equal(upload.ColumnCount, upload.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText).Distinct().Count());
+            Assert.Equal(new[] { "医疗目录编码", "定点医药机构目录编号", "中药类别代码", "中药类别名称", "基本药物标志" },
+                new[] { "medListCodg", "fixmedinsHilistId", "tcmdrugTypeCode", "tcmdrugTypeName", "basMednFlag" }.Select(c => lines.Columns[c].HeaderText));
+        }
     }
 }
