@@ -86,6 +86,19 @@ namespace DordaVik.Tests
         }
 
         [Fact]
+        public void CentreFileDownload_ThatTheCentreRefuses_LeavesTheLocalFileFree()
+        {
+            Assert.Equal(0, (int)Host.Call("Init", Host.Input("Init"))["errorCode"]);
+            object centre = New("CenterBusiness");
+            var cert = new JObject { { "output", new JObject { { "file_qury_no", "F-NONE" }, { "filename", "none.zip" } } } };
+
+            var reply = (JObject)centre.GetType().GetMethod("SaveFile").Invoke(centre, new object[] { cert });
+
+            Assert.Equal(-100, (int)reply["errorCode"]);
+            using (new System.IO.FileStream(Global.curEvt.path + "/Download/none.zip", System.IO.FileMode.Open, System.IO.FileAccess.ReadWrite, System.IO.FileShare.None)) { }
+        }
+
+        [Fact]
         public void ReadCard_Sends1101FromThePatientHeldAndFillsTheGlobalsFromTheReply()
         {
             Global.pat = new Patients { mdtrtcertType = "02", mdtrtcertNO = LiSiCert, certType = "01", certNO = LiSiCert, name = "李四", card = new Card { SN = "S1" } };

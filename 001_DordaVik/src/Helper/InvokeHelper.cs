@@ -1216,6 +1216,8 @@ namespace DordaVik.Helper
             string errorDesc = string.Empty;
             int errorCode = 0;
             string resultStr = string.Empty;
+            FileStream fs = null;
+            HttpWebResponse response = null;
             try
             {
                 JObject joData = JObject.Parse(data);
@@ -1238,7 +1240,7 @@ namespace DordaVik.Helper
                     File.Delete(serverPath);
                 }
 
-                FileStream fs = new FileStream(serverPath, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
+                fs = new FileStream(serverPath, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
 
                 Global.curEvt.URL = Global.inf.centerURL;
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Global.curEvt.URL);
@@ -1259,12 +1261,13 @@ namespace DordaVik.Helper
                     outData = null;
                     errorCode = -100;
                     errorDesc = "连接服务器失败!";
+                    throw new Exception(errorDesc);
                 }
 
                 outData.Write(bData, 0, bData.Length);
                 outData.Close();
 
-                HttpWebResponse response = request.GetResponse() as HttpWebResponse;
+                response = request.GetResponse() as HttpWebResponse;
                 Stream responseStream = response.GetResponseStream();
                 byte[] buffer = new byte[1024];
                 int totalSize = 0;
@@ -1299,6 +1302,8 @@ namespace DordaVik.Helper
             }
             finally
             {
+                fs?.Close();
+                response?.Close();
                 Global.writeLog("DownloadCenterFile(" + Global.curEvt.URL + ")", data, resultStr);
             }
         }
