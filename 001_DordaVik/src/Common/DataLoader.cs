@@ -92,20 +92,28 @@ namespace DordaVik.Common
             {
                 progressDialog.SetProgress(total);
 
-                r = _delegateFunc.Invoke(out err, progress =>
+                try
                 {
-                    if (!_backgroundWorker.CancellationPending)
+                    r = _delegateFunc.Invoke(out err, progress =>
                     {
-                        // 报告进度
-                        _backgroundWorker.ReportProgress(progress);
-                    }
-                    else
-                    {
-                        // Throwing ends the job. BackgroundWorker passes the exception to
-                        // RunWorkerCompleted as e.Error, so onCompleted is not called.
-                        throw new OperationCanceledException();
-                    }
-                });
+                        if (!_backgroundWorker.CancellationPending)
+                        {
+                            // 报告进度
+                            _backgroundWorker.ReportProgress(progress);
+                        }
+                        else
+                        {
+                            // Throwing ends the job; it is caught below and marks the run
+                            // cancelled, so onCompleted is not called.
+                            throw new OperationCanceledException();
+                        }
+                    });
+                }
+                catch (OperationCanceledException)
+                {
+                    e.Cancel = true;
+                    return;
+                }
             }
             else
             {
