@@ -119,8 +119,8 @@ namespace DordaVik.Entity
 
         private static void DataGridView_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
-            // Columns are resized only when both indexes are -1.
-            if (e.RowIndex == -1 && e.ColumnIndex == -1)
+            // Columns are resized when the value of a cell changes.
+            if (e.RowIndex != -1 && e.ColumnIndex != -1)
             {
                 // 调整所有列的列宽
                 AdjustColumnWidths((DataGridView)sender);
@@ -133,8 +133,8 @@ namespace DordaVik.Entity
             for (int col = 0; col < dataGridView.Columns.Count; col++)
             {
                 DataGridViewColumn column = dataGridView.Columns[col];
-                // The width is measured in UTF-8 bytes, not pixels, with the header as the
-                // minimum.
+                // The width is measured in UTF-8 bytes, 6.5 pixels each as in SetHeaderText, with
+                // the header as the minimum.
                 float maxWidth = CalculateVarCharLength(column.HeaderText);
                 float oldWidth = maxWidth;
                 foreach (DataGridViewRow row in dataGridView.Rows)
@@ -147,7 +147,7 @@ namespace DordaVik.Entity
                 }
 
                 // 设置列宽为最佳匹配
-                column.Width = (int)Math.Ceiling(maxWidth) + 5; // 增加一些额外的空间
+                column.Width = (int)Math.Ceiling(maxWidth * 6.5f) + 5; // 增加一些额外的空间
             }
         }
     }
