@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel.DataAnnotations;
 using System.IO;
 using System.Linq;
 using DordaVik.Common;
@@ -182,8 +183,30 @@ namespace DordaVik.Tests
             signed.Add("data", data);
             Assert.True(SMUtil.verify(signed.ToString(), Global.inf.Secret, Global.inf.publicKey, (string)env["signData"]));
 
-            string back = Call<string>("insDecryptInventory", new JObject { { "data", env } });
+            // The platform's reply is signed over its decrypted content; one whose signature does not fit it is refused.
+            var reply = new JObject { { "encData", env["encData"] }, { "signData", SMUtil.sign(data, Global.inf.Secret, Global.inf.privateKey) } };
+            string back = Call<string>("insDecryptInventory", new JObject { { "data", reply } });
             Assert.True(JToken.DeepEquals(data, JToken.Parse(back)), back);
+            reply["signData"] = env["signData"];
+            var refused = JObject.Parse(Call<string>("insDecryptInventory", new JObject { { "data", reply } }));
+            Assert.Equal((-1, "验签失败，请核查!"), ((int)refused["infcode"], (string)refused["err_msg"]));
+        }
+
+        [Fact]
+        public void Compress_KeepsSpacesInStringsAfterAValueEndingInAnEscapedBackslash()
+        {
+            Assert.Equal("{\"dir\":\"D:\\\\\",\"name\":\"张 三\"}", Call<string>("Compress", "{ \"dir\": \"D:\\\\\", \"name\": \"张 三\" }"));
+        }
+
+        [Fact]
+        public void ChronicDiseaseRecord_TakesAFullInstitutionNameWithItsNumber()
+        {
+            var record = new DordaVik.Entity.Base.Settlement.Record.QueryChronicDiseaseRecord
+            {
+                ide_fixmedins_name = "武汉市某某区某某街道社区卫生服务中心附属第一门诊部（慢特病定点）",
+                ide_fixmedins_no = "H42010200001"
+            };
+            Assert.True(Validator.TryValidateObject(record, new ValidationContext(record), null, true));
         }
 
         [Fact]
