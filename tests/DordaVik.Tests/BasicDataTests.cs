@@ -111,33 +111,41 @@ namespace DordaVik.Tests
             // maps gone stale: a drug, and a material (looked up by the first 20 characters of its code); one more for 目录修改
             Host.Sql("UPDATE BS_MedInsuDirMap SET InsuName='旧名', ChargeItemLevel='03', ChargeItemLevelName='丙类' WHERE HisCode IN ('Y0002','C0001')");
             Host.Sql("UPDATE BS_MedInsuDirMap SET InsuName='旧名', ChargeItemLevel='03' WHERE HisCode='Y0001'");
-            ScreenDriver.Open("BasicData", "BasicData", f =>
+            try
             {
-                foreach (int type in new[] { 0, 2 })
+                ScreenDriver.Open("BasicData", "BasicData", f =>
                 {
-                    ScreenDriver.On(f, () => Mapped(f, type));
+                    foreach (int type in new[] { 0, 2 })
+                    {
+                        ScreenDriver.On(f, () => Mapped(f, type));
+                        ScreenDriver.Do(f, "btnQueryHISDirectory_Click");
+                        Assert.Equal(new[] { "更新完成！" }, ScreenDriver.Do(f, "SFDLToolStripMenuItem_Click"));
+                    }
+                    // a material code shorter than 20 characters is looked up whole (the centre has no such item)
+                    Host.Sql("UPDATE BS_MedInsuDirMap SET InsuCode='C9999' WHERE HisCode='C0001'");
                     ScreenDriver.Do(f, "btnQueryHISDirectory_Click");
                     Assert.Equal(new[] { "更新完成！" }, ScreenDriver.Do(f, "SFDLToolStripMenuItem_Click"));
-                }
-                // a material code shorter than 20 characters is looked up whole (the centre has no such item)
-                Host.Sql("UPDATE BS_MedInsuDirMap SET InsuCode='C9999' WHERE HisCode='C0001'");
-                ScreenDriver.Do(f, "btnQueryHISDirectory_Click");
-                Assert.Equal(new[] { "更新完成！" }, ScreenDriver.Do(f, "SFDLToolStripMenuItem_Click"));
 
-                // 目录修改 lists the mapped items, here sorted by a click on the header; its lookup takes the chosen one from the centre
-                var grid = Ui.Field<DataGridView>(f, "dgvDirectoy");
-                ScreenDriver.On(f, () =>
-                {
-                    Ui.Field<TabControl>(f, "tcBasicData").SelectedTab = Ui.Field<TabPage>(f, "tpDirectory");
-                    grid.Sort(grid.Columns[0], ListSortDirection.Descending);
-                    ScreenUser.Select(grid, grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells[0].Value.ToString() == "Y0001").Index);
+                    // 目录修改 lists the mapped items, here sorted by a click on the header; its lookup takes the chosen one from the centre
+                    var grid = Ui.Field<DataGridView>(f, "dgvDirectoy");
+                    ScreenDriver.On(f, () =>
+                    {
+                        Ui.Field<TabControl>(f, "tcBasicData").SelectedTab = Ui.Field<TabPage>(f, "tpDirectory");
+                        grid.Sort(grid.Columns[0], ListSortDirection.Descending);
+                        ScreenUser.Select(grid, grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells[0].Value.ToString() == "Y0001").Index);
+                    });
+                    Assert.Equal(new[] { "首条医保编码：XJ01CAA040A001010100000", "首条医保名称：阿莫西林胶囊", "首条开始时间：2022-01-01", "首条收费项目等级：01",
+                        "结束时间为空1", "结束时间为空2", "修改成功" }, ScreenDriver.Do(f, "toolStripMenuItem1_Click"));
+                    // an item the centre does not list
+                    ScreenDriver.On(f, () => ScreenUser.Select(grid, grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells[0].Value.ToString() == "C0001").Index));
+                    Assert.Equal(new[] { "医保中心未查询到该目录：C9999" }, ScreenDriver.Do(f, "toolStripMenuItem1_Click"));
                 });
-                Assert.Equal(new[] { "首条医保编码：XJ01CAA040A001010100000", "首条医保名称：阿莫西林胶囊", "首条开始时间：2022-01-01", "首条收费项目等级：01",
-                    "结束时间为空1", "结束时间为空2", "修改成功" }, ScreenDriver.Do(f, "toolStripMenuItem1_Click"));
-                // an item the centre does not list
-                ScreenDriver.On(f, () => ScreenUser.Select(grid, grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells[0].Value.ToString() == "C0001").Index));
-                Assert.Equal(new[] { "医保中心未查询到该目录：C9999" }, ScreenDriver.Do(f, "toolStripMenuItem1_Click"));
-            });
+            }
+            finally
+            {
+                // the fee uploads of other tests price C0001 under its own code
+                Host.Sql("UPDATE BS_MedInsuDirMap SET InsuCode='C14020302400100000000' WHERE HisCode='C0001'");
+            }
             var maps = Host.Sql("SELECT HisCode, InsuName, ChargeItemLevel, ChargeItemLevelName FROM BS_MedInsuDirMap WHERE HisCode IN ('Y0002','C0001','Y0001') ORDER BY HisCode");
             Assert.Equal("C0001|一次性使用输液器|02|乙类", string.Join("|", maps[0].Values()));
             Assert.Equal("Y0001|阿莫西林胶囊|01|甲类", string.Join("|", maps[1].Values()));
