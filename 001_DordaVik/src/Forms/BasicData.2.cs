@@ -48,7 +48,8 @@ namespace DordaVik.Forms
             string list_type = "";
             // The table row bound to the current grid row, so a sorted grid still uploads the
             // chosen mapping.
-            DataRow drShip = ((DataRowView)dgvHISDirectory.CurrentRow.DataBoundItem).Row;
+            DataTable dtShip = (DataTable)dgvHISDirectory.DataSource;
+            int indexRow = dtShip.Rows.IndexOf(((DataRowView)dgvHISDirectory.CurrentRow.DataBoundItem).Row);
             // The direction group index is 0-based, so 1, 2 and 3 select drug (101), treatment
             // (201) and material (301). Any other index leaves list_type empty, and the request is
             // still sent.
@@ -67,10 +68,10 @@ namespace DordaVik.Forms
                 list_type = "301";
             }
             ///获取上传数据
-            string med_list_codg = drShip["InsuCode"].ToString();
-            string fixmedins_hilist_name = drShip["InsuName"].ToString();
-            string fixmedins_hilist_id = drShip["itemCode"].ToString();
-            string itemDesc = drShip["itemDesc"].ToString();
+            string med_list_codg = dtShip.Rows[indexRow]["InsuCode"].ToString();
+            string fixmedins_hilist_name = dtShip.Rows[indexRow]["InsuName"].ToString();
+            string fixmedins_hilist_id = dtShip.Rows[indexRow]["itemCode"].ToString();
+            string itemDesc = dtShip.Rows[indexRow]["itemDesc"].ToString();
             string date = DateTime.Now.ToString("yyyy-MM-dd");
             
             JObject data = new JObject();
@@ -123,11 +124,12 @@ namespace DordaVik.Forms
             }
             string errMsg = "";
             string list_type = "";
-            DataRow drShip = ((DataRowView)dgvHISDirectory.CurrentRow.DataBoundItem).Row;
-            string med_list_codg = drShip["InsuCode"].ToString();
+            DataTable dtShip = (DataTable)dgvHISDirectory.DataSource;
+            int indexRow = dtShip.Rows.IndexOf(((DataRowView)dgvHISDirectory.CurrentRow.DataBoundItem).Row);
+            string med_list_codg = dtShip.Rows[indexRow]["InsuCode"].ToString();
             // Withdrawal identifies the local item by the HisCode column, while upload uses
             // itemCode, so the mapped grid must contain both columns.
-            string fixmedins_hilist_id = drShip["HisCode"].ToString();
+            string fixmedins_hilist_id = dtShip.Rows[indexRow]["HisCode"].ToString();
             int list_type_index = rbgDirecType_C.SelectedIndex + 1;
             if (list_type_index == 1)
             {

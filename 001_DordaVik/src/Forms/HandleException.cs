@@ -222,6 +222,8 @@ namespace DordaVik.Forms
         }
         private void btnReverseBySettl_Click(object sender, EventArgs e)//凭借住院专属唯一ID自动进行冲正
         {
+            DataTable dt = (DataTable)dgvSettlRecord.DataSource;
+
             string excStr = "";
             //获取冲正交易中入参需要的信息（经表格取行，表格排序后仍是所选行）
             if (dgvSettlRecord.CurrentRow == null)
@@ -229,21 +231,21 @@ namespace DordaVik.Forms
                 MessageBox.Show("请先查询并选择结算记录！");
                 return;
             }
-            DataRow row = ((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row;
-            Global.pat.insuplc_admdvs = row["insuplc_admdvs"].ToString();
-            string mdtrtId = row["MdtrtID"].ToString();
-            string psn_no = row["PersonnelNO"].ToString();
-            string adm_Dr = row["AdmID"].ToString();
-            string setlId = row["SettlementID"].ToString();
+            int row = dt.Rows.IndexOf(((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row);
+            Global.pat.insuplc_admdvs = dt.Rows[row]["insuplc_admdvs"].ToString();
+            string mdtrtId = dt.Rows[row]["MdtrtID"].ToString();
+            string psn_no = dt.Rows[row]["PersonnelNO"].ToString();
+            string adm_Dr = dt.Rows[row]["AdmID"].ToString();
+            string setlId = dt.Rows[row]["SettlementID"].ToString();
             
             JObject jsonToCenter = new JObject();
             JObject dataObj = new JObject();
-            dataObj.Add("omsgid", row["msgid"].ToString());
-            dataObj.Add("psn_no", row["PersonnelNO"].ToString());
+            dataObj.Add("omsgid", dt.Rows[row]["msgid"].ToString());
+            dataObj.Add("psn_no", dt.Rows[row]["PersonnelNO"].ToString());
             //区分被冲正交易级别
             string oinfno = "";
-            if (row["infno"].ToString() == "1") oinfno = "2207";
-            if (row["infno"].ToString() == "2") oinfno = "2304";
+            if (dt.Rows[row]["infno"].ToString() == "1") oinfno = "2207";
+            if (dt.Rows[row]["infno"].ToString() == "2") oinfno = "2304";
 
             dataObj.Add("oinfno",oinfno);
             jsonToCenter.Add("data", dataObj);
@@ -277,6 +279,7 @@ namespace DordaVik.Forms
         private void btCancleSettl_Click(object sender, EventArgs e)
         {
             string excStr;
+            DataTable dt = (DataTable)dgvSettlRecord.DataSource;
             string errMsg = "";
             //获取冲正交易中入参需要的信息（经表格取行，表格排序后仍是所选行）
             if (dgvSettlRecord.CurrentRow == null)
@@ -284,15 +287,15 @@ namespace DordaVik.Forms
                 MessageBox.Show("请先查询并选择结算记录！");
                 return;
             }
-            DataRow row = ((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row;
+            int row = dt.Rows.IndexOf(((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row);
             MessageBox.Show("111");
-            Global.pat.insuplc_admdvs = row["insuplc_admdvs"].ToString();
-            MessageBox.Show(row["insuplc_admdvs"].ToString());
+            Global.pat.insuplc_admdvs = dt.Rows[row]["insuplc_admdvs"].ToString();
+            MessageBox.Show(dt.Rows[row]["insuplc_admdvs"].ToString());
             MessageBox.Show(Global.pat.insuplc_admdvs);
-            Global.pat.mdtrtID = row["MdtrtID"].ToString();
-            Global.pat.psn_no = row["PersonnelNO"].ToString();
-            Global.pat.settlID = row["SettlementID"].ToString();
-            Global.pat.adm_Dr = int.Parse(row["AdmID"].ToString());
+            Global.pat.mdtrtID = dt.Rows[row]["MdtrtID"].ToString();
+            Global.pat.psn_no = dt.Rows[row]["PersonnelNO"].ToString();
+            Global.pat.settlID = dt.Rows[row]["SettlementID"].ToString();
+            Global.pat.adm_Dr = int.Parse(dt.Rows[row]["AdmID"].ToString());
             if (cBus.cancleSettlement("2305", out excStr) != 0) //取消住院结算
             {
                 MessageBox.Show("取消中心结算信息失败！" + excStr);
@@ -358,6 +361,7 @@ namespace DordaVik.Forms
         private void btnReverseByLog_Click(object sender, EventArgs e)
         {
             InvokeHelper invoker = new InvokeHelper();
+            DataTable dt = (DataTable)dgvLog.DataSource;
             JObject jsonToCenter = new JObject();
             JObject dataObj = new JObject();
             //获取冲正交易中入参需要的信息（经表格取行，表格排序后仍是所选行）
@@ -366,16 +370,16 @@ namespace DordaVik.Forms
                 MessageBox.Show("请先查询并选择交易日志！");
                 return;
             }
-            DataRow row = ((DataRowView)dgvLog.CurrentRow.DataBoundItem).Row;
+            int row = dt.Rows.IndexOf(((DataRowView)dgvLog.CurrentRow.DataBoundItem).Row);
             if (tbCBD_Log.Text != "")
             {
                 Global.pat.insuplc_admdvs = tbCBD_Log.Text;
             }
             else
-                Global.pat.insuplc_admdvs = row["insuplc_admdvs"].ToString();
-            dataObj.Add("omsgid", row["msgid"].ToString());
-            dataObj.Add("psn_no", row["psn_no"].ToString());
-            dataObj.Add("oinfno", row["infno"].ToString());
+                Global.pat.insuplc_admdvs = dt.Rows[row]["insuplc_admdvs"].ToString();
+            dataObj.Add("omsgid", dt.Rows[row]["msgid"].ToString());
+            dataObj.Add("psn_no", dt.Rows[row]["psn_no"].ToString());
+            dataObj.Add("oinfno", dt.Rows[row]["infno"].ToString());
 
             jsonToCenter.Add("data", dataObj);
             JObject rtndata = invoker.invokeCenterService("2601", JsonHelper.setCenterInpar("2601", jsonToCenter.ToString()));

@@ -172,19 +172,20 @@ namespace DordaVik.Forms
                 return;
 
             }
-            DataRow selectRow = ((DataRowView)dgv_PresPreChekInfo.CurrentRow.DataBoundItem).Row;
+            DataTable dt = (DataTable)dgv_PresPreChekInfo.DataSource;
+            int selectIndex =dt.Rows.IndexOf(((DataRowView)dgv_PresPreChekInfo.CurrentRow.DataBoundItem).Row);
             string _Result;
             JObject jo2 = new JObject();
 
             jo2.Add("fixmedinsCode", Global.inf.hospitalNO); //定点医药机构编码
-            jo2.Add("hiRxno", selectRow["HiRxno"].ToString());
-            jo2.Add("mdtrtId", selectRow["MdtrtId"].ToString());
+            jo2.Add("hiRxno", dt.Rows[selectIndex]["HiRxno"].ToString());
+            jo2.Add("mdtrtId", dt.Rows[selectIndex]["MdtrtId"].ToString());
             // ecToken is sent as an empty string rather than left out of the request.
             jo2.Add("ecToken", "");
-            jo2.Add("psnName", selectRow["PatnName"].ToString());
+            jo2.Add("psnName", dt.Rows[selectIndex]["PatnName"].ToString());
             // The certificate type is always sent as "01", whatever the selected row holds.
             jo2.Add("psnCertType", "01");
-            jo2.Add("certno", selectRow["Certno"].ToString());
+            jo2.Add("certno", dt.Rows[selectIndex]["Certno"].ToString());
             JObject joInpar = new JObject();
             joInpar.Add("data", jo2);
             JObject outParams = invoker.invokeCenterService("7105", JsonHelper.setCenterInpar("7105", (joInpar)));

@@ -286,15 +286,16 @@ namespace DordaVik.Forms
         private void cityPrint()
         {
             try {
-                //获取表格当前选中行
-                DataRow dr = ((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row;
-                string a1 = dr["AdmID"].ToString();
-                string a2 = dr["SettlementID"].ToString();
-                string a5 = dr["ValidFlag"].ToString();
-                string a6 = dr["MdtrtID"].ToString();
-                string a7 = dr["BillType"].ToString();
+                //获取表格当前选中行的索引
+                DataTable dt1 = (DataTable)dgvSettlRecord.DataSource;
+                int idx = dt1.Rows.IndexOf(((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row);
+                string a1 = dt1.Rows[idx]["AdmID"].ToString();
+                string a2 = dt1.Rows[idx]["SettlementID"].ToString();
+                string a5 = dt1.Rows[idx]["ValidFlag"].ToString();
+                string a6 = dt1.Rows[idx]["MdtrtID"].ToString();
+                string a7 = dt1.Rows[idx]["BillType"].ToString();
                 JObject paramData = new JObject();
-                paramData.Add("MdtrtCertType", dr["MdtrtCertType"].ToString());
+                paramData.Add("MdtrtCertType", dt1.Rows[idx]["MdtrtCertType"].ToString());
                 // The first argument is empty, so designFlag falls back to its default. Argument
                 // order matters: a1 is the admission ID, a6 MdtrtID, a2 SettlementID, a5 ValidFlag
                 // and a7 BillType.

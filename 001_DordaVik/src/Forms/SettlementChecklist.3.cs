@@ -385,16 +385,16 @@ namespace DordaVik.Forms
             {
                 try
                 {
-                    int currentIndex = dgvSettlRecord.CurrentRow.Index;
                     // The table row is the one bound to the current grid row, so it stays the
                     // chosen settlement when the grid is sorted.
-                    DataRow ssow = ((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row;
-                    Global.pat.admType = int.Parse(dgvSettlRecord.Rows[currentIndex].Cells["admType"].Value.ToString());
-                    string admID = ssow["AdmID"].ToString();
-                    string StlID = ssow["SettlementID"].ToString();
-                    string ifVef = ssow["ValidFlag"].ToString();
-                    string MdtrtID = ssow["MdtrtID"].ToString();
-                    string billType = ssow["BillType"].ToString();
+                    DataTable ssow = (DataTable)dgvSettlRecord.DataSource;
+                    int currentIndex = ssow.Rows.IndexOf(((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row);
+                    Global.pat.admType = int.Parse(dgvSettlRecord.CurrentRow.Cells["admType"].Value.ToString());
+                    string admID = ssow.Rows[currentIndex]["AdmID"].ToString();
+                    string StlID = ssow.Rows[currentIndex]["SettlementID"].ToString();
+                    string ifVef = ssow.Rows[currentIndex]["ValidFlag"].ToString();
+                    string MdtrtID = ssow.Rows[currentIndex]["MdtrtID"].ToString();
+                    string billType = ssow.Rows[currentIndex]["BillType"].ToString();
 
                     // "Y" asks for designer mode rather than a direct print.
                     JObject jref = GetFastReportParams("Y", admID, MdtrtID, StlID, ifVef, billType);

@@ -30,15 +30,16 @@ namespace DordaVik.Forms
 
                     // The table row bound to the current grid row, so a sorted grid still sends
                     // the chosen record.
-                    DataRow dttmp = ((DataRowView)this.dgvSettlRecord.CurrentRow.DataBoundItem).Row;
-                    string msgid = dttmp["msgid"].ToString();
-                    string SettlementID = dttmp["SettlementID"].ToString();
-                    string ValidFlag = dttmp["ValidFlag"].ToString();
-                    string MdtrtID = dttmp["MdtrtID"].ToString();
-                    string BillType = dttmp["BillType"].ToString();
-                    string AdmID = dttmp["AdmID"].ToString();
-                    string billID = dttmp["billID"].ToString();
-                    string recordID = dttmp["recordID"].ToString();
+                    DataTable dttmp = (DataTable)this.dgvSettlRecord.DataSource;
+                    int row = dttmp.Rows.IndexOf(((DataRowView)this.dgvSettlRecord.CurrentRow.DataBoundItem).Row);
+                    string msgid = dttmp.Rows[row]["msgid"].ToString();
+                    string SettlementID = dttmp.Rows[row]["SettlementID"].ToString();
+                    string ValidFlag = dttmp.Rows[row]["ValidFlag"].ToString();
+                    string MdtrtID = dttmp.Rows[row]["MdtrtID"].ToString();
+                    string BillType = dttmp.Rows[row]["BillType"].ToString();
+                    string AdmID = dttmp.Rows[row]["AdmID"].ToString();
+                    string billID = dttmp.Rows[row]["billID"].ToString();
+                    string recordID = dttmp.Rows[row]["recordID"].ToString();
 
                     //赋值给结算
                     Global.pat.adm_Dr = int.Parse(AdmID);

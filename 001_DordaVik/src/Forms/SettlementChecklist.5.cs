@@ -25,15 +25,16 @@ namespace DordaVik.Forms
             try
             {
 
-                DataRow dataRow = ((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row;
-                string mSG_ID = dataRow["msgid"].ToString();
-                string a = dataRow["SettlementID"].ToString();
-                string b = dataRow["ValidFlag"].ToString();
-                string iNSUEntId = dataRow["MdtrtID"].ToString();
-                string billType = dataRow["BillType"].ToString();
-                string AdmID = dataRow["AdmID"].ToString();
-                string billID = dataRow["billID"].ToString();
-                string recordID = dataRow["recordID"].ToString();
+                DataTable dataTable = (DataTable)dgvSettlRecord.DataSource;
+                int num = dataTable.Rows.IndexOf(((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row);
+                string mSG_ID = dataTable.Rows[num]["msgid"].ToString();
+                string a = dataTable.Rows[num]["SettlementID"].ToString();
+                string b = dataTable.Rows[num]["ValidFlag"].ToString();
+                string iNSUEntId = dataTable.Rows[num]["MdtrtID"].ToString();
+                string billType = dataTable.Rows[num]["BillType"].ToString();
+                string AdmID = dataTable.Rows[num]["AdmID"].ToString();
+                string billID = dataTable.Rows[num]["billID"].ToString();
+                string recordID = dataTable.Rows[num]["recordID"].ToString();
                 // int.Parse throws when AdmID is empty or not a number; the catch shows that
                 // message and nothing is sent.
                 Global.pat.adm_Dr = int.Parse(AdmID);
@@ -124,15 +125,16 @@ namespace DordaVik.Forms
             {
                 // The table row bound to the current grid row, so a sorted grid still takes the
                 // chosen settlement.
-                DataRow dataRow = ((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row;
-                string mSG_ID = dataRow["msgid"].ToString();
-                string a = dataRow["SettlementID"].ToString();
-                string b = dataRow["ValidFlag"].ToString();
-                string iNSUEntId = dataRow["MdtrtID"].ToString();
-                string billType = dataRow["BillType"].ToString();
-                string AdmID = dataRow["AdmID"].ToString();
-                string billID = dataRow["billID"].ToString();
-                string recordID = dataRow["recordID"].ToString();
+                DataTable dataTable = (DataTable)dgvSettlRecord.DataSource;
+                int num = dataTable.Rows.IndexOf(((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row);
+                string mSG_ID = dataTable.Rows[num]["msgid"].ToString();
+                string a = dataTable.Rows[num]["SettlementID"].ToString();
+                string b = dataTable.Rows[num]["ValidFlag"].ToString();
+                string iNSUEntId = dataTable.Rows[num]["MdtrtID"].ToString();
+                string billType = dataTable.Rows[num]["BillType"].ToString();
+                string AdmID = dataTable.Rows[num]["AdmID"].ToString();
+                string billID = dataTable.Rows[num]["billID"].ToString();
+                string recordID = dataTable.Rows[num]["recordID"].ToString();
                 Global.pat.adm_Dr = int.Parse(AdmID);
                 Global.pat.billID =  billID;
                 Global.pat.recordID =  recordID;

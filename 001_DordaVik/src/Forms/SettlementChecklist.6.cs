@@ -21,19 +21,19 @@ namespace DordaVik.Forms
                 // The IDs are read from the table row bound to the current grid row, so a sorted
                 // grid still gives the chosen settlement; a null CurrentRow throws here and lands
                 // in the catch.
-                int index = this.dgvSettlRecord.CurrentRow.Index;
-                DataRow dr = ((DataRowView)this.dgvSettlRecord.CurrentRow.DataBoundItem).Row;
+                DataTable dt = (DataTable)this.dgvSettlRecord.DataSource;
+                int index = dt.Rows.IndexOf(((DataRowView)this.dgvSettlRecord.CurrentRow.DataBoundItem).Row);
                 // The admission type is stored globally before fetching parameters, so the request
                 // below sees the selected patient's type; a non-numeric cell throws
                 // FormatException.
-                Variables.Global.pat.admType = int.Parse(dgvSettlRecord.Rows[index].Cells["admType"].Value.ToString());
-                string admID = dr["AdmID"].ToString();
-                string settlementId = dr["SettlementID"].ToString();
-                string validFlag = dr["ValidFlag"].ToString();
-                string medicalId = dr["MdtrtID"].ToString();
-                string billType = dr["BillType"].ToString();
+                Variables.Global.pat.admType = int.Parse(dgvSettlRecord.CurrentRow.Cells["admType"].Value.ToString());
+                string admID = dt.Rows[index]["AdmID"].ToString();
+                string settlementId = dt.Rows[index]["SettlementID"].ToString();
+                string validFlag = dt.Rows[index]["ValidFlag"].ToString();
+                string medicalId = dt.Rows[index]["MdtrtID"].ToString();
+                string billType = dt.Rows[index]["BillType"].ToString();
                 JObject reqExpansion = new JObject();
-                reqExpansion.Add("MdtrtCertType", dr["MdtrtCertType"].ToString());
+                reqExpansion.Add("MdtrtCertType", dt.Rows[index]["MdtrtCertType"].ToString());
                      // A non-zero result from parseIrisRtnValue means the hospital system rejected
                      // the request, and eMsg carries its reason.
                      JObject obj = cityGetFastReportParams("Y", admID, medicalId, settlementId, validFlag, billType, reqExpansion);

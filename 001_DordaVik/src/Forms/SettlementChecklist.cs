@@ -217,13 +217,14 @@ namespace DordaVik.Forms
         {
             try
             {
-                var dr = ((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row;
+                var dt = (DataTable)dgvSettlRecord.DataSource;
+                var idx = dt.Rows.IndexOf(((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row);
                 JObject joParams = new JObject();
                 joParams.Add("HospitalDr", Global.inf.hospitalDr);
                 joParams.Add("interfaceDr", Global.inf.interfaceDr);
-                joParams.Add("admID", dr["AdmID"].ToString());
-                joParams.Add("SettlementID", dr["SettlementID"].ToString());
-                joParams.Add("ValidFlag", dr["ValidFlag"].ToString());
+                joParams.Add("admID", dt.Rows[idx]["AdmID"].ToString());
+                joParams.Add("SettlementID", dt.Rows[idx]["SettlementID"].ToString());
+                joParams.Add("ValidFlag", dt.Rows[idx]["ValidFlag"].ToString());
                 JObject joInvoke = JsonHelper.setIrisInpar("09010066", joParams);
                 JObject jo = invoker.invokeInsuService(joInvoke.ToString(), "获取结算单信息");
                 return jo;
@@ -253,12 +254,13 @@ namespace DordaVik.Forms
         {
             try
             {
-                var dr = ((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row;
-                string admId = dr["AdmID"].ToString();
-                string setlID = dr["SettlementID"].ToString();
-                string valid = dr["ValidFlag"].ToString();
-                string psnNo = dr["MdtrtID"].ToString();
-                string billType = dr["BillType"].ToString();
+                var dt = (DataTable)dgvSettlRecord.DataSource;
+                var idx = dt.Rows.IndexOf(((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row);
+                string admId = dt.Rows[idx]["AdmID"].ToString();
+                string setlID = dt.Rows[idx]["SettlementID"].ToString();
+                string valid = dt.Rows[idx]["ValidFlag"].ToString();
+                string psnNo = dt.Rows[idx]["MdtrtID"].ToString();
+                string billType = dt.Rows[idx]["BillType"].ToString();
                 JObject joPar = GetFastReportParams("", admId, psnNo, setlID, valid, billType);
                 string msg;
                 if(JsonHelper.parseIrisRtnValue(joPar,out msg)!=0)

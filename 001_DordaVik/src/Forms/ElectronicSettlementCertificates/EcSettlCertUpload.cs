@@ -83,13 +83,13 @@ namespace DordaVik.Forms.ElectronicSettlementCertificates
                 errMsg = "请先查询并选择电子结算凭证！";
                 return -1;
             }
-            DataRow selectRow = ((DataRowView)dgvEcSettlCertList.CurrentRow.DataBoundItem).Row;
+            int selectRowIndex=dtEcSettlCertList.Rows.IndexOf(((DataRowView)dgvEcSettlCertList.CurrentRow.DataBoundItem).Row);
             //1、获取4901入参
             Entity.BaseLine.ElectronicSettlementCertificate.UploadEcSettlCertIn upIn = new Entity.BaseLine.ElectronicSettlementCertificate.UploadEcSettlCertIn();
             JObject jsonIn = new JObject();
-            jsonIn.Add("InvNo", selectRow["InvNo"].ToString());
-            jsonIn.Add("PrintPaymentInvDr", selectRow["PrintPaymentInvDr"].ToString());
-            jsonIn.Add("HospDr", selectRow["HospDr"].ToString());
+            jsonIn.Add("InvNo", dtEcSettlCertList.Rows[selectRowIndex]["InvNo"].ToString());
+            jsonIn.Add("PrintPaymentInvDr", dtEcSettlCertList.Rows[selectRowIndex]["PrintPaymentInvDr"].ToString());
+            jsonIn.Add("HospDr", dtEcSettlCertList.Rows[selectRowIndex]["HospDr"].ToString());
             JObject jsonOut4901 = ecSettlCert.Get4901Input(jsonIn);
             if (Helper.JsonHelper.parseIrisRtnValue(jsonOut4901, out err) != 0)
             {
@@ -165,14 +165,14 @@ namespace DordaVik.Forms.ElectronicSettlementCertificates
                 errMsg = "请先查询并选择电子结算凭证！";
                 return -1;
             }
-            DataRow selectRow = ((DataRowView)dgvEcSettlCertList.CurrentRow.DataBoundItem).Row;
+            int selectRowIndex = dtEcSettlCertList.Rows.IndexOf(((DataRowView)dgvEcSettlCertList.CurrentRow.DataBoundItem).Row);
             JObject jsonQuery = new JObject();
             jsonQuery.Add("fixmedinsCode", Variables.Global.inf.hospitalNO);
             jsonQuery.Add("fixmedinsName", Variables.Global.inf.hospitalName);
             jsonQuery.Add("elecSetlCertCode", "");
             // The invoice number is sent as the certificate number, with an empty code and check
             // code.
-            jsonQuery.Add("elecSetlCertNo", selectRow["InvNo"].ToString());
+            jsonQuery.Add("elecSetlCertNo", dtEcSettlCertList.Rows[selectRowIndex]["InvNo"].ToString());
             jsonQuery.Add("elecSetlCertChkcode", "");
             jsonQuery.Add("elecSetlCertType", 3);//3结算单据
 
@@ -198,8 +198,8 @@ namespace DordaVik.Forms.ElectronicSettlementCertificates
                 errMsg = "请先查询并选择电子结算凭证！";
                 return -1;
             }
-            DataRow selectRow = ((DataRowView)dgvEcSettlCertList.CurrentRow.DataBoundItem).Row;
-            string upldBchno = selectRow["UpldBchno"].ToString();
+            int selectRowIndex = dtEcSettlCertList.Rows.IndexOf(((DataRowView)dgvEcSettlCertList.CurrentRow.DataBoundItem).Row);
+            string upldBchno = dtEcSettlCertList.Rows[selectRowIndex]["UpldBchno"].ToString();
             // Without a batch number there is nothing to look up, so the center is not called.
             if (string.IsNullOrEmpty(upldBchno))
             {
@@ -207,14 +207,14 @@ namespace DordaVik.Forms.ElectronicSettlementCertificates
                 return -1;
             }
 
-            string PrintDate = selectRow["PrintDate"].ToString();              
+            string PrintDate = dtEcSettlCertList.Rows[selectRowIndex]["PrintDate"].ToString();              
             JObject jsonQuery = new JObject();
             jsonQuery.Add("fixmedinsCode", Variables.Global.inf.hospitalNO);
             jsonQuery.Add("fixmedinsName",Variables.Global.inf.hospitalName);
             // A one-day range built from the print date. For example, "2024-10-05" becomes
             // "20241005-20241005". Only dashes are removed, so any time part is kept.
             jsonQuery.Add("bizStsb", PrintDate.Replace("-", "") + "-" + PrintDate.Replace("-", ""));
-            jsonQuery.Add("upldBchno", selectRow["UpldBchno"].ToString());
+            jsonQuery.Add("upldBchno", dtEcSettlCertList.Rows[selectRowIndex]["UpldBchno"].ToString());
             JObject jsonOut = ecSettlCert.QueryUploadResult(jsonQuery);
             string errInfo;
             if (Helper.JsonHelper.parseCenterRtnValue(jsonOut, out errInfo) != 0)
@@ -237,13 +237,13 @@ namespace DordaVik.Forms.ElectronicSettlementCertificates
                 errMsg = "请先查询并选择电子结算凭证！";
                 return -1;
             }
-            DataRow selectRow = ((DataRowView)dgvEcSettlCertList.CurrentRow.DataBoundItem).Row;
+            int selectRowIndex = dtEcSettlCertList.Rows.IndexOf(((DataRowView)dgvEcSettlCertList.CurrentRow.DataBoundItem).Row);
             //1、获取4901入参
             Entity.BaseLine.ElectronicSettlementCertificate.UploadEcSettlCertIn upIn = new Entity.BaseLine.ElectronicSettlementCertificate.UploadEcSettlCertIn();
             JObject jsonIn = new JObject();
-            jsonIn.Add("InvNo", selectRow["InvNo"].ToString());
-            jsonIn.Add("PrintPaymentInvDr", selectRow["PrintPaymentInvDr"].ToString());
-            jsonIn.Add("HospDr", selectRow["HospDr"].ToString());
+            jsonIn.Add("InvNo", dtEcSettlCertList.Rows[selectRowIndex]["InvNo"].ToString());
+            jsonIn.Add("PrintPaymentInvDr", dtEcSettlCertList.Rows[selectRowIndex]["PrintPaymentInvDr"].ToString());
+            jsonIn.Add("HospDr", dtEcSettlCertList.Rows[selectRowIndex]["HospDr"].ToString());
             JObject jsonOut4901 = ecSettlCert.Get4901Input(jsonIn);
             string errInfo;
             if (Helper.JsonHelper.parseIrisRtnValue(jsonOut4901, out errInfo) != 0)
