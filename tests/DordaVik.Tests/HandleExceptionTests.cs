@@ -108,10 +108,11 @@ namespace DordaVik.Tests
                     Assert.Equal(new[] { "请先查询并选择结算记录！" }, ScreenDriver.Do(f, handler));
                 Assert.Equal(new[] { "请先查询并选择交易日志！" }, ScreenDriver.Do(f, "btnReverseByLog_Click"));
 
-                // the user sorts 张三's settlements by settlement number, newest first, and reverses the first one
+                // the user sorts 张三's settlements by settlement number, newest first, and reverses the newest
+                // (other tests' settlements of 张三 may stand above it)
                 ScreenDriver.On(f, () => Text(f, "tbName", "张三"));
                 ScreenDriver.Do(f, "btnQuerySettleRec_Click");
-                ScreenDriver.On(f, () => { grid.Sort(grid.Columns["SettlementID"], ListSortDirection.Descending); ScreenUser.Select(grid, 0); });
+                ScreenDriver.On(f, () => { grid.Sort(grid.Columns["SettlementID"], ListSortDirection.Descending); Select(grid, r => r.Cells["SettlementID"].Value.ToString() == newest); });
                 ScreenDriver.Do(f, "btnReverseBySettl_Click");
             });
             Assert.NotNull(Refund(newest));
