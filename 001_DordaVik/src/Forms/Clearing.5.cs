@@ -316,8 +316,8 @@ namespace DordaVik.Forms
 
         private void toolStripMenuItem1_Click(object sender, EventArgs e)
         {
-            int rowIndex = ((DataTable)dgvHisSettlRec.DataSource).Rows.IndexOf(((DataRowView)dgvHisSettlRec.CurrentRow.DataBoundItem).Row);
             DataTable dt = (DataTable)dgvHisSettlRec.DataSource;
+            int rowIndex = dt.Rows.IndexOf(((DataRowView)dgvHisSettlRec.CurrentRow.DataBoundItem).Row);
 
             MessageBox.Show(dt.Rows[rowIndex]["AccountPaySumamt"].ToString());
             
