@@ -110,17 +110,14 @@ namespace FastReportFrom
             {
                 report.Save(ms);
                 byte[] bytes = ms.ToArray();
-                string sdd = Encoding.UTF8.GetString(bytes);
-                
-                byte[] b1 = Encoding.UTF8.GetBytes(sdd);//将模板转换成流  
-                string reportTemplate = Encoding.UTF8.GetString(b1, 0, b1.Length);
+                string reportTemplate = Encoding.UTF8.GetString(bytes, 0, bytes.Length);
                 //去除EF BB BF
-                byte[] b2 = new byte[] { 0xEF, 0xBB, 0xBF };
-                if (b1[0] == b2[0] && b1[1] == b2[1] && b1[2] == b2[2])
+                byte[] bom = new byte[] { 0xEF, 0xBB, 0xBF };
+                if (bytes[0] == bom[0] && bytes[1] == bom[1] && bytes[2] == bom[2])
                 {
-                    int length = b1.Length - 3;
+                    int length = bytes.Length - 3;
                     byte[] newHead = new byte[length];
-                    Buffer.BlockCopy(b1, 3, newHead, 0, length);
+                    Buffer.BlockCopy(bytes, 3, newHead, 0, length);
                     reportTemplate = Encoding.UTF8.GetString(newHead);
 
                 }
@@ -136,7 +133,7 @@ namespace FastReportFrom
                     jO.Add("params", jA);
                     jO.Add(new JProperty("code", "01040307"));
                     jO.Add(new JProperty("session", inPutParamsObj["session"]));
-                    JToken jToken = inPutParamsObj["params"][0]["dataURL"];
+                    JToken dataURL = inPutParamsObj["params"][0]["dataURL"];
 
 
 
@@ -145,7 +142,7 @@ namespace FastReportFrom
                     //发送保存文件到his后台
                     RestClient restClient = new RestClient();
 
-                    string returnString = restClient.HISHTTPServices(jO.ToString(), jToken["dataIP"].ToString(), jToken["urlAddress"].ToString(), jToken["authorization"].ToString());
+                    string returnString = restClient.HISHTTPServices(jO.ToString(), dataURL["dataIP"].ToString(), dataURL["urlAddress"].ToString(), dataURL["authorization"].ToString());
 
                     //解析返回的数据
                     JObject resultBackObj = JObject.Parse(returnString);

@@ -120,13 +120,13 @@ namespace FastReportFrom
                     return obj.ToString();
                 }
                 
-                var printer = messageObj["result"];
-                printer.Add(new JProperty("designFlag", pas.designFlag));
+                var template = messageObj["result"];
+                template.Add(new JProperty("designFlag", pas.designFlag));
                 // Keeps the template's printer only if a printer of exactly that name is
                 // installed; otherwise the system default is used.
-                printer["printer"] = GetLocalPrinters(printer["printer"].ToString());
+                template["printer"] = GetLocalPrinters(template["printer"].ToString());
                 JObject reportTemplateDate = new JObject();
-                reportTemplateDate.Add(new JProperty("reportTemplate", printer));
+                reportTemplateDate.Add(new JProperty("reportTemplate", template));
                
                 pas.Add(new JProperty("reportTemplateDate", reportTemplateDate));
                 // Re-serialized after reportTemplateDate is added to params[0], so the designer
@@ -190,15 +190,15 @@ namespace FastReportFrom
                         {
                             fileclass.WriteLogFile("\\service\\log\\", "最终模板信息：reportTemplateDate：" + reportTemplateDateObj["reportTemplate"].ToString());
                         }
-                        JToken params2 = reportTemplateDateObj["reportTemplate"];
+                        JToken reportTemplate = reportTemplateDateObj["reportTemplate"];
                         // designFlag, printPreview, printTimes and pdfPath are taken from the
                         // template returned by the service, replacing the values read from the
                         // request. designFlag was copied from the request into that template
                         // above.
-                        designFlag = params2["designFlag"].ToString();
-                        printPreview = params2["printPreview"].ToString();
-                        printTimes = params2["printTimes"].ToString();
-                        pdfPath = params2["pdfPath"].ToString();
+                        designFlag = reportTemplate["designFlag"].ToString();
+                        printPreview = reportTemplate["printPreview"].ToString();
+                        printTimes = reportTemplate["printTimes"].ToString();
+                        pdfPath = reportTemplate["pdfPath"].ToString();
                         string pdfFolder = pdfPath;
                         // pdfFolder keeps the bare folder so the combined path can be checked
                         // against it below; a pdfName containing ".." or a rooted path is refused.
@@ -215,7 +215,7 @@ namespace FastReportFrom
                         // Windows Forms dialogs and printing need a single-threaded apartment.
                         // Join blocks the caller until that work finishes, so errorCode,
                         // errorMessage and base64Str are set before the result is built.
-                        thread = new Thread(new ThreadStart(ReportFormd));
+                        thread = new Thread(new ThreadStart(RunReport));
                         thread.SetApartmentState(ApartmentState.STA);
                         thread.Start();
                         thread.Join();
@@ -256,7 +256,7 @@ namespace FastReportFrom
         }
        
         [STAThread]
-        private void ReportFormd()
+        private void RunReport()
         {
             try
             {
@@ -265,11 +265,10 @@ namespace FastReportFrom
                 if (designFlag == "Y")
                 {
                    
-                    DesignForm task = new DesignForm(inputParams);
-                    task.dataResultObj = dataResultObj;
+                    DesignForm designForm = new DesignForm(inputParams);
+                    designForm.dataResultObj = dataResultObj;
                    
-                    string outstring = task.outstring;
-                    JObject outstringObj = JObject.Parse(outstring);
+                    JObject outstringObj = JObject.Parse(designForm.outstring);
                    
                     errorCode = outstringObj["errorCode"].ToString();
                    
@@ -280,7 +279,7 @@ namespace FastReportFrom
                     else
                     {
                         // A dialog result of OK and a cancel are both reported as success.
-                        if (task.ShowDialog() == DialogResult.OK)
+                        if (designForm.ShowDialog() == DialogResult.OK)
                         {
                             errorCode = "0";
                             errorMessage = "结束";
@@ -291,7 +290,7 @@ namespace FastReportFrom
                             errorMessage = "结束";
                         }
                     }
-                    task.Dispose();
+                    designForm.Dispose();
                 }
                 else if(designFlag == "PDF")
                 {
@@ -302,8 +301,7 @@ namespace FastReportFrom
                   
                     // The PDF is written to pdfPath, which was already checked to lie inside the
                     // template's pdfPath folder. The result also carries the file as base64Str.
-                    string PrintMsg = printNew.PrintPDF(pdfPath);
-                    JObject printMsgObj = JObject.Parse(PrintMsg);
+                    JObject printMsgObj = JObject.Parse(printNew.PrintPDF(pdfPath));
                     errorCode = printMsgObj["errorCode"].ToString();
                     errorMessage = printMsgObj["errorMessage"].ToString();
                     base64Str = printMsgObj["base64Str"].ToString();
@@ -322,9 +320,8 @@ namespace FastReportFrom
                         {
                             PreviewForm previewForm = new PreviewForm(inputParams);
                             previewForm.dataResultObj = dataResultObj;
-                            string PreviewformNewMsg = previewForm.outstring;
-                            JObject PreviewformNewObj = JObject.Parse(PreviewformNewMsg);
-                            errorCode = PreviewformNewObj["errorCode"].ToString();
+                            JObject previewMsgObj = JObject.Parse(previewForm.outstring);
+                            errorCode = previewMsgObj["errorCode"].ToString();
                             // Runs in the background while ShowDialog blocks, raising any window
                             // whose title contains "PreviewForm" after a 2-second delay.
                             System.Threading.Thread t1 = new System.Threading.Thread(() =>
@@ -334,7 +331,7 @@ namespace FastReportFrom
                             t1.Start();
                             if (errorCode != "0")
                             {
-                                errorMessage = PreviewformNewObj["errorMessage"].ToString();
+                                errorMessage = previewMsgObj["errorMessage"].ToString();
                             }
                             else
                             {
@@ -356,8 +353,7 @@ namespace FastReportFrom
                             PrintPrepare printNew = new PrintPrepare();
                             printNew.dataResultObj = dataResultObj;
                             printNew.reportTemplateDateObj = reportTemplateDateObj;
-                            string PrintMsg = printNew.Printdata();
-                            JObject printMsgObj = JObject.Parse(PrintMsg);
+                            JObject printMsgObj = JObject.Parse(printNew.Printdata());
                             errorCode = printMsgObj["errorCode"].ToString();
                             errorMessage = printMsgObj["errorMessage"].ToString();
                             
@@ -429,11 +425,9 @@ namespace FastReportFrom
             for (int k = 0; k < windows.Count; k++)
             {
                 WindowInfo w = windows[k];
-                var windowTitle = w.Title;
-                IntPtr windowHwnd = w.Hwnd;
-                if (windowTitle.IndexOf(name) > -1)
+                if (w.Title.IndexOf(name) > -1)
                 {
-                    WindowEnumerator.ForceWindowIntoForeground(windowHwnd);
+                    WindowEnumerator.ForceWindowIntoForeground(w.Hwnd);
                 }
 
             }
