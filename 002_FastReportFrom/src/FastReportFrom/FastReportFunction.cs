@@ -50,7 +50,6 @@ namespace FastReportFrom
         /// </summary>
         private static string stringToChinese(string LowerMoney)
         {
-            string functionReturnValue = null;
             bool Negative = false;
             // The sign is stripped before parsing and added back as 负 in front of the result; an
             // empty string throws here.
@@ -59,7 +58,6 @@ namespace FastReportFrom
                 LowerMoney = LowerMoney.Trim().Remove(0, 1);
                 Negative = true;
             }
-            string SLetter;
             string sChinese = null;
             string sPoint = null;
             string sTmp;
@@ -79,14 +77,13 @@ namespace FastReportFrom
             {
                 LowerMoney = LowerMoney + ".00";
             }
-            SLetter = LowerMoney;
             i = 1;
             sTmp = "";
             // Walks the characters right to left; i counts from the end, so position 1 is 分, 2 is
             // 角, 3 the point and 4 the units digit.
-            while (!(i > SLetter.Length))
+            while (!(i > LowerMoney.Length))
             {
-                switch (SLetter.Substring(SLetter.Length - i, 1))
+                switch (LowerMoney.Substring(LowerMoney.Length - i, 1))
                 {
                     case ".":
                         sPoint = "圆";
@@ -229,14 +226,13 @@ namespace FastReportFrom
             {
                 sTmp = "零圆整";
             }
-            functionReturnValue = sTmp;
             if (Negative == true)
             {//处理负数
-                return "负" + functionReturnValue;
+                return "负" + sTmp;
             }
             else
             {
-                return functionReturnValue;
+                return sTmp;
             }
         }
         //人民币小写转大写 print中使用moneyToChinese(金额)【大于万亿会出错因为价格不可能超过万亿所以不用考虑】---end------

@@ -20,7 +20,7 @@ namespace FileInfoClass
                 {
                     if (Directory.Exists(path.Substring(0,path.LastIndexOf("\\"))))
                     {
-                        DirectoryInfo info = Directory.CreateDirectory(path);
+                        Directory.CreateDirectory(path);
                         return true;
                     }
                     else

@@ -42,10 +42,7 @@ namespace HttpServices
             {
                 HISURL = "";
             }
-            RestClient restClient = new RestClient();
-            string returnString = restClient.Post(data, HISIP, HISURL, authorization1);
-
-            return returnString;
+            return Post(data, HISIP, HISURL, authorization1);
         }
 
         /// <summary>
@@ -62,8 +59,7 @@ namespace HttpServices
             string ip = _file.IniReadValue("InsuPT", "ip");
             string url = _file.IniReadValue("InsuPT", "url");
             string authorization = _file.IniReadValue("InsuPT", "authorization");
-            RestClient restClient = new RestClient();
-            string returnString = restClient.Post(data, ip, url, authorization);
+            string returnString = Post(data, ip, url, authorization);
             fileclass.WriteLogFile(logPath, System.DateTime.Now.TimeOfDay.ToString() + "-->" + methodName + " out: " + returnString);
             return returnString;
         }
