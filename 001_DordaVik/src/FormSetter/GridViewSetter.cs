@@ -308,7 +308,7 @@ namespace DordaVik.FormSetter
         /// <summary>
         /// 设置中医疾病诊断与医保疾病病种对照库
         /// </summary>
-        public void GetChineseDiagnoseJsonByTxt(DataGridView dgv)
+        public void SetHeaderTextOfChineseDiagnose(DataGridView dgv)
         {
             dgv.Columns.Clear();
             dgv.AutoGenerateColumns = false;
@@ -330,7 +330,7 @@ namespace DordaVik.FormSetter
         /// <summary>
         /// 设置中医证候维护
         /// </summary>
-        public void GetTCMSyndromeJsonByTxt(DataGridView dgv)
+        public void SetHeaderTextOfTCMSyndrome(DataGridView dgv)
         {
             dgv.Columns.Clear();
             dgv.AutoGenerateColumns = false;
@@ -352,7 +352,7 @@ namespace DordaVik.FormSetter
         /// <summary>
         /// 民族药目录
         /// </summary>
-        public void GetEthnicMedicineJsonByTxt(DataGridView dgv)
+        public void SetHeaderTextOfEthnicMedicine(DataGridView dgv)
         {
 
             dgv.Columns.Clear();
@@ -412,7 +412,7 @@ namespace DordaVik.FormSetter
         /// <summary>
         /// 医保目录信息
         /// </summary>
-        public void GetMedInsuCatalogJsonByTxt(DataGridView dgv)
+        public void SetHeaderTextOfMedInsuCatalog(DataGridView dgv)
         {
 
             dgv.Columns.Clear();
@@ -450,7 +450,7 @@ namespace DordaVik.FormSetter
         /// <summary>
         /// 医疗目录与医保目录对照信息
         /// </summary>
-        public void GetMedInsuCorrespondencJsonByTxt(DataGridView dgv)
+        public void SetHeaderTextOfMedInsuCorrespondenc(DataGridView dgv)
         {
 
             dgv.Columns.Clear();
@@ -479,7 +479,7 @@ namespace DordaVik.FormSetter
         /// <summary>
         /// 医保、医院、医疗目录对照信息
         /// </summary>
-        public void GetMedInstCorrespondencJsonByTxt(DataGridView dgv)
+        public void SetHeaderTextOfMedInstCorrespondenc(DataGridView dgv)
         {
 
             dgv.Columns.Clear();
@@ -517,7 +517,7 @@ namespace DordaVik.FormSetter
         /// <summary>
         /// 医保目录限价信息
         /// </summary>
-        public void GetMedInsuFixedPriceJsonByTxt(DataGridView dgv)
+        public void SetHeaderTextOfMedInsuFixedPrice(DataGridView dgv)
         {
 
             dgv.Columns.Clear();
@@ -547,7 +547,7 @@ namespace DordaVik.FormSetter
         /// <summary>
         /// 医保目录自负比例信息
         /// </summary>
-        public void GetMedInsuFirstPayProportionJsonByTxt(DataGridView dgv)
+        public void SetHeaderTextOfMedInsuFirstPayProportion(DataGridView dgv)
         {
 
             dgv.Columns.Clear();
@@ -576,7 +576,7 @@ namespace DordaVik.FormSetter
         /// <summary>
         /// 定点医药机构信息
         /// </summary>
-        public void GetMedicalInstitutionJsonByTxt(DataGridView dgv)
+        public void SetHeaderTextOfMedicalInstitution(DataGridView dgv)
         {
 
             dgv.Columns.Clear();
