@@ -107,10 +107,10 @@ namespace DordaVik.Forms.ElectronicSettlementCertificates
             jsonOut4901Data["filename"] = "";
 
             JArray xmlArray = JArray.Parse(Helper.JsonHelper.getDestValue(jsonOut4901Data, "xml"));
-            foreach (JObject json1 in xmlArray)
+            foreach (JObject xmlItem in xmlArray)
             {
-                json1["tktextinfo"]["mdtrtInfo"]["fixmedinsCode"] = Variables.Global.inf.hospitalNO;
-                json1["tktextinfo"]["mdtrtInfo"]["fixmedinsName"] = Variables.Global.inf.hospitalName;
+                xmlItem["tktextinfo"]["mdtrtInfo"]["fixmedinsCode"] = Variables.Global.inf.hospitalNO;
+                xmlItem["tktextinfo"]["mdtrtInfo"]["fixmedinsName"] = Variables.Global.inf.hospitalName;
             }
             // xmlArray was parsed from a string and is a separate copy. Without this write-back
             // the edits above would be lost.
@@ -130,19 +130,19 @@ namespace DordaVik.Forms.ElectronicSettlementCertificates
                 return -1;
             }
             //4、更新后台
-            JObject jsonOut10 = new JObject();
+            JObject jsonUpdateIn = new JObject();
             // ecSettlCertNo and upldBchno are read from ecSettlCert after Convert4901Input and
             // Upload have run on it.
-            jsonOut10.Add("businessCode", "EcSettlCertUpload");
-            jsonOut10.Add("businessID", ecSettlCert.ecSettlCertNo);
-            jsonOut10.Add("memo", ecSettlCert.upldBchno);
-            jsonOut10.Add("input", jsonUploadIn);
+            jsonUpdateIn.Add("businessCode", "EcSettlCertUpload");
+            jsonUpdateIn.Add("businessID", ecSettlCert.ecSettlCertNo);
+            jsonUpdateIn.Add("memo", ecSettlCert.upldBchno);
+            jsonUpdateIn.Add("input", jsonUploadIn);
             jsonUploadOut["errorCode"] = new JObject();
             // The second assignment is the one stored, so the backend records errorCode 0 for an
             // upload the center accepted.
             jsonUploadOut["errorCode"] = 0;
-            jsonOut10.Add("output", jsonUploadOut);
-            JObject jsonUpdate = ecSettlCert.Update(jsonOut10);
+            jsonUpdateIn.Add("output", jsonUploadOut);
+            JObject jsonUpdate = ecSettlCert.Update(jsonUpdateIn);
             if (Helper.JsonHelper.parseIrisRtnValue(jsonUpdate, out err) != 0)
             {
                 // The center already holds the upload at this point, but this still returns -1,
@@ -264,10 +264,10 @@ namespace DordaVik.Forms.ElectronicSettlementCertificates
             jsonOut4901Data["filename"] = "";
 
             JArray xmlArray = JArray.Parse(Helper.JsonHelper.getDestValue(jsonOut4901Data,"xml"));
-            foreach (JObject json1 in xmlArray)
+            foreach (JObject xmlItem in xmlArray)
             {
-                json1["tktextinfo"]["mdtrtInfo"]["fixmedinsCode"] = Variables.Global.inf.hospitalNO;
-                json1["tktextinfo"]["mdtrtInfo"]["fixmedinsName"] = Variables.Global.inf.hospitalName;
+                xmlItem["tktextinfo"]["mdtrtInfo"]["fixmedinsCode"] = Variables.Global.inf.hospitalNO;
+                xmlItem["tktextinfo"]["mdtrtInfo"]["fixmedinsName"] = Variables.Global.inf.hospitalName;
             }
             jsonOut4901Data["xml"] = xmlArray;
              
@@ -280,16 +280,16 @@ namespace DordaVik.Forms.ElectronicSettlementCertificates
             // The converted detail list is renamed to reUploadDetlDTOList, and each entry points
             // back to its own certificate number as the initial one.
             JArray upldDetlArray= JArray.Parse(Helper.JsonHelper.getDestValue(jsonReUploadIn,"upldDetlList"));
-            foreach (JObject json1 in upldDetlArray)
+            foreach (JObject upldDetl in upldDetlArray)
             {
              
                 // JObject.Add throws if the key already exists, so the converted entries must not
                 // already contain these fields.
-                json1.Add("initElecSetlCertCode","");
-                json1.Add("initElecSetlCertNo", (json1["elecSetlCertNo"]).ToString());
-                json1.Add("initUpldWay","1");
-                json1.Add("certCodeNoErrFlag","0");
-                json1.Add("rea","测试");
+                upldDetl.Add("initElecSetlCertCode","");
+                upldDetl.Add("initElecSetlCertNo", (upldDetl["elecSetlCertNo"]).ToString());
+                upldDetl.Add("initUpldWay","1");
+                upldDetl.Add("certCodeNoErrFlag","0");
+                upldDetl.Add("rea","测试");
 
             }
             
@@ -306,15 +306,15 @@ namespace DordaVik.Forms.ElectronicSettlementCertificates
                 return -1;
             }
             //4、更新后台
-            JObject jsonOut10 = new JObject();
-            jsonOut10.Add("businessCode", "EcSettlCertUpload");
-            jsonOut10.Add("businessID", ecSettlCert.ecSettlCertNo);
-            jsonOut10.Add("memo", ecSettlCert.upldBchno);
-            jsonOut10.Add("input", jsonReUploadIn);
+            JObject jsonUpdateIn = new JObject();
+            jsonUpdateIn.Add("businessCode", "EcSettlCertUpload");
+            jsonUpdateIn.Add("businessID", ecSettlCert.ecSettlCertNo);
+            jsonUpdateIn.Add("memo", ecSettlCert.upldBchno);
+            jsonUpdateIn.Add("input", jsonReUploadIn);
             jsonReUploadOut["errorCode"] = new JObject();
             jsonReUploadOut["errorCode"] = 0;
-            jsonOut10.Add("output", jsonReUploadOut);
-            JObject jsonUpdate = ecSettlCert.Update(jsonOut10);
+            jsonUpdateIn.Add("output", jsonReUploadOut);
+            JObject jsonUpdate = ecSettlCert.Update(jsonUpdateIn);
             if (Helper.JsonHelper.parseIrisRtnValue(jsonUpdate, out errInfo) != 0)
             {
                 errMsg = "重成功但更新后台失败：" + errInfo;
