@@ -1,5 +1,5 @@
 // Stand-in for SM2Crypto.Lib.SMUtil (the national medical-insurance SM2/SM3/SM4 helper library).
-// Own code written from its callers (DordaVik JsonHelper.6.cs, JsonHelper.7.cs); the cipher work is handed on to BouncyCastle.
+// Own code written from its callers (DordaVik JsonHelper.PrescriptionCenterInput.cs, JsonHelper.InventoryEncryption.cs); the cipher work is handed on to BouncyCastle.
 //   encrypt/decrypt: SM4-ECB, PKCS7 padding, text as upper-case hex; the key is the first 16 bytes of
 //                    SM4-ECB(appId) under the secret (secret's UTF-8 bytes cut or zero-padded to 16).
 //   sign/verify:     SM2 with SM3 (default user id), DER signature in Base64, over the JSON with its keys sorted

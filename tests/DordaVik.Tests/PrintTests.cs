@@ -187,7 +187,7 @@ namespace DordaVik.Tests
         [Fact]
         public void StockUploads_SendTheSettlementItsRefundAndItsDrugs()
         {
-            // On interface 43, whose stock address and keys are the city stock platform's test ones (JsonHelper.7.cs).
+            // On interface 43, whose stock address and keys are the city stock platform's test ones (JsonHelper.InventoryEncryption.cs).
             JObject settled = OutpatientVisit.Settle("43");
             string setlId = (string)settled["output"]["setlinfo"]["setl_id"];
             string refundId = OutpatientVisit.Refund(settled, "43");
