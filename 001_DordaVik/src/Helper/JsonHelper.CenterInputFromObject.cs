@@ -82,18 +82,11 @@ namespace DordaVik.Helper
             joCenterInput.sign_no = Global.curEvt.signno;
             #endregion
             #region 报文组装
-            string guid = Guid.NewGuid().ToString();
-            string TimeStamp = DordaVik.Common.TimeStamp.get13().ToString();
-            string BusinessID = Global.inf.BusinessID;
-            string hospitalNo = DordaVik.Variables.Global.inf.hospitalNO;
-            string CreditID = DordaVik.Variables.Global.inf.CreditID;
-            string signStr = TimeStamp + BusinessID + guid;
             // The business input is attached last, under "input", after all envelope fields are
             // set.
             joCenterInput.Add("input", JObject.FromObject(joInput));
-            string in_para = joCenterInput.ToString();
             #endregion
-            return in_para;
+            return joCenterInput.ToString();
         }
     }
 }

@@ -238,8 +238,7 @@ namespace DordaVik.Helper
             EncryptHelper encryptHelper = new EncryptHelper();
             string signdata = SignUtil.SortInput(JObject.Parse(txtData));
             string sign = "";
-            string encdata = encryptHelper.encrypt(txtData, ref sign);
-            return encdata;
+            return encryptHelper.encrypt(txtData, ref sign);
         }
         /// <summary>
         /// 组装中心入参

@@ -64,15 +64,15 @@ namespace DordaVik.Helper
             root.Add("signData", signData);
 
             // This object only feeds the log and is never returned.
-            dynamic jsonobject_2 = new JObject();
-            jsonobject_2.appId = Global.inf.appId;
+            dynamic logObject = new JObject();
+            logObject.appId = Global.inf.appId;
 
-            jsonobject_2.timestamp = msgid;
-            jsonobject_2.encType = "SM4";
-            jsonobject_2.signType = "SM2";
-            jsonobject_2.signData = jsonObject.ToString();
-            jsonobject_2.encData = data.ToString();
-            Global.writeLog("加密前报文：\r\n" + jsonobject_2.ToString() + "\r\n"
+            logObject.timestamp = msgid;
+            logObject.encType = "SM4";
+            logObject.signType = "SM2";
+            logObject.signData = jsonObject.ToString();
+            logObject.encData = data.ToString();
+            Global.writeLog("加密前报文：\r\n" + logObject.ToString() + "\r\n"
                + "加密后报文：" + "\r\n" + JsonConvert.SerializeObject(root, Newtonsoft.Json.Formatting.None));
             return root.ToString();
 

@@ -67,8 +67,7 @@ namespace DordaVik.Helper
                 string str = value.ToString();
                 // Wraps the single "name": value pair in braces so the result parses as a
                 // one-member JSON object.
-                string val = "{ "+ str+ "}";
-                return val;
+                return "{ "+ str+ "}";
 
             }
             else
@@ -90,7 +89,7 @@ namespace DordaVik.Helper
             {
                 int nextCharacter = -1;
                 int previousValue = -1;
-                bool flag1 = false;
+                bool insideString = false;
                 // Toggles the in-string flag on each double quote not directly preceded by a
                 // backslash, so whitespace inside string values is kept while whitespace between
                 // tokens is dropped.
@@ -100,18 +99,18 @@ namespace DordaVik.Helper
                     // as one, so the quote after it still closes the string.
                     if (previousValue != 92 && nextCharacter == 34)
                     {
-                        if (!flag1)
+                        if (!insideString)
                         {
-                            flag1 = true;
+                            insideString = true;
                         }
                         else
                         {
-                            flag1 = false;
+                            insideString = false;
                         }
                     }
                     // Non-short-circuit OR; a character is kept when it is not whitespace or when
                     // it lies inside a quoted string.
-                    if (!char.IsWhiteSpace((char)nextCharacter) | flag1)
+                    if (!char.IsWhiteSpace((char)nextCharacter) | insideString)
                     {
                         builder.Append((char)nextCharacter);
                     }
