@@ -39,7 +39,7 @@ namespace DordaVik.Helper
         /// <summary>
         /// 解密返回报文的encData
         /// </summary>
-        public string decrypt00(string encData)
+        public string decrypt(string encData)
         {
             return SMUtil.decrypt(encData, Global.inf.appId, Global.inf.AK);
         }

@@ -121,9 +121,7 @@ namespace DordaVik.Helper
         /// <returns>接口输出Josn</returns>
         public JObject invokeIrisService(string data, string serviceDesc)
         {
-            string serviceURL = string.Empty;
             string resultStr = string.Empty;
-            serviceURL = this.serviceURL;
 
             JObject job = new JObject();
             try
@@ -133,7 +131,7 @@ namespace DordaVik.Helper
                     | SecurityProtocolType.Tls
                     | SecurityProtocolType.Tls11
                     | SecurityProtocolType.Tls12;
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(serviceURL);
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(this.serviceURL);
 
                 byte[] bpostData = Encoding.GetEncoding("UTF-8").GetBytes(data);
                 request.Method = "POST";
@@ -314,9 +312,9 @@ namespace DordaVik.Helper
             JObject job = new JObject();
             try
             {
-                APIGATEWAY_SDK.Signer s = new APIGATEWAY_SDK.Signer();
-                s.Key = Global.inf.privateKey;
-                s.Secret = Global.inf.Secret;
+                APIGATEWAY_SDK.Signer signer = new APIGATEWAY_SDK.Signer();
+                signer.Key = Global.inf.privateKey;
+                signer.Secret = Global.inf.Secret;
 
                 string timespan = Common.TimeStamp.get13().ToString();
                 string FZSJUUID = Guid.NewGuid().ToString();
@@ -324,7 +322,7 @@ namespace DordaVik.Helper
                 request.headers.Add("charset", "UTF-8");
                 request.body = data;
 
-                HttpWebRequest req = s.Sign(request);
+                HttpWebRequest req = signer.Sign(request);
                 req.ContentType = "application/json;charset=utf8";
                 req.Timeout = 50000;
                 try
@@ -388,23 +386,23 @@ namespace DordaVik.Helper
             string resultStr = string.Empty;
             try
             {
-                string one = string.Empty;
+                string apiPath = string.Empty;
                 switch (funNO)
                 {
                     case "6201":
-                        one = "/org/local/api/hos/uldFeeInfo";
+                        apiPath = "/org/local/api/hos/uldFeeInfo";
                         break;
                     case "6202":
-                        one = "/org/local/api/hos/pay_order";
+                        apiPath = "/org/local/api/hos/pay_order";
                         break;
                     case "6203":
-                        one = "/org/local/api/hos/refund_Order";
+                        apiPath = "/org/local/api/hos/refund_Order";
                         break;
                     case "6301":
-                        one = "/org/local/api/hos/query_order_info";
+                        apiPath = "/org/local/api/hos/query_order_info";
                         break;
                     case "6401":
-                        one = "/org/local/api/hos/revoke_order";
+                        apiPath = "/org/local/api/hos/revoke_order";
                         break;
 
                 }
@@ -414,9 +412,9 @@ namespace DordaVik.Helper
                 else
                     Global.inf.mobilePayURL = "http://10.87.67.119:8080";  
                 string inpar=JsonHelper.setMPCenterInpar(funNO, joInput);
-                Global.curEvt.URL = Global.inf.mobilePayURL + one; //这个 选择全局的URL
+                Global.curEvt.URL = Global.inf.mobilePayURL + apiPath; //这个 选择全局的URL
                 Global.inf.centerURL = Global.curEvt.URL;//这个复制给全局的centerURL
-                string requestJson= "";
+                string responseJson= "";
                 string postJson = "";
                 if (Global.curEvt.enabledDebug)
                 {
@@ -430,9 +428,9 @@ namespace DordaVik.Helper
                 }
                 try
                 {
-                    InvokeRestCenter reset = new InvokeRestCenter();
-                    int errorcode = reset.Business(inpar, ref requestJson, ref postJson);
-                    job = JObject.Parse(requestJson);
+                    InvokeRestCenter restCenter = new InvokeRestCenter();
+                    int errorcode = restCenter.Business(inpar, ref responseJson, ref postJson);
+                    job = JObject.Parse(responseJson);
                     string codeData = JsonHelper.getDestValue(job, "encData");
                     string signData = JsonHelper.getDestValue(job, "signData");
 
@@ -441,7 +439,7 @@ namespace DordaVik.Helper
                         job.Remove("encData");
                         job.Remove("signData");
                         job.Remove("data");
-                        string outcodepar = encrypt.decrypt00(codeData);
+                        string outcodepar = encrypt.decrypt(codeData);
 
 
                         JsonConvert.DefaultSettings = () => new JsonSerializerSettings
@@ -451,9 +449,7 @@ namespace DordaVik.Helper
                         };
 
                         job.Add("data", JToken.FromObject(JsonConvert.DeserializeObject(outcodepar)));
-                        bool flag = encrypt.verify(job, signData);
-                    
-                        if (flag)
+                        if (encrypt.verify(job, signData))
                         {
                             job = JObject.Parse(outcodepar);
                             job.Add("success", "True");
@@ -515,23 +511,23 @@ namespace DordaVik.Helper
             string resultStr = string.Empty;
             try
             {
-                string one = string.Empty;
+                string apiPath = string.Empty;
                 switch (funNO)
                 {
                     case "6201":
-                        one = "/org/local/api/hos/uldFeeInfo";
+                        apiPath = "/org/local/api/hos/uldFeeInfo";
                         break;
                     case "6202":
-                        one = "/org/local/api/hos/pay_order";
+                        apiPath = "/org/local/api/hos/pay_order";
                         break;
                     case "6203":
-                        one = "/org/local/api/hos/refund_Order";
+                        apiPath = "/org/local/api/hos/refund_Order";
                         break;
                     case "6301":
-                        one = "/org/local/api/hos/query_order_info";
+                        apiPath = "/org/local/api/hos/query_order_info";
                         break;
                     case "6401":
-                        one = "/org/local/api/hos/revoke_order";
+                        apiPath = "/org/local/api/hos/revoke_order";
                         break;
 
                 }
@@ -541,9 +537,9 @@ namespace DordaVik.Helper
                 else
                     Global.inf.mobilePayURL = "http://10.87.80.251:8080";
                 string inpar = JsonHelper.setMPCenterInpar(funNO, joInput);
-                Global.curEvt.URL = Global.inf.mobilePayURL + one;//这个 选择全局的URL
+                Global.curEvt.URL = Global.inf.mobilePayURL + apiPath;//这个 选择全局的URL
                 Global.inf.centerURL = Global.curEvt.URL;//这个复制给全局的centerURL
-                string requestJson = "";
+                string responseJson = "";
                 string postJson = "";
                 if (Global.curEvt.enabledDebug)
                 {
@@ -557,9 +553,9 @@ namespace DordaVik.Helper
                 }
                 try
                 {
-                    InvokeRestCenter reset = new InvokeRestCenter();
-                    int errorcode = reset.Business(inpar, ref requestJson, ref postJson);
-                    job = JObject.Parse(requestJson);
+                    InvokeRestCenter restCenter = new InvokeRestCenter();
+                    int errorcode = restCenter.Business(inpar, ref responseJson, ref postJson);
+                    job = JObject.Parse(responseJson);
                     string codeData = JsonHelper.getDestValue(job, "encData");
                     string signData = JsonHelper.getDestValue(job, "signData");
 
@@ -568,7 +564,7 @@ namespace DordaVik.Helper
                         job.Remove("encData");
                         job.Remove("signData");
                         job.Remove("data");
-                        string outcodepar= encrypt.decrypt00(codeData);
+                        string outcodepar= encrypt.decrypt(codeData);
                       
 
                         JsonConvert.DefaultSettings = () => new JsonSerializerSettings
@@ -578,8 +574,7 @@ namespace DordaVik.Helper
                         };
 
                         job.Add("data", JToken.FromObject(JsonConvert.DeserializeObject(outcodepar)));
-                        bool flag = encrypt.verify(job, signData);
-                        if (flag)
+                        if (encrypt.verify(job, signData))
                         {
                             job = JObject.Parse(outcodepar);
                             job.Add("success", "True");
@@ -636,8 +631,7 @@ namespace DordaVik.Helper
                 request.ContentType = "application/json";
                 request.Headers.Add("apikey", "<API_KEY>");
                 request.Accept = "text/html, application/xhtml+xml, */*";
-                string postData = data;
-                byte[] bData = Encoding.UTF8.GetBytes(postData);
+                byte[] bData = Encoding.UTF8.GetBytes(data);
                 request.ContentLength = bData.Length;
 
                 Stream outData = request.GetRequestStream();
@@ -844,8 +838,7 @@ namespace DordaVik.Helper
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Global.curEvt.URL);
                 request.Method = "POST";
                 request.ContentType = "application/json;charset=UTF-8";
-                string postData = data;
-                byte[] bData = Encoding.UTF8.GetBytes(postData);
+                byte[] bData = Encoding.UTF8.GetBytes(data);
                 request.ContentLength = bData.Length;
 
                 Stream outData = request.GetRequestStream();
@@ -964,8 +957,7 @@ namespace DordaVik.Helper
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Global.curEvt.URL);
                 request.Method = "POST";
                 request.ContentType = "application/json;charset=UTF-8";
-                string postData = data;
-                byte[] bData = Encoding.UTF8.GetBytes(postData);
+                byte[] bData = Encoding.UTF8.GetBytes(data);
                 request.ContentLength = bData.Length;
 
                 Stream outData = request.GetRequestStream();
@@ -1202,8 +1194,7 @@ namespace DordaVik.Helper
         /// <returns>记录数</returns> 
         public string HBDownloadCenterFile(string data)
         {
-            string out_par = "0";
-            return out_par;
+            return "0";
         }
 
         /// <summary>
@@ -1248,8 +1239,7 @@ namespace DordaVik.Helper
                 request.ContentType = "application/json";
                 request.Headers.Add("apikey", "<API_KEY>");
                 request.Accept = "text/html, application/xhtml+xml, */*";
-                string postData = data;
-                byte[] bData = Encoding.UTF8.GetBytes(postData);
+                byte[] bData = Encoding.UTF8.GetBytes(data);
                 request.ContentLength = bData.Length;
                 Stream outData;
                 try
@@ -1321,16 +1311,16 @@ namespace DordaVik.Helper
             string resultStr = string.Empty;
             try
             {
-                JObject jo1 = new JObject(JObject.Parse(inParam));
-                JObject jo2 = new JObject(JObject.Parse(outParam));
-                JObject jo3 = new JObject(JObject.Parse(inParamPlain));
-                JObject jo4 = new JObject(JObject.Parse(outParamPlain));
+                JObject inParamJson = new JObject(JObject.Parse(inParam));
+                JObject outParamJson = new JObject(JObject.Parse(outParam));
+                JObject inParamPlainJson = new JObject(JObject.Parse(inParamPlain));
+                JObject outParamPlainJson = new JObject(JObject.Parse(outParamPlain));
                 JArray ja = new JArray();
                 JObject param = new JObject();
-                param.Add("inParam", JObject.FromObject(jo1));
-                param.Add("outParam", JObject.FromObject(jo2));
-                param.Add("inParamPlain", JObject.FromObject(jo3));
-                param.Add("outParamPlain", JObject.FromObject(jo4));
+                param.Add("inParam", JObject.FromObject(inParamJson));
+                param.Add("outParam", JObject.FromObject(outParamJson));
+                param.Add("inParamPlain", JObject.FromObject(inParamPlainJson));
+                param.Add("outParamPlain", JObject.FromObject(outParamPlainJson));
                 param.Add("HospitalDr", Global.inf.hospitalDr);
                 param.Add("InterfaceDr", Global.inf.interfaceDr);
                 param.Add("updateUserID", Global.user.ID);
