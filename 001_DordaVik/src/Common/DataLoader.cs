@@ -84,7 +84,7 @@ namespace DordaVik.Common
         private void BackgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             string err = "";
-            int r = -1;
+            int code = -1;
             int total = (int)e.Argument;
             // With total 0 or less, no maximum is set and progress is ignored. The job then cannot
             // be stopped midway.
@@ -94,7 +94,7 @@ namespace DordaVik.Common
 
                 try
                 {
-                    r = _delegateFunc.Invoke(out err, progress =>
+                    code = _delegateFunc.Invoke(out err, progress =>
                     {
                         if (!_backgroundWorker.CancellationPending)
                         {
@@ -117,13 +117,13 @@ namespace DordaVik.Common
             }
             else
             {
-                r = _delegateFunc.Invoke(out err, progress =>
+                code = _delegateFunc.Invoke(out err, progress =>
                 {
                     
                 });
             }
 
-            e.Result = Tuple.Create(r, err);
+            e.Result = Tuple.Create(code, err);
         }
 
         private void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -150,10 +150,8 @@ namespace DordaVik.Common
             else
             {
                 var result = (Tuple<int, string>)e.Result;
-                int r = result.Item1;
-                string err = result.Item2;
 
-                _onCompleted?.Invoke(r, err);
+                _onCompleted?.Invoke(result.Item1, result.Item2);
             }
 
             // The worker and dialog are disposed here, so the loader cannot be started again.
