@@ -19,14 +19,14 @@ namespace DordaVik.Entity
         /// </summary>
         protected void AddDGVColumn(DataGridView dgv, string headerText, string dataPropertyName, int width = 120, bool isAdapter = false)
         {
-            DataGridViewColumn c_column = new DataGridViewTextBoxColumn();
-            c_column.HeaderText = headerText;
-            c_column.Width = width;
-            c_column.DataPropertyName = dataPropertyName;
-            c_column.Name = dataPropertyName;
+            DataGridViewColumn column = new DataGridViewTextBoxColumn();
+            column.HeaderText = headerText;
+            column.Width = width;
+            column.DataPropertyName = dataPropertyName;
+            column.Name = dataPropertyName;
             if (isAdapter)
-                c_column.AutoSizeMode = DataGridViewAutoSizeColumnMode.DisplayedCells;
-            dgv.Columns.Add(c_column);
+                column.AutoSizeMode = DataGridViewAutoSizeColumnMode.DisplayedCells;
+            dgv.Columns.Add(column);
         }
 
         /// <summary>
