@@ -316,8 +316,6 @@ namespace DordaVik.Helper
                 signer.Key = Global.inf.privateKey;
                 signer.Secret = Global.inf.Secret;
 
-                string timespan = Common.TimeStamp.get13().ToString();
-                string FZSJUUID = Guid.NewGuid().ToString();
                 APIGATEWAY_SDK.HttpRequest request = new APIGATEWAY_SDK.HttpRequest("POST", new Uri(Global.curEvt.URL));
                 request.headers.Add("charset", "UTF-8");
                 request.body = data;
@@ -677,8 +675,6 @@ namespace DordaVik.Helper
         {
             JObject job = new JObject();
             string resultStr = string.Empty;
-            int erroCode = 0;
-            bool isRetryFlag = false;
             try
             {
                 Global.curEvt.URL = Global.inf.centerURL;
@@ -1028,8 +1024,6 @@ namespace DordaVik.Helper
         {
             JObject job = new JObject();
             string resultStr = string.Empty;
-            int erroCode = 0;
-            bool isRetryFlag = false;
             try
             {
                 Global.curEvt.URL = Global.inf.centerURL;
