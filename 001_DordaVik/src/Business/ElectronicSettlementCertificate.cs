@@ -46,8 +46,7 @@ namespace DordaVik.Business
         }
         public JObject Get4901Input(JObject joIn)
         {
-            JObject result = invoker.invokeHISService(JsonHelper.setIrisInpar("05110041", joIn).ToString(), "获取该数电号对应的数电入参");
-            return result;
+            return invoker.invokeHISService(JsonHelper.setIrisInpar("05110041", joIn).ToString(), "获取该数电号对应的数电入参");
         }
         private async Task<bool> DownloadPdfFileAsync(string url, string filePath)
         {
@@ -139,10 +138,10 @@ namespace DordaVik.Business
                 XmlHelper xmlHelper = new XmlHelper();
                 string Xml = xmlHelper.ToXML(xml.ToString());
                 XElement root = System.Xml.Linq.XElement.Parse(Xml);
-                string xmlText1 = xmlHelper.setInput(root);
+                string xmlText = xmlHelper.setInput(root);
 
                 // 写入XML内容
-                File.WriteAllText(xmlPath, xmlText1, Encoding.UTF8);
+                File.WriteAllText(xmlPath, xmlText, Encoding.UTF8);
             }
         }
         /// <summary>
@@ -207,8 +206,7 @@ namespace DordaVik.Business
             byte[] bytes = File.ReadAllBytes(path);
 
             // 将字节数组转换为 Base64 字符串
-            string base64String = Convert.ToBase64String(bytes);
-            return base64String;
+            return Convert.ToBase64String(bytes);
         }
         /// <summary>
         /// Pads to five digits because a day has at most 86400 seconds, e.g. 59 becomes "00059".
@@ -255,8 +253,7 @@ namespace DordaVik.Business
             }
             CompressFolderToZIP(folderPath, savePath + "\\ElecXml\\" + ecSettlCertNo + ".zip");
 
-            string ftfileCompac = ZipTobase64(savePath + "\\ElecXml\\" + ecSettlCertNo + ".zip");
-            jo["ftfileCompac"] = ftfileCompac;
+            jo["ftfileCompac"] = ZipTobase64(savePath + "\\ElecXml\\" + ecSettlCertNo + ".zip");
             jo["filename"] = ecSettlCertNo + ".zip";
             // elecSetlCertCnt must be present and parse as an integer, or this throws. The value
             // sent is one more than the value received, e.g. 2 becomes 3.
@@ -279,14 +276,12 @@ namespace DordaVik.Business
             else
             {
                 JArray ja = JArray.Parse(JsonHelper.getDestValue(result, "data"));
-                JObject result1 = invoker.invokeInsuService(JsonHelper.setIrisInpar("09010128", ja).ToString(), "根据传入的电子凭证记录匹配上传记录表");
-                return result1;
+                return invoker.invokeInsuService(JsonHelper.setIrisInpar("09010128", ja).ToString(), "根据传入的电子凭证记录匹配上传记录表");
             }
         }
         public JObject MatchUploadRecord(JObject joIn)
         {
-            JObject result = invoker.invokeInsuService(JsonHelper.setIrisInpar("09010128", joIn).ToString(), "根据传入的电子凭证记录匹配上传记录表");
-            return result;
+            return invoker.invokeInsuService(JsonHelper.setIrisInpar("09010128", joIn).ToString(), "根据传入的电子凭证记录匹配上传记录表");
         }
         public JObject Update(JObject joIn)
         {
@@ -294,30 +289,25 @@ namespace DordaVik.Business
             // The session of this request is pinned to a fixed user ID and the current hospital.
             inPar["session"][0]["userID"] = "166";
             inPar["session"][0]["hospID"] = Global.inf.hospitalDr;
-            JObject result = invoker.invokeInsuService(inPar.ToString(), "更新通用记录表");
-            return result;
+            return invoker.invokeInsuService(inPar.ToString(), "更新通用记录表");
         }
         public JObject Upload(JObject joIn)
         {
             // The transaction code is used both as the call target and inside the input built by
             // setCenterInpar, so the two must match.
-            JObject result = invoker.invokeCenterService("4901", JsonHelper.setCenterInpar("4901", joIn));
-            return result;
+            return invoker.invokeCenterService("4901", JsonHelper.setCenterInpar("4901", joIn));
         }
         public JObject ReUpload(JObject joIn)
         {
-            JObject result = invoker.invokeCenterService("4905", JsonHelper.setCenterInpar("4905", joIn));
-            return result;
+            return invoker.invokeCenterService("4905", JsonHelper.setCenterInpar("4905", joIn));
         }
         public JObject QueryUploadResult(JObject joIn)
         {
-            JObject result = invoker.invokeCenterService("4902", JsonHelper.setCenterInpar("4902", joIn));
-            return result;
+            return invoker.invokeCenterService("4902", JsonHelper.setCenterInpar("4902", joIn));
         }
         public JObject QueryUploadStatus(JObject joIn)
         {
-            JObject result = invoker.invokeCenterService("5501", JsonHelper.setCenterInpar("5501", joIn));
-            return result;
+            return invoker.invokeCenterService("5501", JsonHelper.setCenterInpar("5501", joIn));
         }
     }
 }
