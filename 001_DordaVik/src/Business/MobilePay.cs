@@ -302,8 +302,7 @@ namespace DordaVik.Business
                     outPar = errMsg;
                     return -1;
                 }
-                string inData = errMsg;
-                JObject joRtn = invoker.invokeMPService("6301", inData);
+                JObject joRtn = invoker.invokeMPService("6301", errMsg);
                 if (JsonHelper.parseMPRtnValue(joRtn, out errMsg) != 0)
                 {
                     outPar = errMsg;
@@ -348,12 +347,12 @@ namespace DordaVik.Business
                     // Both branches return the same shape: data and result point to the same
                     // object, which holds success as the strings "true" or "false" and the lookup
                     // message. Only errorCode and the return value differ.
-                    if(Get6302Result(out string outparam2) != 0)
+                    if(Get6302Result(out string message) != 0)
                     {
                         JObject result = new JObject();
                         JObject data = new JObject();
                         data.Add("success","false");
-                        data.Add("message", outparam2);
+                        data.Add("message", message);
                         result.Add("data", data);
                         result.Add("errorCode", -1);
                         result.Add("result", data);
@@ -365,7 +364,7 @@ namespace DordaVik.Business
                         JObject result = new JObject();
                         JObject data = new JObject();
                         data.Add("success", "true");
-                        data.Add("message", outparam2);
+                        data.Add("message", message);
                         result.Add("data", data);
                         result.Add("errorCode", 0);
                         result.Add("result", data);
@@ -421,10 +420,10 @@ namespace DordaVik.Business
                 joData.Add("deposit", JsonHelper.getDestValue(joInsuAdmObj, "deposit"));
                 joData.Add("expContent", "");
 
-                JObject jo1 = new JObject();
-                jo1.Add("data", joData);
+                JObject joIn = new JObject();
+                joIn.Add("data", joData);
 
-                outparam = jo1.ToString();
+                outparam = joIn.ToString();
                 return 0;
             }
             catch (Exception ex)
@@ -457,23 +456,23 @@ namespace DordaVik.Business
                     outparam = errMsg;
                     return -1;
                 }
-                JObject jo = JObject.Parse(errMsg);
+                JObject joQuery = JObject.Parse(errMsg);
                 // Only the first matching settlement row is used. If no row matches, getDestValue
                 // cannot give a parseable object and the refund fails through the catch.
-                JObject jo1 = JObject.Parse(JsonHelper.getDestValue(jo, "result.data[0]"));
-                MPat.settlID = JsonHelper.getDestValue(jo1, "SettlementID");
+                JObject joSettle = JObject.Parse(JsonHelper.getDestValue(joQuery, "result.data[0]"));
+                MPat.settlID = JsonHelper.getDestValue(joSettle, "SettlementID");
 
 
-                joData.Add("payOrdId", JsonHelper.getDestValue(jo1, "PayOrdID"));//付款支付订单号
+                joData.Add("payOrdId", JsonHelper.getDestValue(joSettle, "PayOrdID"));//付款支付订单号
                 // The HIS record id serves as the refund request serial.
                 joData.Add("appRefdSn", MPat.recordID);
                 joData.Add("appRefdTime", DateTime.Now.ToString("yyyyMMddHHmmss"));
                 // Refund amounts are copied from the stored settlement, so the refund always
                 // covers the full stored total and each share as saved.
-                joData.Add("totlRefdAmt", JsonHelper.getDestValue(jo1, "Sumamt"));
-                joData.Add("psnAcctRefdAmt", JsonHelper.getDestValue(jo1, "AccountPaySumamt"));
-                joData.Add("fundRefdAmt", JsonHelper.getDestValue(jo1, "FundPaySumamt"));
-                joData.Add("cashRefdAmt", JsonHelper.getDestValue(jo1, "PersonCashPay"));
+                joData.Add("totlRefdAmt", JsonHelper.getDestValue(joSettle, "Sumamt"));
+                joData.Add("psnAcctRefdAmt", JsonHelper.getDestValue(joSettle, "AccountPaySumamt"));
+                joData.Add("fundRefdAmt", JsonHelper.getDestValue(joSettle, "FundPaySumamt"));
+                joData.Add("cashRefdAmt", JsonHelper.getDestValue(joSettle, "PersonCashPay"));
                 joData.Add("ecToken", MPat.token);
                 joData.Add("refdType", "HI");
 
@@ -881,10 +880,10 @@ namespace DordaVik.Business
                 jo.Add("psn_name", MPat.name);
 
 
-                JObject jo1 = new JObject();
-                jo1.Add("data", jo);
+                JObject joIn = new JObject();
+                joIn.Add("data", jo);
 
-                outparam = jo1.ToString();
+                outparam = joIn.ToString();
                 return 0;
             }
             catch (Exception ex)
@@ -930,10 +929,10 @@ namespace DordaVik.Business
                     outparam = errMsg;
                     return -1;
                 }
-                JObject jo2 = JObject.Parse(errMsg);
+                JObject joDiagnoses = JObject.Parse(errMsg);
 
-                JArray jaDiagnoses = JArray.Parse(JsonHelper.getDestValue(jo2, "diseinfoList"));
-                JObject joInput = JObject.Parse(JsonHelper.getDestValue(jo2, "mdtrtinfo"));
+                JArray jaDiagnoses = JArray.Parse(JsonHelper.getDestValue(joDiagnoses, "diseinfoList"));
+                JObject joInput = JObject.Parse(JsonHelper.getDestValue(joDiagnoses, "mdtrtinfo"));
 
                 setPatientByDiagnoseInfo(joInput);
 
@@ -1238,18 +1237,18 @@ namespace DordaVik.Business
                 setPatientByMiRegInfo(JObject.Parse(errMsg));
 
 
-                JObject jo1 = new JObject();
-                jo1.Add("payOrdId", MPat.payOrdId);
-                jo1.Add("payToken", MPat.payToken);
-                jo1.Add("orgCodg", Global.inf.hospitalNO);
-                jo1.Add("idNo", MPat.IDNO);
-                jo1.Add("userName", MPat.name);
-                jo1.Add("idType","01");
-                jo1.Add("expData", "");
+                JObject joData = new JObject();
+                joData.Add("payOrdId", MPat.payOrdId);
+                joData.Add("payToken", MPat.payToken);
+                joData.Add("orgCodg", Global.inf.hospitalNO);
+                joData.Add("idNo", MPat.IDNO);
+                joData.Add("userName", MPat.name);
+                joData.Add("idType","01");
+                joData.Add("expData", "");
 
          
 
-                outparam = jo1.ToString();
+                outparam = joData.ToString();
                 return 0;
             }
             catch (Exception ex)
@@ -1279,11 +1278,11 @@ namespace DordaVik.Business
                 {
                     return -1;
                 }
-                JObject user = JObject.Parse(outputHis);
+                JObject joHis = JObject.Parse(outputHis);
 
-                JObject userinfo = JObject.Parse(JsonHelper.getDestValue(user, "mdtrtinfo"));
+                JObject joMdtrtinfo = JObject.Parse(JsonHelper.getDestValue(joHis, "mdtrtinfo"));
 
-                JArray jaDiagnoses = JArray.Parse(JsonHelper.getDestValue(user, "diseinfo"));
+                JArray jaDiagnoses = JArray.Parse(JsonHelper.getDestValue(joHis, "diseinfo"));
                 JArray newJaDiagnoses = new JArray();
 
                 for (int i = 0; i < jaDiagnoses.Count; i++)
@@ -1303,13 +1302,11 @@ namespace DordaVik.Business
                     newJaDiagnoses.Add(diag);
                 }
 
-                JObject jo2 = new JObject();
-                jo2.Add("diseinfoList", newJaDiagnoses);
-                jo2.Add("mdtrtinfo", userinfo);
+                JObject joOut = new JObject();
+                joOut.Add("diseinfoList", newJaDiagnoses);
+                joOut.Add("mdtrtinfo", joMdtrtinfo);
 
-                outputHis = jo2.ToString();
-
-                errMsg = outputHis;
+                errMsg = joOut.ToString();
                 return 0;
             }
             catch (Exception ex)
@@ -1328,7 +1325,7 @@ namespace DordaVik.Business
         private int GetFee(out string outparam)
         {
             string outputHis = "";
-            string medinsListCodg = "";
+            string chrgBchno = "";
             JObject joData = new JObject();
             JArray jaData = new JArray();
             try
@@ -1369,7 +1366,7 @@ namespace DordaVik.Business
                     // Each pass overwrites this value, so the batch number sent as chrgBchno comes
                     // from the last fee row. With no fee rows it stays "", and the total becomes
                     // "0.00".
-                    medinsListCodg = ja1[i]["chrg_bchno"].ToString();
+                    chrgBchno = ja1[i]["chrg_bchno"].ToString();
                     feeDetail.Add("chrgBchno", ja1[i]["chrg_bchno"]);
                     feeDetail.Add("diseCodg", "");
                     feeDetail.Add("rxno", ja1[i]["rxno"]);
@@ -1414,7 +1411,7 @@ namespace DordaVik.Business
                 }
 
                 joData.Add("medfeeSumamt", sumfee.ToString("#0.00"));
-                joData.Add("chrgBchno", medinsListCodg);
+                joData.Add("chrgBchno", chrgBchno);
                 joData.Add("feedetailList", jaData);
 
                 outparam = joData.ToString();
@@ -1660,9 +1657,9 @@ namespace DordaVik.Business
                 // everything afterwards.
                 if (Global.user.ID==null||Global.user.ID == "") Global.user.ID = "0";
                 joParam.Add("updateUserID", Global.user.ID);
-                string sql41 = "09010070";
-                string inpar41 = JsonHelper.setIrisInpar(sql41, joParam).ToString();
-                joRetun = invoker.invokeInsuService(inpar41, "插入患者该次就诊参保信息");
+                string sql = "09010070";
+                string inpar = JsonHelper.setIrisInpar(sql, joParam).ToString();
+                joRetun = invoker.invokeInsuService(inpar, "插入患者该次就诊参保信息");
                 if (JsonHelper.parseIrisRtnValue(joRetun, out errMsg) != 0)
                 { outParam = errMsg; return -1; }
                 outParam = joRetun.ToString();
@@ -2004,10 +2001,10 @@ namespace DordaVik.Business
                 }
                 // The fee rows were converted before 6201 returned, so the visit id and person
                 // number are stamped on afterwards.
-                foreach (JToken ja in jaFee)
+                foreach (JToken fee in jaFee)
                 {
-                    ja["mdtrt_id"] = MPat.mdtrtID;
-                    ja["psn_no"] = MPat.psn_no;
+                    fee["mdtrt_id"] = MPat.mdtrtID;
+                    fee["psn_no"] = MPat.psn_no;
                 }
                 if (insertFee(jaFee, out errMsg) != 0)
                 {
