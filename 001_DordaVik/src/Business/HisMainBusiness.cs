@@ -545,15 +545,15 @@ namespace DordaVik.Business
                     }
                 }
 
-                DataTable medtyAryIndex = (DataTable)frm.dblkcbxMedicalType.DataSource;
-                for (int n = 0; n < medtyAryIndex.Rows.Count; n++)
+                DataTable dtMedclType = (DataTable)frm.dblkcbxMedicalType.DataSource;
+                for (int n = 0; n < dtMedclType.Rows.Count; n++)
                 {
 
                     // Admission registration always preselects medical type "21".
-                    if (medtyAryIndex.Rows[n]["Code"].ToString() == "21")
+                    if (dtMedclType.Rows[n]["Code"].ToString() == "21")
                     {
-                        frm.dblkcbxMedicalType.Text = medtyAryIndex.Rows[n]["Name"].ToString();
-                        frm.med_type = medtyAryIndex.Rows[n]["Code"].ToString();
+                        frm.dblkcbxMedicalType.Text = dtMedclType.Rows[n]["Name"].ToString();
+                        frm.med_type = dtMedclType.Rows[n]["Code"].ToString();
                     }
                 }
 
@@ -659,27 +659,27 @@ namespace DordaVik.Business
                     }
                 }
 
-                DataTable medtyAryIndex = (DataTable)frm.dblkcbxMedicalType.DataSource;
-                for (int n = 0; n < medtyAryIndex.Rows.Count; n++)
+                DataTable dtMedclType = (DataTable)frm.dblkcbxMedicalType.DataSource;
+                for (int n = 0; n < dtMedclType.Rows.Count; n++)
                 {
 
-                    if (medtyAryIndex.Rows[n]["Code"].ToString() == DordaVik.Variables.Global.pat.medType)
+                    if (dtMedclType.Rows[n]["Code"].ToString() == DordaVik.Variables.Global.pat.medType)
                     {
-                        frm.dblkcbxMedicalType.Text = medtyAryIndex.Rows[n]["Name"].ToString();
-                        frm.med_type = medtyAryIndex.Rows[n]["Code"].ToString();
+                        frm.dblkcbxMedicalType.Text = dtMedclType.Rows[n]["Name"].ToString();
+                        frm.med_type = dtMedclType.Rows[n]["Code"].ToString();
                     }
                 }
                 //判断如果是入院结算，则默认医疗类别为住院
                 if (DordaVik.Variables.Global.pat.RYorCY == "1")
                 {
-                    DataTable medtyAryIndex2 = (DataTable)frm.dblkcbxMedicalType.DataSource;
-                    for (int n = 0; n < medtyAryIndex2.Rows.Count; n++)
+                    DataTable dtMedclTypeRY = (DataTable)frm.dblkcbxMedicalType.DataSource;
+                    for (int n = 0; n < dtMedclTypeRY.Rows.Count; n++)
                     {
 
-                        if (medtyAryIndex2.Rows[n]["Code"].ToString() == "21")
+                        if (dtMedclTypeRY.Rows[n]["Code"].ToString() == "21")
                         {
-                            frm.dblkcbxMedicalType.Text = medtyAryIndex2.Rows[n]["Name"].ToString();
-                            frm.med_type = medtyAryIndex2.Rows[n]["Code"].ToString();
+                            frm.dblkcbxMedicalType.Text = dtMedclTypeRY.Rows[n]["Name"].ToString();
+                            frm.med_type = dtMedclTypeRY.Rows[n]["Code"].ToString();
                         }
                     }
                 }
@@ -1091,8 +1091,8 @@ namespace DordaVik.Business
             {
                 return -2;
             }
-            JObject jaHisRtnInfo = JObject.Parse(outParam);
-            JArray jaFeedetail = JArray.Parse(JsonHelper.getDestValue(jaHisRtnInfo, "data"));
+            JObject joInsuFee = JObject.Parse(outParam);
+            JArray jaFeedetail = JArray.Parse(JsonHelper.getDestValue(joInsuFee, "data"));
             //3 上传明细到中心
             if (uploadFeeToCenter(funNO, singleCount, jaFeedetail, out outParam) != 0)
             {
@@ -1113,7 +1113,7 @@ namespace DordaVik.Business
             try
             {
                 string msg;
-                JArray jaFeedetail = new JArray();
+                JArray jaBatch = new JArray();
                 for (int n = 0; n < jaFeeDetail.Count; n++)
                 {
                     // The batch number, medical type and quantity are written into every row of
@@ -1131,20 +1131,20 @@ namespace DordaVik.Business
                     // If nothing is waiting, nothing is sent for it.
                     if (jaFeeDetail[n]["validFlag"].ToString() == "N")
                     {
-                        if ((n + 1) % singleCount != 0 && n + 1 < jaFeeDetail.Count || jaFeedetail.Count == 0)
+                        if ((n + 1) % singleCount != 0 && n + 1 < jaFeeDetail.Count || jaBatch.Count == 0)
                             continue;
                     }
                     else
                     {
-                        jaFeedetail.Add(jaFeeDetail[n]);
+                        jaBatch.Add(jaFeeDetail[n]);
                     }
 
                     /*----------------控制上传笔数-------------------*/
-                    bool bFeedetlSn = ((n + 1) % singleCount == 0);
-                    if (bFeedetlSn || n + 1 == jaFeeDetail.Count)
+                    bool bBatchEnd = ((n + 1) % singleCount == 0);
+                    if (bBatchEnd || n + 1 == jaFeeDetail.Count)
                     {
                         JObject joFeeDetail = new JObject();
-                        joFeeDetail.Add("feedetail", jaFeedetail);
+                        joFeeDetail.Add("feedetail", jaBatch);
                         // Each batch goes through three steps in this order: the center upload,
                         // the local insert, then the local update from the center's
                         // "output.result". A failure stops the loop, but batches sent earlier stay
@@ -1155,7 +1155,7 @@ namespace DordaVik.Business
                             outParam = msg;
                             return -1;
                         }
-                        if (mIS.insertFee(jaFeedetail, out msg) != 0)
+                        if (mIS.insertFee(jaBatch, out msg) != 0)
                         {
                             outParam += msg;
                             return -1;
@@ -1168,7 +1168,7 @@ namespace DordaVik.Business
 
                         // A fresh array is needed here because the batch just sent was handed to
                         // the local insert and update calls.
-                        jaFeedetail = new JArray();
+                        jaBatch = new JArray();
                     }
                 }
                 return 0;
@@ -1388,17 +1388,17 @@ namespace DordaVik.Business
             JObject joOut = new JObject();
             try
             {
-                JObject joCert = cBus.DownDirecotry(funNO, inParam);
+                JObject joCenterRtn = cBus.DownDirecotry(funNO, inParam);
 
-                if (JsonHelper.parseCenterRtnValue(joCert, out msg) != 0)
+                if (JsonHelper.parseCenterRtnValue(joCenterRtn, out msg) != 0)
                 {
                     joOut = JsonHelper.setExceptionJson(-100, "下载异常", msg);
                     return joOut;
                 }
                 //获取目录文件名
-                string strSavePath = JsonHelper.getDestValue(joCert, "output.filename");
+                string strFileName = JsonHelper.getDestValue(joCenterRtn, "output.filename");
                 //把目录文件存储在本机
-                JObject joOutSave = cBus.SaveFile(joCert);
+                JObject joOutSave = cBus.SaveFile(joCenterRtn);
                 if (JsonHelper.parseIrisRtnValue(joOutSave, out msg) != 0)
                 {
                     joOut = JsonHelper.setExceptionJson(-100, "保存文件异常", msg);
@@ -1412,7 +1412,7 @@ namespace DordaVik.Business
                 // The extracted folder name is the center's file name with its last four
                 // characters removed. For example, "catalog.zip" becomes "catalog". A name shorter
                 // than four characters throws and ends in the catch.
-                string strXmlPath = strExtractPath + "\\" + strSavePath.Substring(0, strSavePath.Length - 4);
+                string strXmlPath = strExtractPath + "\\" + strFileName.Substring(0, strFileName.Length - 4);
                 if (tools.ExtractFile(strZipPath, strExtractPath, out msg) != 0)
                 {
                     joOut = JsonHelper.setExceptionJson(-100, "提取文件", msg);
@@ -1438,8 +1438,7 @@ namespace DordaVik.Business
         }
         public string downDictionary(string funNO, string inParam)
         {
-            JObject CenterRtn = invoker.invokeCenterService(funNO, inParam);
-            return CenterRtn.ToString();
+            return invoker.invokeCenterService(funNO, inParam).ToString();
         }
 
         /// <summary>
@@ -1494,8 +1493,8 @@ namespace DordaVik.Business
                 return -1;
             }
             /*----------------------------基金、基金信息同步HIS--------------------------------*/
-            JObject joset_info1 = JObject.Parse(JsonHelper.getDestValue(out2206, "output.setlinfo"));
-            if (hIS.preSettlement(joSettlement, joset_info1, out outParam) != 0)
+            JObject joCenterSetlinfo = JObject.Parse(JsonHelper.getDestValue(out2206, "output.setlinfo"));
+            if (hIS.preSettlement(joSettlement, joCenterSetlinfo, out outParam) != 0)
             {
                 outParam = JsonHelper.setExceptionJson(-1, "返回结算信息给HIS", outParam).ToString();
                 return -1;
@@ -1612,9 +1611,9 @@ namespace DordaVik.Business
 
             /*------------------------------------发送出院登记---------------------------------*/
             JObject out2402 = invoker.invokeCenterService("2402", JsonHelper.setCenterInpar("2402", joDischargeRegister));
-            if (JsonHelper.parseCenterRtnValue(out2402, out string errorMsg1) != 0)
+            if (JsonHelper.parseCenterRtnValue(out2402, out string errorMsg) != 0)
             {
-                outParam = JsonHelper.setExceptionJson(-1, "预结算失败：出院登记失败", errorMsg1).ToString();
+                outParam = JsonHelper.setExceptionJson(-1, "预结算失败：出院登记失败", errorMsg).ToString();
                 return -1;
             }
 
@@ -1633,12 +1632,12 @@ namespace DordaVik.Business
             //生育需要调用两次此接口
             if (funNO == "2303")
             {
-                JObject joset_info1 = JObject.Parse(JsonHelper.getDestValue(joPreSetlInfo, "output.setlinfo"));
+                JObject joCenterSetlinfo = JObject.Parse(JsonHelper.getDestValue(joPreSetlInfo, "output.setlinfo"));
                 JObject jsSetlinfo = new JObject();
                 jsSetlinfo.Add("admID", DordaVik.Variables.Global.pat.adm_Dr);
                 jsSetlinfo.Add("recordID", DordaVik.Variables.Global.pat.recordID);
                 jsSetlinfo.Add("billID", DordaVik.Variables.Global.pat.billID);
-                if (hIS.preSettlementInfo(jsSetlinfo, joset_info1, out outParam) != 0)
+                if (hIS.preSettlementInfo(jsSetlinfo, joCenterSetlinfo, out outParam) != 0)
                 {
                     outParam = JsonHelper.setExceptionJson(-1, "出院预结算", outParam).ToString();
                     return -1;
@@ -1650,8 +1649,8 @@ namespace DordaVik.Business
                 outParam = JsonHelper.setExceptionJson(-1, "结算信息转换", outParam).ToString();
                 return -1;
             }
-            JObject outPatRefOut = JObject.Parse(outParam);
-            if (showSettlementForm(outPatRefOut, out outParam) != 0)
+            JObject joSettlInfo = JObject.Parse(outParam);
+            if (showSettlementForm(joSettlInfo, out outParam) != 0)
             {
                 outParam = JsonHelper.setExceptionJson(-1, "结算信息展示", outParam).ToString();
                 return -1;
@@ -1800,7 +1799,7 @@ namespace DordaVik.Business
                     return 0;
                 }
                 JArray jaWarns = JArray.Parse(JsonHelper.getDestValue(joOutDictionaryPrompts, "output.result"));
-                if (((JContainer)jaWarns).HasValues)
+                if (jaWarns.HasValues)
                 {
                     PreAndInProcessAnalysisForm frm = new PreAndInProcessAnalysisForm(joOutDictionaryPrompts);
                     if (frm.ShowDialog() == DialogResult.OK)
