@@ -136,8 +136,8 @@ namespace DordaVik.Business
                     Directory.CreateDirectory(folderPath);
                 }
                 XmlHelper xmlHelper = new XmlHelper();
-                string Xml = xmlHelper.ToXML(xml.ToString());
-                XElement root = System.Xml.Linq.XElement.Parse(Xml);
+                string rawXml = xmlHelper.ToXML(xml.ToString());
+                XElement root = System.Xml.Linq.XElement.Parse(rawXml);
                 string xmlText = xmlHelper.setInput(root);
 
                 // 写入XML内容
