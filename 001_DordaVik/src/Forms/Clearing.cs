@@ -98,13 +98,13 @@ namespace DordaVik.Forms
             // Sets the shared area code before sign-in and the call, and it stays set afterwards.
             Global.inf.areaCode = dataTable.Rows[rowIndex]["insuplc_admdvs"].ToString();
             // int.Parse throws if BillType is not an integer.
-            int num = int.Parse(dataTable.Rows[rowIndex]["BillType"].ToString());
+            int billType = int.Parse(dataTable.Rows[rowIndex]["BillType"].ToString());
             dynamic inparob = new JObject();
             inparob.psn_no = dataTable.Rows[rowIndex]["PersonnelNO"].ToString();
             // Amounts are multiplied by BillType, so Sumamt 120.50 with BillType -1 is sent as
             // -120.50.
-            inparob.medfee_sumamt = (decimal)num * Convert.ToDecimal(dataTable.Rows[rowIndex]["Sumamt"].ToString());
-            inparob.optins_pay_sumamt = (decimal)num * (Convert.ToDecimal(dataTable.Rows[rowIndex]["FundPaySumamt"].ToString()) + Convert.ToDecimal(dataTable.Rows[rowIndex]["AccountPaySumamt"].ToString()));
+            inparob.medfee_sumamt = (decimal)billType * Convert.ToDecimal(dataTable.Rows[rowIndex]["Sumamt"].ToString());
+            inparob.optins_pay_sumamt = (decimal)billType * (Convert.ToDecimal(dataTable.Rows[rowIndex]["FundPaySumamt"].ToString()) + Convert.ToDecimal(dataTable.Rows[rowIndex]["AccountPaySumamt"].ToString()));
             // The centre expects a compact timestamp, so 2024-03-05 08:07:09 becomes
             // 20240305080709.
             inparob.mdtrt_setl_time = Convert.ToDateTime(dataTable.Rows[rowIndex]["SettlementTime"].ToString()).ToString("yyyyMMddHHmmss");
