@@ -24,10 +24,7 @@ namespace DordaVik.Forms
             error = "";
             try
             {
-                DataTable dtTmp = (DataTable)cbxInterface.DataSource;
-                int i = cbxInterface.SelectedIndex;
-
-                string str;
+                string sql;
                 string strGroup = " ";
                 DataTable dt1 = (DataTable)dgvSettlSummary.DataSource;
                 int idx = dt1.Rows.IndexOf(((DataRowView)dgvSettlSummary.CurrentRow.DataBoundItem).Row);
@@ -52,32 +49,32 @@ namespace DordaVik.Forms
                     strGroup = strGroup + " and BillType ='" + dt1.Rows[idx]["BillType"].ToString().Replace("'", "''") + "'";
                 }
 
-                str = "select *  FROM  BS_MedInsuSettlement WHERE Hospital_Dr=" + Global.inf.hospitalDr;
-                str = str + " and OccurTime>'" + dpST.Text.Replace("'", "''") + "'";
-                str = str + " and OccurTime<'" + dpED.Text.Replace("'", "''") + "'";
+                sql = "select *  FROM  BS_MedInsuSettlement WHERE Hospital_Dr=" + Global.inf.hospitalDr;
+                sql = sql + " and OccurTime>'" + dpST.Text.Replace("'", "''") + "'";
+                sql = sql + " and OccurTime<'" + dpED.Text.Replace("'", "''") + "'";
                 if (cbxValid.SelectedIndex != 0)
                 {
                     if (cbxValid.SelectedIndex == 1)
-                        str += " and ValidFlag =1 and BillType=1";
+                        sql += " and ValidFlag =1 and BillType=1";
                     else
-                        str += " and ValidFlag =0 and BillType=-1";
+                        sql += " and ValidFlag =0 and BillType=-1";
                 }
                 if (Global.inf.interfaceDr==1)
                 {
-                    str += " and (InsuranceAreaCode='539900' or InsuranceAreaCode='530100')";
+                    sql += " and (InsuranceAreaCode='539900' or InsuranceAreaCode='530100')";
                 }
-                str += strGroup;
+                sql += strGroup;
 
-                JObject outJOb = new JObject();
-                outJOb.Add("sqlStr", str);
-                JArray outParJArr = new JArray();
-                outParJArr.Add(outJOb);
-                JObject outPar = new JObject();
-                outPar.Add("params", outParJArr);
-                outPar.Add("code", "09010059");
+                JObject sqlObj = new JObject();
+                sqlObj.Add("sqlStr", sql);
+                JArray paramsArr = new JArray();
+                paramsArr.Add(sqlObj);
+                JObject inPar = new JObject();
+                inPar.Add("params", paramsArr);
+                inPar.Add("code", "09010059");
 
                 InvokeHelper invd = new InvokeHelper();
-                JObject JLRtn = invd.invokeInsuService(outPar.ToString(), "查询结算信息");
+                JObject JLRtn = invd.invokeInsuService(inPar.ToString(), "查询结算信息");
 
                 JArray dataJArr = JArray.Parse(JsonHelper.getDestValue(JLRtn, "result.data"));
                 DataTable det = (DataTable)JsonConvert.DeserializeObject(JsonHelper.getDestValue(JLRtn, "result.data"), typeof(DataTable));
