@@ -113,14 +113,13 @@ namespace DordaVik.Forms
             string directoryPath = filePath + "\\" + fileName;
             if (!Directory.Exists(directoryPath))
             {
-                DirectoryInfo directoryInfo = Directory.CreateDirectory(directoryPath);
+                Directory.CreateDirectory(directoryPath);
             }
 
             string filePathStr = directoryPath+"\\"+fileName+".txt";
             if (!File.Exists(filePathStr))
             {
-                FileStream fileStream = File.Create(filePathStr);
-                fileStream.Close();
+                File.Create(filePathStr).Close();
             }
 
             FileStream fs = new FileStream(filePathStr, FileMode.Append, FileAccess.Write);
@@ -166,7 +165,7 @@ namespace DordaVik.Forms
 
             for (int i = 0; i < data.Length; i++)
             {
-                str.Append(((int)(sbyte)data[i]).ToString() + ",");
+                str.Append(((sbyte)data[i]).ToString() + ",");
             }
             return str.ToString().Trim();
         }
@@ -178,7 +177,7 @@ namespace DordaVik.Forms
             {
                 DataTable dt = (DataTable)dgvHisSettlRec.DataSource;
 
-                string str2 = "";
+                string records = "";
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     string ValidFlag = "";
@@ -190,7 +189,7 @@ namespace DordaVik.Forms
                     {
                         ValidFlag = "0";
                     }
-                    str2 += "\r\n" + dt.Rows[i]["SettlementID"].ToString() + "\t"
+                    records += "\r\n" + dt.Rows[i]["SettlementID"].ToString() + "\t"
                            + dt.Rows[i]["MdtrtID"].ToString() + "\t"
                            + dt.Rows[i]["PersonnelNO"].ToString() + "\t"
                            + dt.Rows[i]["Sumamt"].ToString() + "\t"
@@ -198,8 +197,7 @@ namespace DordaVik.Forms
                            + dt.Rows[i]["AccountPaySumamt"].ToString() + "\t"
                            + ValidFlag;
                 }
-                string str3 = str2.Remove(0, 2);
-                writeToTxt(str3, filePath, fileName);
+                writeToTxt(records.Remove(0, 2), filePath, fileName);
                 return 0;
             }
             catch(Exception ex)
@@ -237,8 +235,7 @@ namespace DordaVik.Forms
             //第一步
             byte[] pReadByte = ReadFileToByte(finalAchPath);
             //第二步
-            string str1 = byteArrayToDecString(pReadByte);
-            Global.writeLog(str1);
+            Global.writeLog(byteArrayToDecString(pReadByte));
             MessageBox.Show("ZIP转为有符号整数成功！");
         }
 
@@ -249,10 +246,10 @@ namespace DordaVik.Forms
             byte[] pReadByte = ReadFileToByte(finalAchPath);
 
 
-            string str1 = "["+byteArrayToDecString(pReadByte)+"]";
+            string decArray = "["+byteArrayToDecString(pReadByte)+"]";
             
             JObject JO9101 = new JObject();
-            JO9101.Add("in", JArray.Parse(str1));
+            JO9101.Add("in", JArray.Parse(decArray));
             
             JO9101.Add("filename", txtName + ".zip");
             Global.inf.fileName= txtName + ".zip";
@@ -342,10 +339,9 @@ namespace DordaVik.Forms
         {
             string srcPath = jo9102Rtn["filePath"].ToString();
             string unCompPath = System.Environment.CurrentDirectory + @"\Download";
-            string filePath = unCompPath;
-            if (File.Exists(filePath))
+            if (File.Exists(unCompPath))
             {
-                File.Delete(filePath);
+                File.Delete(unCompPath);
             }
             ZipFile.ExtractToDirectory(srcPath, unCompPath);
         }
@@ -354,9 +350,8 @@ namespace DordaVik.Forms
         {
             GridViewSetter gvs = new GridViewSetter();
             gvs.SetHeaderTextOfDgvCenterSetlRec(dgvCenterSettlRec);
-            string str3 = tbTmp.Text;
             //这里的文本或其他文件格式，文件内容是分行格式的，可以用离散数据作为中转（导入到DataTable）
-            string[] strArr = File.ReadAllLines(str3);
+            string[] strArr = File.ReadAllLines(tbTmp.Text);
             Global.writeLog(strArr.ToString());
             DataTable dt = new DataTable();
             dt.Columns.Add("sn", typeof(int));
@@ -431,9 +426,9 @@ namespace DordaVik.Forms
             {
                 //第一步
                 byte[] pReadByte = ReadFileToByte(zipPath);
-                string str1 = "[" + byteArrayToDecString(pReadByte) + "]";
+                string decArray = "[" + byteArrayToDecString(pReadByte) + "]";
                 JObject JO9101 = new JObject();
-                JO9101.Add("in", JArray.Parse(str1));
+                JO9101.Add("in", JArray.Parse(decArray));
                 JO9101.Add("filename", txtName + ".zip");
                 JO9101.Add("fixmedins_code", Global.inf.hospitalNO);
 
