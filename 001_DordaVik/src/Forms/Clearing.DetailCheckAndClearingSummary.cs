@@ -63,7 +63,6 @@ namespace DordaVik.Forms
             {
              
                 JObject fsDownloadIn = new JObject();
-                fsDownloadIn = new JObject();
 
                 fsDownloadIn.Add("file_qury_no", file_qury_no.Replace("\\\\", "\\"));
                 fsDownloadIn.Add("filename", fileName);
@@ -451,9 +450,7 @@ namespace DordaVik.Forms
                 data_ret["result"]["data"][0]["optins_pay_sumamt"] = data_ret["result"]["data"][0]["optins_pay_sumamt"].ToString(Formatting.None);
             }
 
-            DataTable dtYSLSum = (DataTable)data_ret["result"]["data"].ToObject(typeof(DataTable));
-
-            dgvClearingSum.DataSource = dtYSLSum;
+            dgvClearingSum.DataSource = (DataTable)data_ret["result"]["data"].ToObject(typeof(DataTable));
 
         }
 
