@@ -65,33 +65,33 @@ namespace DordaVik.Forms
                 return -1;
             }
 
-            dynamic returnJson = new JObject();
-            returnJson.HospitalDr = Global.inf.hospitalDr;
-            returnJson.InterfaceDr = Global.inf.interfaceDr;
-            returnJson.ApplyID = Global.curEvt.msgid;
-            returnJson.OccurTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-            returnJson.ClrWay = "";
-            returnJson.ClrType = dt.Rows[index]["clr_type"].ToString();
+            dynamic record = new JObject();
+            record.HospitalDr = Global.inf.hospitalDr;
+            record.InterfaceDr = Global.inf.interfaceDr;
+            record.ApplyID = Global.curEvt.msgid;
+            record.OccurTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            record.ClrWay = "";
+            record.ClrType = dt.Rows[index]["clr_type"].ToString();
             // The clearing month comes only from the start date, so a range spanning two months is
             // filed under the first.
-            returnJson.ClearYearMonth = dpST_2.Value.ToString("yyyyMM");
-            returnJson.PersonTime = dt.Rows[index]["psntime"].ToString();
-            returnJson.Sumamt = dt.Rows[index]["medfee_sumamt"].ToString();
-            returnJson.MedAcceptSumamt = dt.Rows[index]["med_sumfee"].ToString();
-            returnJson.FundPay = dt.Rows[index]["fund_pay_sumamt"].ToString().Trim('\"');
-            returnJson.CashPay = dt.Rows[index]["cash_payamt"].ToString();
-            returnJson.AccountPay = dt.Rows[index]["acct_pay"].ToString().Trim('\"');
-            returnJson.InsuranceType = dt.Rows[index]["insutype"].ToString();
-            returnJson.MedType = dt.Rows[index]["med_type"].ToString();
-            returnJson.setl_optins = dt.Rows[index]["setl_optins"].ToString();
-            returnJson.Begndate = dpST_2.Value.ToString("yyyy-MM-dd 00:00:00");
-            returnJson.Enddate = dpED_2.Value.ToString("yyyy-MM-dd 23:59:59");
-            returnJson.OthPlcFlag = 0;
-            returnJson.ValidFlag = 1;
-            returnJson.Operator = "0";
-            returnJson.InsuBusinessID = "3202a";
+            record.ClearYearMonth = dpST_2.Value.ToString("yyyyMM");
+            record.PersonTime = dt.Rows[index]["psntime"].ToString();
+            record.Sumamt = dt.Rows[index]["medfee_sumamt"].ToString();
+            record.MedAcceptSumamt = dt.Rows[index]["med_sumfee"].ToString();
+            record.FundPay = dt.Rows[index]["fund_pay_sumamt"].ToString().Trim('\"');
+            record.CashPay = dt.Rows[index]["cash_payamt"].ToString();
+            record.AccountPay = dt.Rows[index]["acct_pay"].ToString().Trim('\"');
+            record.InsuranceType = dt.Rows[index]["insutype"].ToString();
+            record.MedType = dt.Rows[index]["med_type"].ToString();
+            record.setl_optins = dt.Rows[index]["setl_optins"].ToString();
+            record.Begndate = dpST_2.Value.ToString("yyyy-MM-dd 00:00:00");
+            record.Enddate = dpED_2.Value.ToString("yyyy-MM-dd 23:59:59");
+            record.OthPlcFlag = 0;
+            record.ValidFlag = 1;
+            record.Operator = "0";
+            record.InsuBusinessID = "3202a";
             dynamic param = new JArray();
-            param.Add(returnJson);
+            param.Add(record);
             dynamic data = new JObject();
             data.@params = param;
             data.updateUserID = "0";
