@@ -410,8 +410,8 @@ namespace DordaVik.Forms
                 para.Add("data", input);
                 //发送交易报文
                 CenterBusiness centerBusiness = new CenterBusiness();
-                JObject isRegistered;
-                centerBusiness.signIn(out isRegistered);
+                JObject signInRtn;
+                centerBusiness.signIn(out signInRtn);
                 InvokeHelper centerHelper = new InvokeHelper();
                 JObject result = centerHelper.invokeCenterService(query_Type, Helper.JsonHelper.setCenterInpar(query_Type, para.ToString()));
 
