@@ -181,11 +181,11 @@ namespace DordaVik.Forms
 
         private void uiButton10_Click(object sender, EventArgs e)
         {
-            Thread thSendCmd;
-            thSendCmd = new Thread(new ThreadStart(DataToExcel));
-            thSendCmd.IsBackground = true;
-            thSendCmd.SetApartmentState(ApartmentState.STA);
-            thSendCmd.Start();
+            Thread exportThread;
+            exportThread = new Thread(new ThreadStart(DataToExcel));
+            exportThread.IsBackground = true;
+            exportThread.SetApartmentState(ApartmentState.STA);
+            exportThread.Start();
         }
         private void DataToExcel()
         {
