@@ -73,11 +73,10 @@ namespace DordaVik.Forms
 
             JObject jo = new JObject();
             JObject joRet = new JObject();
-            InvokeHelper invoker = new InvokeHelper();
             string rdoSelected = "";
 
-            DataTable orders;
-            int index;
+            DataTable directory;
+            int totalCount;
             // The three radio buttons are checked one after another, not as else-if. If none is
             // checked, joRet stays an empty JObject and the result lookup further down fails.
             if (rbAll.Checked)
@@ -186,25 +185,25 @@ namespace DordaVik.Forms
 
             // Every branch must leave joRet with result.Data and result.TotalCount. A TotalCount
             // that is not an integer makes int.Parse throw.
-            orders = (DataTable)joRet["result"]["Data"].ToObject(typeof(DataTable));
-            index = int.Parse(joRet["result"]["TotalCount"].ToString());
-            pgHISDirect.TotalCount = index;
+            directory = (DataTable)joRet["result"]["Data"].ToObject(typeof(DataTable));
+            totalCount = int.Parse(joRet["result"]["TotalCount"].ToString());
+            pgHISDirect.TotalCount = totalCount;
             // Only the unmatched view keeps the page size it was asked for. The other views are
             // paged as 50 rows, so the pager stays consistent only if callers pass 50 for them.
             if (rbNoMaped.Checked) pgHISDirect.PageSize = pageSize;
             else pgHISDirect.PageSize = 50;
             // The export uses the table last shown, so it holds only the current page.
-            dtExport = orders;
+            dtExport = directory;
             // The data source is cleared first so the grid rebuilds its columns when the table's
             // shape changes between catalogue types.
             dgvHISDirectory.DataSource = null;
-            dgvHISDirectory.DataSource = orders;
+            dgvHISDirectory.DataSource = directory;
             // This needs at least one column. If Data comes back empty with no columns, Columns[0]
             // throws.
             dgvHISDirectory.Columns[0].ReadOnly = true;
-            GridViewSetter gridViewAddmedicineSetter = new GridViewSetter();
-            gridViewAddmedicineSetter.SetHeaderTextOfMapping_HisDirectory(dgvHISDirectory);
-            gridViewAddmedicineSetter.DatagridviewColumnWidthAdaptation(dgvHISDirectory);
+            GridViewSetter gridViewSetter = new GridViewSetter();
+            gridViewSetter.SetHeaderTextOfMapping_HisDirectory(dgvHISDirectory);
+            gridViewSetter.DatagridviewColumnWidthAdaptation(dgvHISDirectory);
 
             return 0;
         }
