@@ -99,12 +99,12 @@ namespace DordaVik.Forms
             InvokeHelper invoker = new InvokeHelper();
             // Service 3301 uploads one mapping. The payload is wrapped under "data" before
             // setCenterInpar adds the common envelope.
-            JObject _input = invoker.invokeCenterService("3301", JsonHelper.setCenterInpar("3301", Data));
+            JObject result = invoker.invokeCenterService("3301", JsonHelper.setCenterInpar("3301", Data));
 
             
             // A nonzero return from parseCenterRtnValue means the centre rejected the request, and
             // errMsg carries its reason.
-            if (JsonHelper.parseCenterRtnValue(_input, out errMsg) != 0)
+            if (JsonHelper.parseCenterRtnValue(result, out errMsg) != 0)
             {
                 MessageBox.Show("目录对照关系上传失败：" + errMsg);
                 return;
@@ -154,8 +154,8 @@ namespace DordaVik.Forms
             Data.Add("data", data);
             InvokeHelper invoker = new InvokeHelper();
             // Service 3302 withdraws one mapping.
-            JObject _input = invoker.invokeCenterService("3302", JsonHelper.setCenterInpar("3302", Data));
-            if (JsonHelper.parseCenterRtnValue(_input, out errMsg) != 0)
+            JObject result = invoker.invokeCenterService("3302", JsonHelper.setCenterInpar("3302", Data));
+            if (JsonHelper.parseCenterRtnValue(result, out errMsg) != 0)
             {
                 MessageBox.Show("目录对照撤销失败：" + errMsg);
                 return;
@@ -227,10 +227,10 @@ namespace DordaVik.Forms
                 JObject Data = new JObject();
                 Data.Add("data", data1);
                 InvokeHelper invoker = new InvokeHelper();
-                JObject _input = invoker.invokeCenterService("3301", JsonHelper.setCenterInpar("3301", Data));
+                JObject result = invoker.invokeCenterService("3301", JsonHelper.setCenterInpar("3301", Data));
 
 
-                if (JsonHelper.parseCenterRtnValue(_input, out errMsg) != 0)
+                if (JsonHelper.parseCenterRtnValue(result, out errMsg) != 0)
                 {
                     Success = false;
                     // Each failure appends the full request JSON and the centre's message in angle
@@ -295,10 +295,10 @@ namespace DordaVik.Forms
                 JObject Data = new JObject();
                 Data.Add("data", data1);
                 InvokeHelper invoker = new InvokeHelper();
-                JObject _input = invoker.invokeCenterService("3302", JsonHelper.setCenterInpar("3302", Data));
+                JObject result = invoker.invokeCenterService("3302", JsonHelper.setCenterInpar("3302", Data));
 
 
-                if (JsonHelper.parseCenterRtnValue(_input, out errMsg) != 0)
+                if (JsonHelper.parseCenterRtnValue(result, out errMsg) != 0)
                 {
                     Success = false;
                     response = response + "<" + Data.ToString() + "：" + errMsg + ">";
