@@ -42,28 +42,28 @@ namespace DordaVik.Forms
                     directoryType = "3";
                 }
                 //查询医保中心目录
-                dynamic ret = new JObject();
-                ret.query_date = "";
-                ret.hilist_code = "";
-                ret.insu_admdvs = "";
-                ret.begndate = "";
-                ret.hilist_name = "";
-                ret.wubi = "";
-                ret.pinyin = "";
-                ret.med_chrgitm_type = "";
-                ret.chrgitm_lv = "";
-                ret.lmt_used_flag = "";
-                ret.list_type = "";
-                ret.med_use_flag = "";
-                ret.matn_used_flag = "";
-                ret.hilist_use_type = "";
-                ret.lmt_cpnd_type = "";
-                ret.vali_flag = "";
+                dynamic query = new JObject();
+                query.query_date = "";
+                query.hilist_code = "";
+                query.insu_admdvs = "";
+                query.begndate = "";
+                query.hilist_name = "";
+                query.wubi = "";
+                query.pinyin = "";
+                query.med_chrgitm_type = "";
+                query.chrgitm_lv = "";
+                query.lmt_used_flag = "";
+                query.list_type = "";
+                query.med_use_flag = "";
+                query.matn_used_flag = "";
+                query.hilist_use_type = "";
+                query.lmt_cpnd_type = "";
+                query.vali_flag = "";
                 // Only this field and the paging values are fixed; every other filter is sent
                 // empty, so the lookup narrows on the code alone.
-                ret.updt_time = "2021-01-01";
-                ret.page_num = 1;
-                ret.page_size = 50;
+                query.updt_time = "2021-01-01";
+                query.page_num = 1;
+                query.page_size = 50;
                 dynamic input = new JObject();
                 dynamic APPdir = new JObject();//医保中心目录
                 APPdir.Code = "";
@@ -75,21 +75,21 @@ namespace DordaVik.Forms
                 // there are rows.
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    ret.hilist_code = dt.Rows[i][12].ToString();
+                    query.hilist_code = dt.Rows[i][12].ToString();
                     if (directoryType == "3" && dt.Rows[i][12].ToString().Length > 20)
                     {
                         // Type "3" codes are cut to their first 20 characters before the lookup; a
                         // code of 20 characters or fewer is looked up as it is.
-                        ret.hilist_code = dt.Rows[i][12].ToString().Substring(0,20);
+                        query.hilist_code = dt.Rows[i][12].ToString().Substring(0,20);
                     }
-                    input.data = ret;
+                    input.data = query;
                     JObject data = invoker.invokeCenterService("1312", JObject.Parse(JsonHelper.setCenterInpar("1312", input.ToString())));
                     string msg;
                     // A nonzero result skips the row; its code and the centre's message are listed
                     // when the run ends.
                     if (JsonHelper.parseCenterReturnJson(data, out msg) != 0)
                     {
-                        response = response + "<" + ret.hilist_code + "：" + msg + ">";
+                        response = response + "<" + query.hilist_code + "：" + msg + ">";
                     }
                     else
                     {
