@@ -24,10 +24,7 @@ namespace DordaVik.Forms
             error = "";
             try
             {
-                DataTable dtTmp = (DataTable)cbxInterface.DataSource;
-                int i = cbxInterface.SelectedIndex;
-
-                string str;
+                string sql;
                 string strGroup = " ";
                 DataTable dt1 = (DataTable)dgvSettlSummary.DataSource;
                 int idx = dt1.Rows.IndexOf(((DataRowView)dgvSettlSummary.CurrentRow.DataBoundItem).Row);
@@ -52,32 +49,32 @@ namespace DordaVik.Forms
                     strGroup = strGroup + " and BillType ='" + dt1.Rows[idx]["BillType"].ToString().Replace("'", "''") + "'";
                 }
 
-                str = "select *  FROM  BS_MedInsuSettlement WHERE Hospital_Dr=" + Global.inf.hospitalDr;
-                str = str + " and OccurTime>'" + dpST.Text.Replace("'", "''") + "'";
-                str = str + " and OccurTime<'" + dpED.Text.Replace("'", "''") + "'";
+                sql = "select *  FROM  BS_MedInsuSettlement WHERE Hospital_Dr=" + Global.inf.hospitalDr;
+                sql = sql + " and OccurTime>'" + dpST.Text.Replace("'", "''") + "'";
+                sql = sql + " and OccurTime<'" + dpED.Text.Replace("'", "''") + "'";
                 if (cbxValid.SelectedIndex != 0)
                 {
                     if (cbxValid.SelectedIndex == 1)
-                        str += " and ValidFlag =1 and BillType=1";
+                        sql += " and ValidFlag =1 and BillType=1";
                     else
-                        str += " and ValidFlag =0 and BillType=-1";
+                        sql += " and ValidFlag =0 and BillType=-1";
                 }
                 if (Global.inf.interfaceDr==1)
                 {
-                    str += " and (InsuranceAreaCode='539900' or InsuranceAreaCode='530100')";
+                    sql += " and (InsuranceAreaCode='539900' or InsuranceAreaCode='530100')";
                 }
-                str += strGroup;
+                sql += strGroup;
 
-                JObject outJOb = new JObject();
-                outJOb.Add("sqlStr", str);
-                JArray outParJArr = new JArray();
-                outParJArr.Add(outJOb);
-                JObject outPar = new JObject();
-                outPar.Add("params", outParJArr);
-                outPar.Add("code", "09010059");
+                JObject sqlObj = new JObject();
+                sqlObj.Add("sqlStr", sql);
+                JArray paramsArr = new JArray();
+                paramsArr.Add(sqlObj);
+                JObject inPar = new JObject();
+                inPar.Add("params", paramsArr);
+                inPar.Add("code", "09010059");
 
                 InvokeHelper invd = new InvokeHelper();
-                JObject JLRtn = invd.invokeInsuService(outPar.ToString(), "查询结算信息");
+                JObject JLRtn = invd.invokeInsuService(inPar.ToString(), "查询结算信息");
 
                 JArray dataJArr = JArray.Parse(JsonHelper.getDestValue(JLRtn, "result.data"));
                 DataTable det = (DataTable)JsonConvert.DeserializeObject(JsonHelper.getDestValue(JLRtn, "result.data"), typeof(DataTable));
@@ -116,14 +113,13 @@ namespace DordaVik.Forms
             string directoryPath = filePath + "\\" + fileName;
             if (!Directory.Exists(directoryPath))
             {
-                DirectoryInfo directoryInfo = Directory.CreateDirectory(directoryPath);
+                Directory.CreateDirectory(directoryPath);
             }
 
             string filePathStr = directoryPath+"\\"+fileName+".txt";
             if (!File.Exists(filePathStr))
             {
-                FileStream fileStream = File.Create(filePathStr);
-                fileStream.Close();
+                File.Create(filePathStr).Close();
             }
 
             FileStream fs = new FileStream(filePathStr, FileMode.Append, FileAccess.Write);
@@ -169,7 +165,7 @@ namespace DordaVik.Forms
 
             for (int i = 0; i < data.Length; i++)
             {
-                str.Append(((int)(sbyte)data[i]).ToString() + ",");
+                str.Append(((sbyte)data[i]).ToString() + ",");
             }
             return str.ToString().Trim();
         }
@@ -181,7 +177,7 @@ namespace DordaVik.Forms
             {
                 DataTable dt = (DataTable)dgvHisSettlRec.DataSource;
 
-                string str2 = "";
+                string records = "";
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     string ValidFlag = "";
@@ -193,7 +189,7 @@ namespace DordaVik.Forms
                     {
                         ValidFlag = "0";
                     }
-                    str2 += "\r\n" + dt.Rows[i]["SettlementID"].ToString() + "\t"
+                    records += "\r\n" + dt.Rows[i]["SettlementID"].ToString() + "\t"
                            + dt.Rows[i]["MdtrtID"].ToString() + "\t"
                            + dt.Rows[i]["PersonnelNO"].ToString() + "\t"
                            + dt.Rows[i]["Sumamt"].ToString() + "\t"
@@ -201,8 +197,7 @@ namespace DordaVik.Forms
                            + dt.Rows[i]["AccountPaySumamt"].ToString() + "\t"
                            + ValidFlag;
                 }
-                string str3 = str2.Remove(0, 2);
-                writeToTxt(str3, filePath, fileName);
+                writeToTxt(records.Remove(0, 2), filePath, fileName);
                 return 0;
             }
             catch(Exception ex)
@@ -240,8 +235,7 @@ namespace DordaVik.Forms
             //第一步
             byte[] pReadByte = ReadFileToByte(finalAchPath);
             //第二步
-            string str1 = byteArrayToDecString(pReadByte);
-            Global.writeLog(str1);
+            Global.writeLog(byteArrayToDecString(pReadByte));
             MessageBox.Show("ZIP转为有符号整数成功！");
         }
 
@@ -252,10 +246,10 @@ namespace DordaVik.Forms
             byte[] pReadByte = ReadFileToByte(finalAchPath);
 
 
-            string str1 = "["+byteArrayToDecString(pReadByte)+"]";
+            string decArray = "["+byteArrayToDecString(pReadByte)+"]";
             
             JObject JO9101 = new JObject();
-            JO9101.Add("in", JArray.Parse(str1));
+            JO9101.Add("in", JArray.Parse(decArray));
             
             JO9101.Add("filename", txtName + ".zip");
             Global.inf.fileName= txtName + ".zip";
@@ -345,10 +339,9 @@ namespace DordaVik.Forms
         {
             string srcPath = jo9102Rtn["filePath"].ToString();
             string unCompPath = System.Environment.CurrentDirectory + @"\Download";
-            string filePath = unCompPath;
-            if (File.Exists(filePath))
+            if (File.Exists(unCompPath))
             {
-                File.Delete(filePath);
+                File.Delete(unCompPath);
             }
             ZipFile.ExtractToDirectory(srcPath, unCompPath);
         }
@@ -357,9 +350,8 @@ namespace DordaVik.Forms
         {
             GridViewSetter gvs = new GridViewSetter();
             gvs.SetHeaderTextOfDgvCenterSetlRec(dgvCenterSettlRec);
-            string str3 = tbTmp.Text;
             //这里的文本或其他文件格式，文件内容是分行格式的，可以用离散数据作为中转（导入到DataTable）
-            string[] strArr = File.ReadAllLines(str3);
+            string[] strArr = File.ReadAllLines(tbTmp.Text);
             Global.writeLog(strArr.ToString());
             DataTable dt = new DataTable();
             dt.Columns.Add("sn", typeof(int));
@@ -434,9 +426,9 @@ namespace DordaVik.Forms
             {
                 //第一步
                 byte[] pReadByte = ReadFileToByte(zipPath);
-                string str1 = "[" + byteArrayToDecString(pReadByte) + "]";
+                string decArray = "[" + byteArrayToDecString(pReadByte) + "]";
                 JObject JO9101 = new JObject();
-                JO9101.Add("in", JArray.Parse(str1));
+                JO9101.Add("in", JArray.Parse(decArray));
                 JO9101.Add("filename", txtName + ".zip");
                 JO9101.Add("fixmedins_code", Global.inf.hospitalNO);
 
