@@ -7,6 +7,8 @@ using Sunny.UI;
 using System;
 using System.ComponentModel;
 using System.Data;
+using System.Net.Http;
+using System.Net.Http.Headers;
 using System.Threading;
 using System.Windows.Forms;
 
