@@ -55,13 +55,13 @@ namespace DordaVik.Forms
                 // settlement array throws and ends in the catch below.
                 readDiagInpar.Add("admID", ret1["result"]["data"]["settlement"][0]["AdmID"]);
                 readDiagInpar.Add("psn_no", ret1["result"]["data"]["settlement"][0]["PersonnelNO"]);
-                JObject ret2 = invoker.invokeHISService(JsonHelper.setIrisInpar("05110014", readDiagInpar).ToString(), "获取诊断信息");
+                JObject diagRtn = invoker.invokeHISService(JsonHelper.setIrisInpar("05110014", readDiagInpar).ToString(), "获取诊断信息");
 
                 string medrcdno = "";
                 // The diagnosis lookup is optional. If it fails, medrcdno stays empty and the
                 // report is still built.
-                if (JsonHelper.parseIrisRtnValue(ret2, out errorMessage) == 0) {
-                    medrcdno = ret2["mdtrtinfo"]["medrcdno"].ToString();
+                if (JsonHelper.parseIrisRtnValue(diagRtn, out errorMessage) == 0) {
+                    medrcdno = diagRtn["mdtrtinfo"]["medrcdno"].ToString();
                 }
 
                 // Only the code "1" maps to 男. Any other value, including an empty or unknown
@@ -97,7 +97,7 @@ namespace DordaVik.Forms
                 // rewritten above, so those rewrites must run before this point.
                 JArray chargeItemLvFee = JArray.Parse(JsonHelper.getDestValue(ret1, "result.data.chargeItemLvFee"));
                 JArray classification = JArray.Parse(JsonHelper.getDestValue(ret1, "result.data.classification"));
-                JArray data4 = JArray.Parse(JsonHelper.getDestValue(ret1, "result.data.settlement"));
+                JArray settlementInfo = JArray.Parse(JsonHelper.getDestValue(ret1, "result.data.settlement"));
                 JArray regInfo = JArray.Parse(JsonHelper.getDestValue(ret1, "result.data.reginfo"));
                 JArray patinsuinfo = JArray.Parse(JsonHelper.getDestValue(ret1, "result.data.patinsuinfo"));
 
@@ -179,13 +179,13 @@ namespace DordaVik.Forms
                 JArray summat = new JArray();
                 summat.Add(InsuInfo);
 
-                JObject result4 = new JObject();
-                result4.Add("SettlementInfo", data4);
-                result4.Add("ChargeItemLvFee", chargeItemLvFee);
-                result4.Add("ClassificationInfo", classification);
-                result4.Add("RegInfo", regInfo);
-                result4.Add("Patinsuinfo", patinsuinfo);
-                result4.Add("ChinessSummat", summat);
+                JObject dataResult = new JObject();
+                dataResult.Add("SettlementInfo", settlementInfo);
+                dataResult.Add("ChargeItemLvFee", chargeItemLvFee);
+                dataResult.Add("ClassificationInfo", classification);
+                dataResult.Add("RegInfo", regInfo);
+                dataResult.Add("Patinsuinfo", patinsuinfo);
+                dataResult.Add("ChinessSummat", summat);
 
                 JObject feeInfo = new JObject();
                 JObject HisFeeInfo = new JObject();
@@ -222,7 +222,7 @@ namespace DordaVik.Forms
                         return error;
                     }
 
-                    result4.Add("Feeinfo", JArray.Parse(JsonHelper.getDestValue(JObject.Parse(retHisFeeInfo), "data")));
+                    dataResult.Add("Feeinfo", JArray.Parse(JsonHelper.getDestValue(JObject.Parse(retHisFeeInfo), "data")));
                 }
 
                 //报表调用参数
@@ -247,7 +247,7 @@ namespace DordaVik.Forms
                 resultItem.Add("dataParams", "");
                 resultItem.Add("pdfName", "");
                 resultItem.Add("reportparams", reportparams);
-                resultItem.Add("dataResult", result4);
+                resultItem.Add("dataResult", dataResult);
                 JObject dataURLItem = new JObject();
                 dataURLItem.Add("dataIP", Global.hisConfig.ip);
                 dataURLItem.Add("urlAddress", Global.hisConfig.url);
@@ -287,19 +287,19 @@ namespace DordaVik.Forms
         {
             try {
                 //获取表格当前选中行的索引
-                DataTable dt1 = (DataTable)dgvSettlRecord.DataSource;
-                int idx = dt1.Rows.IndexOf(((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row);
-                string a1 = dt1.Rows[idx]["AdmID"].ToString();
-                string a2 = dt1.Rows[idx]["SettlementID"].ToString();
-                string a5 = dt1.Rows[idx]["ValidFlag"].ToString();
-                string a6 = dt1.Rows[idx]["MdtrtID"].ToString();
-                string a7 = dt1.Rows[idx]["BillType"].ToString();
+                DataTable dt = (DataTable)dgvSettlRecord.DataSource;
+                int idx = dt.Rows.IndexOf(((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row);
+                string admID = dt.Rows[idx]["AdmID"].ToString();
+                string settlementID = dt.Rows[idx]["SettlementID"].ToString();
+                string validFlag = dt.Rows[idx]["ValidFlag"].ToString();
+                string mdtrtID = dt.Rows[idx]["MdtrtID"].ToString();
+                string billType = dt.Rows[idx]["BillType"].ToString();
                 JObject paramData = new JObject();
-                paramData.Add("MdtrtCertType", dt1.Rows[idx]["MdtrtCertType"].ToString());
+                paramData.Add("MdtrtCertType", dt.Rows[idx]["MdtrtCertType"].ToString());
                 // The first argument is empty, so designFlag falls back to its default. Argument
-                // order matters: a1 is the admission ID, a6 MdtrtID, a2 SettlementID, a5 ValidFlag
-                // and a7 BillType.
-                JObject retRepPlatPass = cityGetFastReportParams("", a1, a6, a2, a5, a7, paramData);
+                // order matters: admission ID, MdtrtID, SettlementID, ValidFlag
+                // and BillType.
+                JObject retRepPlatPass = cityGetFastReportParams("", admID, mdtrtID, settlementID, validFlag, billType, paramData);
 
                 string retMsg;
                 if (JsonHelper.parseIrisRtnValue(retRepPlatPass, out retMsg) != 0) {
