@@ -58,7 +58,7 @@ namespace DordaVik.Forms
 
                 string mdtrtCertType = "";
                 string medrcdno = "";
-                string tipMessage = "";
+                string settlementDate = "";
                 // BillType becomes a sign multiplier, so "1" keeps amounts positive and "-1"
                 // negates them for a reversed statement. A value that is not an integer makes
                 // int.Parse throw, which the catch below turns into errorCode -1.
@@ -66,7 +66,7 @@ namespace DordaVik.Forms
                 DateTime stampTime;
                 if (DateTime.TryParse(JsonHelper.getDestValue(pJOrtn, "result.data.settlement[0].SettlementTime").ToString(), out stampTime))
                 {
-                    tipMessage = stampTime.Date.ToString("yyyy-MM-dd");
+                    settlementDate = stampTime.Date.ToString("yyyy-MM-dd");
                 }
                 // The diagnosis lookup is optional. If it fails, medrcdno stays empty and the
                 // report is still built.
@@ -106,14 +106,14 @@ namespace DordaVik.Forms
                 // The cast drops the fraction of a day. For example, registering on the 3rd at
                 // 10:00 and settling on the 5th at 09:00 is 1.96 days, which counts as 1. A
                 // negative span stays negative.
-                int dsatetime = (int)(stampTimeSteltime - stampTimeReg).TotalDays;
+                int hospitalizationDays = (int)(stampTimeSteltime - stampTimeReg).TotalDays;
                 // A same-day stay truncates to 0 and is reported as one day.
-                if (dsatetime == 0)
+                if (hospitalizationDays == 0)
                 {
-                    dsatetime = 1;
+                    hospitalizationDays = 1;
 
                 }
-                pJOrtn["result"]["data"]["settlement"][0]["HospitalizationsDays"] = dsatetime;
+                pJOrtn["result"]["data"]["settlement"][0]["HospitalizationsDays"] = hospitalizationDays;
                 //去掉年龄中的小数
                 string age = pJOrtn["result"]["data"]["patinsuinfo"][0]["Age"].ToString();
                 // The fraction is truncated, not rounded. For example, "45.7" becomes "45岁".
@@ -234,7 +234,7 @@ namespace DordaVik.Forms
                 // "adtime" is the registration date and "distime" the settlement date, which stays
                 // empty when parsing fails.
                 ChinessSummatItem.Add("adtime", stampTimeReg.ToString("yyyy-MM-dd"));
-                ChinessSummatItem.Add("distime", tipMessage);
+                ChinessSummatItem.Add("distime", settlementDate);
                 ChinessSummatItem.Add("iscx", iscx);
 
                 JArray ChinessSummatItemList = new JArray();
@@ -387,17 +387,17 @@ namespace DordaVik.Forms
                 {
                     // The table row is the one bound to the current grid row, so it stays the
                     // chosen settlement when the grid is sorted.
-                    DataTable ssow = (DataTable)dgvSettlRecord.DataSource;
-                    int currentIndex = ssow.Rows.IndexOf(((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row);
+                    DataTable dt = (DataTable)dgvSettlRecord.DataSource;
+                    int currentIndex = dt.Rows.IndexOf(((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row);
                     Global.pat.admType = int.Parse(dgvSettlRecord.CurrentRow.Cells["admType"].Value.ToString());
-                    string admID = ssow.Rows[currentIndex]["AdmID"].ToString();
-                    string StlID = ssow.Rows[currentIndex]["SettlementID"].ToString();
-                    string ifVef = ssow.Rows[currentIndex]["ValidFlag"].ToString();
-                    string MdtrtID = ssow.Rows[currentIndex]["MdtrtID"].ToString();
-                    string billType = ssow.Rows[currentIndex]["BillType"].ToString();
+                    string admID = dt.Rows[currentIndex]["AdmID"].ToString();
+                    string StlID = dt.Rows[currentIndex]["SettlementID"].ToString();
+                    string validFlag = dt.Rows[currentIndex]["ValidFlag"].ToString();
+                    string MdtrtID = dt.Rows[currentIndex]["MdtrtID"].ToString();
+                    string billType = dt.Rows[currentIndex]["BillType"].ToString();
 
                     // "Y" asks for designer mode rather than a direct print.
-                    JObject jref = GetFastReportParams("Y", admID, MdtrtID, StlID, ifVef, billType);
+                    JObject jref = GetFastReportParams("Y", admID, MdtrtID, StlID, validFlag, billType);
 
                     string errMsg;
                     // The parameter builder reports failure through its return object, not by
