@@ -59,12 +59,12 @@ namespace DordaVik.Forms
                     sqlcmd = "SELECT * FROM  BS_MedInsuTransactionLog WHERE MSGID='" + msgid.Replace("'", "''") + "'";
                     JObject loginput = new JObject();
                     loginput.Add("sqlStr", sqlcmd);
-                    JObject getdr = mIS.QueryTransactionLog(loginput);
+                    JObject logRtn = mIS.QueryTransactionLog(loginput);
                     // A null "data" becomes "" and passes this check, so the indexing at the parse
                     // below then throws and the catch shows that error instead of the empty-result
                     // message.
-                    string dataset = getdr["result"]["data"] == null ? "" : getdr["result"]["data"].ToString();
-                    if (dataset == "[]")
+                    string logData = logRtn["result"]["data"] == null ? "" : logRtn["result"]["data"].ToString();
+                    if (logData == "[]")
                     {
                         MessageBox.Show("查询结果为空！");
                         return;
@@ -73,7 +73,7 @@ namespace DordaVik.Forms
                     // Only the first log row for this MSGID is used. OutparamPlain must hold the
                     // logged settlement reply as JSON text with output.setlinfo, or parsing and
                     // the lookups below throw.
-                    JObject theoutplaing = JObject.Parse(getdr["result"]["data"][0]["OutparamPlain"].ToString());
+                    JObject theoutplaing = JObject.Parse(logRtn["result"]["data"][0]["OutparamPlain"].ToString());
                     //上传
 
                     dynamic myinputsj = new JObject();
@@ -130,15 +130,15 @@ namespace DordaVik.Forms
 
                     // Interface code "992001" is passed both to the invoker and to the input
                     // builder, so the two values must change together.
-                    JObject url = invoker.invokeCenterServiceJXC("992001", JObject.Parse(JsonHelper.setCenterInpar("992001", myto)));
+                    JObject uploadRtn = invoker.invokeCenterServiceJXC("992001", JObject.Parse(JsonHelper.setCenterInpar("992001", myto)));
                     // A reply with an error code is shown as a failure; otherwise the centre's reply
                     // is displayed as-is with the success message.
-                    if (JsonHelper.parseCenterRtnValue(url, out string errMsg) != 0)
+                    if (JsonHelper.parseCenterRtnValue(uploadRtn, out string errMsg) != 0)
                     {
-                        MessageBox.Show("上传失败：" + errMsg + "，上传返回：" + url.ToString());
+                        MessageBox.Show("上传失败：" + errMsg + "，上传返回：" + uploadRtn.ToString());
                         return;
                     }
-                    MessageBox.Show("上传成功！！！，上传返回：" + url.ToString());
+                    MessageBox.Show("上传成功！！！，上传返回：" + uploadRtn.ToString());
 
 
                 }
