@@ -26,15 +26,15 @@ namespace DordaVik.Forms
             {
 
                 DataTable dataTable = (DataTable)dgvSettlRecord.DataSource;
-                int num = dataTable.Rows.IndexOf(((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row);
-                string mSG_ID = dataTable.Rows[num]["msgid"].ToString();
-                string a = dataTable.Rows[num]["SettlementID"].ToString();
-                string b = dataTable.Rows[num]["ValidFlag"].ToString();
-                string iNSUEntId = dataTable.Rows[num]["MdtrtID"].ToString();
-                string billType = dataTable.Rows[num]["BillType"].ToString();
-                string AdmID = dataTable.Rows[num]["AdmID"].ToString();
-                string billID = dataTable.Rows[num]["billID"].ToString();
-                string recordID = dataTable.Rows[num]["recordID"].ToString();
+                int row = dataTable.Rows.IndexOf(((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row);
+                string msgid = dataTable.Rows[row]["msgid"].ToString();
+                string settlementID = dataTable.Rows[row]["SettlementID"].ToString();
+                string validFlag = dataTable.Rows[row]["ValidFlag"].ToString();
+                string mdtrtID = dataTable.Rows[row]["MdtrtID"].ToString();
+                string billType = dataTable.Rows[row]["BillType"].ToString();
+                string AdmID = dataTable.Rows[row]["AdmID"].ToString();
+                string billID = dataTable.Rows[row]["billID"].ToString();
+                string recordID = dataTable.Rows[row]["recordID"].ToString();
                 // int.Parse throws when AdmID is empty or not a number; the catch shows that
                 // message and nothing is sent.
                 Global.pat.adm_Dr = int.Parse(AdmID);
@@ -48,54 +48,53 @@ namespace DordaVik.Forms
                 }
                 // Single quotes are doubled because the SQL text is built by string concatenation
                 // and sent to the query service as a whole statement.
-                string sql = $"SELECT * FROM  BS_MedInsuTransactionLog WHERE MSGID='{mSG_ID.Replace("'", "''")}'";
-                JObject iD_Input = new JObject
+                string sql = $"SELECT * FROM  BS_MedInsuTransactionLog WHERE MSGID='{msgid.Replace("'", "''")}'";
+                JObject logQuery = new JObject
                 {
                     {"sqlStr",sql }
                 };
-                JObject jObject = mIS.QueryTransactionLog(iD_Input);
+                JObject logRtn = mIS.QueryTransactionLog(logQuery);
                 // An empty result serialises to exactly "[]"; any other shape goes on and indexes
                 // element 0.
-                if (jObject["result"]["data"].ToString()=="[]")
+                if (logRtn["result"]["data"].ToString()=="[]")
                 {
                     MessageBox.Show("查询结果为空！");
                     return;
                 }
                 // OutparamPlain holds the centre's reply to the original settlement as a JSON
                 // string, so it is parsed again to reach output.setlinfo.
-                JObject jObject2 = JObject.Parse(jObject["result"]["data"][0]["OutparamPlain"].ToString());
+                JObject plainOutput = JObject.Parse(logRtn["result"]["data"][0]["OutparamPlain"].ToString());
                 dynamic OUTPUT_DATA = new JObject();
-                OUTPUT_DATA.setl_id = jObject2["output"]["setlinfo"]["setl_id"];
+                OUTPUT_DATA.setl_id = plainOutput["output"]["setlinfo"]["setl_id"];
                 // Set to empty first so the key exists in order; it is filled from the positive
                 // settlement found below.
                 OUTPUT_DATA.init_setl_id = "";
-                OUTPUT_DATA.setl_time = jObject2["output"]["setlinfo"]["setl_time"];
-                OUTPUT_DATA.mdtrt_id = jObject2["output"]["setlinfo"]["mdtrt_id"];
-                OUTPUT_DATA.psn_no = jObject2["output"]["setlinfo"]["psn_no"];
+                OUTPUT_DATA.setl_time = plainOutput["output"]["setlinfo"]["setl_time"];
+                OUTPUT_DATA.mdtrt_id = plainOutput["output"]["setlinfo"]["mdtrt_id"];
+                OUTPUT_DATA.psn_no = plainOutput["output"]["setlinfo"]["psn_no"];
                 OUTPUT_DATA.exp_content = "";
-                string init_mdtrt_id = jObject2["output"]["setlinfo"]["mdtrt_id"].ToString();
+                string init_mdtrt_id = plainOutput["output"]["setlinfo"]["mdtrt_id"].ToString();
 
               //查询有没有原交易记录
                 sql = "SELECT * FROM  BS_MedInsuSettlement WHERE billType = 1 ";
                 sql = sql + " AND Hospital_Dr=" + Global.inf.hospitalDr.ToString() + " AND Interface_Dr=" + Global.inf.interfaceDr.ToString();
                 sql = sql+ " AND MdtrtID ='" + init_mdtrt_id.Replace("'", "''") + "'";
-                JObject iD_Input2 = new JObject
+                JObject settlementQuery = new JObject
                 {
                     {"sqlStr",sql }
                 };
-                JObject jObject3 = mIS.QuerySettlementInfo(iD_Input2);
+                JObject settlementRtn = mIS.QuerySettlementInfo(settlementQuery);
                 // Takes the first positive settlement with the same MdtrtID for this hospital and
                 // interface; an empty result throws here and the message shows only the exception
                 // text.
-                var data = JObject.Parse(jObject3["result"]["data"][0].ToString());
+                var data = JObject.Parse(settlementRtn["result"]["data"][0].ToString());
                 // Overwrites the values taken from the transaction log, so the report carries the
                 // positive settlement's ID and personnel number.
                 OUTPUT_DATA.init_setl_id = data["SettlementID"];//原结算ID
                 OUTPUT_DATA.psn_no = data["PersonnelNO"];//人员编号
                 JObject inpar = new JObject();
                 inpar.Add("data", OUTPUT_DATA);
-                string value = JsonHelper.setCenterInpar("992002", inpar);
-                JObject output = invoker.invokeCenterServiceJXC("992002", JObject.Parse(value));
+                JObject output = invoker.invokeCenterServiceJXC("992002", JObject.Parse(JsonHelper.setCenterInpar("992002", inpar)));
                 if (JsonHelper.parseCenterRtnValue(output, out string errMsg) != 0)
                 {
                     MessageBox.Show("上传失败：" + errMsg + "，上传返回：" + output.ToString());
@@ -126,45 +125,45 @@ namespace DordaVik.Forms
                 // The table row bound to the current grid row, so a sorted grid still takes the
                 // chosen settlement.
                 DataTable dataTable = (DataTable)dgvSettlRecord.DataSource;
-                int num = dataTable.Rows.IndexOf(((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row);
-                string mSG_ID = dataTable.Rows[num]["msgid"].ToString();
-                string a = dataTable.Rows[num]["SettlementID"].ToString();
-                string b = dataTable.Rows[num]["ValidFlag"].ToString();
-                string iNSUEntId = dataTable.Rows[num]["MdtrtID"].ToString();
-                string billType = dataTable.Rows[num]["BillType"].ToString();
-                string AdmID = dataTable.Rows[num]["AdmID"].ToString();
-                string billID = dataTable.Rows[num]["billID"].ToString();
-                string recordID = dataTable.Rows[num]["recordID"].ToString();
+                int row = dataTable.Rows.IndexOf(((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row);
+                string msgid = dataTable.Rows[row]["msgid"].ToString();
+                string settlementID = dataTable.Rows[row]["SettlementID"].ToString();
+                string validFlag = dataTable.Rows[row]["ValidFlag"].ToString();
+                string mdtrtID = dataTable.Rows[row]["MdtrtID"].ToString();
+                string billType = dataTable.Rows[row]["BillType"].ToString();
+                string AdmID = dataTable.Rows[row]["AdmID"].ToString();
+                string billID = dataTable.Rows[row]["billID"].ToString();
+                string recordID = dataTable.Rows[row]["recordID"].ToString();
                 Global.pat.adm_Dr = int.Parse(AdmID);
                 Global.pat.billID =  billID;
                 Global.pat.recordID =  recordID;
                 //原结算信息
-                string sql = $"SELECT * FROM  BS_MedInsuTransactionLog WHERE MSGID='{mSG_ID.Replace("'", "''")}'";
-                JObject iD_Input = new JObject
+                string sql = $"SELECT * FROM  BS_MedInsuTransactionLog WHERE MSGID='{msgid.Replace("'", "''")}'";
+                JObject logQuery = new JObject
                 {
                     {"sqlStr",sql }
                 };
-                JObject jObject = mIS.QueryTransactionLog(iD_Input);
-                if (jObject["result"]["data"].ToString()=="[]")
+                JObject logRtn = mIS.QueryTransactionLog(logQuery);
+                if (logRtn["result"]["data"].ToString()=="[]")
                 {
                     MessageBox.Show("查询结果为空！");
                     return;
                 }
-                JObject jObject2 = JObject.Parse(jObject["result"]["data"][0]["OutparamPlain"].ToString());
+                JObject plainOutput = JObject.Parse(logRtn["result"]["data"][0]["OutparamPlain"].ToString());
                 dynamic OUTPUT_DATA = new JObject();
-                OUTPUT_DATA.setl_id = jObject2["output"]["setlinfo"]["setl_id"];
-                OUTPUT_DATA.setl_time = jObject2["output"]["setlinfo"]["setl_time"];
+                OUTPUT_DATA.setl_id = plainOutput["output"]["setlinfo"]["setl_id"];
+                OUTPUT_DATA.setl_time = plainOutput["output"]["setlinfo"]["setl_time"];
                 string feedetl_str = "";
 
                 //冲销费用明细
                 if (hIS.getHisFee(Global.pat, out feedetl_str) != 0) { MessageBox.Show("获取HIS费用失败"); return; }
 
-                JObject jObject3 = JObject.Parse(feedetl_str);
+                JObject hisFee = JObject.Parse(feedetl_str);
                 //转取成医保费用
-                if (mIS.convertHisFeeWithInsuCode(jObject3, out feedetl_str) !=0) { MessageBox.Show("获取HIS费用医保对照关系失败"); return; }
+                if (mIS.convertHisFeeWithInsuCode(hisFee, out feedetl_str) !=0) { MessageBox.Show("获取HIS费用医保对照关系失败"); return; }
                 JArray jArray = JArray.Parse(JsonHelper.getDestValue(JObject.Parse(feedetl_str), "data"));
 
-                JArray jArray2 = new JArray();
+                JArray drugDetail = new JArray();
                 JObject jObject4 = new JObject();
                 for (int i = 0; i < jArray.Count; i++)
                 {
@@ -191,8 +190,7 @@ namespace DordaVik.Forms
                         // settlement time as its fee time instead of the row's own time.
                         if (billType == "-1")
                         {
-                            dynamic val = OUTPUT_DATA.setl_time;
-                            jObject4.Add("fee_ocur_time", val);
+                            jObject4.Add("fee_ocur_time", OUTPUT_DATA.setl_time);
                         }
                         else
                         {
@@ -278,20 +276,20 @@ namespace DordaVik.Forms
                         // trdn_flag is read from the pre-conversion HIS fee list at the same index
                         // i as the converted list, so both lists must keep the same order and
                         // length; a shorter HIS list throws here.
-                        jObject4.Add("trdn_flag", jObject3["result"][i]["outApartFlag"].ToString());
-                        jArray2.Add(jObject4);
+                        jObject4.Add("trdn_flag", hisFee["result"][i]["outApartFlag"].ToString());
+                        drugDetail.Add(jObject4);
                         // A fresh object is started after each add, so every uploaded row is a
                         // separate object and Add does not throw on a duplicate key from the
                         // previous row.
                         jObject4 = new JObject();
                     }
                 }
-                JObject jObject5 = new JObject();
-                jObject5.Add("setlinfo", OUTPUT_DATA);
-                jObject5.Add("drugdetail", jArray2);
+                JObject uploadInput = new JObject();
+                uploadInput.Add("setlinfo", OUTPUT_DATA);
+                uploadInput.Add("drugdetail", drugDetail);
                 // Shows the full request before sending so staff can see what goes to the centre.
-                MessageBox.Show("上传开始："+jObject5.ToString());
-                JObject output = invoker.invokeCenterServiceJXC("992004", JObject.Parse(JsonHelper.setCenterInpar("992004", jObject5)));
+                MessageBox.Show("上传开始："+uploadInput.ToString());
+                JObject output = invoker.invokeCenterServiceJXC("992004", JObject.Parse(JsonHelper.setCenterInpar("992004", uploadInput)));
                 MessageBox.Show("上传返回：" + output.ToString());
             }
             catch (Exception ex)
