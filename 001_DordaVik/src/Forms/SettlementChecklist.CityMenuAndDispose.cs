@@ -36,15 +36,15 @@ namespace DordaVik.Forms
                 reqExpansion.Add("MdtrtCertType", dt.Rows[index]["MdtrtCertType"].ToString());
                      // A non-zero result from parseIrisRtnValue means the hospital system rejected
                      // the request, and eMsg carries its reason.
-                     JObject obj = cityGetFastReportParams("Y", admID, medicalId, settlementId, validFlag, billType, reqExpansion);
-                if (JsonHelper.parseIrisRtnValue(obj, out string eMsg) != 0)
+                     JObject reportParams = cityGetFastReportParams("Y", admID, medicalId, settlementId, validFlag, billType, reqExpansion);
+                if (JsonHelper.parseIrisRtnValue(reportParams, out string eMsg) != 0)
                 {
                     MessageBox.Show("获取FastReport入参失败：" + eMsg);
                     return;
                 }
                 // Only the "result" member is passed on to the report designer as its parameter
                 // JSON.
-                var jsonStr = JsonHelper.getDestValue(obj, "result");
+                var jsonStr = JsonHelper.getDestValue(reportParams, "result");
                 if (FastReportPrint(jsonStr, out eMsg) != 0)
                 {
                     MessageBox.Show("调用FastReport设计失败！" + eMsg);
