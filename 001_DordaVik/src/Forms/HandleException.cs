@@ -190,11 +190,11 @@ namespace DordaVik.Forms
                 //admType 1门诊2住院
                 //issueBill 1收费 2退款
 
-                JObject objWrap_1 = new JObject();
-                objWrap_1.Add("sqlStr", sqlStr);
+                JObject sqlParam = new JObject();
+                sqlParam.Add("sqlStr", sqlStr);
 
                 JArray array = new JArray();
-                array.Add(objWrap_1);
+                array.Add(sqlParam);
 
                 JObject obj = new JObject();
                 obj.Add("params", array);
@@ -260,14 +260,14 @@ namespace DordaVik.Forms
             else
             {
 
-                dynamic a = new JObject();
-                a.admID = adm_Dr;
-                a.PersonalNO = psn_no;
-                a.mdtrt_id = mdtrtId;
-                a.setl_id = setlId;
-                a.HospitalDr = Global.inf.hospitalDr;
+                dynamic cancelInput = new JObject();
+                cancelInput.admID = adm_Dr;
+                cancelInput.PersonalNO = psn_no;
+                cancelInput.mdtrt_id = mdtrtId;
+                cancelInput.setl_id = setlId;
+                cancelInput.HospitalDr = Global.inf.hospitalDr;
 
-                JObject rtnThere = invoker.invokeInsuService(JsonHelper.setIrisInpar("09010052", (JObject)a).ToString(), "取消结算信息");
+                JObject rtnThere = invoker.invokeInsuService(JsonHelper.setIrisInpar("09010052", (JObject)cancelInput).ToString(), "取消结算信息");
                 if (JsonHelper.parseIrisRtnValue(rtnThere, out excStr) != 0)
                 {
                     excStr = "中心取消结算成功但云HIS平台取消失败，请联系管理员！" + excStr;
@@ -338,9 +338,9 @@ namespace DordaVik.Forms
                 sqlStr = sqlStr + " and Infno='" + SqlText(tbTransNO.Text) + "'";
             }
 
-            JObject objWrap_1 = new JObject();            
-            objWrap_1.Add("sqlStr", sqlStr);
-            JObject rtnData = mIS.QueryTransactionLog(objWrap_1);
+            JObject sqlParam = new JObject();            
+            sqlParam.Add("sqlStr", sqlStr);
+            JObject rtnData = mIS.QueryTransactionLog(sqlParam);
             try {
                 if (rtnData["result"]["data"].ToString() == "[]")
                 {
@@ -415,8 +415,7 @@ namespace DordaVik.Forms
             {
                 string[] arrDealNum = {"3501","3502","3503","3504","3505","3506","3507","992002",
                         "992003","992004","991006","991007","991008","991009","991005","991010","991011","I2002"};
-                bool isExist = arrDealNum.Contains(tb_DealNo.Text);
-                if(isExist)
+                if(arrDealNum.Contains(tb_DealNo.Text))
                 {
                     if(tb_DealNo.Text == "I2002")
                     {
@@ -465,11 +464,11 @@ namespace DordaVik.Forms
             }
 
 
-            JObject objWrap_1 = new JObject();
-            objWrap_1.Add("sqlStr", sqlStr);
+            JObject sqlParam = new JObject();
+            sqlParam.Add("sqlStr", sqlStr);
 
             JArray array = new JArray();
-            array.Add(objWrap_1);
+            array.Add(sqlParam);
 
             JObject obj = new JObject();
             obj.Add("params", array);
