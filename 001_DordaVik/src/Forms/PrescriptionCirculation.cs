@@ -174,7 +174,7 @@ namespace DordaVik.Forms
             }
             DataTable dt = (DataTable)dgv_PresPreChekInfo.DataSource;
             int selectIndex =dt.Rows.IndexOf(((DataRowView)dgv_PresPreChekInfo.CurrentRow.DataBoundItem).Row);
-            string _Result;
+            string errMsg;
             JObject jo2 = new JObject();
 
             jo2.Add("fixmedinsCode", Global.inf.hospitalNO); //定点医药机构编码
@@ -189,10 +189,10 @@ namespace DordaVik.Forms
             JObject joInpar = new JObject();
             joInpar.Add("data", jo2);
             JObject outParams = invoker.invokeCenterService("7105", JsonHelper.setCenterInpar("7105", (joInpar)));
-            int ret = JsonHelper.parseCenterRtnValue(outParams, out _Result);
+            int ret = JsonHelper.parseCenterRtnValue(outParams, out errMsg);
             if (ret != 0)
             {
-                MessageBox.Show("【7105】电子处方信息查询失败" + _Result);
+                MessageBox.Show("【7105】电子处方信息查询失败" + errMsg);
                 return;
             }
 
@@ -650,9 +650,9 @@ namespace DordaVik.Forms
             jo.Add("ipt_otp_no", IptotpNo);
             JObject joInpar = new JObject();
             joInpar.Add("data", jo);
-            JObject josigninRegisterRtn = invoker.invokeCenterService("2202", JsonHelper.setCenterInpar("2202", joInpar.ToString()));
+            JObject joCancelRtn = invoker.invokeCenterService("2202", JsonHelper.setCenterInpar("2202", joInpar.ToString()));
             // On success the centre's message is replaced with a fixed success text.
-            int ret = JsonHelper.parseCenterRtnValue(josigninRegisterRtn, out OutMsg);
+            int ret = JsonHelper.parseCenterRtnValue(joCancelRtn, out OutMsg);
             if (ret != 0)
             {
                 OutMsg = "取消医保挂号失败：" + OutMsg;
@@ -804,13 +804,13 @@ namespace DordaVik.Forms
                 // Invalid Base64 lands in the catch below. The user then gets a message box and
                 // the method returns false.
                 byte[] btFile = Convert.FromBase64String(base64String);
-                System.IO.MemoryStream fileStream = new System.IO.MemoryStream(btFile);
+                System.IO.MemoryStream memoryStream = new System.IO.MemoryStream(btFile);
 
                 //以流的形式写入文件
                 System.IO.FileStream stream = new System.IO.FileStream(fileFullPath + @"\" + fileName, System.IO.FileMode.Create, System.IO.FileAccess.Write);
 
                 // The MemoryStream only wraps btFile, so ToArray gives the same bytes back.
-                byte[] data = fileStream.ToArray();
+                byte[] data = memoryStream.ToArray();
                 stream.Write(data, 0, data.Length);
                 stream.Close();
 
