@@ -38,9 +38,8 @@ namespace DordaVik.Business
             {
                 // The browser window is used as the dialog owner, so the dialog stays modal to the
                 // host page rather than to this process.
-                IntPtr h1 = WinApi.GetWindowsHandle("prBrowser");
-                WindowWrapper _wpfWindow1 = new WindowWrapper(h1);
-                DialogResult chooseResul = cc.ShowDialog(_wpfWindow1);
+                IntPtr browserHandle = WinApi.GetWindowsHandle("prBrowser");
+                DialogResult chooseResul = cc.ShowDialog(new WindowWrapper(browserHandle));
                 // A cancel stops here, before the card service is called, and writes -1 and a
                 // message into slots 0 and 1.
                 if (chooseResul == DialogResult.OK)
@@ -69,7 +68,7 @@ namespace DordaVik.Business
                 {
                     // The card fields are copied into Global.pat because the registration and
                     // patient-info steps read them from there, not from the returned array.
-                    Resp1101 resp = (Resp1101)JsonHelper.getOutput<Resp1101>(JObject.Parse(errMsg));
+                    Resp1101 resp = JsonHelper.getOutput<Resp1101>(JObject.Parse(errMsg));
                     Global.pat.card.NO = resp.data.cardNo;
                     Global.pat.card.SN = resp.data.cardSn;
                     Global.pat.mdtrtcertType = resp.data.mdtrtCertType;
@@ -126,10 +125,10 @@ namespace DordaVik.Business
             PatientInsuInfo pat = new PatientInsuInfo(result);
             try
             {
-                IntPtr h1 = WinApi.GetWindowsHandle("prBrowser");
+                IntPtr browserHandle = WinApi.GetWindowsHandle("prBrowser");
                 pat.StartPosition = FormStartPosition.CenterScreen;
                 pat.BringToFront();
-                if (pat.ShowDialog(new WindowWrapper(h1)) == DialogResult.OK)
+                if (pat.ShowDialog(new WindowWrapper(browserHandle)) == DialogResult.OK)
                 {
                     JArray insu_arr = JArray.Parse(JsonHelper.getDestValue(output, "insuinfo"));
                     JArray id_arr = JArray.Parse(JsonHelper.getDestValue(output, "idetinfo"));
@@ -207,7 +206,7 @@ namespace DordaVik.Business
                 JObject sendOutpat_input = new JObject();
                 try
                 {
-                    IntPtr h1 = WinApi.GetWindowsHandle("prBrowser");
+                    IntPtr browserHandle = WinApi.GetWindowsHandle("prBrowser");
                     JArray diseinfo_arr = JArray.Parse(JsonHelper.getDestValue(dis, "diseinfo"));
                     OutpatientRegistration oreg = new OutpatientRegistration();
                     DataTable dt_insuType = (DataTable)oreg.dblkcbxInsuranceType.DataSource;
@@ -284,8 +283,7 @@ namespace DordaVik.Business
                     // keys of the diagnosis entries.
                     oreg.DtDiagnose = (DataTable)JsonConvert.DeserializeObject(diseinfo_arr.ToString(), (typeof(DataTable)));
 
-                    WindowWrapper _wpfWindow1 = new WindowWrapper(h1);
-                    if (oreg.ShowDialog(_wpfWindow1) == DialogResult.OK)
+                    if (oreg.ShowDialog(new WindowWrapper(browserHandle)) == DialogResult.OK)
                     {
                         string diaCode = oreg.diseCodg;
                         string diaName = oreg.diseName;
@@ -312,8 +310,7 @@ namespace DordaVik.Business
                         hosinfo.Add("mdtrt_cert_no", Global.pat.mdtrtcertNO);
                         // The visit number sent is the admission id run through convertAdmDr,
                         // while chrg_bchno below sends the raw admission id.
-                        string ipt_otp_no = Utils.convertAdmDr(Global.pat.adm_Dr.ToString());
-                        hosinfo.Add("ipt_otp_no", ipt_otp_no);
+                        hosinfo.Add("ipt_otp_no", Utils.convertAdmDr(Global.pat.adm_Dr.ToString()));
                         hosinfo.Add("atddr_no", JsonHelper.getDestValue(dis, "mdtrtinfo.atddr_no"));
                         hosinfo.Add("dr_name", JsonHelper.getDestValue(dis, "mdtrtinfo.chfpdr_name"));
                         hosinfo.Add("dept_code", JsonHelper.getDestValue(dis, "mdtrtinfo.adm_dept_codg"));
@@ -393,7 +390,7 @@ namespace DordaVik.Business
                 JObject sendInpat_input = new JObject();
                 try
                 {
-                    IntPtr h1 = WinApi.GetWindowsHandle("prBrowser");
+                    IntPtr browserHandle = WinApi.GetWindowsHandle("prBrowser");
                     JArray diseinfo_arr = JArray.Parse(JsonHelper.getDestValue(dis, "diseinfo"));
                     string diaCode = "";
                     string diaName = "";
@@ -485,8 +482,7 @@ namespace DordaVik.Business
 
                     oreg.DtDiagnose = (DataTable)JsonConvert.DeserializeObject(disArr.ToString(), (typeof(DataTable)));
 
-                    WindowWrapper _wpfWindow1 = new WindowWrapper(h1);
-                    if (oreg.ShowDialog(_wpfWindow1) == DialogResult.OK)
+                    if (oreg.ShowDialog(new WindowWrapper(browserHandle)) == DialogResult.OK)
                     {
 
                         string diseCodg = "";
@@ -565,7 +561,7 @@ namespace DordaVik.Business
             Object[] obj = (Object[])o;
             try
             {
-                IntPtr h1 = WinApi.GetWindowsHandle("prBrowser");
+                IntPtr browserHandle = WinApi.GetWindowsHandle("prBrowser");
 
                 string mdtrt_id = ((object[])o)[1].ToString();
                 // A slot 2 value that is not an integer throws FormatException, which is reported
@@ -573,7 +569,7 @@ namespace DordaVik.Business
                 int check_flag = int.Parse(((object[])o)[2].ToString());
                 FeeUpload fup = new FeeUpload(mdtrt_id, check_flag);
                 fup.StartPosition = FormStartPosition.CenterScreen;
-                DialogResult dialogResult = fup.ShowDialog(new WindowWrapper(h1));
+                DialogResult dialogResult = fup.ShowDialog(new WindowWrapper(browserHandle));
                 if (dialogResult == DialogResult.OK)
                 {
                     ((object[])o)[0] = 0;
@@ -606,9 +602,9 @@ namespace DordaVik.Business
             JObject input = JObject.Parse(((object[])o)[1].ToString());
             try
             {
-                IntPtr h1 = WinApi.GetWindowsHandle("prBrowser");
+                IntPtr browserHandle = WinApi.GetWindowsHandle("prBrowser");
                 SettlementInfo set = new SettlementInfo(input);
-                DialogResult dialogResult = set.ShowDialog(new WindowWrapper(h1));
+                DialogResult dialogResult = set.ShowDialog(new WindowWrapper(browserHandle));
                 if (dialogResult == DialogResult.OK)
                 {
                     ((object[])o)[0] = 0;
@@ -696,8 +692,8 @@ namespace DordaVik.Business
         {
             try
             {
-                Forms.ToPutOnRecord.ToPutOnRecord tptpr = new Forms.ToPutOnRecord.ToPutOnRecord();
-                tptpr.ShowDialog();
+                Forms.ToPutOnRecord.ToPutOnRecord recordForm = new Forms.ToPutOnRecord.ToPutOnRecord();
+                recordForm.ShowDialog();
             }
             catch (Exception ex)
             {
