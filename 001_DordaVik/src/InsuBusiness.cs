@@ -221,8 +221,7 @@ namespace DordaVik
                 outRes = errMsg;
                 return outRes;
             }
-            JObject jo001 = JObject.Parse(InParam);
-            string businessType = JsonHelper.getDestValue(jo001, "businessType");
+            string businessType = JsonHelper.getDestValue(JObject.Parse(InParam), "businessType");
 
             try
             {
@@ -257,8 +256,7 @@ namespace DordaVik
                         }
                         else
                         {
-                            string sMsg = errMsg;
-                            if (hBus.showPatInfo(sMsg, out errMsg) == 0)
+                            if (hBus.showPatInfo(errMsg, out errMsg) == 0)
                             {
                                 // On success errMsg holds the patient JSON, whose top-level
                                 // selectedIdInfo carries the identity type chosen in the dialog.
@@ -267,8 +265,8 @@ namespace DordaVik
                                 {
                                     // Identity codes that trigger a warning dialog. The result
                                     // returned is the same either way.
-                                    string[] sDZXX_Array = { "9937", "230705", "211112", "236022", "230508", "236018", "2304", "2303" };
-                                    if (sDZXX_Array.Contains(sPsn_idet_type))
+                                    string[] specialIdetTypes = { "9937", "230705", "211112", "236022", "230508", "236018", "2304", "2303" };
+                                    if (specialIdetTypes.Contains(sPsn_idet_type))
                                     {
                                         MessageBox.Show("该人员存在特殊人员身份为" + sPsn_idet_type);
                                     }
@@ -349,8 +347,7 @@ namespace DordaVik
                             // plain one is stored on the platform and returned to HIS, and the
                             // wrapped one is sent to the centre.
                             JObject joInPar = JObject.Parse(JsonHelper.setCenterInpar_plain("2401", inputPage));
-                            JObject joInPar_1 = JObject.Parse(JsonHelper.setCenterInpar("2401", inputPage));
-                            JObject joOutPar = invoker.invokeCenterService("2401", joInPar_1);
+                            JObject joOutPar = invoker.invokeCenterService("2401", JObject.Parse(JsonHelper.setCenterInpar("2401", inputPage)));
                             if (JsonHelper.parseCenterRtnValue(joOutPar, out errMsg) == 0)
                             {
                                 // These markers are added to the centre's reply before it is
@@ -527,9 +524,9 @@ namespace DordaVik
                             outRes = JsonHelper.setExceptionJson(-1, "查询患者云平台登记信息", errMsg).ToString();
                             return outRes;
                         }
-                        JObject jo220 = JObject.Parse(errMsg);
-                        Global.pat.medType = JsonHelper.getDestValue(jo220, "data.MedicalType");
-                        Global.pat.insuType = JsonHelper.getDestValue(jo220, "data.InsuType");
+                        JObject joRegInfo = JObject.Parse(errMsg);
+                        Global.pat.medType = JsonHelper.getDestValue(joRegInfo, "data.MedicalType");
+                        Global.pat.insuType = JsonHelper.getDestValue(joRegInfo, "data.InsuType");
                         // Each upload starts by cancelling the centre fees (2302) and deleting the
                         // platform fees, so the full HIS fee list is sent again without
                         // duplicates. Failures of these two clean-up calls are ignored.
@@ -540,19 +537,18 @@ namespace DordaVik
                             outRes = JsonHelper.setExceptionJson(-1, "获取HIS费用", errMsg).ToString();
                             return outRes;
                         }
-                        JObject joClient = JObject.Parse(errMsg);
                         // HIS fees are mapped to insurance list codes before upload. The "data"
                         // array of the result is what goes to the centre.
-                        if (mIS.convertHisFeeWithInsuCode(joClient, out errMsg) != 0)
+                        if (mIS.convertHisFeeWithInsuCode(JObject.Parse(errMsg), out errMsg) != 0)
                         {
                             outRes = JsonHelper.setExceptionJson(-1, "转换HIS费用", errMsg).ToString();
                             return outRes;
                         }
 
-                        JArray ja1 = JArray.Parse(JsonHelper.getDestValue(JObject.Parse(errMsg), "data"));
+                        JArray jaInsuFee = JArray.Parse(JsonHelper.getDestValue(JObject.Parse(errMsg), "data"));
                         // The mapped fees are uploaded with 2301, passing 10 as the second
                         // argument.
-                        if (hBus.uploadFeeToCenter("2301", 10, ja1, out errMsg) != 0)
+                        if (hBus.uploadFeeToCenter("2301", 10, jaInsuFee, out errMsg) != 0)
                         {
                             outRes = JsonHelper.setExceptionJson(-1, "上传费用", errMsg).ToString();
                             return outRes;
