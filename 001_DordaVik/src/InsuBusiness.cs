@@ -765,8 +765,8 @@ namespace DordaVik
                             return outRes;
                         }
 
-                        JObject joInPar_MZXX = invoker.invokeCenterService("2203", rgData);
-                        if (JsonHelper.parseCenterRtnValue(joInPar_MZXX, out errMsg) != 0)
+                        JObject joMdtrtOutPar = invoker.invokeCenterService("2203", rgData);
+                        if (JsonHelper.parseCenterRtnValue(joMdtrtOutPar, out errMsg) != 0)
                         {
                             outRes = JsonHelper.setExceptionJson(-1, "门诊就诊信息上传", errMsg).ToString();
                             return outRes;
@@ -808,10 +808,10 @@ namespace DordaVik
                             return outRes;
                         }
 
-                        JObject jbosum = JObject.Parse(errMsg);
+                        JObject joSumFee = JObject.Parse(errMsg);
                         JObject joInPar_Prejs = JObject.Parse(JsonHelper.getDestValue(joRegisterForm, "settlement"));
                         joInPar_Prejs["mdtrt_id"] = Global.pat.mdtrtID;
-                        joInPar_Prejs["medfee_sumamt"] = JsonHelper.getDestValue(jbosum, "data.Sumamt");
+                        joInPar_Prejs["medfee_sumamt"] = JsonHelper.getDestValue(joSumFee, "data.Sumamt");
 
 
                         // preSettlement_OutPat can change joInPar_Prejs, and the same object is
@@ -857,8 +857,7 @@ namespace DordaVik
                             return outRes;
                         }
 
-                        JObject joouttr = JObject.Parse(errMsg);
-                        hBus.returnToFrontEndAfterSettlement(joOutPar_JS, joouttr, out errMsg);
+                        hBus.returnToFrontEndAfterSettlement(joOutPar_JS, JObject.Parse(errMsg), out errMsg);
                         outRes = JsonHelper.setIrisReturnValue(0, "结算成功", JObject.Parse(errMsg)).ToString();
                         #endregion
                         return outRes;
@@ -873,7 +872,7 @@ namespace DordaVik
                         JObject querySett = mIS.QuerySettlementInfo(joStrWhere3);
                         Global.pat.insuplc_admdvs = JsonHelper.getDestValue(querySett, "result.data[0].insuplc_admdvs");
 
-                        string sTemp_08060011 = "";
+                        string newSettlID = "";
 
                         #region 结算撤销
                         // Outpatient cancel order: centre settlement (2208), platform settlement,
@@ -892,7 +891,7 @@ namespace DordaVik
 
                                 // "YC" is passed to the platform cancel in place of the centre's
                                 // cancel id when the operator forces the HIS cancel.
-                                sTemp_08060011 = "YC";
+                                newSettlID = "YC";
                             }
                             else
                             {
@@ -932,12 +931,12 @@ namespace DordaVik
                         {
                             // On success, the centre's cancel returns a new settlement id. That
                             // id, not the original one, is passed to the platform cancel.
-                            sTemp_08060011 = JsonHelper.getDestValue(JObject.Parse(errMsg), "output.setlinfo.setl_id");
+                            newSettlID = JsonHelper.getDestValue(JObject.Parse(errMsg), "output.setlinfo.setl_id");
                         }
 
                         // A platform cancel failure stops the flow before the centre fees and
                         // registration are cancelled.
-                        if (mIS.cancleSettlement(sTemp_08060011, out errMsg) != 0)
+                        if (mIS.cancleSettlement(newSettlID, out errMsg) != 0)
                         {
                             outRes = JsonHelper.setExceptionJson(-1, "取消平台结算信息", errMsg).ToString();
                             return outRes;
@@ -1111,8 +1110,7 @@ namespace DordaVik
                             return outRes;
                         }
 
-                        JObject joouttr1 = JObject.Parse(errMsg);
-                        hBus.returnToFrontEndAfterSettlement(joOutPar_Z5, joouttr1, out errMsg);
+                        hBus.returnToFrontEndAfterSettlement(joOutPar_Z5, JObject.Parse(errMsg), out errMsg);
 
                         outRes = JsonHelper.setIrisReturnValue(0, "结算成功", JObject.Parse(errMsg)).ToString();
                         return outRes;
@@ -1163,8 +1161,7 @@ namespace DordaVik
                             return outRes;
                         }
 
-                        string sTemp_08060012 = JsonHelper.getDestValue(JObject.Parse(errMsg), "output.setlinfo.setl_id");
-                        if (mIS.cancleSettlement(sTemp_08060012, out errMsg) != 0)
+                        if (mIS.cancleSettlement(JsonHelper.getDestValue(JObject.Parse(errMsg), "output.setlinfo.setl_id"), out errMsg) != 0)
                         {
                             outRes = JsonHelper.setExceptionJson(-1, "中心结算取消成功，医保平台结算信息取消失败！", errMsg).ToString();
                             return outRes;
