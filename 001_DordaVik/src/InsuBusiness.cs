@@ -1244,16 +1244,16 @@ namespace DordaVik
                         }
                         break;
                     case "Exception":
-                        HandleException Exception = new HandleException();
-                        if (Exception.ShowDialog() != DialogResult.OK)
+                        HandleException handleException = new HandleException();
+                        if (handleException.ShowDialog() != DialogResult.OK)
                         {
                             outRes = JsonHelper.setExceptionJson(-100, "", "已退出异常处理界面").ToString();
                             return outRes;
                         }
                         break;
                     case "CheckAndClearing":
-                        Clearing Clearing = new Clearing();
-                        if (Clearing.ShowDialog() != DialogResult.OK)
+                        Clearing clearing = new Clearing();
+                        if (clearing.ShowDialog() != DialogResult.OK)
                         {
                             outRes = JsonHelper.setExceptionJson(-100, "", "已退出对账清算界面").ToString();
                             return outRes;
@@ -1263,8 +1263,8 @@ namespace DordaVik
                         SettlementChecklist checklist;
                         // With insuAdmObj present, printing works on that settlement. If the form
                         // holds exactly one record, it prints directly without opening the dialog.
-                        string sIntent = JsonHelper.getDestValue(joInParam, "insuAdmObj");
-                        if (sIntent == "")
+                        string sInsuAdmObj = JsonHelper.getDestValue(joInParam, "insuAdmObj");
+                        if (sInsuAdmObj == "")
                         {
                             checklist = new SettlementChecklist();
                             if (checklist.ShowDialog() != DialogResult.OK)
@@ -1275,13 +1275,11 @@ namespace DordaVik
                         }
                         else
                         {
-                            JObject jTemp = JObject.Parse(sIntent);
-                            checklist = new SettlementChecklist(jTemp);
+                            checklist = new SettlementChecklist(JObject.Parse(sInsuAdmObj));
                             string gid = JsonHelper.getDestValue((JObject)Global.curEvt.jaSession[0], "groupID");
                             string uName = JsonHelper.getDestValue((JObject)Global.curEvt.jaSession[0], "userName");
 
-                            DataTable RecordDt = ((DataTable)checklist.dgvSettlRecord.DataSource);
-                            if (RecordDt.Rows.Count == 1)
+                            if (((DataTable)checklist.dgvSettlRecord.DataSource).Rows.Count == 1)
                             {
                                 checklist.btnPrint_Click(null,null);
                             }
@@ -1475,9 +1473,8 @@ namespace DordaVik
                 // invokeCenterServiceJXC. Then a companion request, whose number is the same with
                 // "A" appended, is built from joParamA. Every other number goes straight to the
                 // centre in a single call.
-                string[] dAFunLIst = { "3501", "3502", "3503", "3504", "3505", "3506","3507" };
-                bool blfunno = dAFunLIst.Contains(funno);
-                if (blfunno)
+                string[] stockFunNos = { "3501", "3502", "3503", "3504", "3505", "3506","3507" };
+                if (stockFunNos.Contains(funno))
                 {
                     // parsejoParam must run before both calls. It mutates joParam in place (flags,
                     // batch numbers) and builds joParamA. A non-zero return here means either the
