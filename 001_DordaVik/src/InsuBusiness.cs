@@ -1593,13 +1593,12 @@ namespace DordaVik
                     // document number. Both changes are written into joParam before it is copied.
                     if (funno == "3506")
                     {
-                        joParam["selinfo"]["fixmedins_bchno"] = joParam["selinfo"]["fixmedins_bchno"].ToString() + "-1".ToString();
+                        joParam["selinfo"]["fixmedins_bchno"] = joParam["selinfo"]["fixmedins_bchno"].ToString() + "-1";
                         joParam["selinfo"]["rtal_docno"] = joParam["selinfo"]["init_rtal_docno"].ToString();
                     }
                     // The detail array is filled from a fresh parse of selinfo, after the type and
                     // batch changes above. The companion request therefore carries the same values
                     // as the main one, but as a separate object.
-                    JObject joselinfo = JObject.Parse(joParam["selinfo"].ToString());
                     JArray selinfoDetail = new JArray();
                     selinfoDetail.Add(JObject.Parse(joParam["selinfo"].ToString()));
                     joParamA = new JObject();
@@ -1635,35 +1634,33 @@ namespace DordaVik
                 }
                 if (funno == "3503")
                 {
-                    JObject joinvinfo = JObject.Parse(joParam["purcinfo"].ToString());
+                    JObject jopurcinfo = JObject.Parse(joParam["purcinfo"].ToString());
                     // prdr_name is filled from prodentp_name, so both names carry the same value
                     // in the purchase record and its detail copy.
-                    joinvinfo.Add("prdr_name", joParam["purcinfo"]["prodentp_name"].ToString());
-                    joParam["purcinfo"] = joinvinfo;
-                    JArray invinfoDetail = new JArray();
-                    invinfoDetail.Add(JObject.Parse(joParam["purcinfo"].ToString()));
+                    jopurcinfo.Add("prdr_name", joParam["purcinfo"]["prodentp_name"].ToString());
+                    joParam["purcinfo"] = jopurcinfo;
+                    JArray purcinfoDetail = new JArray();
+                    purcinfoDetail.Add(JObject.Parse(joParam["purcinfo"].ToString()));
                     joParamA = new JObject();
-                    joParamA.Add("purcinfoDetail", invinfoDetail);
+                    joParamA.Add("purcinfoDetail", purcinfoDetail);
                     return 0;
                 }
                 if (funno == "3504")
                 {
-                    JObject joinvinfo = JObject.Parse(joParam["purcinfo"].ToString());
-                    JArray invinfoDetail = new JArray();
-                    invinfoDetail.Add(JObject.Parse(joParam["purcinfo"].ToString()));
+                    JArray purcinfoDetail = new JArray();
+                    purcinfoDetail.Add(JObject.Parse(joParam["purcinfo"].ToString()));
                     joParamA = new JObject();
-                    joParamA.Add("purcinfoDetail", invinfoDetail);
+                    joParamA.Add("purcinfoDetail", purcinfoDetail);
                     return 0;
                 }
                 // For 3507 the payload sits under "data" rather than an info node, and the detail
                 // key is goodDetail.
                 if (funno == "3507")
                 {
-                    JObject httpno = JObject.Parse(joParam["data"].ToString());
-                    JArray invinfoDetail = new JArray();
-                    invinfoDetail.Add(JObject.Parse(joParam["data"].ToString()));
+                    JArray goodDetail = new JArray();
+                    goodDetail.Add(JObject.Parse(joParam["data"].ToString()));
                     joParamA = new JObject();
-                    joParamA.Add("goodDetail", invinfoDetail);
+                    joParamA.Add("goodDetail", goodDetail);
                     return 0;
                 }
 
@@ -1773,8 +1770,7 @@ namespace DordaVik
                     {
                         MessageBox.Show("获取HIS费用失败");
                     }
-                    JObject joClient = JObject.Parse(strHisFee);
-                    if (mIS.convertHisFeeWithInsuCode(joClient, out strHisFee) != 0)
+                    if (mIS.convertHisFeeWithInsuCode(JObject.Parse(strHisFee), out strHisFee) != 0)
                     {
                         MessageBox.Show("获取HIS费用医保对照关系失败");
                     }
@@ -1935,8 +1931,7 @@ namespace DordaVik
                     {
                         MessageBox.Show("获取HIS费用失败");
                     }
-                    JObject joClient = JObject.Parse(strHisFee);
-                    if (mIS.convertHisFeeWithInsuCode(joClient, out strHisFee) != 0)
+                    if (mIS.convertHisFeeWithInsuCode(JObject.Parse(strHisFee), out strHisFee) != 0)
                     {
                         MessageBox.Show("获取HIS费用医保对照关系失败");
                     }
