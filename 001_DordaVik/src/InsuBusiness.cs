@@ -221,8 +221,7 @@ namespace DordaVik
                 outRes = errMsg;
                 return outRes;
             }
-            JObject jo001 = JObject.Parse(InParam);
-            string businessType = JsonHelper.getDestValue(jo001, "businessType");
+            string businessType = JsonHelper.getDestValue(JObject.Parse(InParam), "businessType");
 
             try
             {
@@ -257,8 +256,7 @@ namespace DordaVik
                         }
                         else
                         {
-                            string sMsg = errMsg;
-                            if (hBus.showPatInfo(sMsg, out errMsg) == 0)
+                            if (hBus.showPatInfo(errMsg, out errMsg) == 0)
                             {
                                 // On success errMsg holds the patient JSON, whose top-level
                                 // selectedIdInfo carries the identity type chosen in the dialog.
@@ -267,8 +265,8 @@ namespace DordaVik
                                 {
                                     // Identity codes that trigger a warning dialog. The result
                                     // returned is the same either way.
-                                    string[] sDZXX_Array = { "9937", "230705", "211112", "236022", "230508", "236018", "2304", "2303" };
-                                    if (sDZXX_Array.Contains(sPsn_idet_type))
+                                    string[] specialIdetTypes = { "9937", "230705", "211112", "236022", "230508", "236018", "2304", "2303" };
+                                    if (specialIdetTypes.Contains(sPsn_idet_type))
                                     {
                                         MessageBox.Show("该人员存在特殊人员身份为" + sPsn_idet_type);
                                     }
@@ -349,8 +347,7 @@ namespace DordaVik
                             // plain one is stored on the platform and returned to HIS, and the
                             // wrapped one is sent to the centre.
                             JObject joInPar = JObject.Parse(JsonHelper.setCenterInpar_plain("2401", inputPage));
-                            JObject joInPar_1 = JObject.Parse(JsonHelper.setCenterInpar("2401", inputPage));
-                            JObject joOutPar = invoker.invokeCenterService("2401", joInPar_1);
+                            JObject joOutPar = invoker.invokeCenterService("2401", JObject.Parse(JsonHelper.setCenterInpar("2401", inputPage)));
                             if (JsonHelper.parseCenterRtnValue(joOutPar, out errMsg) == 0)
                             {
                                 // These markers are added to the centre's reply before it is
@@ -527,9 +524,9 @@ namespace DordaVik
                             outRes = JsonHelper.setExceptionJson(-1, "查询患者云平台登记信息", errMsg).ToString();
                             return outRes;
                         }
-                        JObject jo220 = JObject.Parse(errMsg);
-                        Global.pat.medType = JsonHelper.getDestValue(jo220, "data.MedicalType");
-                        Global.pat.insuType = JsonHelper.getDestValue(jo220, "data.InsuType");
+                        JObject joRegInfo = JObject.Parse(errMsg);
+                        Global.pat.medType = JsonHelper.getDestValue(joRegInfo, "data.MedicalType");
+                        Global.pat.insuType = JsonHelper.getDestValue(joRegInfo, "data.InsuType");
                         // Each upload starts by cancelling the centre fees (2302) and deleting the
                         // platform fees, so the full HIS fee list is sent again without
                         // duplicates. Failures of these two clean-up calls are ignored.
@@ -540,19 +537,18 @@ namespace DordaVik
                             outRes = JsonHelper.setExceptionJson(-1, "获取HIS费用", errMsg).ToString();
                             return outRes;
                         }
-                        JObject joClient = JObject.Parse(errMsg);
                         // HIS fees are mapped to insurance list codes before upload. The "data"
                         // array of the result is what goes to the centre.
-                        if (mIS.convertHisFeeWithInsuCode(joClient, out errMsg) != 0)
+                        if (mIS.convertHisFeeWithInsuCode(JObject.Parse(errMsg), out errMsg) != 0)
                         {
                             outRes = JsonHelper.setExceptionJson(-1, "转换HIS费用", errMsg).ToString();
                             return outRes;
                         }
 
-                        JArray ja1 = JArray.Parse(JsonHelper.getDestValue(JObject.Parse(errMsg), "data"));
+                        JArray jaInsuFee = JArray.Parse(JsonHelper.getDestValue(JObject.Parse(errMsg), "data"));
                         // The mapped fees are uploaded with 2301, passing 10 as the second
                         // argument.
-                        if (hBus.uploadFeeToCenter("2301", 10, ja1, out errMsg) != 0)
+                        if (hBus.uploadFeeToCenter("2301", 10, jaInsuFee, out errMsg) != 0)
                         {
                             outRes = JsonHelper.setExceptionJson(-1, "上传费用", errMsg).ToString();
                             return outRes;
@@ -769,8 +765,8 @@ namespace DordaVik
                             return outRes;
                         }
 
-                        JObject joInPar_MZXX = invoker.invokeCenterService("2203", rgData);
-                        if (JsonHelper.parseCenterRtnValue(joInPar_MZXX, out errMsg) != 0)
+                        JObject joMdtrtOutPar = invoker.invokeCenterService("2203", rgData);
+                        if (JsonHelper.parseCenterRtnValue(joMdtrtOutPar, out errMsg) != 0)
                         {
                             outRes = JsonHelper.setExceptionJson(-1, "门诊就诊信息上传", errMsg).ToString();
                             return outRes;
@@ -812,10 +808,10 @@ namespace DordaVik
                             return outRes;
                         }
 
-                        JObject jbosum = JObject.Parse(errMsg);
+                        JObject joSumFee = JObject.Parse(errMsg);
                         JObject joInPar_Prejs = JObject.Parse(JsonHelper.getDestValue(joRegisterForm, "settlement"));
                         joInPar_Prejs["mdtrt_id"] = Global.pat.mdtrtID;
-                        joInPar_Prejs["medfee_sumamt"] = JsonHelper.getDestValue(jbosum, "data.Sumamt");
+                        joInPar_Prejs["medfee_sumamt"] = JsonHelper.getDestValue(joSumFee, "data.Sumamt");
 
 
                         // preSettlement_OutPat can change joInPar_Prejs, and the same object is
@@ -861,8 +857,7 @@ namespace DordaVik
                             return outRes;
                         }
 
-                        JObject joouttr = JObject.Parse(errMsg);
-                        hBus.returnToFrontEndAfterSettlement(joOutPar_JS, joouttr, out errMsg);
+                        hBus.returnToFrontEndAfterSettlement(joOutPar_JS, JObject.Parse(errMsg), out errMsg);
                         outRes = JsonHelper.setIrisReturnValue(0, "结算成功", JObject.Parse(errMsg)).ToString();
                         #endregion
                         return outRes;
@@ -877,7 +872,7 @@ namespace DordaVik
                         JObject querySett = mIS.QuerySettlementInfo(joStrWhere3);
                         Global.pat.insuplc_admdvs = JsonHelper.getDestValue(querySett, "result.data[0].insuplc_admdvs");
 
-                        string sTemp_08060011 = "";
+                        string newSettlID = "";
 
                         #region 结算撤销
                         // Outpatient cancel order: centre settlement (2208), platform settlement,
@@ -896,7 +891,7 @@ namespace DordaVik
 
                                 // "YC" is passed to the platform cancel in place of the centre's
                                 // cancel id when the operator forces the HIS cancel.
-                                sTemp_08060011 = "YC";
+                                newSettlID = "YC";
                             }
                             else
                             {
@@ -936,12 +931,12 @@ namespace DordaVik
                         {
                             // On success, the centre's cancel returns a new settlement id. That
                             // id, not the original one, is passed to the platform cancel.
-                            sTemp_08060011 = JsonHelper.getDestValue(JObject.Parse(errMsg), "output.setlinfo.setl_id");
+                            newSettlID = JsonHelper.getDestValue(JObject.Parse(errMsg), "output.setlinfo.setl_id");
                         }
 
                         // A platform cancel failure stops the flow before the centre fees and
                         // registration are cancelled.
-                        if (mIS.cancleSettlement(sTemp_08060011, out errMsg) != 0)
+                        if (mIS.cancleSettlement(newSettlID, out errMsg) != 0)
                         {
                             outRes = JsonHelper.setExceptionJson(-1, "取消平台结算信息", errMsg).ToString();
                             return outRes;
@@ -1115,8 +1110,7 @@ namespace DordaVik
                             return outRes;
                         }
 
-                        JObject joouttr1 = JObject.Parse(errMsg);
-                        hBus.returnToFrontEndAfterSettlement(joOutPar_Z5, joouttr1, out errMsg);
+                        hBus.returnToFrontEndAfterSettlement(joOutPar_Z5, JObject.Parse(errMsg), out errMsg);
 
                         outRes = JsonHelper.setIrisReturnValue(0, "结算成功", JObject.Parse(errMsg)).ToString();
                         return outRes;
@@ -1167,8 +1161,7 @@ namespace DordaVik
                             return outRes;
                         }
 
-                        string sTemp_08060012 = JsonHelper.getDestValue(JObject.Parse(errMsg), "output.setlinfo.setl_id");
-                        if (mIS.cancleSettlement(sTemp_08060012, out errMsg) != 0)
+                        if (mIS.cancleSettlement(JsonHelper.getDestValue(JObject.Parse(errMsg), "output.setlinfo.setl_id"), out errMsg) != 0)
                         {
                             outRes = JsonHelper.setExceptionJson(-1, "中心结算取消成功，医保平台结算信息取消失败！", errMsg).ToString();
                             return outRes;
@@ -1251,16 +1244,16 @@ namespace DordaVik
                         }
                         break;
                     case "Exception":
-                        HandleException Exception = new HandleException();
-                        if (Exception.ShowDialog() != DialogResult.OK)
+                        HandleException handleException = new HandleException();
+                        if (handleException.ShowDialog() != DialogResult.OK)
                         {
                             outRes = JsonHelper.setExceptionJson(-100, "", "已退出异常处理界面").ToString();
                             return outRes;
                         }
                         break;
                     case "CheckAndClearing":
-                        Clearing Clearing = new Clearing();
-                        if (Clearing.ShowDialog() != DialogResult.OK)
+                        Clearing clearing = new Clearing();
+                        if (clearing.ShowDialog() != DialogResult.OK)
                         {
                             outRes = JsonHelper.setExceptionJson(-100, "", "已退出对账清算界面").ToString();
                             return outRes;
@@ -1270,8 +1263,8 @@ namespace DordaVik
                         SettlementChecklist checklist;
                         // With insuAdmObj present, printing works on that settlement. If the form
                         // holds exactly one record, it prints directly without opening the dialog.
-                        string sIntent = JsonHelper.getDestValue(joInParam, "insuAdmObj");
-                        if (sIntent == "")
+                        string sInsuAdmObj = JsonHelper.getDestValue(joInParam, "insuAdmObj");
+                        if (sInsuAdmObj == "")
                         {
                             checklist = new SettlementChecklist();
                             if (checklist.ShowDialog() != DialogResult.OK)
@@ -1282,13 +1275,11 @@ namespace DordaVik
                         }
                         else
                         {
-                            JObject jTemp = JObject.Parse(sIntent);
-                            checklist = new SettlementChecklist(jTemp);
+                            checklist = new SettlementChecklist(JObject.Parse(sInsuAdmObj));
                             string gid = JsonHelper.getDestValue((JObject)Global.curEvt.jaSession[0], "groupID");
                             string uName = JsonHelper.getDestValue((JObject)Global.curEvt.jaSession[0], "userName");
 
-                            DataTable RecordDt = ((DataTable)checklist.dgvSettlRecord.DataSource);
-                            if (RecordDt.Rows.Count == 1)
+                            if (((DataTable)checklist.dgvSettlRecord.DataSource).Rows.Count == 1)
                             {
                                 checklist.btnPrint_Click(null,null);
                             }
@@ -1482,9 +1473,8 @@ namespace DordaVik
                 // invokeCenterServiceJXC. Then a companion request, whose number is the same with
                 // "A" appended, is built from joParamA. Every other number goes straight to the
                 // centre in a single call.
-                string[] dAFunLIst = { "3501", "3502", "3503", "3504", "3505", "3506","3507" };
-                bool blfunno = dAFunLIst.Contains(funno);
-                if (blfunno)
+                string[] stockFunNos = { "3501", "3502", "3503", "3504", "3505", "3506","3507" };
+                if (stockFunNos.Contains(funno))
                 {
                     // parsejoParam must run before both calls. It mutates joParam in place (flags,
                     // batch numbers) and builds joParamA. A non-zero return here means either the
@@ -1603,13 +1593,12 @@ namespace DordaVik
                     // document number. Both changes are written into joParam before it is copied.
                     if (funno == "3506")
                     {
-                        joParam["selinfo"]["fixmedins_bchno"] = joParam["selinfo"]["fixmedins_bchno"].ToString() + "-1".ToString();
+                        joParam["selinfo"]["fixmedins_bchno"] = joParam["selinfo"]["fixmedins_bchno"].ToString() + "-1";
                         joParam["selinfo"]["rtal_docno"] = joParam["selinfo"]["init_rtal_docno"].ToString();
                     }
                     // The detail array is filled from a fresh parse of selinfo, after the type and
                     // batch changes above. The companion request therefore carries the same values
                     // as the main one, but as a separate object.
-                    JObject joselinfo = JObject.Parse(joParam["selinfo"].ToString());
                     JArray selinfoDetail = new JArray();
                     selinfoDetail.Add(JObject.Parse(joParam["selinfo"].ToString()));
                     joParamA = new JObject();
@@ -1645,35 +1634,33 @@ namespace DordaVik
                 }
                 if (funno == "3503")
                 {
-                    JObject joinvinfo = JObject.Parse(joParam["purcinfo"].ToString());
+                    JObject jopurcinfo = JObject.Parse(joParam["purcinfo"].ToString());
                     // prdr_name is filled from prodentp_name, so both names carry the same value
                     // in the purchase record and its detail copy.
-                    joinvinfo.Add("prdr_name", joParam["purcinfo"]["prodentp_name"].ToString());
-                    joParam["purcinfo"] = joinvinfo;
-                    JArray invinfoDetail = new JArray();
-                    invinfoDetail.Add(JObject.Parse(joParam["purcinfo"].ToString()));
+                    jopurcinfo.Add("prdr_name", joParam["purcinfo"]["prodentp_name"].ToString());
+                    joParam["purcinfo"] = jopurcinfo;
+                    JArray purcinfoDetail = new JArray();
+                    purcinfoDetail.Add(JObject.Parse(joParam["purcinfo"].ToString()));
                     joParamA = new JObject();
-                    joParamA.Add("purcinfoDetail", invinfoDetail);
+                    joParamA.Add("purcinfoDetail", purcinfoDetail);
                     return 0;
                 }
                 if (funno == "3504")
                 {
-                    JObject joinvinfo = JObject.Parse(joParam["purcinfo"].ToString());
-                    JArray invinfoDetail = new JArray();
-                    invinfoDetail.Add(JObject.Parse(joParam["purcinfo"].ToString()));
+                    JArray purcinfoDetail = new JArray();
+                    purcinfoDetail.Add(JObject.Parse(joParam["purcinfo"].ToString()));
                     joParamA = new JObject();
-                    joParamA.Add("purcinfoDetail", invinfoDetail);
+                    joParamA.Add("purcinfoDetail", purcinfoDetail);
                     return 0;
                 }
                 // For 3507 the payload sits under "data" rather than an info node, and the detail
                 // key is goodDetail.
                 if (funno == "3507")
                 {
-                    JObject httpno = JObject.Parse(joParam["data"].ToString());
-                    JArray invinfoDetail = new JArray();
-                    invinfoDetail.Add(JObject.Parse(joParam["data"].ToString()));
+                    JArray goodDetail = new JArray();
+                    goodDetail.Add(JObject.Parse(joParam["data"].ToString()));
                     joParamA = new JObject();
-                    joParamA.Add("goodDetail", invinfoDetail);
+                    joParamA.Add("goodDetail", goodDetail);
                     return 0;
                 }
 
@@ -1783,8 +1770,7 @@ namespace DordaVik
                     {
                         MessageBox.Show("获取HIS费用失败");
                     }
-                    JObject joClient = JObject.Parse(strHisFee);
-                    if (mIS.convertHisFeeWithInsuCode(joClient, out strHisFee) != 0)
+                    if (mIS.convertHisFeeWithInsuCode(JObject.Parse(strHisFee), out strHisFee) != 0)
                     {
                         MessageBox.Show("获取HIS费用医保对照关系失败");
                     }
@@ -1945,8 +1931,7 @@ namespace DordaVik
                     {
                         MessageBox.Show("获取HIS费用失败");
                     }
-                    JObject joClient = JObject.Parse(strHisFee);
-                    if (mIS.convertHisFeeWithInsuCode(joClient, out strHisFee) != 0)
+                    if (mIS.convertHisFeeWithInsuCode(JObject.Parse(strHisFee), out strHisFee) != 0)
                     {
                         MessageBox.Show("获取HIS费用医保对照关系失败");
                     }
